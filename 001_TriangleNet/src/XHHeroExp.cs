@@ -1,0 +1,9 @@
+/// <summary>
+/// One row of the level table, which should end with the highest level.
+/// </summary>
+public class XHHeroExp
+{
+	public int level;
+
+	public int exp;
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// This MonoBehaviour has no behaviour.
+/// </summary>
+public class XHUILabelToggle : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
