@@ -1,29 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum ChannelType  //声道类型
-{
-	BackGround,
-
-	UI,
-
-	Image,
-
-	Scene,
-
-	Player,
-
-	Monster,
-
-	NPC,
-
-	Boss,
-	
-	DefaultSingle,
-
-	DefaultMulti
-}
-
 /// <summary>
 /// Static sound manager. Channels are GameObjects with one AudioSource each, grouped by ChannelType
 /// and capped at maxAudioCount in total.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TFEngine;
 
 /// <summary>
 /// Shared base for heroes and the master: anchor points, the trigger collider, attack energy,

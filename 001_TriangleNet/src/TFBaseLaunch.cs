@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TFEnum;
 
 /// <summary>
 /// Base for characters that launch skill effects and projectiles; subclasses fill in the virtual

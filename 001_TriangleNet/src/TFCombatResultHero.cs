@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using XHUI;
 
 /// <summary>
 /// Victory screen: draws stars, fireworks and heroes through a second camera over the UI, and lists

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using TFTableTool;
 
 /// <summary>
 /// 关卡指引管理器（必须常驻场景，统一调用，切换场景不销毁）

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TFEnum;
 
 public abstract class TFBaseLaunchWeapon
 {

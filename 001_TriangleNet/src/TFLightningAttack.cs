@@ -1,5 +1,4 @@
 using UnityEngine;
-using TFEnum;
 
 /// <summary>
 /// Grows lightning segments one after another between consecutive points. Segment i links point i

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Common;
 
 // 镇妖战斗
 public class TFRidingEnemyPanel : MonoBehaviour

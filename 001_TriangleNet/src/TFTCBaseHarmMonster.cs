@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TFEngine;
 #region 基础 怪物受击
 /// <summary>
 /// Base for computing a monster's damage, hit, critical and one-hit-kill values from one attacker's

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using TFEngine;
 using UnityEngine;
 /// <summary>
 /// Tower hero that attacks monsters inside a circular trigger of radius atkRadius on an

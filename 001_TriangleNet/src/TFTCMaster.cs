@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using TFEngine;
 using UnityEngine;
 /// <summary>
 /// Player master: a tower unit that can be dragged by touch. It attacks while standing still and

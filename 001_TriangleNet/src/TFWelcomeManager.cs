@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Net.Sockets;
-using System.Text;
 
 using VeldeNix;
 
@@ -756,19 +754,3 @@ public class TFWelcomeManager : MonoBehaviour
 
 }
 
-public class StateObject
-{
-	// Client socket.
-	public Socket workSocket = null;
-
-	// Size of receive buffer.
-	public const int BufferSize = 256;
-
-	// Receive buffer.
-	public byte[] buffer = new byte[BufferSize];
-
-	// Received data.
-	public StringBuilder sb = new StringBuilder();
-
-	public List<byte> lsGetBytes = new List<byte>();
-}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Invoke;
 
 /// <summary>
 /// Main-thread bridge. LateUpdate polls AsyncClient, which fills its fields on socket threads, and

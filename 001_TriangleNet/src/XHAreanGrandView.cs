@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using com.u3d.bases.display.character;
-using TFBenchmark;
 
 public class XHAreanGrandView : XHArrangeFunctionBase 
 {

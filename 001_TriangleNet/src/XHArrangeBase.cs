@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using uTools;
 using DG.Tweening;
 
 public class XHArrangeBase : XHDestroyWindow 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using uTools;
 
 public class XHArrangeFunctionBase : XHArrangeBase 
 {

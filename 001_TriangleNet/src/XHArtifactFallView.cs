@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using XHUtility;
-using TFNetworks;
 
 /// <summary>
 /// 天材地宝

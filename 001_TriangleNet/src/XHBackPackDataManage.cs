@@ -1,14 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XHGameWorld.Common.Player;
 using DG.Tweening;
-using Renvoro.Core;
 
-using TrafficFS.Log;
-using XHGameWorld.Common;
-using XHGameWorld.Common.Reward;
-using XHGameWorld.SceneObject.Tigger;
-using XHGameWorld.UserInterface.Activity;
 
 /// <summary>
 /// Singleton store of the player's inventory, grouped by category. Each record comes from the

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using IndieGamers.ObjectPool;
-using TFDictionaryExtension;
 
 /// <summary>
 /// Chat window with combined, world, guild and private tabs. Messages are polled from the server,

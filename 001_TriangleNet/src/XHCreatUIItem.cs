@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public delegate void LoadPageDelegate(int itemCount,int number);//页码改变时委托参数
-public delegate void ExchangeItemDlegate();
 /// <summary>
 /// Builds and repositions the item slots of one paged grid; layout values are copied once from
 /// XHDrawPageFunction.pageElement in Awake, so later changes to that shared element do not reach an

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using IndieGamers.ObjectPool;
-using TFDictionaryExtension;
 
 /// <summary>
 /// One-to-one friend chat. History is read from local storage on open and written back on destroy,

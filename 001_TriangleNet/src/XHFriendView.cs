@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using LaunchEvent;
-using TFBase;
 using UnityEngine;
 
 /// <summary>

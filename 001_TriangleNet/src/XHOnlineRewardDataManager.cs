@@ -1,4 +1,3 @@
-using Debug = TFBase.Debug;
 
 /// <summary>
 /// Data for an online reward: id is 0 for a normal claim and 1 for a VIP claim.

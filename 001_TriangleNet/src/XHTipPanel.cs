@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TFBinaryCSharp;
 
 /// <summary>
 /// 教学按钮函数

@@ -1,0 +1,9 @@
+namespace Poly2Tri.Triangulation.Delaunay
+{
+    /// <summary>
+    /// A triangle of the triangulation, as Triangulatable names it.
+    /// </summary>
+    public class DelaunayTriangle
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TriangleNet.Data
+{
+    /// <summary>
+    /// A mesh vertex, as ISegment names it.
+    /// </summary>
+    public class Vertex
+    {
+    }
+}

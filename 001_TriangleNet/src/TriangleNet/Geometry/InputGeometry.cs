@@ -1,0 +1,9 @@
+namespace TriangleNet.Geometry
+{
+    /// <summary>
+    /// The geometry that IGeometryFormat reads.
+    /// </summary>
+    public class InputGeometry
+    {
+    }
+}

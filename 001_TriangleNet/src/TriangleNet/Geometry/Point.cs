@@ -1,0 +1,9 @@
+namespace TriangleNet.Geometry
+{
+    /// <summary>
+    /// A point of the Voronoi diagram, as IVoronoi names it.
+    /// </summary>
+    public class Point
+    {
+    }
+}
