@@ -167,7 +167,7 @@ public class TFAudio
 	//type  渠道
 	//audioType 类型  0 背景音 1 UI特效 2 模型特效 3 障碍物特效 4 场景特效
 	//isLoop 声音是否重复播放
-	public static void PlayAudio(ChannelType type, string clipName, int audioType, bool isMulti = false, bool isLoop = false)
+	public static void PlayAudio(ChannelType type, string clipName, int audioType = 1, bool isMulti = false, bool isLoop = false)
 	{
 		// The clip loads asynchronously. The callback passes it to the clip overload, which
 		// returns silently on a null clip.

@@ -533,7 +533,7 @@ public class TFGlobal
 		}
 	}
 	
-	public static void BubbleSort<T>(List<T> array,int order) where T : IComparable
+	public static void BubbleSort<T>(List<T> array,int order = -1) where T : IComparable
 	{
 		int total = array.Count;
 		for(int i = 0;i < total - 1;i++){
@@ -735,7 +735,7 @@ public class TFGlobal
 	/// <param name="isEnable">If set to <c>true</c> is enable.</param>
 	/// <param name="colorValue">Color value.</param>
 	/// <param name="isAddButton">If set to <c>true</c> is add button.</param>
-	public static void SetUIItemDisabledState(Transform target, bool isEnable, float colorValue, bool isAddButton = false)
+	public static void SetUIItemDisabledState(Transform target, bool isEnable, float colorValue = 0.5f, bool isAddButton = false)
 	{
 		UIWidget[] widgets = target.GetComponentsInChildren<UIWidget>(true);
 		foreach (UIWidget w in widgets) {

@@ -138,7 +138,7 @@ public class TFPKCombatPanel : MonoBehaviour
         UITexture enemyicon = transform.Find("CombatPanel/TopRight/Master/Icon").GetComponent<UITexture>();
 
         int iconId = 0;
-        if (TFPKManager.PKCombatType.Arena == TFPKManager.pkCombatType)
+        if (TFPKManager.PKCombatType.Normal == TFPKManager.pkCombatType)
         {
             label2.text = TFMainSceneManager.pkEnemyData.name;
             iconId = TFMainSceneManager.pkEnemyData.masterId;
@@ -242,7 +242,7 @@ public class TFPKCombatPanel : MonoBehaviour
             return;
         }
 
-        if (TFPKManager.pkCombatType == TFPKManager.PKCombatType.Arena)
+        if (TFPKManager.pkCombatType == TFPKManager.PKCombatType.Normal)
         {
             Dictionary<string, System.Object> dicPost = new Dictionary<string, System.Object>();
             dicPost.Add("action", "act_10006");
@@ -429,7 +429,7 @@ public class TFPKCombatPanel : MonoBehaviour
     // 打开不同的玩法主界面
     private void BackOpenDefaultPanel()
     {
-        if (TFPKManager.PKCombatType.Arena == TFPKManager.pkCombatType)
+        if (TFPKManager.PKCombatType.Normal == TFPKManager.pkCombatType)
         {
             XHScenePanelManager.instance.LoadArenaScene();            
         }            

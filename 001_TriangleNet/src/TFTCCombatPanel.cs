@@ -586,7 +586,7 @@ public class TFTCCombatPanel : MonoBehaviour
             dicForm.Add(pair.Key.ToString(), pair.Value.ToString());
         }
 
-        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Map)
+        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal)
         {
             Dictionary<string, object> dicAutobuZhen = new Dictionary<string, object>()
             {
@@ -731,7 +731,7 @@ public class TFTCCombatPanel : MonoBehaviour
         {
             dicForm.Add(pair.Key.ToString(), pair.Value.ToString());
         }
-        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Map)
+        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal)
         {
             Dictionary<string, object> dicData = new Dictionary<string, object>()
             {
@@ -863,7 +863,7 @@ public class TFTCCombatPanel : MonoBehaviour
         {
             dicForm.Add(pair.Key.ToString(), pair.Value.ToString());
         }
-        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Map)
+        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal)
         {
             Dictionary<string, object> dicData = new Dictionary<string, object>()
             {
@@ -1202,7 +1202,7 @@ public class TFTCCombatPanel : MonoBehaviour
     {
         GameObject obj = TFGlobal.InstantiateUIObject(pfbStartTCPanel, transform);
         UILabel label = obj.transform.Find("Top/Item/guangka/Label").GetComponent<UILabel>();
-        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Map)
+        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal)
         {
             label.text = TFMapLevelPanel.mapNameStr;
         }
@@ -1218,7 +1218,7 @@ public class TFTCCombatPanel : MonoBehaviour
     {
         // After an elite map win, the level wave moves forward, the map id follows it and the
         // highest reached wave is raised if needed.
-        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Map && TFMapLevelPanel.combatType == (int)TFMapLevelPanel.TFTCBattleType.Elite)
+        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal && TFMapLevelPanel.combatType == (int)TFMapLevelPanel.TFTCBattleType.Elite)
         {
             TFMapLevelPanel.curLevelWave += 1;
             TFMapLevelPanel.curMapId = TFMapLevelPanel.GetMapId(TFMapLevelPanel.curLevelWave);
@@ -1283,7 +1283,7 @@ public class TFTCCombatPanel : MonoBehaviour
     //返回打开默认面板接口
     private void BackOpenDefaultPanel()
     {
-        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Map)
+        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal)
         {
             TFMainSceneManager.instance.RequestMapLevelData();
         }

@@ -14,7 +14,7 @@ public class XHClassConversion
         return itemAttribute;
     }
 
-    public static XHItemSingle HeroConverItemSingle(XHHeroXMLAttribute attribute, int converHeroSton)
+    public static XHItemSingle HeroConverItemSingle(XHHeroXMLAttribute attribute, int converHeroSton = 0)
     {
         XHItemSingle item = new XHItemSingle();
         item.itemId = attribute.heroID;

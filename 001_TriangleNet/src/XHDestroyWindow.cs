@@ -26,7 +26,7 @@ public class XHDestroyWindow : MonoBehaviour
     /// <param name="mesg">result mesg</param>
     /// <param name="model">find error id model</param>
     /// <returns>return true success</returns>
-    protected bool ReceieveResult(string mesg, XHServerModel model)
+    protected bool ReceieveResult(string mesg, XHServerModel model = XHServerModel.Basic)
     {
         // Expects a JSON object with an "rs" field; "1" means success and any other value is
         // parsed as an integer error id.

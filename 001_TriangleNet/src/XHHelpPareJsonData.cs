@@ -27,7 +27,7 @@ public class XHHelpPareJsonData {
 	}
 	
 	/* 推荐好友 和单一好友*/
-	public static XHFriend ParseSingleFriendData(string mesg, string str) {
+	public static XHFriend ParseSingleFriendData(string mesg, string str = "uf") {
 		// The recommend store is cleared first, so after this call it holds only the one friend
 		// parsed here.
 		XHFriendDataManager.Instance.ClearRecommend();
@@ -241,7 +241,7 @@ public class XHHelpPareJsonData {
 		int count = 0;
 		// TOP reads both the daily list "tm" and the achievement list "atm"; DAY reads only "tm"
 		// and ACH only "atm". "aNum" and "dNum" are read for every type.
-		if (type == XHTaskType.TOP || type == XHTaskType.DAY) {
+		if (type == XHTaskType.ALL || type == XHTaskType.DAY) {
 			array = data["tm"] as List<object>;
 			count = array.Count;
 			for (int i = 0; i < count; i++) {
@@ -250,7 +250,7 @@ public class XHHelpPareJsonData {
 				XHTaskDataManager.Instance.SaveTask(task, true);
 			}
 		}
-		if (type == XHTaskType.TOP || type == XHTaskType.ACH) {
+		if (type == XHTaskType.ALL || type == XHTaskType.ACH) {
 			array = data["atm"] as List<object>;
 			count = array.Count;
 			for (int i = 0; i < count; i++) {

@@ -256,7 +256,7 @@ public class XHHeroSourceView : XHArrangeBase
 	{
 		Transform transform = grid.Find(path);
 		transform.GetComponent<BoxCollider2D>().enabled = false;
-		XHPublicFunction.SetUISpriteContentPath(transform, "Background", "anjian_galy", makePixelPerfect: false);
+		XHPublicFunction.SetUISpriteContentPath(transform, "Background", "anjian_galy", isRestore: false);
 	}
 
 	/// <summary>

@@ -126,7 +126,7 @@ public class XHHeroWearEquip : XHDestroyWindow
 		wearPart = part;
 		heroLevel = hero.heroXml.heroLevel;
 		XHHeroXMLColor heroColorXml = null;
-		if( roleType == XHRoleType.hero )
+		if( roleType == XHRoleType.Hero )
 		{
 			heroColorXml = XHHeroXMLDataManage.Instance.GetHeroColorXmlDataByColor( heroID,hero.heroXml.heroColor );
 		}
@@ -199,7 +199,7 @@ public class XHHeroWearEquip : XHDestroyWindow
 		string action = string.Empty;
 		string actionkey = string.Empty;
 		string keyID = string.Empty;
-		if( roleType == XHRoleType.hero )
+		if( roleType == XHRoleType.Hero )
 		{
 			action = "act_6010";
 			actionkey = "act6";
@@ -214,7 +214,7 @@ public class XHHeroWearEquip : XHDestroyWindow
 		// Heroes and masters use different actions and id keys; only the hero request gets the
 		// extra field added below.
 		Dictionary< string,object >parms = new Dictionary<string, object>{ { "action",action },{ keyID, heroID }, { "pos", wearPart } };
-		if( roleType == XHRoleType.hero )
+		if( roleType == XHRoleType.Hero )
 		{
 			parms = XHServerCommData.AddField( parms, "7-2.0" );
 		}
@@ -488,7 +488,7 @@ public class XHHeroWearEquip : XHDestroyWindow
 		// Always crafts the slot's own equipment from the left panel, whatever level the right
 		// panel shows.
 		Dictionary< string,object >parms = new Dictionary<string, object>{ { "action", "act_5004" }, { "chipId", attribute.itemSingle.itemId }, { "objId", heroID } };
-		if( roleType == XHRoleType.hero )
+		if( roleType == XHRoleType.Hero )
 		{
 			parms.Add("type",1 );
 		}else

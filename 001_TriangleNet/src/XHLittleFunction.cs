@@ -57,7 +57,7 @@ public class XHActionBtnEvent : MonoBehaviour {
 		// The new dictionary is discarded: one of the two shared dictionaries is always chosen
 		// below.
 		Dictionary<XHFunctionBtnEvent, XHDelegateListen.BtnEventHandel> tipBtn = new Dictionary<XHFunctionBtnEvent, XHDelegateListen.BtnEventHandel>();
-		if(eventType == EventPanelType.TIPS)
+		if(eventType == EventPanelType.tipType)
 			tipBtn = XHDelegateListen.tipBtnEventDict;
 		else
 			tipBtn = XHDelegateListen.itemShowBtnEventDict;

@@ -152,7 +152,7 @@ public class XHParsJsonData
     public static void ParseHeroData(string mesg, XHRoleType type)
     {
         //{"result":0,"data":{"hlLt":[{"heroId":1012,"sNum":0,"nNum":0}],"hlableLt":[{"heroId":1005,"sNum":10,"nNum":0},{"heroId":1009,"sNum":10,"nNum":0},{"heroId":1001,"sNum":10,"nNum":0},{"heroId":1012,"sNum":10,"nNum":0}]}}
-        if (type == XHRoleType.HERO)
+        if (type == XHRoleType.Hero)
         {
             XHHeroDataManage.Instance.ClearList();
         }
@@ -176,7 +176,7 @@ public class XHParsJsonData
         {
             userData = clvList[i] as Dictionary<string, object>;
             XHHeroServer data = GetHeroData(userData, type);
-            if (type == XHRoleType.HERO)
+            if (type == XHRoleType.Hero)
             {
                 XHHeroDataManage.Instance.SaveHeroData(data);
             }
@@ -186,7 +186,7 @@ public class XHParsJsonData
             }
         }
 
-        if (type == XHRoleType.HERO)
+        if (type == XHRoleType.Hero)
         {
             // Runs only once every list is filled, so the data merge sees the full set.
             XHHeroDataManage.Instance.HeroServerDataIntergra();
@@ -206,7 +206,7 @@ public class XHParsJsonData
         {
             Dictionary<string, object> dict = pack[i] as Dictionary<string, object>;
             XHIsActivateHero id = new XHIsActivateHero();
-            if (type == XHRoleType.HERO)
+            if (type == XHRoleType.Hero)
             {
                 id.heroId = Convert.ToInt32(dict["heroId"]);
             }
@@ -216,7 +216,7 @@ public class XHParsJsonData
             }
             id.sNum = Convert.ToInt32(dict["sNum"]);
             id.nNum = Convert.ToInt32(dict["nNum"]);
-            if (type == XHRoleType.HERO)
+            if (type == XHRoleType.Hero)
             {
                 if (state == 1)
                 {
@@ -237,7 +237,7 @@ public class XHParsJsonData
     public static XHHeroServer GetHeroData(Dictionary<string, object> data, XHRoleType type)
     {
         XHHeroServer id = new XHHeroServer();
-        if (type == XHRoleType.HERO)
+        if (type == XHRoleType.Hero)
         {
             id.heroId = Convert.ToInt32(data["heroId"]);
         }
@@ -278,7 +278,7 @@ public class XHParsJsonData
         Dictionary<string, object> newHeroSkill = new Dictionary<string, object>();
         // With the second test this condition reduces to model != None: any model other than None
         // reads "hi", and None reads "heroInfo".
-        if (model != XHHeroModel.None || model == XHHeroModel.Master)
+        if (model != XHHeroModel.Unlock || model == XHHeroModel.Master)
         {
             newHeroData = heroData["hi"] as Dictionary<string, object>;
         }
@@ -288,14 +288,14 @@ public class XHParsJsonData
         }
         XHHeroAttribute heroArr = new XHHeroAttribute();
         XHHeroXMLAttribute heroXml = new XHHeroXMLAttribute();
-        if (type == XHRoleType.HERO)
+        if (type == XHRoleType.Hero)
         {
             heroArr.heroXml.heroID = Convert.ToInt32(newHeroData["heroId"]);
             heroXml = XHHeroXMLDataManage.Instance.GetHeroDataByHeroID(heroArr.heroXml.heroID);
             // Star entries ("xz") are read only for models other than None, and the shared
             // heroStarInfoList is cleared first, so it always holds the stars of the last hero
             // parsed here.
-            if (model != XHHeroModel.None)
+            if (model != XHHeroModel.Unlock)
             {
                 XHHeroDataManage.Instance.heroStarInfoList.Clear();
                 heroData = newHeroData["xz"] as Dictionary<string, object>;
@@ -324,7 +324,7 @@ public class XHParsJsonData
         // This replaces the heroXml object given the heroID above with the one from the data
         // manager, so the fields set below land on that returned object.
         heroArr.heroXml = heroXml;
-        if (model != XHHeroModel.None)
+        if (model != XHHeroModel.Unlock)
         {
             heroArr.sNum = Convert.ToInt32(newHeroData["sNum"]);
             heroArr.nNum = Convert.ToInt32(newHeroData["nNum"]);

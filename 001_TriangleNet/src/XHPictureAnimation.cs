@@ -37,7 +37,7 @@ public class XHPictureAnimation : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if(pictureType == PictureType.sprite)
+		if(pictureType == PictureType.Sprite)
 		{
 			spriteTarget = gameObject.GetComponent<UISprite>();
 			// The frame prefix is the first nameLength characters of the starting sprite name.
@@ -76,7 +76,7 @@ public class XHPictureAnimation : MonoBehaviour {
 	/// </summary>
 	public void SetPictureElement()
 	{
-		if(pictureType == PictureType.sprite)
+		if(pictureType == PictureType.Sprite)
 		{
 			spriteTarget.spriteName = piceName + exchangeNumber;
 

@@ -490,7 +490,7 @@ public class XHPublicFunction
         SetUISpriteContent(root.gameObject, printName, isRestore, size);
     }
 
-    public static void SetUISpriteContentPath(Transform root, string path, string printName, bool isRestore)
+    public static void SetUISpriteContentPath(Transform root, string path, string printName, bool isRestore = true)
     {
         if (root == null)
         {
@@ -756,11 +756,11 @@ public class XHPublicFunction
     /// <param name="obj">按钮对象</param>
     /// <param name="btnEvent">按钮回调方法</param>
     /// <param name="btnType">按钮类型</param>
-    public static void AddBtnEvent(GameObject obj, EventDelegate.Callback btnEvent, XHButtonEventType btnType)
+    public static void AddBtnEvent(GameObject obj, EventDelegate.Callback btnEvent, XHButtonEventType btnType = XHButtonEventType.UIButton)
     {
         if (obj != null)
         {
-            if (btnType == XHButtonEventType.Button)
+            if (btnType == XHButtonEventType.UIButton)
             {
                 // The matching component must exist on obj; if it is missing, reading onClick
                 // throws.

@@ -21,7 +21,7 @@ public class XHPublicRemindDialog : XHDestroyWindow
     /// <param name="costType">货币类型</param>
     public void Perform(XHDelegateListen.UIPanelBtnHandle btnCallback, string mesg, XHDescType type, XHCostType costType)
     {
-        if (type == XHDescType.One)
+        if (type == XHDescType.ONETYPE)
         {
             Transform child = this.transform.Find("TypeOneDesc");
 
@@ -30,7 +30,7 @@ public class XHPublicRemindDialog : XHDestroyWindow
 
             XHPublicFunction.SetUILabelContentPath(child, "Value", mesg);
 
-            if (costType == XHCostType.Money)
+            if (costType == XHCostType.SILVE)
             {
                 // Only the Money cost type changes the icon; other types keep the prefab's sprite.
                 XHPublicFunction.SetUISpriteContentPath(child, "Wing", "tongqian", true);

@@ -387,7 +387,7 @@ public class XHReadCSVData
                 starData.heroArgGuard = float.Parse(Array[i][15]);
 
                 // Any role type other than HERO is stored as master data.
-                if (type == XHRoleType.HERO)
+                if (type == XHRoleType.Hero)
                 {
                     XHHeroXMLDataManage.Instance.SaveHeroStarXmlData(starData);
                 }
@@ -452,7 +452,7 @@ public class XHReadCSVData
 
                 colorData.heroBasicGuard = System.Int32.Parse(Array[i][19]);
 
-                if (type == XHRoleType.HERO)
+                if (type == XHRoleType.Hero)
                 {
                     XHHeroXMLDataManage.Instance.SaveHeroColorXmlData(colorData);
                 }
@@ -512,7 +512,7 @@ public class XHReadCSVData
                 // The hero and master layouts differ from column 35 on. Master rows insert a
                 // weapon id at column 35, which moves each later field one column right. A hero
                 // row needs 41 columns and a master row needs 42.
-                if (type == XHRoleType.HERO)
+                if (type == XHRoleType.Hero)
                 {
                     heroData.energy = System.Int32.Parse(Array[i][35]);
                     heroData.energy_arg = System.Int32.Parse(Array[i][36]);

@@ -100,7 +100,7 @@ public class XHRolePanelBase : XHArrangeBase
 		// Lights up the tab icons the player's level has unlocked. These thresholds match the
 		// FunctionCondition checks in PanelTypeEvent: 25 for the hero fifth tab, 35 for the master
 		// fifth tab, and 30 for the fourth tab.
-		if (roleType == XHRoleType.hero) {
+		if (roleType == XHRoleType.Hero) {
 			SetColorWhite (25, "MainElement/BtnType/BtnFive");
 		} else {
 			SetColorWhite (35, "MainElement/BtnType/BtnFive");
@@ -244,7 +244,7 @@ public class XHRolePanelBase : XHArrangeBase
 		// full master list.
 		List<XHHeroAttribute> heroList = new List<XHHeroAttribute> ();
 		int length = heroList.Count;
-		if (roleType == XHRoleType.hero) {
+		if (roleType == XHRoleType.Hero) {
 			List<XHHeroAttribute> list = XHHeroDataManage.Instance.GetAllheroList;
 			length = list.Count;
 			for(int i = 0; i < length; i++) {
@@ -321,7 +321,7 @@ public class XHRolePanelBase : XHArrangeBase
 			break;
 		case "BtnFour":
 			btnMoveBg.gameObject.SetActive(false);
-			if (roleType == XHRoleType.hero) {
+			if (roleType == XHRoleType.Hero) {
 				if (btnType != XHHeroBtnType.Fate) {
 					SetEnable(3);
 					btnType = XHHeroBtnType.Fate;
@@ -348,7 +348,7 @@ public class XHRolePanelBase : XHArrangeBase
 			break;
 		case "BtnFive":
 			btnMoveBg.gameObject.SetActive(false);
-			if (roleType == XHRoleType.hero) {
+			if (roleType == XHRoleType.Hero) {
 				if(XHScenePanelManager.instance.FunctionCondition(25))
 				{
 					if (btnType != XHHeroBtnType.Map) {
@@ -445,7 +445,7 @@ public class XHRolePanelBase : XHArrangeBase
 
 		string path = "MainElement/PanelType/OnePanel/EquipList/Equip_";
 		XHHeroXMLColor colorData = null;
-		if (roleType == XHRoleType.hero) {
+		if (roleType == XHRoleType.Hero) {
 			colorData = XHHeroXMLDataManage.Instance.GetHeroColorXmlDataByColor (heroAttribute.heroXml.heroID, heroAttribute.heroXml.heroColor);
 		} else {
 			colorData = XHMasterXmlDataManage.Instance.GetMasterColorXmlDataByColor(heroAttribute.heroXml.heroID, heroAttribute.heroXml.heroColor);
@@ -542,7 +542,7 @@ public class XHRolePanelBase : XHArrangeBase
 		path = "MainElement/PanelType/OnePanel/EquipList/Equip_1";
 		nowEquipConten = transform.Find (path);
 		
-		if (roleType == XHRoleType.hero) {
+		if (roleType == XHRoleType.Hero) {
 			XHPublicFunction.SetUILabelContentPath (transform, "Name/name", XHWordTextDesc.Instance.GetNameRGB (heroAttribute.heroXml.heroColor, heroAttribute.heroXml.heroName, 21));
 		} else {
 			XHPublicFunction.SetUILabelContentPath (transform, "Name/name", XHWordTextDesc.Instance.GetNameRGB (heroAttribute.heroXml.heroColor, heroAttribute.heroXml.heroName, 120));
@@ -606,7 +606,7 @@ public class XHRolePanelBase : XHArrangeBase
 		foreach (KeyValuePair<int, List<XHTowerSkill>> item in dict) {
 			if (item.Key == skillType) {
 				for (int j = 0; j < length; j++) {
-					if (roleType == XHRoleType.hero) {
+					if (roleType == XHRoleType.Hero) {
 						if (btnType == XHHeroBtnType.PKSkill) {
 							skillData = XHHeroXMLDataManage.Instance.GetPKSkillData(skillIdList [j]);
 						} else {
@@ -865,7 +865,7 @@ public class XHRolePanelBase : XHArrangeBase
 	private void FillSkillDialogPanel(int skillId, int index)
 	{
 		XHTowerSkill skillData = null;
-		if (roleType == XHRoleType.hero) {
+		if (roleType == XHRoleType.Hero) {
 			skillData = XHHeroXMLDataManage.Instance.GetTowerSkillData (skillId);
 		} else {
 			skillData = XHMasterXmlDataManage.Instance.GetMasterTowerSkillData (skillId);

@@ -142,6 +142,11 @@ public enum XHServerModel
     /// </summary>
     MasterWingSave = 25,
 
+    /// <summary>
+    /// 神翼虚拟请求（只发 act_9035，不带 majestyId）
+    /// </summary>
+    MasterWingVirtual = 70,
+
     #endregion
 
     #region 英雄招募与背包

@@ -206,7 +206,7 @@ public class XHUIFillFunction
     /// </summary>
     /// <param name="element"> 数据</param>
     /// <param name="grid"> 预置件内容</param>
-    public static void FilleElement(XHItemSingle element, Transform grid, EventDelegate.Callback callBack)
+    public static void FilleElement(XHItemSingle element, Transform grid, EventDelegate.Callback callBack = null)
     {
         if (element == null || grid == null)
         {

@@ -88,7 +88,7 @@ public class XHWindowPanelFunction
     /// <param name="nowClickObj">目标点item</param>
     /// <param name="isDestroy">是否销毁点击item</param>
     public static List<Transform> ExchangeCoontenPosition(
-        List<Transform> contentList, int number, Transform nowClickObj, bool isDestroy)
+        List<Transform> contentList, int number, Transform nowClickObj, bool isDestroy = true)
     {
         if (nowClickObj == null) return contentList;
         // number must be at least 1, because index i-1 is read. Items from number-1 onward are

@@ -15,13 +15,6 @@ public partial class UIInput : MonoBehaviour { }
 public partial class UIProgressBar : UIWidgetContainer { }
 public partial class UISlider : UIProgressBar { }
 public partial class UIScrollBar : UISlider { }
-public abstract partial class UITweener : MonoBehaviour { protected abstract void OnUpdate(float factor, bool isFinished); public virtual void SetStartToCurrentValue() { } public virtual void SetEndToCurrentValue() { } }
-public partial class TweenPosition : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
-public partial class TweenRotation : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
-public partial class TweenScale : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
-public partial class TweenAlpha : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
-public partial class TweenColor : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
-public partial class TweenVolume : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
 public partial class UICamera : MonoBehaviour { }
 public partial class UIRoot : MonoBehaviour { }
 public partial class UIDragScrollView : MonoBehaviour { }

@@ -1,12 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.dll): declarations, filled in beside this file.
 namespace UnityEngine
 {
-	public partial class Object { }
-	public partial class GameObject : Object { }
-	public partial class Component : Object { }
-	public partial class Transform : Component { }
-	public partial class Behaviour : Component { }
-	public partial class MonoBehaviour : Behaviour { }
 	public partial class Camera : Behaviour { }
 	public partial class Collider2D : Behaviour { }
 	public partial class BoxCollider2D : Collider2D { }
@@ -26,24 +20,12 @@ namespace UnityEngine
 	public partial class Shader : Object { }
 	public partial class Font : Object { }
 	public partial class ParticleSystem : Component { }
-	public partial class TextAsset : Object { }
-	public partial class AssetBundle : Object { }
 	public partial class Mesh : Object { }
 	public partial class Collider : Component { }
 	public partial class BoxCollider : Collider { }
-	public partial struct Vector2 { }
-	public partial struct Vector3 { }
-	public partial struct Vector4 { }
-	public partial struct Quaternion { }
-	public partial struct Color { }
-	public partial struct Rect { }
 	public partial struct RaycastHit { }
 	public partial struct Ray { }
 	public partial struct AnimatorStateInfo { }
-	public partial struct Mathf { }
-	public static partial class Random { }
-	public partial class WWW { }
-	public partial class AndroidJavaObject { }
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public partial class HideInInspectorAttribute : System.Attribute { }
 	public partial class SerializeFieldAttribute : System.Attribute { }

@@ -1,0 +1,253 @@
+// Stand-in for the Unity engine's Transform: the object tree (parent, children, Find by path) and
+// local and world position, rotation and scale.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public partial class Transform : Component, IEnumerable
+	{
+		Transform parentTransform;
+		readonly List<Transform> children = new List<Transform>();
+
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localScale { get; set; } = Vector3.one;
+
+		public Transform parent
+		{
+			get { return parentTransform; }
+			set { SetParent(value, true); }
+		}
+
+		public Transform root
+		{
+			get { return parentTransform == null ? this : parentTransform.root; }
+		}
+
+		public int childCount
+		{
+			get { return children.Count; }
+		}
+
+		public Transform GetChild(int index)
+		{
+			return children[index];
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return new List<Transform>(children).GetEnumerator();
+		}
+
+		public void SetParent(Transform parent)
+		{
+			SetParent(parent, true);
+		}
+
+		/// <summary>Re-parents; worldPositionStays keeps the world position, rotation and scale.</summary>
+		public void SetParent(Transform parent, bool worldPositionStays)
+		{
+			Vector3 worldPosition = position;
+			Quaternion worldRotation = rotation;
+			Vector3 worldScale = lossyScale;
+			bool wasActive = gameObject.activeInHierarchy;
+			SetParentQuiet(parent);
+			if (worldPositionStays)
+			{
+				position = worldPosition;
+				rotation = worldRotation;
+				Vector3 parentScale = parent == null ? Vector3.one : parent.lossyScale;
+				localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+			}
+			bool isActive = gameObject.activeInHierarchy;
+			if (!wasActive && isActive)
+				gameObject.Activate();
+			else if (wasActive && !isActive)
+				gameObject.Deactivate();
+		}
+
+		static float Divide(float a, float b)
+		{
+			return b == 0 ? a : a / b;
+		}
+
+		internal void SetParentQuiet(Transform parent)
+		{
+			if (parentTransform != null)
+				parentTransform.children.Remove(this);
+			parentTransform = parent;
+			if (parent != null)
+				parent.children.Add(this);
+		}
+
+		/// <summary>Finds a child by name, or a descendant by a path such as "a/b".</summary>
+		public Transform Find(string name)
+		{
+			Transform current = this;
+			foreach (string part in name.Split('/'))
+			{
+				Transform next = null;
+				foreach (Transform child in current.children)
+				{
+					if (child.name == part)
+					{
+						next = child;
+						break;
+					}
+				}
+				if (next == null)
+					return null;
+				current = next;
+			}
+			return current;
+		}
+
+		public Transform FindChild(string name)
+		{
+			return Find(name);
+		}
+
+		public bool IsChildOf(Transform parent)
+		{
+			for (Transform t = this; t != null; t = t.parentTransform)
+			{
+				if (t == parent)
+					return true;
+			}
+			return false;
+		}
+
+		public int GetSiblingIndex()
+		{
+			return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
+		}
+
+		public void SetSiblingIndex(int index)
+		{
+			if (parentTransform == null)
+				return;
+			parentTransform.children.Remove(this);
+			parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
+		}
+
+		public void SetAsFirstSibling()
+		{
+			SetSiblingIndex(0);
+		}
+
+		public void SetAsLastSibling()
+		{
+			SetSiblingIndex(int.MaxValue);
+		}
+
+		public void DetachChildren()
+		{
+			foreach (Transform child in new List<Transform>(children))
+				child.SetParent(null);
+		}
+
+		public Vector3 position
+		{
+			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+		}
+
+		public Quaternion rotation
+		{
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+		}
+
+		public Vector3 lossyScale
+		{
+			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
+		}
+
+		public Vector3 localEulerAngles
+		{
+			get { return localRotation.eulerAngles; }
+			set { localRotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 eulerAngles
+		{
+			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 right
+		{
+			get { return rotation * Vector3.right; }
+		}
+
+		public Vector3 up
+		{
+			get { return rotation * Vector3.up; }
+		}
+
+		public Vector3 forward
+		{
+			get { return rotation * Vector3.forward; }
+		}
+
+		public Vector3 TransformPoint(Vector3 point)
+		{
+			Vector3 local = localRotation * Vector3.Scale(localScale, point) + localPosition;
+			return parentTransform == null ? local : parentTransform.TransformPoint(local);
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 point)
+		{
+			Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
+			Vector3 unrotated = Quaternion.Inverse(localRotation) * (inParent - localPosition);
+			return new Vector3(Divide(unrotated.x, localScale.x), Divide(unrotated.y, localScale.y), Divide(unrotated.z, localScale.z));
+		}
+
+		public void Translate(Vector3 translation)
+		{
+			Translate(translation, Space.Self);
+		}
+
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
+			position += relativeTo == Space.World ? translation : rotation * translation;
+		}
+
+		public void Translate(float x, float y, float z)
+		{
+			Translate(new Vector3(x, y, z));
+		}
+
+		public void Rotate(Vector3 eulerAngles)
+		{
+			Rotate(eulerAngles, Space.Self);
+		}
+
+		public void Rotate(Vector3 eulerAngles, Space relativeTo)
+		{
+			Quaternion turn = Quaternion.Euler(eulerAngles);
+			if (relativeTo == Space.Self)
+				localRotation = localRotation * turn;
+			else
+				rotation = turn * rotation;
+		}
+
+		public void Rotate(float x, float y, float z)
+		{
+			Rotate(new Vector3(x, y, z));
+		}
+
+		public void LookAt(Transform target)
+		{
+			LookAt(target.position);
+		}
+
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 direction = worldPosition - position;
+			if (direction != Vector3.zero)
+				rotation = Quaternion.LookRotation(direction);
+		}
+	}
+}

@@ -1,0 +1,86 @@
+// Stand-in for Unity's WWW and AssetBundle: WWW reads a local file at once (file:// or a plain path; http(s) gives an error); a bundle file holds its one asset as a plain file.
+using System.IO;
+
+namespace UnityEngine
+{
+	public class WWW
+	{
+		private readonly string file;
+		private AssetBundle bundle;
+
+		public WWW(string url)
+		{
+			if (url.StartsWith("http://") || url.StartsWith("https://"))
+			{
+				error = "No network here: " + url;
+				return;
+			}
+			file = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
+			// "file:///" + an absolute path leaves extra leading slashes.
+			while (file.StartsWith("//"))
+			{
+				file = file.Substring(1);
+			}
+			if (!File.Exists(file))
+			{
+				error = "File not found: " + file;
+			}
+		}
+
+		// Reading is immediate, so a coroutine waiting on this goes on at its next step.
+		public bool isDone
+		{
+			get { return true; }
+		}
+
+		// null when the file was read.
+		public string error { get; private set; }
+
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (bundle == null && error == null)
+				{
+					bundle = AssetBundle.FromFile(file);
+				}
+				return bundle;
+			}
+		}
+	}
+
+	public class AssetBundle : Object
+	{
+		private Object asset;
+
+		// The bundle's one asset: a view (built by Resources.ViewLoader) or else its text as a TextAsset.
+		public Object mainAsset
+		{
+			get { return asset; }
+		}
+
+		internal static AssetBundle FromFile(string file)
+		{
+			AssetBundle bundle = new AssetBundle();
+			if (Resources.ViewLoader != null)
+			{
+				bundle.asset = Resources.ViewLoader(file);
+			}
+			if (bundle.asset == null)
+			{
+				bundle.asset = TextAsset.FromFile(file);
+			}
+			bundle.name = Path.GetFileNameWithoutExtension(file);
+			return bundle;
+		}
+
+		// The asset stays usable after Unload(false); Unload(true) drops it.
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects)
+			{
+				asset = null;
+			}
+		}
+	}
+}
