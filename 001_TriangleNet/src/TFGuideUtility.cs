@@ -9,7 +9,7 @@ public class GuideButton
     public string btnPath;
     public VoidCallback clickCallback;
 
-    public GuideButton(string btnPath, VoidCallback clickCallback)
+    public GuideButton(string btnPath, VoidCallback clickCallback = null)
     {
         this.btnPath = btnPath;
         this.clickCallback = clickCallback;
@@ -23,7 +23,7 @@ public class DialogData : GuideDialogData
 {
     public VoidCallback clickCallback;
 
-    public DialogData(GuideDialogData guideDialogData, VoidCallback clickCallback)
+    public DialogData(GuideDialogData guideDialogData, VoidCallback clickCallback = null)
     {
         waveId = guideDialogData.waveId;
         iconId = guideDialogData.iconId;

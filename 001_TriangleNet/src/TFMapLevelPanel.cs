@@ -11,6 +11,13 @@ public class TFMapLevelPanel : MonoBehaviour
         public string hardText;
     }
 
+    //combatType 的取值: 1 普通, 2 精英
+    public enum TFTCBattleType
+    {
+        Normal = 1,
+        Elite = 2,
+    }
+
     public static int maxLevelWave;
     public static int curLevelWave;
     public static int curMapId;

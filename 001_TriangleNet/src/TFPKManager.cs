@@ -605,6 +605,16 @@ public class TFPKManager : MonoBehaviour
 		return slider;
 	}
 
+	//InstantiateBloodLabel2 的 type: 1 暴击, 2 闪避
+	public static class BloodLabel
+	{
+		public static class TextType
+		{
+			public const int Crit = 1;
+			public const int Miss = 2;
+		}
+	}
+
 	public void InstantiateBloodLabel1(Vector3 targetPos,string value)
 	{
 		GameObject go = TFGlobal.InstantiateUIObject(pfbHpLabel1);

@@ -187,7 +187,7 @@ public class XHPostView : XHScrollBarEvent
 
     void CreateRewardPanel()
     {
-        Transform rewardPanel = XHPublicFunction.CreateObjReture(XHFixedConstFunction.Insatnce.uiParentTarget, rewardPrefab, Vector3.zero, "XHPostRewardPanel");
+        Transform rewardPanel = XHPublicFunction.CreateObjReture(XHFixedConstFunction.Insatnce.uiParentTarget, rewardPrefab, Vector3.zero, "XHPostRewardPanel").transform;
         // Takes the mail seq from the clicked row's name. int.Parse throws if the part after
         // "item_" is not a number.
         mailId = int.Parse(nowClickItem.name.Substring(5, nowClickItem.name.Length - 5));

@@ -350,7 +350,7 @@ public class XHUIFillFunction
 	/// Each reward gets a new slot; rewards with no matching data leave their slot created but
 	/// unfilled.
 	/// </summary>
-	public static void FillHasReward(List<XHItemSingle> rewardList, Vector3 rewardPos, int interval, Transform parent, GameObject prefab, Vector3 localScale, EventDelegate.Callback callback, bool isoffset = true)
+	public static void FillHasReward(List<XHItemSingle> rewardList, Vector3 rewardPos, int interval, Transform parent, GameObject prefab, Vector3 localScale, EventDelegate.Callback callback = null, bool isoffset = true)
 	{	
 		List<Transform> transs = new List<Transform>();
 		int length = rewardList.Count;

@@ -13,6 +13,7 @@ namespace UnityEngine
 		readonly Transform ownTransform;
 		bool selfActive = true;
 		internal bool keepOnLoad;
+		internal bool isAsset;
 
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
@@ -32,7 +33,7 @@ namespace UnityEngine
 				AddComponent(type);
 		}
 
-		internal GameObject(string name, bool register)
+		internal GameObject(string name, bool quiet)
 		{
 			this.name = name;
 			ownTransform = new Transform();
@@ -41,11 +42,11 @@ namespace UnityEngine
 			all.Add(this);
 		}
 
-		/// <summary>Every live object, roots and children, in creation order.</summary>
+		/// <summary>Every live object of the scene, roots and children, in creation order.</summary>
 		internal static List<GameObject> All()
 		{
 			all.RemoveAll(go => go.destroyed);
-			return new List<GameObject>(all);
+			return all.FindAll(go => !go.isAsset);
 		}
 
 		public Transform transform

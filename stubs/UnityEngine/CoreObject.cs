@@ -113,6 +113,18 @@ namespace UnityEngine
 			return FindObjectOfType(typeof(T)) as T;
 		}
 
+		/// <summary>The active objects of the scene of that type.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			var found = new List<T>();
+			foreach (GameObject go in GameObject.All())
+			{
+				if (go.activeInHierarchy)
+					found.AddRange(go.GetComponents<T>());
+			}
+			return found.ToArray();
+		}
+
 		public static Object Instantiate(Object original)
 		{
 			return Cloner.Clone(original);

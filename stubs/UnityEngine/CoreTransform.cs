@@ -176,9 +176,11 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
+		/// <summary>Setting it turns the object so that its x axis points along the value, about z in 2D.</summary>
 		public Vector3 right
 		{
 			get { return rotation * Vector3.right; }
+			set { rotation = Quaternion.Euler(0, 0, (float)(System.Math.Atan2(value.y, value.x) * 180 / System.Math.PI)); }
 		}
 
 		public Vector3 up
@@ -231,6 +233,11 @@ namespace UnityEngine
 				localRotation = localRotation * turn;
 			else
 				rotation = turn * rotation;
+		}
+
+		public void Rotate(Vector3 axis, float angle)
+		{
+			localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 		}
 
 		public void Rotate(float x, float y, float z)

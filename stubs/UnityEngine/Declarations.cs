@@ -23,9 +23,6 @@ namespace UnityEngine
 	public partial class Mesh : Object { }
 	public partial class Collider : Component { }
 	public partial class BoxCollider : Collider { }
-	public partial struct RaycastHit { }
-	public partial struct Ray { }
-	public partial struct AnimatorStateInfo { }
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public partial class HideInInspectorAttribute : System.Attribute { }
 	public partial class SerializeFieldAttribute : System.Attribute { }

@@ -8,8 +8,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		// Builds a GameObject from a view file (given its full path); returns null when the file is not a view.
-		// Set by the view loader; until then views load as nothing.
-		internal static Func<string, Object> ViewLoader;
+		internal static Func<string, Object> ViewLoader = View.LoadAsset;
 
 		private static readonly string[] textExtensions = { ".txt", ".csv", ".json", ".bytes", "" };
 

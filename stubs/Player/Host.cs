@@ -1,0 +1,165 @@
+// Stand-in for the Unity player's part: loads the start scene, runs frames, and carries out a
+// player's typed commands (click, input, wait, screen, quit) as the player's hand and eyes.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+	public class Host
+	{
+		/// <summary>The loading overlay that the game shows while a request waits for its reply.</summary>
+		const string RequestBox = "UILogding/Camera/HelpPanel/Box";
+
+		public bool quit;
+
+		/// <summary>Points the game's login server setting at the server stand-in and loads the start scene.</summary>
+		public Host(string serverIp, int serverPort)
+		{
+			PlayerPrefs.SetString("LoginServerIp", serverIp);
+			PlayerPrefs.SetInt("LoginServerPort", serverPort);
+			View.startScene = Path.Combine(Application.dataPath, "Start.view");
+			View.LoadScene(View.startScene);
+			Settle();
+		}
+
+		/// <summary>Carries out one command line and returns what it prints.</summary>
+		public string Do(string line)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, 3);
+			string path = words.Length > 1 ? words[1] : "";
+			switch (words[0])
+			{
+				case "click":
+					return Click(path);
+				case "input":
+					GameObject field = GameObject.Find(path);
+					if (field == null)
+						return "no active object " + path + "\n";
+					field.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";
+					Settle();
+					return "";
+				case "wait":
+					Wait(float.Parse(path, CultureInfo.InvariantCulture));
+					return "";
+				case "screen":
+					return Screen(path);
+				case "quit":
+				case "":
+					quit = words[0] == "quit";
+					return "";
+				default:
+					return "unknown command " + words[0] + "\n";
+			}
+		}
+
+		/// <summary>
+		/// Presses and releases the pointer on the object: the engine's Input sees the press over it,
+		/// and the object gets NGUI's OnPress and OnClick, as UICamera sends them.
+		/// </summary>
+		string Click(string path)
+		{
+			GameObject target = GameObject.Find(path);
+			if (target == null)
+				return "no active object " + path + "\n";
+			Camera camera = Camera.main;
+			if (camera != null)
+				Input.SetMousePosition(camera.WorldToScreenPoint(target.transform.position));
+			UICamera.isOverUI = UnderUIRoot(target.transform);
+			Input.SetMouseButton(0, true);
+			PlayerLoop.RunFrame();
+			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			Input.SetMouseButton(0, false);
+			PlayerLoop.RunFrame();
+			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			UICamera.isOverUI = false;
+			Settle();
+			return "";
+		}
+
+		static bool UnderUIRoot(Transform t)
+		{
+			for (; t != null; t = t.parent)
+			{
+				if (t.GetComponent<UIRoot>() != null)
+					return true;
+			}
+			return false;
+		}
+
+		public void Wait(float seconds)
+		{
+			for (float t = 0; t < seconds; t += PlayerLoop.FrameSeconds)
+				Frame();
+		}
+
+		/// <summary>Runs frames until no request has been waiting for a while, as a person waits for the spinner.</summary>
+		public void Settle()
+		{
+			int quiet = 0;
+			for (int i = 0; i < 3000 && quiet < 15; i++)
+			{
+				Frame();
+				quiet = GameObject.Find(RequestBox) == null ? quiet + 1 : 0;
+			}
+		}
+
+		void Frame()
+		{
+			PlayerLoop.RunFrame();
+			Thread.Sleep(1);
+			if (Application.isQuitRequested)
+				quit = true;
+		}
+
+		/// <summary>The active objects under the path (or the whole scene), one a line, with what they show.</summary>
+		public string Screen(string path)
+		{
+			var text = new StringBuilder();
+			if (path.Length > 0)
+			{
+				GameObject go = GameObject.Find(path);
+				if (go == null)
+					return "no active object " + path + "\n";
+				Print(go.transform, 0, text);
+				return text.ToString();
+			}
+			foreach (Transform t in Object.FindObjectsOfType<Transform>())
+			{
+				if (t.parent == null)
+					Print(t, 0, text);
+			}
+			return text.ToString();
+		}
+
+		static void Print(Transform t, int depth, StringBuilder text)
+		{
+			GameObject go = t.gameObject;
+			if (!go.activeSelf || go.hideFlags == HideFlags.HideInHierarchy)
+				return;
+			text.Append(' ', depth * 2).Append(go.name);
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null)
+				text.Append(" \"").Append(label.text).Append('"');
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null)
+				text.Append(" [").Append(sprite.spriteName).Append(']');
+			UIToggle toggle = go.GetComponent<UIToggle>();
+			if (toggle != null)
+				text.Append(toggle.value ? " (on)" : " (off)");
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider != null)
+				text.Append(" =").Append(slider.value.ToString(CultureInfo.InvariantCulture));
+			UIInput input = go.GetComponent<UIInput>();
+			if (input != null)
+				text.Append(" input \"").Append(input.value).Append('"');
+			text.Append('\n');
+			foreach (Transform child in t)
+				Print(child, depth + 1, text);
+		}
+	}
+}

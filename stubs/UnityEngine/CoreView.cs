@@ -1,0 +1,175 @@
+// Stand-in for the Unity engine's prefabs and scenes: builds a GameObject tree from a plain view file.
+//
+// A view file holds one object a line, children indented one tab deeper than their parent. An
+// object line is its name, then "inactive" if it starts switched off. A line starting with "+" adds
+// a component: "+ TypeName field=value field="text with spaces"". A value is a number, true/false,
+// an enum member's name, "x,y" or "x,y,z" for a vector, or "@path/from/root" for an object of the
+// view (the component of the field's type on that object); "@a;@b" fills an array or list.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+
+namespace UnityEngine
+{
+	public static class View
+	{
+		/// <summary>The start scene's view file, which Application.LoadLevel loads again.</summary>
+		public static string startScene;
+
+		static readonly Regex setting = new Regex("(\\w+)=(\"[^\"]*\"|\\S+)");
+
+		/// <summary>Builds the view as an asset: outside the scene, its scripts not woken.</summary>
+		internal static Object LoadAsset(string file)
+		{
+			return Build(file, true);
+		}
+
+		/// <summary>Builds the view into the scene and wakes its scripts, as a scene loads.</summary>
+		public static GameObject LoadScene(string file)
+		{
+			GameObject root = Build(file, false);
+			root.Activate();
+			return root;
+		}
+
+		static GameObject Build(string file, bool asset)
+		{
+			var lines = File.ReadAllLines(file);
+			var parents = new List<GameObject>();
+			var pending = new List<(Component component, MemberInfo member, string value)>();
+			GameObject root = null;
+			foreach (string raw in lines)
+			{
+				if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("#"))
+					continue;
+				int depth = raw.Length - raw.TrimStart('\t').Length;
+				string line = raw.Trim();
+				if (line.StartsWith("+"))
+				{
+					AddComponent(parents[depth - 1], line.Substring(1).Trim(), pending);
+					continue;
+				}
+				string[] parts = line.Split(' ');
+				var go = new GameObject(parts[0], false);
+				go.isAsset = asset;
+				go.SetActiveQuiet(Array.IndexOf(parts, "inactive") < 0);
+				if (depth > 0)
+					go.transform.SetParentQuiet(parents[depth - 1].transform);
+				else
+					root = go;
+				parents.RemoveRange(depth, parents.Count - depth);
+				parents.Add(go);
+			}
+			foreach (var p in pending)
+				Set(p.component, p.member, Reference(root, p.value, MemberType(p.member)));
+			return root;
+		}
+
+		static void AddComponent(GameObject go, string line, List<(Component, MemberInfo, string)> pending)
+		{
+			int space = line.IndexOf(' ');
+			string typeName = space < 0 ? line : line.Substring(0, space);
+			Type type = FindType(typeName);
+			if (type == null)
+				throw new InvalidDataException("View names an unknown component " + typeName);
+			Component c = typeName == "Transform" ? go.transform : go.AddComponentQuiet(type);
+			if (space < 0)
+				return;
+			foreach (Match m in setting.Matches(line.Substring(space)))
+			{
+				string name = m.Groups[1].Value, value = m.Groups[2].Value.Trim('"');
+				MemberInfo member = FindMember(type, name);
+				if (member == null)
+					throw new InvalidDataException("View sets an unknown member " + typeName + "." + name);
+				if (value.StartsWith("@"))
+					pending.Add((c, member, value));
+				else
+					Set(c, member, Parse(value, MemberType(member)));
+			}
+		}
+
+		static Type FindType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+				if (t != null && typeof(Component).IsAssignableFrom(t))
+					return t;
+			}
+			return null;
+		}
+
+		static MemberInfo FindMember(Type type, string name)
+		{
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				MemberInfo m = (MemberInfo)t.GetField(name, flags | BindingFlags.DeclaredOnly) ?? t.GetProperty(name, flags | BindingFlags.DeclaredOnly);
+				if (m != null)
+					return m;
+			}
+			return null;
+		}
+
+		static Type MemberType(MemberInfo member)
+		{
+			return member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
+		}
+
+		static void Set(Component c, MemberInfo member, object value)
+		{
+			if (member is FieldInfo)
+				((FieldInfo)member).SetValue(c, value);
+			else
+				((PropertyInfo)member).SetValue(c, value);
+		}
+
+		static object Parse(string value, Type type)
+		{
+			if (type == typeof(string))
+				return value;
+			if (type.IsEnum)
+				return Enum.Parse(type, value);
+			float[] n = Array.ConvertAll(value.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
+			if (type == typeof(Vector2))
+				return new Vector2(n[0], n[1]);
+			if (type == typeof(Vector3))
+				return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
+			if (type == typeof(Color))
+				return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
+			return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		}
+
+		static object Reference(GameObject root, string value, Type type)
+		{
+			string[] paths = value.Split(';');
+			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
+			if (element == null)
+				return Find(root, paths[0], type);
+			IList list = type.IsArray ? (IList)Array.CreateInstance(element, paths.Length) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < paths.Length; i++)
+			{
+				if (type.IsArray)
+					list[i] = Find(root, paths[i], element);
+				else
+					list.Add(Find(root, paths[i], element));
+			}
+			return list;
+		}
+
+		static object Find(GameObject root, string path, Type type)
+		{
+			path = path.TrimStart('@');
+			Transform t = path.Length == 0 ? root.transform : root.transform.Find(path);
+			if (t == null)
+				throw new InvalidDataException("View refers to a missing object " + path);
+			if (type == typeof(GameObject))
+				return t.gameObject;
+			return t.GetComponent(type);
+		}
+	}
+}
