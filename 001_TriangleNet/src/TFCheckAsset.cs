@@ -1,7 +1,8 @@
 /// <summary>
-/// Start-up asset update check. TFGameManager sets CheckCompleteCallBack and calls
-/// CheckAssetUpdate(); the welcome state is entered once the callback runs.
-/// For now the check reports completion at once.
+/// Start-up asset check. TFGameManager sets CheckCompleteCallBack and calls CheckAssetUpdate();
+/// the check loads the common UI data (TFGlobalLoad.InitUIData) from the shipped or downloaded
+/// bundles and reports completion once, when that data is ready, so the welcome state is entered
+/// a single time.
 /// </summary>
 public class TFCheckAsset
 {
@@ -22,6 +23,14 @@ public class TFCheckAsset
 
 	public void CheckAssetUpdate()
 	{
+		TFGlobalLoad.InitUIDataCompleteCallback = OnUIDataComplete;
+		TFGlobalLoad.InitUIData();
+	}
+
+	// InitUIData may report completion twice; only the first report is passed on.
+	private void OnUIDataComplete()
+	{
+		TFGlobalLoad.InitUIDataCompleteCallback = null;
 		if (null != CheckCompleteCallBack)
 		{
 			CheckCompleteCallBack();

@@ -64,9 +64,9 @@ public class ValteTra : MonoBehaviour
     // 设置客户端连接引擎的IP
 	public static void SetLoginServerIp()
 	{
-        
-        ip = "203.0.113.10";
-        port = 9001;
+        // The settings LoginServerIp and LoginServerPort point the client at another login server.
+        ip = PlayerPrefs.GetString("LoginServerIp", "203.0.113.10");
+        port = PlayerPrefs.GetInt("LoginServerPort", 9001);
 	}
 
     public static void SetServerIp(string m_ip, int m_port)

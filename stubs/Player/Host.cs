@@ -69,16 +69,25 @@ namespace Player
 			if (camera != null)
 				Input.SetMousePosition(camera.WorldToScreenPoint(target.transform.position));
 			UICamera.isOverUI = UnderUIRoot(target.transform);
+			UICamera.hoveredObject = target;
 			Input.SetMouseButton(0, true);
 			PlayerLoop.RunFrame();
-			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			Press(target, true);
 			Input.SetMouseButton(0, false);
 			PlayerLoop.RunFrame();
-			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			Press(target, false);
 			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			UICamera.isOverUI = false;
+			UICamera.hoveredObject = null;
 			Settle();
 			return "";
+		}
+
+		static void Press(GameObject target, bool pressed)
+		{
+			if (UICamera.onPress != null)
+				UICamera.onPress(target, pressed);
+			target.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static bool UnderUIRoot(Transform t)
@@ -128,7 +137,7 @@ namespace Player
 				Print(go.transform, 0, text);
 				return text.ToString();
 			}
-			foreach (Transform t in Object.FindObjectsOfType<Transform>())
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
 				if (t.parent == null)
 					Print(t, 0, text);

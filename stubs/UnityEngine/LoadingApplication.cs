@@ -21,9 +21,6 @@ namespace UnityEngine
 		// Set by Quit; the host ends the program when it sees it.
 		public static bool isQuitRequested;
 
-		// Raised by LoadLevel with the level index; the host rebuilds the start scene.
-		public static event Action<int> onLoadLevel;
-
 		public static RuntimePlatform platform
 		{
 			get { return RuntimePlatform.Android; }
@@ -87,10 +84,8 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			loadedLevel = index;
-			if (onLoadLevel != null)
-			{
-				onLoadLevel(index);
-			}
+			GameObject.DestroyScene();
+			View.LoadScene(View.startScene);
 		}
 
 		// One handler at a time, as in Unity 4; null removes it.

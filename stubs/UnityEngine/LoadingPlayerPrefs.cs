@@ -14,7 +14,7 @@ namespace UnityEngine
 			get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); }
 		}
 
-		public static int GetInt(string key)
+		public static int GetInt(string key, int defaultValue = 0)
 		{
 			string value;
 			int result;
@@ -22,17 +22,17 @@ namespace UnityEngine
 			{
 				return result;
 			}
-			return 0;
+			return defaultValue;
 		}
 
-		public static string GetString(string key)
+		public static string GetString(string key, string defaultValue = "")
 		{
 			string value;
 			if (Read().TryGetValue("s:" + key, out value))
 			{
 				return value;
 			}
-			return string.Empty;
+			return defaultValue;
 		}
 
 		public static void SetInt(string key, int value)

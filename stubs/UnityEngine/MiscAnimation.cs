@@ -97,41 +97,19 @@ namespace UnityEngine
 			this.outTangent = outTangent;
 		}
 
-		public float time { get; set; }
-		public float value { get; set; }
-		public float inTangent { get; set; }
-		public float outTangent { get; set; }
+		public float time { get; }
+		public float value { get; }
+		public float inTangent { get; }
+		public float outTangent { get; }
 	}
 
 	public class AnimationCurve
 	{
+		readonly Keyframe[] keys;
+
 		public AnimationCurve(params Keyframe[] keys)
 		{
-			this.keys = keys ?? new Keyframe[0];
-		}
-
-		public Keyframe[] keys { get; set; }
-
-		/// <summary>The curve's value at time: a cubic Hermite between the two keys around it.</summary>
-		public float Evaluate(float time)
-		{
-			if (keys.Length == 0)
-				return 0f;
-			if (time <= keys[0].time)
-				return keys[0].value;
-			for (int i = 1; i < keys.Length; i++)
-			{
-				Keyframe a = keys[i - 1], b = keys[i];
-				if (time > b.time)
-					continue;
-				float dt = b.time - a.time;
-				if (dt <= 0f)
-					return b.value;
-				float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
-				return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent
-					+ (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * dt * b.inTangent;
-			}
-			return keys[keys.Length - 1].value;
+			this.keys = keys;
 		}
 	}
 }

@@ -1,11 +1,6 @@
 // Stand-in for the Unity engine's colliders, Rigidbody2D, Ray, RaycastHit and Physics.Raycast: colliders keep their shape; a ray finds the box collider under its start point.
 namespace UnityEngine
 {
-	public partial class Collider
-	{
-		public bool enabled { get; set; } = true;
-	}
-
 	public partial class BoxCollider
 	{
 		public Vector3 size { get; set; } = Vector3.one;
@@ -61,7 +56,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		/// <summary>
-		/// A ray along z (as ScreenPointToRay makes them) hits the nearest enabled box collider of an
+		/// A ray along z (as ScreenPointToRay makes them) hits the nearest box collider of an
 		/// active object whose box, in world units, lies around the ray's start in x and y and ahead in z.
 		/// </summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
@@ -74,8 +69,6 @@ namespace UnityEngine
 					continue;
 				foreach (BoxCollider box in go.GetComponents<BoxCollider>())
 				{
-					if (!box.enabled)
-						continue;
 					Vector3 c = box.transform.TransformPoint(box.center);
 					Vector3 scale = box.transform.lossyScale;
 					float ex = Mathf.Abs(box.size.x * scale.x) * 0.5f;

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		Material ownMaterial;
 
-		public bool enabled { get; set; } = true;
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingOrder { get; set; }
 
