@@ -239,7 +239,7 @@ public class XHHelpPareJsonData {
 		Dictionary<string, object> dataTask = new Dictionary<string, object>();
 		List<object> array = new List<object>();
 		int count = 0;
-		// TOP reads both the daily list "tm" and the achievement list "atm"; DAY reads only "tm"
+		// ALL reads both the daily list "tm" and the achievement list "atm"; DAY reads only "tm"
 		// and ACH only "atm". "aNum" and "dNum" are read for every type.
 		if (type == XHTaskType.ALL || type == XHTaskType.DAY) {
 			array = data["tm"] as List<object>;

@@ -276,8 +276,8 @@ public class XHParsJsonData
         Dictionary<string, object> heroData = Json.Deserialize(mesg) as Dictionary<string, object>;
         Dictionary<string, object> newHeroData = new Dictionary<string, object>();
         Dictionary<string, object> newHeroSkill = new Dictionary<string, object>();
-        // With the second test this condition reduces to model != None: any model other than None
-        // reads "hi", and None reads "heroInfo".
+        // With the second test this condition reduces to model != Unlock: any model other than Unlock
+        // reads "hi", and Unlock reads "heroInfo".
         if (model != XHHeroModel.Unlock || model == XHHeroModel.Master)
         {
             newHeroData = heroData["hi"] as Dictionary<string, object>;
@@ -292,7 +292,7 @@ public class XHParsJsonData
         {
             heroArr.heroXml.heroID = Convert.ToInt32(newHeroData["heroId"]);
             heroXml = XHHeroXMLDataManage.Instance.GetHeroDataByHeroID(heroArr.heroXml.heroID);
-            // Star entries ("xz") are read only for models other than None, and the shared
+            // Star entries ("xz") are read only for models other than Unlock, and the shared
             // heroStarInfoList is cleared first, so it always holds the stars of the last hero
             // parsed here.
             if (model != XHHeroModel.Unlock)

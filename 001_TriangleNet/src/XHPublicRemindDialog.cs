@@ -32,7 +32,7 @@ public class XHPublicRemindDialog : XHDestroyWindow
 
             if (costType == XHCostType.SILVE)
             {
-                // Only the Money cost type changes the icon; other types keep the prefab's sprite.
+                // Only the SILVE (copper coin) cost type changes the icon; other types keep the prefab's sprite.
                 XHPublicFunction.SetUISpriteContentPath(child, "Wing", "tongqian", true);
             }
         }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's prefabs and scenes: builds a GameObject tree from a plain view file.
 //
-// A view file holds one object a line, children indented one tab deeper than their parent. An
+// A view file (name.view, or an asset bundle whose first line is a "#" comment) holds one object a line, children indented one tab deeper than their parent. An
 // object line is its name, then "inactive" if it starts switched off. A line starting with "+" adds
 // a component: "+ TypeName field=value field="text with spaces"". A value is a number, true/false,
 // an enum member's name, "x,y" or "x,y,z" for a vector, or "@path/from/root" for an object of the
@@ -25,23 +25,31 @@ namespace UnityEngine
 		/// <summary>Builds the view as an asset: outside the scene, its scripts not woken.</summary>
 		internal static Object LoadAsset(string file)
 		{
-			return Build(file, true);
+			if (Path.GetExtension(file) != ".view")
+			{
+				using (var reader = new StreamReader(file))
+				{
+					if (reader.Read() != '#')
+						return null;
+				}
+			}
+			return Build(file, true)[0];
 		}
 
-		/// <summary>Builds the view into the scene and wakes its scripts, as a scene loads.</summary>
-		public static GameObject LoadScene(string file)
+		/// <summary>Builds the view's objects into the scene and wakes their scripts, as a scene loads.</summary>
+		public static void LoadScene(string file)
 		{
-			GameObject root = Build(file, false);
-			root.Activate();
-			return root;
+			foreach (GameObject root in Build(file, false))
+				root.Activate();
 		}
 
-		static GameObject Build(string file, bool asset)
+		/// <summary>The view's top objects; "@path" references are taken from the first.</summary>
+		static List<GameObject> Build(string file, bool asset)
 		{
 			var lines = File.ReadAllLines(file);
 			var parents = new List<GameObject>();
 			var pending = new List<(Component component, MemberInfo member, string value)>();
-			GameObject root = null;
+			var roots = new List<GameObject>();
 			foreach (string raw in lines)
 			{
 				if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("#"))
@@ -60,13 +68,13 @@ namespace UnityEngine
 				if (depth > 0)
 					go.transform.SetParentQuiet(parents[depth - 1].transform);
 				else
-					root = go;
+					roots.Add(go);
 				parents.RemoveRange(depth, parents.Count - depth);
 				parents.Add(go);
 			}
 			foreach (var p in pending)
-				Set(p.component, p.member, Reference(root, p.value, MemberType(p.member)));
-			return root;
+				Set(p.component, p.member, Reference(roots[0], p.value, MemberType(p.member)));
+			return roots;
 		}
 
 		static void AddComponent(GameObject go, string line, List<(Component, MemberInfo, string)> pending)
@@ -92,15 +100,11 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>A component type of the game (Assembly-CSharp) or of the engine, by its name.</summary>
 		static Type FindType(string name)
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null && typeof(Component).IsAssignableFrom(t))
-					return t;
-			}
-			return null;
+			Type t = Type.GetType(name + ", Assembly-CSharp") ?? Type.GetType("UnityEngine." + name);
+			return t != null && typeof(Component).IsAssignableFrom(t) ? t : null;
 		}
 
 		static MemberInfo FindMember(Type type, string name)

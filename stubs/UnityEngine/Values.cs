@@ -236,11 +236,13 @@ namespace UnityEngine
 			get
 			{
 				double m12 = 2.0 * (y * z - w * x);
+				double m02 = 2.0 * (x * z + w * y), m22 = 1.0 - 2.0 * (x * x + y * y);
+				double cosX = Math.Sqrt(m02 * m02 + m22 * m22);
 				double ax, ay, az;
-				if (Math.Abs(m12) < 0.99999)
+				if (cosX > 1e-6)
 				{
-					ax = Math.Asin(-m12);
-					ay = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
+					ax = Math.Atan2(-m12, cosX);
+					ay = Math.Atan2(m02, m22);
 					az = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
 				}
 				else
