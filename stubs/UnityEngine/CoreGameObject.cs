@@ -151,20 +151,33 @@ namespace UnityEngine
 			return this.tag == tag;
 		}
 
+		/// <summary>An active object by name, or by a path from a top object such as "a/b".</summary>
 		public static GameObject Find(string name)
 		{
-			string path = name.TrimStart('/');
-			int slash = path.IndexOf('/');
-			string first = slash < 0 ? path : path.Substring(0, slash);
+			string[] parts = name.TrimStart('/').Split('/');
 			foreach (GameObject go in All())
 			{
-				if (go.name != first || !go.activeInHierarchy || (slash >= 0 && go.transform.parent != null))
+				if (go.name != parts[0] || (parts.Length > 1 && go.transform.parent != null))
 					continue;
-				if (slash < 0)
-					return go;
-				Transform found = go.transform.Find(path.Substring(slash + 1));
-				if (found != null && found.gameObject.activeInHierarchy)
-					return found.gameObject;
+				GameObject found = FindActive(go.transform, parts, 1);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>The first active object along the path; objects of the same name are all tried.</summary>
+		static GameObject FindActive(Transform t, string[] parts, int next)
+		{
+			if (next == parts.Length)
+				return t.gameObject.activeInHierarchy ? t.gameObject : null;
+			foreach (Transform child in t)
+			{
+				if (child.name != parts[next])
+					continue;
+				GameObject found = FindActive(child, parts, next + 1);
+				if (found != null)
+					return found;
 			}
 			return null;
 		}
@@ -201,16 +214,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 			{
 				if (type.IsInstanceOfType(c) && !c.destroyed)
-					return c;
-			}
-			return null;
-		}
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (c.GetType().Name == type && !c.destroyed)
 					return c;
 			}
 			return null;
@@ -262,11 +265,6 @@ namespace UnityEngine
 			list.AddRange(GetComponents<T>());
 			foreach (Transform child in ownTransform)
 				child.gameObject.Collect(list, includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, object value)

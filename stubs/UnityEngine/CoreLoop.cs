@@ -83,7 +83,7 @@ namespace UnityEngine
 			Each("Update");
 			foreach (Coroutine c in coroutines.ToArray())
 			{
-				if (!c.done && Ready(c, false))
+				if (!c.done && Ready(c))
 					Step(c);
 			}
 			foreach (var entry in invokes.ToArray())
@@ -95,11 +95,6 @@ namespace UnityEngine
 				entry.owner.Call(entry.method);
 			}
 			Each("LateUpdate");
-			foreach (Coroutine c in coroutines.ToArray())
-			{
-				if (!c.done && Ready(c, true))
-					Step(c);
-			}
 			coroutines.RemoveAll(c => c.done);
 			foreach (var entry in destroys.ToArray())
 			{
@@ -116,13 +111,6 @@ namespace UnityEngine
 				if (mb.started && mb.isActiveAndEnabled && !mb.destroyed)
 					mb.Call(message);
 			}
-		}
-
-		/// <summary>Runs the given number of seconds of frames.</summary>
-		public static void Run(float seconds)
-		{
-			for (float t = 0; t < seconds; t += FrameSeconds)
-				RunFrame();
 		}
 
 		internal static void ScheduleDestroy(Object target, float at)
@@ -153,12 +141,8 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
-			if (c.waitFor is WaitForEndOfFrame)
-				return endOfFrame;
-			if (endOfFrame)
-				return false;
 			if (c.waitFor is Coroutine)
 				return ((Coroutine)c.waitFor).done;
 			if (c.waitFor != null)
@@ -218,11 +202,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
 			invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(e => e.owner == (object)owner && e.method == method);
 		}
 	}
 }

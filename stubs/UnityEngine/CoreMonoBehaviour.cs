@@ -67,13 +67,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool useGUILayout { get; set; }
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return PlayerLoop.StartCoroutine(this, routine, null);
@@ -94,16 +87,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			PlayerLoop.StopCoroutines(this, c => c.methodName == methodName);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			PlayerLoop.StopCoroutines(this, c => c.routine == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			PlayerLoop.StopCoroutines(this, c => c == routine);
 		}
 
 		public void StopAllCoroutines()
@@ -130,11 +113,6 @@ namespace UnityEngine
 		{
 			PlayerLoop.CancelInvokes(this, methodName);
 		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return PlayerLoop.IsInvoking(this, methodName);
-		}
 	}
 
 	public class YieldInstruction
@@ -149,10 +127,6 @@ namespace UnityEngine
 		{
 			this.seconds = seconds;
 		}
-	}
-
-	public class WaitForEndOfFrame : YieldInstruction
-	{
 	}
 
 	/// <summary>A running coroutine: its script, its enumerators (nested ones on top) and what it waits for.</summary>
