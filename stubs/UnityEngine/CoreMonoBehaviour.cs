@@ -53,18 +53,19 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>Awake (once) and OnEnable; the script is queued for Start before its Awake runs, so
+		/// scripts that Awake adds start after it.</summary>
 		internal void Activate()
 		{
+			if (enabled && gameObject.activeInHierarchy)
+				PlayerLoop.Register(this);
 			if (!awoken)
 			{
 				awoken = true;
 				Call("Awake");
 			}
 			if (enabled && !destroyed && gameObject.activeInHierarchy)
-			{
 				Call("OnEnable");
-				PlayerLoop.Register(this);
-			}
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
