@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources and TextAsset: Load reads the game's Resources folder; a view file becomes a GameObject through ViewLoader, a text file a TextAsset.
+// Stand-in for Unity's Resources and TextAsset: Load reads the game's Resources folder; a view file becomes a GameObject through View, a text file a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,9 +7,6 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		// Builds a GameObject from a view file (given its full path); returns null when the file is not a view.
-		internal static Func<string, Object> ViewLoader = View.LoadAsset;
-
 		private static readonly string[] textExtensions = { ".txt", ".csv", ".json", ".bytes", "" };
 
 		// Loaded assets by file, so a second Load gives the same object, as in Unity.
@@ -22,7 +19,7 @@ namespace UnityEngine
 			string viewFile = basePath + ".view";
 			if (File.Exists(viewFile))
 			{
-				return Cached(viewFile, () => ViewLoader != null ? ViewLoader(viewFile) : null);
+				return Cached(viewFile, () => View.LoadAsset(viewFile));
 			}
 			foreach (string extension in textExtensions)
 			{

@@ -53,7 +53,7 @@ namespace UnityEngine
 	{
 		private Object asset;
 
-		// The bundle's one asset: a view (built by Resources.ViewLoader) or else its text as a TextAsset.
+		// The bundle's one asset: a view (built by View) or else its text as a TextAsset.
 		public Object mainAsset
 		{
 			get { return asset; }
@@ -62,10 +62,7 @@ namespace UnityEngine
 		internal static AssetBundle FromFile(string file)
 		{
 			AssetBundle bundle = new AssetBundle();
-			if (Resources.ViewLoader != null)
-			{
-				bundle.asset = Resources.ViewLoader(file);
-			}
+			bundle.asset = View.LoadAsset(file);
 			if (bundle.asset == null)
 			{
 				bundle.asset = TextAsset.FromFile(file);
