@@ -165,17 +165,17 @@ namespace UnityEngine
 
 		public Renderer renderer
 		{
-			get { return GetComponent<Renderer>(); }
+			get { return owner.renderer; }
 		}
 
 		public Collider collider
 		{
-			get { return GetComponent<Collider>(); }
+			get { return owner.collider; }
 		}
 
 		public Camera camera
 		{
-			get { return GetComponent<Camera>(); }
+			get { return owner.camera; }
 		}
 
 		public bool CompareTag(string tag)
