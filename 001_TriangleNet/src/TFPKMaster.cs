@@ -79,7 +79,7 @@ public class TFPKMaster : TFBaseHero, IHeroAnimtor
 
 		if (tcpHeroData.weaponAttr.id != 0) {
 			var masData = XHMasterXmlDataManage.Instance.GetArtifactByColorID(
-				tcpHeroData.weaponAttr.id, tcpHeroData.weaponAttr.color);
+				tcpHeroData.weaponAttr.color, tcpHeroData.weaponAttr.id);
 			TFCharacter.SetMasterWeapon(tcpHeroData.heroId, gameObject, masData.iconId);
 		}
 		

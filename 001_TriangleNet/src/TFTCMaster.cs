@@ -45,7 +45,7 @@ public class TFTCMaster : TFBaseHero,IHeroAnimtor
         }
         if (tcpHeroData.weaponAttr.id != 0)
         {
-            XHArtifact artifact = XHMasterXmlDataManage.Instance.GetArtifactByColorID(tcpHeroData.weaponAttr.id, tcpHeroData.weaponAttr.color);
+            XHArtifact artifact = XHMasterXmlDataManage.Instance.GetArtifactByColorID(tcpHeroData.weaponAttr.color, tcpHeroData.weaponAttr.id);
             TFCharacter.SetMasterWeapon(tcpHeroData.heroId, gameObject, artifact.iconId);
         }
 

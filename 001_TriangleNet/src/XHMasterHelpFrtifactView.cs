@@ -665,7 +665,7 @@ public class XHMasterHelpFrtifactView : XHArrangeBase
 			int leftTypeID = XHWordTextDesc.Instance.Quality(artifact.weapColor.heroColor);
 			XHUIFillFunction.LoadTextureFill(leftTransform.Find("Left/Icon/TextureIcon"),false,"Weapon/" + leftTypeID);
 			
-			XHArtifact rightArtifact = XHMasterXmlDataManage.Instance.GetArtifactByColorID(weaponData.color + 1, 4);
+			XHArtifact rightArtifact = XHMasterXmlDataManage.Instance.GetArtifactByColorID(weaponData.color + 1, weaponId);
 			XHHeroDesc rightDesc = XHGameDescInfo.Instance.GetWeaponDesc(rightArtifact.weapColor, weaponStar, weaponData.level);
 			XHPublicFunction.SetUILabelContentPath(
 				leftTransform,
