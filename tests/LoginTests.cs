@@ -12,7 +12,7 @@ namespace Tests
 		[Fact]
 		public void LoginPanelRefusesEmptyMalformedAndShortFields()
 		{
-			string screen = new Game().Play(
+			string screen = Game.Run(
 				"click UIRoot/Camera/EnterGamePanel/AccountButton",
 				"click " + Login + "LoginButton", Toast, "wait 2",
 				"input " + Login + "InputEmail not-an-email", "input " + Login + "InputPassword secret1",
@@ -27,7 +27,7 @@ namespace Tests
 		[Fact]
 		public void RegisteredAccountLogsInAndAWrongPasswordIsRefused()
 		{
-			Game game = new Game();
+			using Game game = new Game();
 			string screen = game.Play(
 				"click UIRoot/Camera/EnterGamePanel/AccountButton",
 				"click " + Login + "RegisterButton",

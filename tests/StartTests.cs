@@ -7,7 +7,7 @@ namespace Tests
 		[Fact]
 		public void StartShowsTheNoticesAndTheChosenServer()
 		{
-			Game game = new Game();
+			using Game game = new Game();
 			string screen = game.Play("screen");
 			Assert.Contains("TitleLabel \"维护公告\"", screen);
 			Assert.Contains("Label \"开服公告\"", screen);
@@ -18,7 +18,7 @@ namespace Tests
 		[Fact]
 		public void ServerButtonListsEachServerWithItsState()
 		{
-			string screen = new Game().Play("click UIRoot/Camera/EnterGamePanel/ServerButton", "screen UIRoot/Camera/ServerListPanel/Right");
+			string screen = Game.Run("click UIRoot/Camera/EnterGamePanel/ServerButton", "screen UIRoot/Camera/ServerListPanel/Right");
 			Assert.Contains("Label \"1区 桃园结义\"", screen);
 			Assert.Contains("Label \"[8F8F8F]维护\"", screen);
 			Assert.Contains("Label \"2区 三英战吕布\"", screen);

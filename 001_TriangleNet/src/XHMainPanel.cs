@@ -313,7 +313,7 @@ public class XHMainPanel : XHDestroyWindow {
             var vipLimit = XHHelpModelCSV.Instance.GetVipLimit(Singleton<TcpPlayerData>.instance.vipLevel + 1);
             string colorStr = "[ebebc4]";
             // NGUI colour markup: [ebebc4] starts the colour and [-] ends it.
-            string desc = colorStr + "主公等级：[-]" + Singleton<TcpPlayerData>.instance.userName + "\n" +
+            string desc = colorStr + "主公等级：[-]" + Singleton<TcpPlayerBaseData>.instance.lv + "\n" +
                           colorStr + "主公经验：[-]" + Singleton<TcpPlayerData>.instance.exp + "/" + levelLimit.exp + "\n" +
                           colorStr + "下级VIP经验：[-]" + Singleton<TcpPlayerData>.instance.vipExp + "/" + vipLimit.android_gold + "\n" +
                           colorStr + "账号ID：" + Singleton<TcpPlayerData>.instance.uId;

@@ -1,21 +1,36 @@
-// Stand-in for the Unity player: starts the server stand-in on loopback, loads the start scene and
-// runs frames, taking a player's typed commands on standard input (see Host).
+// Stand-in for the Unity player: starts the server stand-in on loopback (or uses the one whose port
+// is given as the argument), loads the start scene and runs frames, taking a player's typed
+// commands on standard input (see Host); "> " asks for the next one.
 using System;
 
 namespace Player
 {
 	static class Program
 	{
-		static void Main()
+		static void Main(string[] args)
 		{
-			var server = new GameServer.Server();
-			server.Start();
-			Console.WriteLine("server stand-in on 127.0.0.1:" + server.Port);
-			var host = new Host("127.0.0.1", server.Port);
+			GameServer.Server server = null;
+			int port;
+			if (args.Length > 0)
+				port = int.Parse(args[0]);
+			else
+			{
+				server = new GameServer.Server();
+				server.Start();
+				port = server.Port;
+				Console.WriteLine("server stand-in on 127.0.0.1:" + port);
+			}
+			var host = new Host("127.0.0.1", port);
 			string line;
-			while (!host.quit && (line = Console.ReadLine()) != null)
+			while (!host.quit)
+			{
+				Console.Write("> ");
+				if ((line = Console.ReadLine()) == null)
+					break;
 				Console.Write(host.Do(line));
-			server.Stop();
+			}
+			if (server != null)
+				server.Stop();
 		}
 	}
 }

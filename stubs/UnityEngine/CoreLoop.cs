@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop, Time and Debug: one call of PlayerLoop.RunFrame is one
-// frame (Start, Update, coroutines, Invoke, LateUpdate, then the objects destroyed in it).
+// frame (Start, Update, coroutines, Invoke, LateUpdate, OnGUI, then the objects destroyed in it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,6 +95,7 @@ namespace UnityEngine
 				entry.owner.Call(entry.method);
 			}
 			Each("LateUpdate");
+			Each("OnGUI");
 			coroutines.RemoveAll(c => c.done);
 			foreach (var entry in destroys.ToArray())
 			{

@@ -322,7 +322,12 @@ namespace UnityEngine
 				if (coreTypes.Contains(t))
 					continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(to, CopyValue(f.GetValue(from), map));
+				{
+					// A dictionary is not serialized: the copy keeps the one its own initializer made.
+					object value = f.GetValue(from);
+					if (!(value is IDictionary))
+						f.SetValue(to, CopyValue(value, map));
+				}
 			}
 		}
 
@@ -355,7 +360,7 @@ namespace UnityEngine
 					copy.Add(CopyValue(item, map));
 				return copy;
 			}
-			if (value is IDictionary || !type.IsSerializable || type.Assembly == typeof(object).Assembly)
+			if (!type.IsSerializable || type.Assembly == typeof(object).Assembly)
 				return value;
 			object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 			map[value] = clone;

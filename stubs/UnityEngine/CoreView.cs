@@ -138,6 +138,8 @@ namespace UnityEngine
 				return value;
 			if (type.IsEnum)
 				return Enum.Parse(type, value);
+			if (type == typeof(bool))
+				return bool.Parse(value);
 			float[] n = Array.ConvertAll(value.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
 			if (type == typeof(Vector2))
 				return new Vector2(n[0], n[1]);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW and AssetBundle: WWW reads a local file at once (file:// or a plain path; http(s) gives an error); a bundle file holds its one asset as a plain file.
+// Stand-in for Unity's WWW and AssetBundle: WWW reads a local file at once (file:// or a plain path; http(s) gives an error); a bundle file holds its one asset as a plain file (a PNG, a view or a text).
 using System.IO;
 
 namespace UnityEngine
@@ -62,13 +62,27 @@ namespace UnityEngine
 		internal static AssetBundle FromFile(string file)
 		{
 			AssetBundle bundle = new AssetBundle();
-			bundle.asset = View.LoadAsset(file);
+			bundle.asset = PngTexture(file) ?? View.LoadAsset(file);
 			if (bundle.asset == null)
 			{
 				bundle.asset = TextAsset.FromFile(file);
 			}
 			bundle.name = Path.GetFileNameWithoutExtension(file);
 			return bundle;
+		}
+
+		// A PNG image (a blank placeholder for the art) as a texture of its size; null for other files.
+		private static Texture2D PngTexture(string file)
+		{
+			byte[] head = new byte[24];
+			using (FileStream stream = File.OpenRead(file))
+			{
+				if (stream.Read(head, 0, 24) < 24 || head[1] != 'P' || head[2] != 'N' || head[3] != 'G')
+				{
+					return null;
+				}
+			}
+			return new Texture2D(head[18] << 8 | head[19], head[22] << 8 | head[23]);
 		}
 
 		// The asset stays usable after Unload(false); Unload(true) drops it.
