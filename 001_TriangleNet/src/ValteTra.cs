@@ -83,14 +83,14 @@ public class ValteTra : MonoBehaviour
         {
             return;
         }
-        client.StartClient(ip, port);
-        // This is assigned after BeginConnect. It relies on the connect callback not firing before
-        // the assignment.
+        // This is assigned before BeginConnect, so a connect callback that fires at once sends this
+        // request and not the previous one.
         client.OnConnectedEvent = () =>
         {
             // The "\r" is appended as the request terminator, after the "type|json" payload.
             client.Send(data + "\r");
         };
+        client.StartClient(ip, port);
     }
 
     // 向服务器发送数据

@@ -100,27 +100,34 @@ namespace Player
 			return false;
 		}
 
+		/// <summary>Runs the seconds of frames, then waits for a request sent in them to be answered.</summary>
 		public void Wait(float seconds)
 		{
 			for (float t = 0; t < seconds; t += PlayerLoop.FrameSeconds)
 				Frame();
+			Settle();
 		}
 
 		/// <summary>Runs frames until no request has been waiting for a while, as a person waits for the spinner.</summary>
 		public void Settle()
 		{
 			int quiet = 0;
-			for (int i = 0; i < 3000 && quiet < 15; i++)
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (quiet < 15 && clock.Elapsed.TotalSeconds < 30)
 			{
 				Frame();
 				quiet = GameObject.Find(RequestBox) == null ? quiet + 1 : 0;
 			}
 		}
 
+		/// <summary>
+		/// One frame. While a request waits for its reply the frame takes its real time, so the game
+		/// sees the server answer within as many frames as on a device; otherwise frames run fast.
+		/// </summary>
 		void Frame()
 		{
 			PlayerLoop.RunFrame();
-			Thread.Sleep(1);
+			Thread.Sleep(GameObject.Find(RequestBox) == null ? 1 : (int)(PlayerLoop.FrameSeconds * 1000));
 			if (Application.isQuitRequested)
 				quit = true;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources and TextAsset: Load reads the game's Resources folder; a view file becomes a GameObject through View, a text file a TextAsset.
+// Stand-in for Unity's Resources and TextAsset: Load reads the game's Resources folder; a view file becomes a GameObject through View, a PNG (blank art) a Texture2D, a text file a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +20,11 @@ namespace UnityEngine
 			if (File.Exists(viewFile))
 			{
 				return Cached(viewFile, () => View.LoadAsset(viewFile));
+			}
+			string image = basePath + ".png";
+			if (File.Exists(image))
+			{
+				return Cached(image, () => AssetBundle.PngTexture(image));
 			}
 			foreach (string extension in textExtensions)
 			{

@@ -72,7 +72,7 @@ namespace UnityEngine
 		}
 
 		// A PNG image (a blank placeholder for the art) as a texture of its size; null for other files.
-		private static Texture2D PngTexture(string file)
+		internal static Texture2D PngTexture(string file)
 		{
 			byte[] head = new byte[24];
 			using (FileStream stream = File.OpenRead(file))
