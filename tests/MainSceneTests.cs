@@ -30,7 +30,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BuyingStaminaSpendsDiamondsUntilTheyRunOut()
+		public void BuyingStaminaSpendsDiamondsForStamina()
 		{
 			using MainScene scene = new MainScene();
 			scene.game.Do("click " + MainScene.Title + "/Power/AddThree");

@@ -14,7 +14,6 @@ public class TFMapLevelPanel : MonoBehaviour
     //combatType 的取值: 1 普通, 2 精英
     public enum TFTCBattleType
     {
-        Normal = 1,
         Elite = 2,
     }
 

@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public partial class UIRect : MonoBehaviour { }
-public partial class UIWidget : UIRect { public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight } }
+public partial class UIWidget : UIRect { public enum Pivot { TopRight, Center } }
 public partial class UILabel : UIWidget { }
 public partial class UISprite : UIWidget { }
 public partial class UITexture : UIWidget { }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public partial class UIProgressBar
 {
-	public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+	public enum FillDirection { LeftToRight, BottomToTop, TopToBottom }
 
 	public FillDirection fillDirection = FillDirection.LeftToRight;
 	public int numberOfSteps;

@@ -1,8 +1,8 @@
 // Stand-in for NGUI's UIScrollView and UICenterOnChild: settings kept as set; nothing is dragged.
 public partial class UIScrollView
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
+	public enum Movement { Horizontal, Vertical }
+	public enum DragEffect { Momentum, MomentumAndSpring }
 
 	public Movement movement = Movement.Horizontal;
 	public DragEffect dragEffect = DragEffect.MomentumAndSpring;

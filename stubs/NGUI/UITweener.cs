@@ -108,14 +108,6 @@ public abstract class UITweener : MonoBehaviour
 		enabled = true;
 	}
 
-	// Back to the start of the current direction; the delay runs again.
-	public void ResetToBeginning()
-	{
-		mStarted = false;
-		mFactor = mDirection < 0f ? 1f : 0f;
-		Sample(mFactor, false);
-	}
-
 	public void SetOnFinished(EventDelegate.Callback del)
 	{
 		EventDelegate.Set(onFinished, del);

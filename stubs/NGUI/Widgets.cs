@@ -39,7 +39,7 @@ public partial class UIWidget
 
 public partial class UILabel
 {
-	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+	public enum Overflow { ShrinkContent, ResizeFreely, ResizeHeight }
 
 	string mText = "";
 	public int fontSize = 16;

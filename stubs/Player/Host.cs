@@ -1,6 +1,5 @@
 // Stand-in for the Unity player's part: loads the start scene, runs frames, and carries out a
 // player's typed commands (click, input, wait, screen, quit) as the player's hand and eyes.
-using System;
 using System.Globalization;
 using System.IO;
 using System.Text;

@@ -27,12 +27,6 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type type in components)
-				AddComponent(type);
-		}
-
 		internal GameObject(string name, bool quiet)
 		{
 			this.name = name;
@@ -80,11 +74,6 @@ namespace UnityEngine
 		public Renderer renderer
 		{
 			get { return GetComponent<Renderer>(); }
-		}
-
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
 		}
 
 		public Camera camera

@@ -105,11 +105,6 @@ namespace UnityEngine
 			PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
 		}
 
-		public void CancelInvoke()
-		{
-			PlayerLoop.CancelInvokes(this, null);
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			PlayerLoop.CancelInvokes(this, methodName);

@@ -55,11 +55,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
-		}
-
 		public static void Destroy(Object obj)
 		{
 			Destroy(obj, 0f);
@@ -119,18 +114,6 @@ namespace UnityEngine
 			return Cloner.Clone(original);
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Cloner.Clone(original);
-			Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-			if (t != null)
-			{
-				t.position = position;
-				t.rotation = rotation;
-			}
-			return copy;
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Cloner.Clone(original);
@@ -166,16 +149,6 @@ namespace UnityEngine
 		public Renderer renderer
 		{
 			get { return owner.renderer; }
-		}
-
-		public Collider collider
-		{
-			get { return owner.collider; }
-		}
-
-		public Camera camera
-		{
-			get { return owner.camera; }
 		}
 
 		public bool CompareTag(string tag)

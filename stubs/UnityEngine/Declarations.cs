@@ -20,10 +20,9 @@ namespace UnityEngine
 	public partial class Shader : Object { }
 	public partial class Font : Object { }
 	public partial class ParticleSystem : Component { }
-	public partial class Mesh : Object { }
 	public partial class Collider : Component { }
 	public partial class BoxCollider : Collider { }
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Warning, Log, Exception }
 	public partial class HideInInspectorAttribute : System.Attribute { }
 	public partial class SerializeFieldAttribute : System.Attribute { }
 	public partial class HeaderAttribute : System.Attribute { public HeaderAttribute(string header) { } }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		I = 105,
 		Home = 278,
@@ -12,9 +11,7 @@ namespace UnityEngine
 
 	public enum TouchPhase
 	{
-		Began,
 		Moved,
-		Stationary,
 		Ended,
 		Canceled
 	}
@@ -89,19 +86,6 @@ namespace UnityEngine
 				downFrame[button] = Time.frameCount + 1;
 			else
 				upFrame[button] = Time.frameCount + 1;
-		}
-
-		/// <summary>Presses a key for the next frame.</summary>
-		public static void SetKeyDown(KeyCode key)
-		{
-			Input.key = key;
-			keyFrame = Time.frameCount + 1;
-		}
-
-		/// <summary>The touches the next frames see, until set again.</summary>
-		public static void SetTouches(params Touch[] touches)
-		{
-			currentTouches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
 		}
 	}
 }

@@ -12,10 +12,6 @@ namespace UnityEngine
 		// does, by sending "1" to the pay panel's GetAndroidResult.
 		public static bool answerPaid;
 
-		public AndroidJavaObject(string className, params object[] args)
-		{
-		}
-
 		public void Call(string methodName, params object[] args)
 		{
 			lock (calls)

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Animator (Unity 4 calls such as AnimationInfo), AnimationClip, AnimationEvent, AnimationCurve and Keyframe: holders of what is set; no clip is played.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
