@@ -42,6 +42,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnErrorReplyShowsTheGamesReason()
+		{
+			using MainScene scene = new MainScene();
+			scene.server.State.StaminaBuyLimit = 0;
+			scene.game.Do("click " + MainScene.Title + "/Power/AddThree");
+			scene.game.Do("click UIRoot/Camera/XHTiLiDialogPanel/ButtonOk");
+			Assert.Contains("VIP等级不足", scene.game.Do("screen UIRoot/Camera/XHRemindPanel"));
+			Assert.Contains("Power \"[dfd093]60\"", scene.game.Do("screen " + MainScene.Title));
+		}
+
+		[Fact]
 		public void ALevelRiseOpensTheUpgradePanel()
 		{
 			using MainScene scene = new MainScene();
