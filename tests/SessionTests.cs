@@ -4,15 +4,20 @@ namespace Tests
 {
 	public class SessionTests
 	{
+		static void AssertWelcomeScreen(Game game)
+		{
+			string screen = game.Do("screen UIRoot/Camera");
+			Assert.Contains("EnterGamePanel", screen);
+			Assert.DoesNotContain("XHMainScenePanel", screen);
+		}
+
 		[Fact]
 		public void LogOutFromTheProfileReturnsToTheWelcomeScreen()
 		{
 			using MainScene scene = new MainScene();
 			scene.game.Do("click " + MainScene.Head + "/BtnHead");
 			scene.game.Do("click UIRoot/Camera/XHMainScenePanel/XHPlayerInfoPanel/BtnCancellation");
-			string screen = scene.game.Do("screen UIRoot/Camera");
-			Assert.Contains("EnterGamePanel", screen);
-			Assert.DoesNotContain("XHMainScenePanel", screen);
+			AssertWelcomeScreen(scene.game);
 		}
 
 		[Fact]
@@ -24,9 +29,7 @@ namespace Tests
 			Assert.Contains("帐号在其他地方登录,您已被迫下线", scene.game.Do("screen " + MainScene.Alert));
 			scene.game.Do("click " + MainScene.Alert + "/Panel/Button1");
 			scene.game.Do("wait 2");
-			string screen = scene.game.Do("screen UIRoot/Camera");
-			Assert.Contains("EnterGamePanel", screen);
-			Assert.DoesNotContain("XHMainScenePanel", screen);
+			AssertWelcomeScreen(scene.game);
 		}
 
 		[Fact]
