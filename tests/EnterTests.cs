@@ -16,7 +16,6 @@ namespace Tests
 		public void NewVisitorCreatesARoleSeesThePoemAndReachesTheMainScene()
 		{
 			using Game game = new Game();
-			game.Do("wait 2");
 			game.Do("click UIRoot/Camera/EnterGamePanel/EnterGame");
 			string name = Name(game.Do("screen " + Panel + "InputName"));
 			Assert.Matches("^[赵钱孙李](云飞|子明|伯言|仲达)$", name);
@@ -42,7 +41,7 @@ namespace Tests
 		[Fact]
 		public void EmptyRoleNameIsRefused()
 		{
-			string screen = Game.Run("wait 2", "click UIRoot/Camera/EnterGamePanel/EnterGame",
+			string screen = Game.Run("click UIRoot/Camera/EnterGamePanel/EnterGame",
 				"input " + Panel + "InputName", "click " + Panel + "SureButton", "screen UILogding/Camera/HelpPanel/Toast",
 				"screen " + Panel + "InputName");
 			Assert.Contains("Label \"角色名称不能为空！\"", screen);

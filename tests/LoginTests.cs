@@ -14,9 +14,9 @@ namespace Tests
 		{
 			string screen = Game.Run(
 				"click UIRoot/Camera/EnterGamePanel/AccountButton",
-				"click " + Login + "LoginButton", Toast, "wait 2",
+				"click " + Login + "LoginButton", Toast,
 				"input " + Login + "InputEmail not-an-email", "input " + Login + "InputPassword secret1",
-				"click " + Login + "LoginButton", Toast, "wait 2",
+				"click " + Login + "LoginButton", Toast,
 				"input " + Login + "InputEmail new@test.com", "input " + Login + "InputPassword 123",
 				"click " + Login + "LoginButton", Toast);
 			Assert.Contains("Label \"邮箱不能为空！\"", screen);
@@ -33,7 +33,7 @@ namespace Tests
 				"click " + Login + "RegisterButton",
 				"input " + Register + "InputEmail new@test.com", "input " + Register + "InputPassword secret1",
 				"input " + Register + "InputPhoneNumber secret1", "click " + Register + "RegisterButton",
-				"input " + Login + "InputPassword wrong12", "click " + Login + "LoginButton", Toast, "wait 2",
+				"input " + Login + "InputPassword wrong12", "click " + Login + "LoginButton", Toast,
 				"click UIRoot/Camera/EnterGamePanel/AccountButton",
 				"input " + Login + "InputEmail new@test.com", "input " + Login + "InputPassword secret1",
 				"click " + Login + "LoginButton", Toast);

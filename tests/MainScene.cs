@@ -21,11 +21,9 @@ namespace Tests
 		{
 			server.Start();
 			game = new Game(server.Port);
-			game.Do("wait 2");
 			role = server.State.AddRole(server.State.Accounts[0], 3, "赵子明", 1);
 			role.Tiro = "1";
 			game.Do("click UIRoot/Camera/EnterGamePanel/EnterGame");
-			game.Do("wait 3");
 		}
 
 		public void Dispose()

@@ -28,7 +28,6 @@ namespace Tests
 			scene.game.Do("click " + MainScene.Title + "/Power/AddThree");
 			Assert.Contains("帐号在其他地方登录,您已被迫下线", scene.game.Do("screen " + MainScene.Alert));
 			scene.game.Do("click " + MainScene.Alert + "/Panel/Button1");
-			scene.game.Do("wait 2");
 			AssertWelcomeScreen(scene.game);
 		}
 

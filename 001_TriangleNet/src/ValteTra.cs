@@ -167,10 +167,10 @@ public class ValteTra : MonoBehaviour
 			{
 				string data = client.response;
 
-				ExcuteReveiveEvent(ref data);
-				// The reset comes after dispatch, so a callback that sends a new request is
-				// blocked by the still-true isSending and is dropped.
+				// The reset comes before dispatch, so a callback that sends a new request keeps
+				// that request's state and its reply.
 				client.ResetStatus();
+				ExcuteReveiveEvent(ref data);
                 XHScenePanelManager.instance.UpdatePlayerInfo();
             }
 		}

@@ -10,9 +10,6 @@ namespace Player
 {
 	public class Host
 	{
-		/// <summary>The loading overlay that the game shows while a request waits for its reply.</summary>
-		const string RequestBox = "UILogding/Camera/HelpPanel/Box";
-
 		public bool quit;
 
 		/// <summary>Points the game's login server setting at the server stand-in and loads the start scene.</summary>
@@ -107,16 +104,31 @@ namespace Player
 			Settle();
 		}
 
-		/// <summary>Runs frames until no request has been waiting for a while, as a person waits for the spinner.</summary>
+		/// <summary>
+		/// Runs frames until what the game started has come to rest, as a person waits for the screen:
+		/// no request waits for its reply, and nothing the engine holds is about to act (PlayerLoop.Busy:
+		/// a one-shot Invoke due soon, a coroutine loading or just started), for some quiet frames.
+		/// </summary>
 		public void Settle()
 		{
 			int quiet = 0;
+			float start = Time.time;
 			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (quiet < 15 && clock.Elapsed.TotalSeconds < 30)
+			while (quiet < 15 && clock.Elapsed.TotalSeconds < 60)
 			{
 				Frame();
-				quiet = GameObject.Find(RequestBox) == null ? quiet + 1 : 0;
+				bool busy = Sending() || (Time.time - start < 10f && PlayerLoop.Busy(3f));
+				quiet = busy ? 0 : quiet + 1;
 			}
+		}
+
+		static readonly System.Reflection.FieldInfo client = typeof(ValteTra).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+
+		/// <summary>A request of the game's waits for its reply, or its reply for ValteTra to take it.</summary>
+		static bool Sending()
+		{
+			AsyncClient c = (AsyncClient)client.GetValue(null);
+			return c != null && (c.IsSending || c.response.Length > 0);
 		}
 
 		/// <summary>
@@ -126,7 +138,7 @@ namespace Player
 		void Frame()
 		{
 			PlayerLoop.RunFrame();
-			Thread.Sleep(GameObject.Find(RequestBox) == null ? 1 : (int)(PlayerLoop.FrameSeconds * 1000));
+			Thread.Sleep(Sending() ? (int)(PlayerLoop.FrameSeconds * 1000) : 1);
 			if (Application.isQuitRequested)
 				quit = true;
 		}

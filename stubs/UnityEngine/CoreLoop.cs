@@ -105,6 +105,28 @@ namespace UnityEngine
 			behaviours.RemoveAll(mb => mb.destroyed);
 		}
 
+		/// <summary>
+		/// Whether the game is still busy with what it started (the host's settling, not Unity's): a
+		/// one-shot Invoke due within the horizon, a coroutine waiting for a load, or a coroutine
+		/// started within the horizon that has not ended.
+		/// </summary>
+		public static bool Busy(float horizon)
+		{
+			foreach (var entry in invokes)
+			{
+				if (entry.repeat < 0 && entry.at <= Time.time + horizon)
+					return true;
+			}
+			foreach (Coroutine c in coroutines)
+			{
+				if (c.done)
+					continue;
+				if (c.startedAt + horizon >= Time.time || (c.waitFor != null && c.waitFor.GetType().GetProperty("isDone") != null && !Ready(c)))
+					return true;
+			}
+			return false;
+		}
+
 		static void Each(string message)
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
@@ -126,7 +148,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			var c = new Coroutine { owner = owner, routine = routine, methodName = methodName, startedAt = Time.time };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Step(c);

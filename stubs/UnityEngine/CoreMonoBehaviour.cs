@@ -135,6 +135,7 @@ namespace UnityEngine
 		internal object waitFor;
 		internal float resumeAt;
 		internal int resumeFrame;
+		internal float startedAt;
 		internal bool done;
 	}
 }
