@@ -31,7 +31,7 @@ namespace Tests
 			game.Do("click " + Panel + "SureButton");
 			Assert.Contains("texeure0", game.Do("screen UIRoot/Camera/PoetryaPanel"));
 			game.Do("wait 14");
-			string head = game.Do("screen UIRoot/Camera/XHMainScenePanel/WindowPanel/TopLeftAnchor/Head");
+			string head = game.Do("screen UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/TopLeftAnchor/Head");
 			Assert.Contains("Name \"[FDF2D6]" + other + "\"", head);
 			Assert.Contains("Level \"1\"", head);
 			// Every table loaded and parsed: the engine logged no error on the way.

@@ -21,12 +21,12 @@ namespace Tests
 		[Fact]
 		public void LockedBuildingsSayWhyTheyAreClosed()
 		{
-			using MainScene scene = new MainScene();
+			using MainScene scene = new MainScene(role => role.LastWave = 6);
 			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/Rank");
-			Assert.Contains("10级开启该功能", scene.game.Do("screen UIRoot/Camera/XHRemindPanel"));
+			Assert.Contains("10级开启该功能", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 			scene.game.Do("wait 3");
 			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/Arena");
-			Assert.Contains("通关【武平】后开启", scene.game.Do("screen UIRoot/Camera/XHRemindPanel"));
+			Assert.Contains("通关【武平】后开启", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 		}
 
 		[Fact]
@@ -34,8 +34,8 @@ namespace Tests
 		{
 			using MainScene scene = new MainScene();
 			scene.game.Do("click " + MainScene.Title + "/Power/AddThree");
-			Assert.Contains("Price \"50\"", scene.game.Do("screen UIRoot/Camera/XHTiLiDialogPanel"));
-			scene.game.Do("click UIRoot/Camera/XHTiLiDialogPanel/ButtonOk");
+			Assert.Contains("Price \"50\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHTiLiDialogPanel"));
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHTiLiDialogPanel/ButtonOk");
 			string title = scene.game.Do("screen " + MainScene.Title);
 			Assert.Contains("Wing \"[dfd093]50\"", title);
 			Assert.Contains("Power \"[dfd093]180\"", title);
@@ -47,8 +47,8 @@ namespace Tests
 			using MainScene scene = new MainScene();
 			scene.server.State.StaminaBuyLimit = 0;
 			scene.game.Do("click " + MainScene.Title + "/Power/AddThree");
-			scene.game.Do("click UIRoot/Camera/XHTiLiDialogPanel/ButtonOk");
-			Assert.Contains("VIP等级不足", scene.game.Do("screen UIRoot/Camera/XHRemindPanel"));
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHTiLiDialogPanel/ButtonOk");
+			Assert.Contains("VIP等级不足", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 			Assert.Contains("Power \"[dfd093]60\"", scene.game.Do("screen " + MainScene.Title));
 		}
 

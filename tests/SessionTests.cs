@@ -16,7 +16,7 @@ namespace Tests
 		{
 			using MainScene scene = new MainScene();
 			scene.game.Do("click " + MainScene.Head + "/BtnHead");
-			scene.game.Do("click UIRoot/Camera/XHMainScenePanel/XHPlayerInfoPanel/BtnCancellation");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/XHPlayerInfoPanel/BtnCancellation");
 			AssertWelcomeScreen(scene.game);
 		}
 
@@ -40,7 +40,7 @@ namespace Tests
 			Assert.Contains("网络出现异常，请检查是否已打开网络！", scene.game.Do("screen " + MainScene.Alert));
 			scene.server.Start();
 			scene.game.Do("click " + MainScene.Alert + "/Panel/Button1");
-			Assert.Contains("Price \"50\"", scene.game.Do("screen UIRoot/Camera/XHTiLiDialogPanel"));
+			Assert.Contains("Price \"50\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHTiLiDialogPanel"));
 		}
 	}
 }
