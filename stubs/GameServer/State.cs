@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-	public sealed class State
+	public sealed partial class State
 	{
 		public readonly List<Notice> Notices = new List<Notice>
 		{
@@ -111,7 +111,7 @@ namespace GameServer
 	}
 
 	/// <summary>A role on one server, with the player data the client reads (TcpPlayerData, TcpPlayerBaseData).</summary>
-	public sealed class Role
+	public sealed partial class Role
 	{
 		public string UId;
 		public string ZhId;
@@ -143,5 +143,19 @@ namespace GameServer
 
 		/// <summary>Stamina buys made (act_2011).</summary>
 		public int StaminaBought;
+
+		public readonly List<Hero> Heroes = new List<Hero>();
+		/// <summary>Items in the backpack: item id (Item table) to count.</summary>
+		public readonly Dictionary<int, int> Items = new Dictionary<int, int>();
+	}
+
+	/// <summary>A hero a role owns (Hero table id).</summary>
+	public sealed partial class Hero
+	{
+		public int Id;
+		public int Level = 1;
+		public int Exp;
+		public int Star = 1;
+		public int Color = 1;
 	}
 }

@@ -1,13 +1,33 @@
-// Stand-in for NGUI's EventDelegate: a list entry that wraps one callback; Add/Set/Remove edit such lists, Execute runs them.
+// Stand-in for NGUI's EventDelegate: a list entry that wraps one callback, or a script's method as the inspector sets it in a view; Add/Set/Remove edit such lists, Execute runs them.
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
+[System.Serializable]
 public partial class EventDelegate
 {
 	Callback mCallback;
+	MonoBehaviour mTarget;
+	string mMethodName;
 
 	public EventDelegate(Callback call)
 	{
 		mCallback = call;
+	}
+
+	// A method of the target with no parameters, found when it runs (a copy of a view calls its own copy of the target).
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		mTarget = target;
+		mMethodName = methodName;
+	}
+
+	void Call()
+	{
+		if (mCallback != null)
+			mCallback();
+		else if (mTarget != null)
+			((Callback)mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).CreateDelegate(typeof(Callback), mTarget))();
 	}
 
 	// Adds the callback unless the list already holds it; returns the entry.
@@ -47,14 +67,21 @@ public partial class EventDelegate
 		return list.RemoveAll(ed => ed != null && ed.mCallback == callback) > 0;
 	}
 
-	// Runs the entries in order. The list is read live, so a callback that clears it stops the rest.
+	// Runs the entries in order. The list is read live: after a callback that removes itself the
+	// entry now at its place runs next, and one that clears the list stops the rest.
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < list.Count; )
 		{
 			EventDelegate ed = list[i];
-			if (ed != null && ed.mCallback != null) ed.mCallback();
+			if (ed != null)
+			{
+				ed.Call();
+				if (i >= list.Count) break;
+				if (list[i] != ed) continue;
+			}
+			++i;
 		}
 	}
 }

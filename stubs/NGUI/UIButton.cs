@@ -14,11 +14,25 @@ public partial class UIButton
 	string mNormalSprite;
 	GameObject mTweenTarget;
 
-	// A disabled button takes no clicks.
+	// A disabled button takes no clicks: as in NGUI, its collider is switched off (a button with none keeps a flag).
 	public bool isEnabled
 	{
-		get { return mIsEnabled && enabled; }
-		set { mIsEnabled = value; }
+		get
+		{
+			if (!enabled) return false;
+			Collider col = GetComponent<Collider>();
+			if (col != null) return col.enabled;
+			Collider2D col2D = GetComponent<Collider2D>();
+			return col2D != null ? col2D.enabled : mIsEnabled;
+		}
+		set
+		{
+			Collider col = GetComponent<Collider>();
+			Collider2D col2D = GetComponent<Collider2D>();
+			if (col != null) col.enabled = value;
+			else if (col2D != null) col2D.enabled = value;
+			else mIsEnabled = value;
+		}
 	}
 
 	// The object whose sprite shows the button's state; the button's own object unless set.

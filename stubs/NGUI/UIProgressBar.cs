@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar: a value from 0 to 1 (in steps when numberOfSteps > 1) that runs onChange when it changes.
+// Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar: a value from 0 to 1 (in steps when numberOfSteps > 1) that runs onChange when it changes, and once at its Start, as NGUI does.
 using System;
 using System.Collections.Generic;
 
@@ -23,6 +23,11 @@ public partial class UIProgressBar
 			mValue = v;
 			EventDelegate.Execute(onChange);
 		}
+	}
+
+	protected void Start()
+	{
+		EventDelegate.Execute(onChange);
 	}
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIToggle: an on/off value; turning one on turns the others of its group off; onChange runs with UIToggle.current set.
+// Stand-in for NGUI's UIToggle: an on/off value; turning one on turns the others of its group off; onChange runs with UIToggle.current set. Until its Start a toggle only keeps the value it starts with; Start then notifies it, as NGUI does.
 using System.Collections.Generic;
 
 public partial class UIToggle
@@ -10,38 +10,54 @@ public partial class UIToggle
 
 	public int group;
 	public UIWidget activeSprite;
+	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool mValue;
+	bool mStarted;
 
 	// A toggle of a group cannot be switched off through value, only by Set or by another member.
 	public bool value
 	{
-		get { return mValue; }
-		set { if (group == 0 || value) Set(value); }
+		get { return mStarted ? mValue : startsActive; }
+		set
+		{
+			if (!mStarted) startsActive = value;
+			else if (group == 0 || value) Set(value);
+		}
 	}
 
 	public void Set(bool state)
 	{
+		if (!mStarted)
+		{
+			mValue = state;
+			startsActive = state;
+			if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+			return;
+		}
 		if (mValue == state) return;
-		mValue = state;
 		if (state && group != 0)
 		{
 			foreach (UIToggle other in sEnabled.ToArray())
 			{
-				if (other != this && other.group == group && other.mValue) other.Set(false);
+				if (other != this && other.group == group) other.Set(false);
 			}
 		}
+		mValue = state;
 		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
-		UIToggle previous = current;
-		current = this;
-		try
+		// As in NGUI, a change made by another toggle's callback notifies nobody.
+		if (current == null)
 		{
-			EventDelegate.Execute(onChange);
-		}
-		finally
-		{
-			current = previous;
+			current = this;
+			try
+			{
+				EventDelegate.Execute(onChange);
+			}
+			finally
+			{
+				current = null;
+			}
 		}
 	}
 
@@ -55,8 +71,15 @@ public partial class UIToggle
 		sEnabled.Remove(this);
 	}
 
+	protected void Start()
+	{
+		mValue = !startsActive;
+		mStarted = true;
+		Set(startsActive);
+	}
+
 	protected void OnClick()
 	{
-		if (enabled) value = !mValue;
+		if (enabled) value = !value;
 	}
 }

@@ -61,6 +61,11 @@ namespace Player
 			GameObject target = GameObject.Find(path);
 			if (target == null)
 				return "no active object " + path + "\n";
+			// A press reaches an object through an enabled collider of its own, where it has colliders.
+			Collider[] colliders = target.GetComponents<Collider>();
+			Collider2D[] colliders2D = target.GetComponents<Collider2D>();
+			if (colliders.Length + colliders2D.Length > 0 && !System.Array.Exists(colliders, c => c.enabled) && !System.Array.Exists(colliders2D, c => c.enabled))
+				return "";
 			Camera camera = Camera.main;
 			if (camera != null)
 				Input.SetMousePosition(camera.WorldToScreenPoint(target.transform.position));

@@ -85,6 +85,8 @@ namespace UnityEngine
 		public Transform Find(string name)
 		{
 			Transform current = this;
+			if (name.Length == 0)
+				return this;
 			foreach (string part in name.Split('/'))
 			{
 				Transform next = null;

@@ -4,7 +4,9 @@
 // object line is its name, then "inactive" if it starts switched off. A line starting with "+" adds
 // a component: "+ TypeName field=value field="text with spaces"". A value is a number, true/false,
 // an enum member's name, "x,y" or "x,y,z" for a vector, or "@path/from/root" for an object of the
-// view (the component of the field's type on that object); "@a;@b" fills an array or list.
+// view (the component of the field's type on that object); "@a;@b" fills an array or list;
+// "@path:Method" is a callback (NGUI's EventDelegate) to the method of a script on that object, as
+// the inspector wires a button's onClick or a tween's onFinished.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -170,9 +172,19 @@ namespace UnityEngine
 		static object Find(GameObject root, string path, Type type)
 		{
 			path = path.TrimStart('@');
-			Transform t = path.Length == 0 ? root.transform : root.transform.Find(path);
+			string[] method = path.Split(':');
+			Transform t = root.transform.Find(method[0]);
 			if (t == null)
 				throw new InvalidDataException("View refers to a missing object " + path);
+			if (method.Length > 1)
+			{
+				foreach (MonoBehaviour mb in t.gameObject.GetComponents<MonoBehaviour>())
+				{
+					if (mb.GetType().GetMethod(method[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+						return Activator.CreateInstance(type, mb, method[1]);
+				}
+				throw new InvalidDataException("View refers to a missing method " + path);
+			}
 			if (type == typeof(GameObject))
 				return t.gameObject;
 			return t.GetComponent(type);

@@ -1,6 +1,11 @@
-// Stand-in for the Unity engine's colliders, Rigidbody2D, Ray, RaycastHit and Physics.Raycast: colliders keep their shape; a ray finds the box collider under its start point.
+// Stand-in for the Unity engine's colliders, Rigidbody2D, Ray, RaycastHit and Physics.Raycast: colliders keep their shape; a ray finds the enabled box collider under its start point.
 namespace UnityEngine
 {
+	public partial class Collider
+	{
+		public bool enabled { get; set; } = true;
+	}
+
 	public partial class BoxCollider
 	{
 		public Vector3 size { get; set; } = Vector3.one;
@@ -69,6 +74,8 @@ namespace UnityEngine
 					continue;
 				foreach (BoxCollider box in go.GetComponents<BoxCollider>())
 				{
+					if (!box.enabled)
+						continue;
 					Vector3 c = box.transform.TransformPoint(box.center);
 					Vector3 scale = box.transform.lossyScale;
 					float ex = Mathf.Abs(box.size.x * scale.x) * 0.5f;
