@@ -1,0 +1,45 @@
+// Stand-in for the game's server: gives a role what a reward names and answers it in the "rwd" form
+// the client reads ({id, type, num, zh}; type is the item's type in its table, zh 0: not converted).
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public static class Rewards
+	{
+		// The tables that hold items, each with its "type" column.
+		static readonly string[] itemTables = { "Item", "Equip", "Equip_chip", "HeroStone", "Gift" };
+
+		/// <summary>Gives the role num of the item (1 silver, 2 ingots, else into the backpack) and returns its "rwd" entry.</summary>
+		public static JsonObject Give(Role role, int id, int num)
+		{
+			if (id == 1)
+			{
+				role.Coins += num;
+			}
+			else if (id == 2)
+			{
+				role.Diamonds += num;
+			}
+			else
+			{
+				role.Items.TryGetValue(id, out int count);
+				role.Items[id] = count + num;
+			}
+			return new JsonObject { ["id"] = id, ["type"] = ItemType(id), ["num"] = num, ["zh"] = 0 };
+		}
+
+		/// <summary>The item's type in the table that holds it; 0 when none does.</summary>
+		public static int ItemType(int id)
+		{
+			foreach (string table in itemTables)
+			{
+				var row = Tables.Find(table, "id", id);
+				if (row != null)
+				{
+					return int.Parse(row["type"]);
+				}
+			}
+			return 0;
+		}
+	}
+}
