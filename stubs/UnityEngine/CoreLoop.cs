@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop, Time and Debug: one call of PlayerLoop.RunFrame is one
-// frame (Start, Update, coroutines, Invoke, LateUpdate, OnGUI, then the objects destroyed in it).
+// frame (Start, 2D trigger contacts, Update, coroutines, Invoke, animators, LateUpdate, OnGUI, then
+// the objects destroyed in it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -80,6 +81,7 @@ namespace UnityEngine
 					mb.Call("Start");
 				}
 			}
+			Physics2D.Simulate();
 			Each("Update");
 			foreach (Coroutine c in coroutines.ToArray())
 			{
@@ -94,6 +96,7 @@ namespace UnityEngine
 					invokes.Add((entry.owner, entry.method, entry.at + Math.Max(entry.repeat, FrameSeconds), entry.repeat));
 				entry.owner.Call(entry.method);
 			}
+			Animator.UpdateAll();
 			Each("LateUpdate");
 			Each("OnGUI");
 			coroutines.RemoveAll(c => c.done);

@@ -6,7 +6,10 @@
 // an enum member's name, "x,y" or "x,y,z" for a vector, or "@path/from/root" for an object of the
 // view (the component of the field's type on that object); "@a;@b" fills an array or list;
 // "@path:Method" is a callback (NGUI's EventDelegate) to the method of a script on that object, as
-// the inspector wires a button's onClick or a tween's onFinished.
+// the inspector wires a button's onClick or a tween's onFinished. An engine asset is named by its
+// file under Assets, "file:name" naming a part of it (an animator controller's clip); a view reads
+// each file once, so its objects share what it names and another view has its own. A list of a
+// plain serializable class holds its entries as "field=value field=value;field=value ...".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +53,8 @@ namespace UnityEngine
 		{
 			var lines = File.ReadAllLines(file);
 			var parents = new List<GameObject>();
-			var pending = new List<(Component component, MemberInfo member, string value)>();
+			var pending = new List<(object target, MemberInfo member, string value)>();
+			var assets = new Dictionary<string, Object>();
 			var roots = new List<GameObject>();
 			foreach (string raw in lines)
 			{
@@ -60,7 +64,7 @@ namespace UnityEngine
 				string line = raw.Trim();
 				if (line.StartsWith("+"))
 				{
-					AddComponent(parents[depth - 1], line.Substring(1).Trim(), pending);
+					AddComponent(parents[depth - 1], line.Substring(1).Trim(), pending, assets);
 					continue;
 				}
 				string[] parts = line.Split(' ');
@@ -75,11 +79,11 @@ namespace UnityEngine
 				parents.Add(go);
 			}
 			foreach (var p in pending)
-				Set(p.component, p.member, Reference(roots[0], p.value, MemberType(p.member)));
+				Set(p.target, p.member, Reference(roots[0], p.value, MemberType(p.member)));
 			return roots;
 		}
 
-		static void AddComponent(GameObject go, string line, List<(Component, MemberInfo, string)> pending)
+		static void AddComponent(GameObject go, string line, List<(object, MemberInfo, string)> pending, Dictionary<string, Object> assets)
 		{
 			int space = line.IndexOf(' ');
 			string typeName = space < 0 ? line : line.Substring(0, space);
@@ -87,19 +91,83 @@ namespace UnityEngine
 			if (type == null)
 				throw new InvalidDataException("View names an unknown component " + typeName);
 			Component c = typeName == "Transform" ? go.transform : go.AddComponentQuiet(type);
-			if (space < 0)
-				return;
-			foreach (Match m in setting.Matches(line.Substring(space)))
+			if (space >= 0)
+				SetAll(c, line.Substring(space), pending, assets);
+		}
+
+		/// <summary>Sets the "name=value" settings of the text on a component or an entry of a list.</summary>
+		static void SetAll(object target, string text, List<(object, MemberInfo, string)> pending, Dictionary<string, Object> assets)
+		{
+			Type type = target.GetType();
+			foreach (Match m in setting.Matches(text))
 			{
 				string name = m.Groups[1].Value, value = m.Groups[2].Value.Trim('"');
 				MemberInfo member = FindMember(type, name);
 				if (member == null)
-					throw new InvalidDataException("View sets an unknown member " + typeName + "." + name);
+					throw new InvalidDataException("View sets an unknown member " + type.Name + "." + name);
+				Type memberType = MemberType(member);
+				Type element = memberType.IsArray ? memberType.GetElementType() : memberType.IsGenericType ? memberType.GetGenericArguments()[0] : null;
 				if (value.StartsWith("@"))
-					pending.Add((c, member, value));
+					pending.Add((target, member, value));
+				else if (IsAsset(memberType) || (element != null && IsAsset(element)))
+					Set(target, member, Assets(value, memberType, element, assets));
+				else if (element != null && element.IsSerializable && element.IsClass && element != typeof(string))
+				{
+					Set(target, member, List(memberType, element, value.Split(';'), entry =>
+					{
+						object item = Activator.CreateInstance(element);
+						SetAll(item, entry, pending, assets);
+						return item;
+					}));
+				}
 				else
-					Set(c, member, Parse(value, MemberType(member)));
+					Set(target, member, Parse(value, memberType));
 			}
+		}
+
+		// An engine asset: an Object that is neither a GameObject nor a component.
+		static bool IsAsset(Type type)
+		{
+			return typeof(Object).IsAssignableFrom(type) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type);
+		}
+
+		/// <summary>The asset, or the list of assets ("a;b"), that the value names.</summary>
+		static object Assets(string value, Type type, Type element, Dictionary<string, Object> assets)
+		{
+			if (element == null)
+				return Asset(value, type, assets);
+			return List(type, element, value.Split(';'), name => Asset(name, element, assets));
+		}
+
+		/// <summary>An array or list of the type holding an item for each value.</summary>
+		static IList List(Type type, Type element, string[] values, Func<string, object> item)
+		{
+			IList list = type.IsArray ? (IList)Array.CreateInstance(element, values.Length) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < values.Length; i++)
+			{
+				if (type.IsArray)
+					list[i] = item(values[i]);
+				else
+					list.Add(item(values[i]));
+			}
+			return list;
+		}
+
+		static Object Asset(string value, Type type, Dictionary<string, Object> assets)
+		{
+			string[] parts = value.Split(':');
+			Object asset;
+			if (!assets.TryGetValue(parts[0], out asset))
+			{
+				string file = Path.Combine(Application.dataPath, parts[0]);
+				asset = Path.GetExtension(file) == ".controller" && File.Exists(file) ? RuntimeAnimatorController.FromFile(file) : null;
+				assets[parts[0]] = asset;
+			}
+			if (parts.Length > 1)
+				asset = asset is RuntimeAnimatorController ? ((RuntimeAnimatorController)asset).Clip(parts[1]) : null;
+			if (!type.IsInstanceOfType(asset))
+				throw new InvalidDataException("View names a missing asset " + value);
+			return asset;
 		}
 
 		/// <summary>A component type of the game (Assembly-CSharp) or of the engine, by its name.</summary>
@@ -126,12 +194,12 @@ namespace UnityEngine
 			return member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
 		}
 
-		static void Set(Component c, MemberInfo member, object value)
+		static void Set(object target, MemberInfo member, object value)
 		{
 			if (member is FieldInfo)
-				((FieldInfo)member).SetValue(c, value);
+				((FieldInfo)member).SetValue(target, value);
 			else
-				((PropertyInfo)member).SetValue(c, value);
+				((PropertyInfo)member).SetValue(target, value);
 		}
 
 		static object Parse(string value, Type type)
@@ -158,15 +226,7 @@ namespace UnityEngine
 			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
 			if (element == null)
 				return Find(root, paths[0], type);
-			IList list = type.IsArray ? (IList)Array.CreateInstance(element, paths.Length) : (IList)Activator.CreateInstance(type);
-			for (int i = 0; i < paths.Length; i++)
-			{
-				if (type.IsArray)
-					list[i] = Find(root, paths[i], element);
-				else
-					list.Add(Find(root, paths[i], element));
-			}
-			return list;
+			return List(type, element, paths, path => Find(root, path, element));
 		}
 
 		static object Find(GameObject root, string path, Type type)

@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine's colliders, Rigidbody2D, Ray, RaycastHit and Physics.Raycast: colliders keep their shape; a ray finds the enabled box collider under its start point.
+// Stand-in for the Unity engine's colliders, Rigidbody2D, Ray, RaycastHit, Physics.Raycast and 2D trigger contacts: colliders keep their shape; a ray finds the enabled box collider under its start point; 2D colliders that start or stop overlapping send OnTriggerEnter2D/OnTriggerExit2D.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public partial class Collider
@@ -14,19 +16,120 @@ namespace UnityEngine
 
 	public partial class Collider2D
 	{
+		internal static readonly List<Collider2D> all = new List<Collider2D>();
+
 		public bool isTrigger { get; set; }
+
+		protected Collider2D()
+		{
+			all.Add(this);
+		}
+
+		/// <summary>The shape in world x and y (offset and lossyScale applied): centre and half size; a circle has its radius in both.</summary>
+		internal virtual void WorldShape(out Vector2 centre, out Vector2 half)
+		{
+			centre = transform.position;
+			half = Vector2.zero;
+		}
+
+		internal Vector2 WorldCentre(Vector2 offset)
+		{
+			return transform.TransformPoint(offset);
+		}
 	}
 
 	public partial class BoxCollider2D
 	{
 		public Vector2 size { get; set; } = Vector2.one;
 		public Vector2 center { get; set; }
+
+		internal override void WorldShape(out Vector2 centre, out Vector2 half)
+		{
+			Vector3 scale = transform.lossyScale;
+			centre = WorldCentre(center);
+			half = new Vector2(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y)) * 0.5f;
+		}
 	}
 
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius { get; set; } = 0.5f;
 		public Vector2 center { get; set; }
+
+		internal override void WorldShape(out Vector2 centre, out Vector2 half)
+		{
+			Vector3 scale = transform.lossyScale;
+			centre = WorldCentre(center);
+			float r = radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.y));
+			half = new Vector2(r, r);
+		}
+	}
+
+	/// <summary>
+	/// 2D trigger contacts, as the physics step before Update sends them: two active, enabled 2D
+	/// colliders of different objects, one a trigger and one of the objects with a Rigidbody2D, that
+	/// start overlapping send OnTriggerEnter2D (the other collider) to both objects, and
+	/// OnTriggerExit2D when they stop overlapping or one is switched off.
+	/// </summary>
+	public static partial class Physics2D
+	{
+		// Pairs that touch, by the colliders' instance ids (a destroyed collider still has its id).
+		static Dictionary<(int, int), (Collider2D a, Collider2D b)> touching = new Dictionary<(int, int), (Collider2D a, Collider2D b)>();
+
+		internal static void Simulate()
+		{
+			Collider2D.all.RemoveAll(c => c.destroyed);
+			List<Collider2D> live = Collider2D.all.FindAll(c => c.enabled && !c.gameObject.isAsset && c.gameObject.activeInHierarchy);
+			var now = new Dictionary<(int, int), (Collider2D a, Collider2D b)>();
+			foreach (Collider2D a in live)
+			{
+				if (a.GetComponent<Rigidbody2D>() == null)
+					continue;
+				foreach (Collider2D b in live)
+				{
+					if (b.gameObject == a.gameObject || !(a.isTrigger || b.isTrigger) || !Overlap(a, b))
+						continue;
+					(Collider2D a, Collider2D b) pair = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+					now[(pair.a.GetHashCode(), pair.b.GetHashCode())] = pair;
+				}
+			}
+			Dictionary<(int, int), (Collider2D a, Collider2D b)> before = touching;
+			touching = now;
+			foreach (var pair in now)
+			{
+				if (!before.ContainsKey(pair.Key))
+					Send("OnTriggerEnter2D", pair.Value.a, pair.Value.b);
+			}
+			foreach (var pair in before)
+			{
+				if (!now.ContainsKey(pair.Key))
+					Send("OnTriggerExit2D", pair.Value.a, pair.Value.b);
+			}
+		}
+
+		static void Send(string message, Collider2D a, Collider2D b)
+		{
+			a.gameObject.SendMessage(message, b, SendMessageOptions.DontRequireReceiver);
+			b.gameObject.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
+		}
+
+		static bool Overlap(Collider2D a, Collider2D b)
+		{
+			Vector2 ca, ha, cb, hb;
+			a.WorldShape(out ca, out ha);
+			b.WorldShape(out cb, out hb);
+			bool circleA = a is CircleCollider2D, circleB = b is CircleCollider2D;
+			if (circleA && circleB)
+				return (ca - cb).magnitude < ha.x + hb.x;
+			if (circleA || circleB)
+			{
+				Vector2 c = circleA ? ca : cb, boxCentre = circleA ? cb : ca, boxHalf = circleA ? hb : ha;
+				float r = circleA ? ha.x : hb.x;
+				Vector2 nearest = new Vector2(Mathf.Clamp(c.x, boxCentre.x - boxHalf.x, boxCentre.x + boxHalf.x), Mathf.Clamp(c.y, boxCentre.y - boxHalf.y, boxCentre.y + boxHalf.y));
+				return (c - nearest).magnitude < r;
+			}
+			return Mathf.Abs(ca.x - cb.x) < ha.x + hb.x && Mathf.Abs(ca.y - cb.y) < ha.y + hb.y;
+		}
 	}
 
 	public class Rigidbody2D : Component
