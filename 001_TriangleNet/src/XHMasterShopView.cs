@@ -111,6 +111,13 @@ public class XHMasterShopView : XHArrangeFunctionBase
 			
 			PerformGridPanel();
 			
+			// A tab's goods go into its own grid, which a revisit does not build again.
+			Transform grid = transform.Find(panelPath + "/GridPanel");
+			if(grid != null)
+			{
+				itemList = grid.GetComponent<XHArrangementGrid>().contentList;
+			}
+			
 			FillGoods();
 		}
 	}

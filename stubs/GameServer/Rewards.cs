@@ -1,5 +1,6 @@
 // Stand-in for the game's server: gives a role what a reward names and answers it in the "rwd" form
 // the client reads ({id, type, num, zh}; type is the item's type in its table, zh 0: not converted).
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -31,15 +32,22 @@ namespace GameServer
 		/// <summary>The item's type in the table that holds it; 0 when none does.</summary>
 		public static int ItemType(int id)
 		{
+			var row = ItemRow(id);
+			return row != null ? int.Parse(row["type"]) : 0;
+		}
+
+		/// <summary>The item's row in the table that holds it (name, type, price, ...); null when none does.</summary>
+		public static Dictionary<string, string> ItemRow(int id)
+		{
 			foreach (string table in itemTables)
 			{
 				var row = Tables.Find(table, "id", id);
 				if (row != null)
 				{
-					return int.Parse(row["type"]);
+					return row;
 				}
 			}
-			return 0;
+			return null;
 		}
 	}
 }

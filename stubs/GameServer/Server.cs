@@ -31,6 +31,8 @@ namespace GameServer
 			AccountActions.Register(handlers);
 			PlayerActions.Register(handlers);
 			StaminaActions.Register(handlers);
+			BackpackActions.Register(handlers);
+			ShopActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>

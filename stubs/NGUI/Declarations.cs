@@ -11,6 +11,7 @@ public partial class UIWidgetContainer : MonoBehaviour { }
 public partial class UIButtonColor : UIWidgetContainer { }
 public partial class UIButton : UIButtonColor { }
 public partial class UIToggle : UIWidgetContainer { }
+public partial class UIToggledObjects : MonoBehaviour { }
 public partial class UIInput : MonoBehaviour { }
 public partial class UIProgressBar : UIWidgetContainer { }
 public partial class UISlider : UIProgressBar { }
