@@ -94,7 +94,6 @@ public class XHPaySDKView : XHDestroyWindow
 	private void GoToPay()
 	{
 		GameObject.Destroy(payTarget.gameObject);
-		shopPrice = "0.01";
 		// The Android call is skipped in the Windows editor. Its arguments are a label,
 		// typeId#shopId#server ip#user id, and the price.
 		if(Application.platform != RuntimePlatform.WindowsEditor)

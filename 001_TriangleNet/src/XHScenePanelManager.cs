@@ -176,10 +176,12 @@ public class XHScenePanelManager : XHDestroyWindow
         systemFunction.Add(14, "Btn11|通关【南阳】后开启");
         systemFunction.Add(24, "Arena|通关【武平】后开启");
 
-        // The update message component is attached on every platform except the Windows editor.
+        // The update message component and the current Android activity (which takes the pay
+        // calls) are set on every platform except the Windows editor.
         if (Application.platform != RuntimePlatform.WindowsEditor)
         {
             gameObject.AddComponent<TDUpdateMesg>();
+            androidActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
         }
     }
 

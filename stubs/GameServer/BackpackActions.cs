@@ -53,8 +53,7 @@ namespace GameServer
 			return req.Reply(1);
 		}
 
-		// Open num boxes giftId: 1 opened (rwd), 2 no such box, 3 not that many owned. Each reward of
-		// the Gift row counts basic + (level - 1) * arg, as the client shows it.
+		// Open num boxes giftId: 1 opened (rwd: what the Gift row's reward names), 2 no such box, 3 not that many owned.
 		static JsonObject OpenBox(Request req)
 		{
 			Role role = req.Role;
@@ -73,15 +72,8 @@ namespace GameServer
 			{
 				return req.Reply(3);
 			}
-			JsonArray rwd = new JsonArray();
-			foreach (string reward in gift["reward"].Split('|'))
-			{
-				string[] part = reward.Split(':');
-				int count = (int)(int.Parse(part[3]) + (role.Level - 1) * float.Parse(part[4]));
-				rwd.Add(Rewards.Give(role, int.Parse(part[1]), count * num));
-			}
 			JsonObject reply = req.Reply(1);
-			reply["rwd"] = rwd;
+			reply["rwd"] = Rewards.GiveCell(role, gift["reward"], num);
 			return reply;
 		}
 

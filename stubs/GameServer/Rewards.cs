@@ -1,6 +1,7 @@
 // Stand-in for the game's server: gives a role what a reward names and answers it in the "rwd" form
 // the client reads ({id, type, num, zh}; type is the item's type in its table, zh 0: not converted).
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -27,6 +28,22 @@ namespace GameServer
 				role.Items[id] = count + num;
 			}
 			return new JsonObject { ["id"] = id, ["type"] = ItemType(id), ["num"] = num, ["zh"] = 0 };
+		}
+
+		/// <summary>
+		/// Gives times over what a table's reward cell names ("n:id:type:basic:arg|...", each basic + (level - 1) * arg,
+		/// as the client shows it) and returns the "rwd" entries.
+		/// </summary>
+		public static JsonArray GiveCell(Role role, string cell, int times)
+		{
+			JsonArray rwd = new JsonArray();
+			foreach (string reward in cell.Split('|'))
+			{
+				string[] part = reward.Split(':');
+				int count = (int)(int.Parse(part[3]) + (role.Level - 1) * float.Parse(part[4], CultureInfo.InvariantCulture));
+				rwd.Add(Give(role, int.Parse(part[1]), count * times));
+			}
+			return rwd;
 		}
 
 		/// <summary>The item's type in the table that holds it; 0 when none does.</summary>

@@ -1,4 +1,7 @@
-// Stand-in for Unity's AndroidJavaObject as the pay activity: calls answer nothing (unpaid) unless a test has set answerPaid.
+// Stand-in for Unity's AndroidJavaObject and AndroidJavaClass: the player class gives its current activity, the pay
+// activity, whose pay call shows what it is asked to charge and answers nothing (unpaid) unless a test has set answerPaid.
+using System;
+
 namespace UnityEngine
 {
 	public class AndroidJavaObject
@@ -9,7 +12,13 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args)
 		{
-			if (answerPaid && methodName == "GetUnityMesg")
+			if (methodName != "GetUnityMesg")
+			{
+				return;
+			}
+			// The activity's pay screen, as the player sees it over the game.
+			Console.WriteLine("pay activity: " + string.Join(" ", args));
+			if (answerPaid)
 			{
 				GameObject panel = GameObject.Find("XHPaySDKPanel");
 				if (panel != null)
@@ -17,6 +26,19 @@ namespace UnityEngine
 					panel.SendMessage("GetAndroidResult", "1");
 				}
 			}
+		}
+
+		// UnityPlayer.currentActivity is the pay activity; the stand-in knows no other Java field.
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			return fieldName == "currentActivity" ? (FieldType)(object)new AndroidJavaObject() : default(FieldType);
+		}
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className)
+		{
 		}
 	}
 }
