@@ -76,8 +76,8 @@ public class XHChatDataManage
         }
     }
     /// <summary>
-    /// Builds display rows for world, private and guild chat. Any other type, comperChatList
-    /// included, returns an empty list.
+    /// Builds display rows for world, private and guild chat; the combined tab gets the rows of all
+    /// three. Any other type returns an empty list.
     /// </summary>
     public List<XHChatMesg> GetChatMesg(XHChatType type)
     {
@@ -105,16 +105,8 @@ public class XHChatDataManage
                 item.mesgHead = privateChatList[i].sName;
                 item.mesg = privateChatList[i].content;
                 item.timee = privateChatList[i].timee;
-                // Private and guild rows carry the sender id when the player sent the message and
-                // the receiver id otherwise.
-                if (palyerId == privateChatList[i].sId)
-                {
-                    item.id = privateChatList[i].sId;
-                }
-                else
-                {
-                    item.id = privateChatList[i].rId;
-                }     
+                // Private rows carry the sender id, as world rows do.
+                item.id = privateChatList[i].sId;
                 list.Add(item);
             }
         }
@@ -137,6 +129,12 @@ public class XHChatDataManage
                 }
                 list.Add(item);
             }
+        }
+        else if (type == XHChatType.Compre)
+        {
+            list.AddRange(GetChatMesg(XHChatType.World));
+            list.AddRange(GetChatMesg(XHChatType.Guild));
+            list.AddRange(GetChatMesg(XHChatType.Private));
         }
         return list;
     }

@@ -109,14 +109,8 @@ public class XHChatView : XHScrollBarEvent
 			UnityEngine.Object.Destroy(chatItemTarget.gameObject);
 			labelHeight = label.fontSize + label.spacingY;
 			//为了第一次打开存储信息
-			chatType = XHChatType.World;
-			PerformFillPanel ();
-			chatType = XHChatType.Guild;
-			PerformFillPanel ();
-			chatType = XHChatType.Private;
-			PerformFillPanel ();
 			chatType = XHChatType.Compre;
-			PerformFillPanel ();
+			FillAllPanel ();
 			slidingRang = 450;
 
 			SetEnable(0);
@@ -168,6 +162,24 @@ public class XHChatView : XHScrollBarEvent
 		}
 
 		return null;
+	}
+
+	/// <summary>
+	/// Fills every tab with the lines just parsed, the current tab last, so that itemList is its
+	/// rows; the combined tab takes the lines of all three.
+	/// </summary>
+	void FillAllPanel ()
+	{
+		XHChatType nowType = chatType;
+		XHChatType[] types = { XHChatType.World, XHChatType.Guild, XHChatType.Private, XHChatType.Compre };
+		for (int i = 0; i < types.Length; i ++) {
+			if (types[i] != nowType) {
+				chatType = types[i];
+				PerformFillPanel ();
+			}
+		}
+		chatType = nowType;
+		PerformFillPanel ();
 	}
 
 	void PerformFillPanel ()
@@ -592,7 +604,7 @@ public class XHChatView : XHScrollBarEvent
 		var parms = new Dictionary<string, object>(){
 			{"action" , "act_3101"},
 			{"wdLtId" , XHChatDataManage.Instance.worldID},
-			{"zhLtId" , XHChatDataManage.Instance.comperID},
+			{"zhLtId" , XHChatDataManage.Instance.privateID},
 			{"lmLtId" , XHChatDataManage.Instance.guildID},
 			{"type" , 0}};
 		ValteTra.RegisterReceiveEvent("act_3101",ReceieveChatMesg);
@@ -638,7 +650,7 @@ public class XHChatView : XHScrollBarEvent
 		//私聊强制发送
 		if (chatType == XHChatType.Private) {
 			parms.Add("content" , inputTwoTarget.value);
-			parms.Add("zhLtId" , XHChatDataManage.Instance.comperID);
+			parms.Add("zhLtId" , XHChatDataManage.Instance.privateID);
 			parms.Add("rId" , chatMesg.id);
 		}else
 		{
@@ -667,7 +679,7 @@ public class XHChatView : XHScrollBarEvent
 		if(ReceieveResult (mesg, serverModel))
 		{
 			XHParsJsonData.GetChatMesg (mesg, chatType);
-			PerformFillPanel();
+			FillAllPanel();
 			// Both inputs are cleared only after the server reports success, so text from a failed
 			// send is kept.
 			inputTarget.value = string.Empty;

@@ -34,6 +34,7 @@ namespace GameServer
 			BackpackActions.Register(handlers);
 			ShopActions.Register(handlers);
 			PayActions.Register(handlers);
+			ChatActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>

@@ -1,0 +1,58 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+	public class ChatTests
+	{
+		const string Chat = "UIRoot/Camera/XHGameManage/XHChatPanel/";
+		const string Combined = "screen " + Chat + "Type/ComprePanel";
+
+		[Fact]
+		public void ChatShowsTheWorldSendsToAPlayerAndBlocksOne()
+		{
+			using MainScene scene = new MainScene();
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/BottomLeftAnchor/Chat");
+			Assert.Contains("[-][ff5e26]李四[-]说 :  [f6e9b7]大家好", scene.game.Do(Combined));
+
+			scene.game.Do("click " + Chat + "TypeBtn/World");
+			scene.game.Do("input " + Chat + "SendMesg/ChatInput 你好");
+			scene.game.Do("click " + Chat + "SendMesg/BtnSend");
+			Assert.Contains("[-][28FD93]赵子明[-]说 :  [f6e9b7]你好", scene.game.Do("screen " + Chat + "Type/WorldPanel"));
+			scene.game.Do("click " + Chat + "TypeBtn/Compre");
+			Assert.Single(Regex.Matches(scene.game.Do(Combined), "你好"));
+
+			// A private line to the player of a clicked line; the poll brings it no second time.
+			scene.game.Do("click " + Chat + "Type/ComprePanel/Panel/UIChild/20001");
+			scene.game.Do("click " + Chat + "Type/ChatDialog/ButtonSprite");
+			scene.game.Do("input " + Chat + "SendPrivateMesg/ChatInputMesg 在吗");
+			scene.game.Do("click " + Chat + "SendPrivateMesg/BtnSend");
+			Assert.Contains(scene.server.State.Chat, line => line.RId == "20001" && line.Content == "在吗");
+			scene.game.Do("wait 31");
+			Assert.Single(Regex.Matches(scene.game.Do("screen " + Chat + "Type/PrivatePanel"), "在吗"));
+
+			scene.game.Do("click " + Chat + "TypeBtn/Compre");
+			scene.game.Do("click " + Chat + "Type/ComprePanel/Panel/UIChild/20001");
+			scene.game.Do("click " + Chat + "Type/ChatDialog/ButtonBlack");
+			Assert.DoesNotContain("李四", scene.game.Do(Combined));
+			Assert.Contains("20001", scene.role.Blocked);
+		}
+
+		[Fact]
+		public void OwnLinesTakeNoActionAndGuildChatNeedsAGuild()
+		{
+			using MainScene scene = new MainScene();
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/BottomLeftAnchor/Chat");
+			scene.game.Do("click " + Chat + "TypeBtn/World");
+			scene.game.Do("input " + Chat + "SendMesg/ChatInput 你好");
+			scene.game.Do("click " + Chat + "SendMesg/BtnSend");
+			scene.game.Do("click " + Chat + "Type/WorldPanel/Panel/UIChild/" + scene.role.UId);
+			Assert.Contains("不能对自己进行操作", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+			scene.game.Do("wait 3");
+			scene.game.Do("click " + Chat + "TypeBtn/Guild");
+			scene.game.Do("input " + Chat + "SendMesg/ChatInput 你好");
+			scene.game.Do("click " + Chat + "SendMesg/BtnSend");
+			Assert.Contains("未加入联盟", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+		}
+	}
+}
