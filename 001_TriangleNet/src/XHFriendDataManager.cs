@@ -69,9 +69,8 @@ public class XHFriendDataManager
 	}
 
 	/// <summary>
-	/// Moves the matching request into the friend list without changing friendCount or
-	/// requestCount. If no request has this uid, a blank XHFriend is still added to the friend
-	/// list.
+	/// Moves the matching request into the friend list and counts the friend; requestCount is left
+	/// as it is. If no request has this uid, a blank XHFriend is still added to the friend list.
 	/// </summary>
 	public void UpdateFriend(string uid)
 	{
@@ -86,6 +85,7 @@ public class XHFriendDataManager
 			}
 		}
 		friendList.Add (xhFriend);
+		friendCount++;
 	}
 
 
@@ -195,6 +195,18 @@ public class XHFriendDataManager
 				requestFriendList.Remove (requestFriendList[i]);
 				break;
 			}
+		}
+	}
+	
+	/// <summary>
+	/// 删除某个好友
+	/// </summary>
+	/// <param name="uid">Uid.</param>
+	public void RemoveFriend(string uid)
+	{
+		if (friendList.Remove (GetFriend (uid)))
+		{
+			friendCount--;
 		}
 	}
 	

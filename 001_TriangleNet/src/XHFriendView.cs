@@ -679,6 +679,11 @@ public class XHFriendView : XHArrangeFunctionBase
             {
                 RemoveBlack();
             }
+            else if (serverModel == XHServerModel.FriendDelete)
+            {
+                XHFriendDataManager.Instance.RemoveFriend(friendUId);
+                SetLimit();
+            }
 
             UIPanelReset();//牵扯到数量改变的则还需要调整panel的位置            
         }

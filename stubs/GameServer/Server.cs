@@ -35,6 +35,7 @@ namespace GameServer
 			ShopActions.Register(handlers);
 			PayActions.Register(handlers);
 			ChatActions.Register(handlers);
+			FriendActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>
