@@ -36,6 +36,7 @@ namespace GameServer
 			PayActions.Register(handlers);
 			ChatActions.Register(handlers);
 			FriendActions.Register(handlers);
+			MailActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>
