@@ -12,6 +12,9 @@ namespace Tests
 		public void ChatShowsTheWorldSendsToAPlayerAndBlocksOne()
 		{
 			using MainScene scene = new MainScene();
+			GameServer.State state = scene.server.State;
+			lock (state)
+				state.AddChat(GameServer.ChatChannel.Private, state.FindPlayer("20001"), scene.role, "在吗");
 			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/BottomLeftAnchor/Chat");
 			Assert.Contains("[-][ff5e26]李四[-]说 :  [f6e9b7]大家好", scene.game.Do(Combined));
 
@@ -22,14 +25,18 @@ namespace Tests
 			scene.game.Do("click " + Chat + "TypeBtn/Compre");
 			Assert.Single(Regex.Matches(scene.game.Do(Combined), "你好"));
 
-			// A private line to the player of a clicked line; the poll brings it no second time.
-			scene.game.Do("click " + Chat + "Type/ComprePanel/Panel/UIChild/20001");
+			// A private answer to the player's line; the poll brings no line a second time.
+			scene.game.Do("click " + Chat + "TypeBtn/Privete");
+			Assert.Contains("[-][ff5e26]李四[-]说 :  [f6e9b7]在吗", scene.game.Do("screen " + Chat + "Type/PrivatePanel"));
+			scene.game.Do("click " + Chat + "Type/PrivatePanel/Panel/UIChild/20001");
 			scene.game.Do("click " + Chat + "Type/ChatDialog/ButtonSprite");
-			scene.game.Do("input " + Chat + "SendPrivateMesg/ChatInputMesg 在吗");
+			scene.game.Do("input " + Chat + "SendPrivateMesg/ChatInputMesg 好的");
 			scene.game.Do("click " + Chat + "SendPrivateMesg/BtnSend");
-			Assert.Contains(scene.server.State.Chat, line => line.RId == "20001" && line.Content == "在吗");
+			Assert.Contains(state.Chat, line => line.RId == "20001" && line.Content == "好的");
 			scene.game.Do("wait 31");
-			Assert.Single(Regex.Matches(scene.game.Do("screen " + Chat + "Type/PrivatePanel"), "在吗"));
+			string lines = scene.game.Do("screen " + Chat + "Type/PrivatePanel");
+			Assert.Single(Regex.Matches(lines, "在吗"));
+			Assert.Single(Regex.Matches(lines, "好的"));
 
 			scene.game.Do("click " + Chat + "TypeBtn/Compre");
 			scene.game.Do("click " + Chat + "Type/ComprePanel/Panel/UIChild/20001");
