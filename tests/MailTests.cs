@@ -24,6 +24,8 @@ namespace Tests
 			Assert.Contains("Number \"100\"", mail);
 			scene.game.Do("click " + Reward + "/BtnReward");
 			Assert.Contains("Label \"已接收\"", scene.game.Do("screen " + Reward + "/BtnReward"));
+			scene.game.Do("click " + Reward + "/BtnReward");
+			Assert.StartsWith("no active object", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 			Assert.Contains("Silver \"[dfd093]1100\"", scene.game.Do("screen " + MainScene.Title));
 			scene.game.Do("wait 2");
 			Assert.Contains("[E9DDC3]银两", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRewardDialogPanel"));
