@@ -205,7 +205,12 @@ namespace UnityEngine
 				isEnabled = value;
 				MonoBehaviour mb = this as MonoBehaviour;
 				if (mb != null && owner != null && owner.activeInHierarchy && mb.awoken)
+				{
+					// A script first enabled now gets its Start and Updates from now on.
+					if (value)
+						PlayerLoop.Register(mb);
 					mb.Call(value ? "OnEnable" : "OnDisable");
+				}
 			}
 		}
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's prefabs and scenes: builds a GameObject tree from a plain view file.
 //
 // A view file (name.view, or an asset bundle whose first line is a "#" comment) holds one object a line, children indented one tab deeper than their parent. An
-// object line is its name, then "inactive" if it starts switched off. A line starting with "+" adds
+// object line is its name (in quotes when it has a space), then "inactive" if it starts switched off. A line starting with "+" adds
 // a component: "+ TypeName field=value field="text with spaces"". A value is a number, true/false,
 // an enum member's name, "x,y" or "x,y,z" for a vector, or "@path/from/root" for an object of the
 // view (the component of the field's type on that object); "@a;@b" fills an array or list;
@@ -68,7 +68,13 @@ namespace UnityEngine
 					continue;
 				}
 				string[] parts = line.Split(' ');
-				var go = new GameObject(parts[0], false);
+				string name = parts[0];
+				if (line.StartsWith("\""))
+				{
+					name = line.Substring(1, line.IndexOf('"', 1) - 1);
+					parts = line.Substring(name.Length + 2).Split(' ');
+				}
+				var go = new GameObject(name, false);
 				go.isAsset = asset;
 				go.SetActiveQuiet(Array.IndexOf(parts, "inactive") < 0);
 				if (depth > 0)
