@@ -1,5 +1,6 @@
 // Stand-in for the game's server: gives a role what a reward names and answers it in the "rwd" form
-// the client reads ({id, type, num, zh}; type is the item's type in its table, zh 0: not converted).
+// the client reads ({id, type, num, zh}; type is the item's type in its table, zh 0: not converted);
+// id 4 is the master's experience (type 4), which raises the role's level as Majesty_exp says.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.Json.Nodes;
@@ -21,6 +22,12 @@ namespace GameServer
 			else if (id == 2)
 			{
 				role.Diamonds += num;
+			}
+			else if (id == 4)
+			{
+				role.Exp += num;
+				LevelUp("Majesty_exp", ref role.Level, ref role.Exp);
+				return new JsonObject { ["id"] = id, ["type"] = 4, ["num"] = num, ["zh"] = 0 };
 			}
 			else
 			{
@@ -44,6 +51,21 @@ namespace GameServer
 				rwd.Add(Give(role, int.Parse(part[1]), count * times));
 			}
 			return rwd;
+		}
+
+		/// <summary>
+		/// Raises the level while the experience reaches what the level needs (the table's "exp" of
+		/// the level) and the table has a next level; returns what the level reached needs.
+		/// </summary>
+		public static int LevelUp(string table, ref int level, ref int exp)
+		{
+			int need;
+			while (exp >= (need = int.Parse(Tables.Find(table, "level", level)["exp"])) && Tables.Find(table, "level", level + 1) != null)
+			{
+				exp -= need;
+				level++;
+			}
+			return need;
 		}
 
 		/// <summary>The item's type in the table that holds it; 0 when none does.</summary>

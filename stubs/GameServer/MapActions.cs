@@ -1,0 +1,479 @@
+// Stand-in for the game's server: map levels and the map battle (act_7001 a map's stages, act_7007 a
+// star box, act_7006 a sweep, act_7003 the heroes to choose from, act_7002 a battle's monsters and
+// fighters, act_7004 the formation, act_7005 a battle's result).
+// Its picks, where no table names the value: a normal stage's advised power and rewards are those
+// of its map's elite stage (HardLevel), and normal stages have no attempt limit; a star box gives
+// num x 1000 silver and num x 10 ingots; a win or a sweep gives the stage's rewards (every one, as
+// Rewards.GiveCell reads them), and the stamina it costs as master experience (id 4) and as experience
+// to each hero that fought (id 5); a battle spends its stamina when it starts (act_7002); its monsters are
+// State.Waves' for the stage, else State.Spawns; its stars follow the lostNum that the game sends:
+// 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own defeat) is a defeat
+// that changes nothing else; a hero's or the master's stats are its colour's basic ones
+// (HeroColor, Majesty_Color), every skill at level 1.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public static class MapActions
+	{
+		const int SweepTicket = 113;
+
+		public static void Register(Dictionary<string, Handler> handlers)
+		{
+			handlers["act_7001"] = MapLevels;
+			handlers["act_7007"] = StarBox;
+			handlers["act_7006"] = Sweep;
+			handlers["act_7003"] = HeroesToChoose;
+			handlers["act_7002"] = Battle;
+			handlers["act_7004"] = Formation;
+			handlers["act_7005"] = Result;
+		}
+
+		// The MapLevel rows (maps in order) and the first wave of each, 1-based.
+		static int FirstWave(int mapId)
+		{
+			int wave = 1;
+			for (int i = 1; i < mapId; i++)
+			{
+				wave += int.Parse(Tables.Find("MapLevel", "map_id", i)["wave_num"]);
+			}
+			return wave;
+		}
+
+		static int MapOfWave(int wave)
+		{
+			int mapId = 1;
+			while (FirstWave(mapId + 1) <= wave)
+			{
+				mapId++;
+			}
+			return mapId;
+		}
+
+		static int Stars(Dictionary<int, int> stars, int key)
+		{
+			stars.TryGetValue(key, out int n);
+			return n;
+		}
+
+		// mapId's stages: the maps opened so far and their stars, the stages of this map opened so far,
+		// attempts, claimed boxes, rewards and the sweep tickets.
+		static JsonObject MapLevels(Request req)
+		{
+			Role role = req.Role;
+			int mapId = req.Int("mapId");
+			var map = Tables.Find("MapLevel", "map_id", mapId);
+			if (role == null || map == null)
+			{
+				return req.Reply(-1);
+			}
+			JsonObject reply = req.Reply(1);
+			reply["sdq"] = Stars(role.Items, SweepTicket);
+			var normalMaps = new JsonObject();
+			var eliteMaps = new JsonObject();
+			foreach (var row in Tables.Rows("MapLevel"))
+			{
+				int id = int.Parse(row["map_id"]);
+				if (FirstWave(id) > role.LastWave + 1)
+				{
+					break;
+				}
+				int stars = 0;
+				for (int w = FirstWave(id); w < FirstWave(id + 1); w++)
+				{
+					stars += Stars(role.WaveStars, w);
+				}
+				normalMaps[id.ToString()] = stars;
+				if (role.LastWave >= int.Parse(Tables.Find("HardLevel", "map_id", id)["need_monster_wave"]))
+				{
+					eliteMaps[id.ToString()] = Stars(role.EliteStars, id);
+				}
+			}
+			reply["mapStar"] = new JsonObject { ["1"] = normalMaps, ["2"] = eliteMaps };
+			var elite = Tables.Find("HardLevel", "map_id", mapId);
+			var stages = new JsonArray();
+			var rewards = new JsonArray();
+			var waveStars = new JsonObject();
+			for (int wave = FirstWave(mapId), show = 1; wave < FirstWave(mapId + 1); wave++, show++)
+			{
+				stages.Add(new JsonObject
+				{
+					["advise_power"] = int.Parse(elite["advise_power"]), ["play_num"] = 0, ["is_boss"] = 0,
+					["monster_wave"] = wave, ["show_wave"] = show
+				});
+				rewards.Add(new JsonObject { ["monster_wave"] = wave, ["fight_star3"] = elite["reward"] });
+				if (wave <= role.LastWave + 1)
+				{
+					waveStars[wave.ToString()] = Stars(role.WaveStars, wave);
+				}
+			}
+			int eliteWave = int.Parse(elite["monster_wave"]);
+			reply["mapLt"] = stages;
+			reply["waveAtt"] = new JsonObject { ["1"] = new JsonObject(), ["2"] = new JsonObject { [eliteWave.ToString()] = Stars(role.EliteAttempts, eliteWave) } };
+			reply["waveStar"] = new JsonObject { ["1"] = waveStars };
+			role.StarBoxes.TryGetValue(mapId, out List<int> claimed);
+			var boxes = new JsonArray();
+			claimed?.ForEach(n => boxes.Add(n));
+			reply["rwdBox"] = new JsonObject { ["1"] = new JsonObject { [mapId.ToString()] = boxes } };
+			reply["rwdLt"] = rewards;
+			return reply;
+		}
+
+		// Star box num of mapId: rwd; 2 when the map has too few stars or the box was claimed.
+		static JsonObject StarBox(Request req)
+		{
+			Role role = req.Role;
+			int mapId = req.Int("mapId"), num = req.Int("num");
+			var map = Tables.Find("MapLevel", "map_id", mapId);
+			if (role == null || map == null)
+			{
+				return req.Reply(-1);
+			}
+			int stars = 0;
+			for (int w = FirstWave(mapId); w < FirstWave(mapId + 1); w++)
+			{
+				stars += Stars(role.WaveStars, w);
+			}
+			if (!role.StarBoxes.ContainsKey(mapId))
+			{
+				role.StarBoxes[mapId] = new List<int>();
+			}
+			if (num < 1 || num > 3 || stars < int.Parse(map["wave_num"]) * num || role.StarBoxes[mapId].Contains(num))
+			{
+				JsonObject refused = req.Reply(2);
+				refused["rwd"] = new JsonArray();
+				return refused;
+			}
+			role.StarBoxes[mapId].Add(num);
+			JsonObject reply = req.Reply(1);
+			reply["rwd"] = new JsonArray { Rewards.Give(role, 1, 1000 * num), Rewards.Give(role, 2, 10 * num) };
+			return reply;
+		}
+
+		// A stage: its stars so far, the stamina it costs, its rewards ("p:id:type:num:ratio|...").
+		static (int stars, int cost, string rewards) Stage(Role role, int diff, int wave)
+		{
+			if (diff == 2)
+			{
+				var elite = Tables.Find("HardLevel", "monster_wave", wave);
+				int mapId = int.Parse(elite["map_id"]);
+				return (Stars(role.EliteStars, mapId), int.Parse(elite["cost"]), elite["reward"]);
+			}
+			int map = MapOfWave(wave);
+			return (Stars(role.WaveStars, wave), int.Parse(Tables.Find("MapLevel", "map_id", map)["cost"]), Tables.Find("HardLevel", "map_id", map)["reward"]);
+		}
+
+		// Gives the stage's rewards and the master experience; returns their rwd entries.
+		static JsonArray GiveStageRewards(Role role, string rewards, int cost)
+		{
+			JsonArray rwd = Rewards.GiveCell(role, rewards, 1);
+			rwd.Add(Rewards.Give(role, 4, cost));
+			return rwd;
+		}
+
+		static int MasterExpMax(Role role)
+		{
+			return int.Parse(Tables.Find("Majesty_exp", "level", role.Level)["exp"]);
+		}
+
+		// Sweeps a 3-star stage times times: rwdLt, an entry a sweep. 2 not 3 stars, 3 no elite
+		// attempts left, 4 too few sweep tickets, 12 too little stamina.
+		static JsonObject Sweep(Request req)
+		{
+			Role role = req.Role;
+			int diff = req.Int("diff"), wave = req.Int("wave"), times = req.Int("times");
+			if (role == null || times < 1)
+			{
+				return req.Reply(-1);
+			}
+			var stage = Stage(role, diff, wave);
+			int rs = 1;
+			if (stage.stars < 3)
+			{
+				rs = 2;
+			}
+			else if (diff == 2 && Stars(role.EliteAttempts, wave) + times > int.Parse(Tables.Find("HardLevel", "monster_wave", wave)["play_num"]))
+			{
+				rs = 3;
+			}
+			else if (Stars(role.Items, SweepTicket) < times)
+			{
+				rs = 4;
+			}
+			else if (role.Stamina < stage.cost * times)
+			{
+				rs = 12;
+			}
+			JsonObject reply = req.Reply(rs);
+			reply["showWave"] = wave;
+			var sweeps = new JsonArray();
+			reply["rwdLt"] = sweeps;
+			if (rs != 1)
+			{
+				return reply;
+			}
+			role.Items[SweepTicket] -= times;
+			role.Stamina -= stage.cost * times;
+			if (diff == 2)
+			{
+				role.EliteAttempts[wave] = Stars(role.EliteAttempts, wave) + times;
+			}
+			for (int i = 0; i < times; i++)
+			{
+				JsonArray rwd = GiveStageRewards(role, stage.rewards, stage.cost);
+				sweeps.Add(new JsonObject { ["expMax"] = MasterExpMax(role), ["exp"] = role.Exp, ["lv"] = role.Level, ["rwd"] = rwd });
+			}
+			return reply;
+		}
+
+		// The heroes and the master to choose from: heroLt, majestLt (cz the hero's slot, 1-based, or 0).
+		static JsonObject HeroesToChoose(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			JsonObject reply = req.Reply(1);
+			var heroes = new JsonObject();
+			foreach (Hero hero in role.Heroes)
+			{
+				var row = Tables.Find("Hero", "id", hero.Id);
+				heroes[hero.Id.ToString()] = new JsonObject
+				{
+					["name"] = row["name"], ["lv"] = hero.Level, ["star"] = hero.Star, ["color"] = hero.Color,
+					["occur"] = int.Parse(row["profess"]), ["cz"] = hero.Slot
+				};
+			}
+			reply["heroLt"] = heroes;
+			var master = Tables.Find("Majesty", "id", role.MasterId);
+			reply["majestLt"] = new JsonObject
+			{
+				[role.MasterId.ToString()] = new JsonObject
+				{
+					["name"] = master["name"], ["lv"] = role.Level, ["star"] = int.Parse(master["star"]), ["color"] = int.Parse(master["color"]),
+					["occur"] = int.Parse(master["profess"]), ["cz"] = 1
+				}
+			};
+			return reply;
+		}
+
+		// A fighter's stats (its colour's basic ones) and skills, every one at level 1.
+		static JsonObject Fighter(string table, int id, int color)
+		{
+			var row = Tables.Rows(table).Find(r => r["heroID"] == id.ToString() && r["color"] == color.ToString());
+			var skills = new JsonObject();
+			for (int i = 1; i <= 6; i++)
+			{
+				skills[i.ToString()] = new JsonObject { ["level"] = 1 };
+			}
+			return new JsonObject
+			{
+				["pro"] = new JsonObject
+				{
+					["attack"] = int.Parse(row["basic_attk"]), ["speed"] = int.Parse(row["basic_speed"]), ["rang"] = int.Parse(row["basic_rang"]),
+					["hp"] = int.Parse(row["basic_hp"]), ["defense"] = int.Parse(row["basic_defense"]), ["hit"] = int.Parse(row["basic_hit"]),
+					["eva"] = int.Parse(row["basic_eva"]), ["crit"] = int.Parse(row["basic_crit"]), ["toughness"] = int.Parse(row["basic_toughness"]),
+					["kill"] = int.Parse(row["basic_kill"]), ["guard"] = int.Parse(row["basic_guard"])
+				},
+				["sk"] = skills
+			};
+		}
+
+		// A battle of the stage with the chosen heroes (hidLt, the master first): its monsters and the
+		// fighters. The stage's stamina is spent.
+		static JsonObject Battle(Request req)
+		{
+			Role role = req.Role;
+			int diff = req.Int("diff"), wave = req.Int("wave");
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			role.Stamina = Math.Max(0, role.Stamina - Stage(role, diff, wave).cost);
+			role.Fighters.Clear();
+			JsonObject reply = req.Reply(1);
+			var spawns = new JsonArray();
+			var monsters = new JsonObject();
+			req.State.Waves.TryGetValue(wave, out List<Spawn> waveSpawns);
+			foreach (Spawn spawn in waveSpawns ?? req.State.Spawns)
+			{
+				spawns.Add(new JsonObject
+				{
+					["monster_id"] = spawn.Monster.Id, ["road_num"] = spawn.Road, ["cd_time"] = spawn.Interval,
+					["start_time"] = spawn.Start, ["monster_num"] = spawn.Count, ["wave"] = wave
+				});
+				monsters[spawn.Monster.Id.ToString()] = spawn.Monster.Reply();
+			}
+			reply["map_monster"] = spawns;
+			reply["monster"] = monsters;
+			var heroes = new JsonObject();
+			foreach (JsonNode id in req.Body["hidLt"] as JsonArray ?? new JsonArray())
+			{
+				Hero hero = role.Heroes.Find(h => h.Id == (int)id);
+				if (hero != null)
+				{
+					heroes[hero.Id.ToString()] = Fighter("HeroColor", hero.Id, hero.Color);
+					role.Fighters.Add(hero.Id);
+				}
+			}
+			reply["heroLt"] = heroes;
+			JsonObject master = Fighter("Majesty_Color", role.MasterId, 1);
+			master["heroId"] = role.MasterId;
+			master["wing"] = new JsonObject { ["id"] = role.WingId, ["color"] = role.WingColor };
+			master["weapon"] = new JsonObject { ["id"] = role.WeaponId, ["color"] = role.WeaponColor };
+			reply["majest"] = master;
+			return reply;
+		}
+
+		// The formation: form {"slot+1": hero, "0": master}; each hero keeps its slot (cz) or none.
+		static JsonObject Formation(Request req)
+		{
+			Role role = req.Role;
+			var form = req.Body["form"] as JsonObject;
+			if (role == null || form == null)
+			{
+				return req.Reply(-1);
+			}
+			foreach (Hero hero in role.Heroes)
+			{
+				hero.Slot = 0;
+				foreach (var pair in form)
+				{
+					if (pair.Key != "0" && pair.Value.ToString() == hero.Id.ToString())
+					{
+						hero.Slot = int.Parse(pair.Key);
+					}
+				}
+			}
+			return req.Reply(1);
+		}
+
+		// A battle's result from the monsters that got away (lostNum): a win gives the stars, the
+		// rewards, the experience and, on a normal stage, opens the next one.
+		static JsonObject Result(Request req)
+		{
+			Role role = req.Role;
+			int diff = req.Int("diff"), wave = req.Int("wave"), lost = req.Int("lostNum");
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			JsonObject reply = req.Reply(1);
+			var stage = Stage(role, diff, wave);
+			int star = lost == 0 ? 3 : lost <= 3 ? 2 : lost < 10 ? 1 : 0;
+			reply["star"] = star;
+			if (star > 0)
+			{
+				if (diff == 2)
+				{
+					int mapId = int.Parse(Tables.Find("HardLevel", "monster_wave", wave)["map_id"]);
+					role.EliteStars[mapId] = Math.Max(stage.stars, star);
+					role.EliteAttempts[wave] = Stars(role.EliteAttempts, wave) + 1;
+				}
+				else
+				{
+					role.WaveStars[wave] = Math.Max(stage.stars, star);
+					role.LastWave = Math.Max(role.LastWave, wave);
+				}
+				JsonArray rwd = GiveStageRewards(role, stage.rewards, stage.cost);
+				var heroes = new JsonArray();
+				foreach (int id in role.Fighters)
+				{
+					Hero hero = role.Heroes.Find(h => h.Id == id);
+					int level = hero.Level;
+					hero.Exp += stage.cost;
+					int expMax = Rewards.LevelUp("HeroExp", ref hero.Level, ref hero.Exp);
+					heroes.Add(new JsonObject
+					{
+						["expMax"] = expMax, ["exp"] = hero.Exp, ["hid"] = id, ["name"] = Tables.Find("Hero", "id", id)["name"],
+						["lvup"] = hero.Level > level ? 1 : 0, ["lv"] = hero.Level
+					});
+				}
+				if (heroes.Count > 0)
+				{
+					rwd.Add(new JsonObject { ["id"] = 5, ["type"] = 5, ["num"] = stage.cost, ["zh"] = 0 });
+				}
+				reply["rwd"] = rwd;
+				reply["hlt"] = heroes;
+			}
+			reply["expMax"] = MasterExpMax(role);
+			reply["exp"] = role.Exp;
+			reply["lv"] = role.Level;
+			reply["sdq"] = Stars(role.Items, SweepTicket);
+			return reply;
+		}
+	}
+
+	/// <summary>A role's map progress.</summary>
+	public sealed partial class Role
+	{
+		/// <summary>Stars of each normal stage (wave, 1-based) won.</summary>
+		public readonly Dictionary<int, int> WaveStars = new Dictionary<int, int>();
+		/// <summary>Stars of each map's elite stage won.</summary>
+		public readonly Dictionary<int, int> EliteStars = new Dictionary<int, int>();
+		/// <summary>Today's attempts of an elite stage, by its monster_wave.</summary>
+		public readonly Dictionary<int, int> EliteAttempts = new Dictionary<int, int>();
+		/// <summary>The star boxes (1-3) claimed of each map.</summary>
+		public readonly Dictionary<int, List<int>> StarBoxes = new Dictionary<int, List<int>>();
+		/// <summary>The heroes of the battle begun last (act_7002).</summary>
+		public readonly List<int> Fighters = new List<int>();
+	}
+
+	public sealed partial class Hero
+	{
+		/// <summary>Its slot in the map battle's formation, 1-based; 0 when it is not placed (cz).</summary>
+		public int Slot;
+	}
+
+	/// <summary>The monsters of map battles.</summary>
+	public sealed partial class State
+	{
+		/// <summary>A stage's monsters, by its wave; a stage not named fights Spawns.</summary>
+		public readonly Dictionary<int, List<Spawn>> Waves = new Dictionary<int, List<Spawn>>();
+
+		/// <summary>Three spawn groups (the game counts a wave in threes), one monster each, on road 1.</summary>
+		public List<Spawn> Spawns = new List<Spawn>
+		{
+			new Spawn { Monster = MonsterKind.Soldier, Start = 1 },
+			new Spawn { Monster = MonsterKind.Soldier, Start = 4 },
+			new Spawn { Monster = MonsterKind.Soldier, Start = 7 }
+		};
+	}
+
+	/// <summary>A spawn group: Count monsters on a road (1-based), the first after Start seconds, then one each Interval.</summary>
+	public sealed class Spawn
+	{
+		public MonsterKind Monster;
+		public int Road = 1;
+		public float Start;
+		public float Interval = 1;
+		public int Count = 1;
+	}
+
+	/// <summary>A monster's attributes as the battle reply gives them (Img names its Character/Monster bundle).</summary>
+	public sealed class MonsterKind
+	{
+		public static readonly MonsterKind Soldier = new MonsterKind();
+
+		public int Id = 1;
+		public int Img = 1;
+		public int Hp = 50;
+		public float MoveSpeed = 2;
+		/// <summary>Seconds between its splits; 0: it does not split.</summary>
+		public float Split;
+
+		internal JsonObject Reply()
+		{
+			return new JsonObject
+			{
+				["id"] = Id, ["img"] = Img, ["size"] = 1, ["monster_type"] = 1, ["division_type"] = Split, ["magic_def"] = 1,
+				["physics_def"] = 1, ["hp"] = Hp, ["rate"] = 0, ["evade"] = 0, ["crit"] = 0, ["tenacity"] = 0, ["kill"] = 0,
+				["guard"] = 0, ["lv"] = 1, ["move_speed"] = MoveSpeed, ["attack"] = 0, ["attack_speed"] = 0, ["attack_rang"] = 0,
+				["defense"] = 0
+			};
+		}
+	}
+}
