@@ -1216,9 +1216,9 @@ public class TFTCCombatPanel : MonoBehaviour
     //设置胜利结束界面
     private void SetWinResultPanel()
     {
-        // After an elite map win, the level wave moves forward, the map id follows it and the
+        // After a normal map win, the level wave moves forward, the map id follows it and the
         // highest reached wave is raised if needed.
-        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal && TFMapLevelPanel.combatType == (int)TFMapLevelPanel.TFTCBattleType.Elite)
+        if (TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal && TFMapLevelPanel.combatType != (int)TFMapLevelPanel.TFTCBattleType.Elite)
         {
             TFMapLevelPanel.curLevelWave += 1;
             TFMapLevelPanel.curMapId = TFMapLevelPanel.GetMapId(TFMapLevelPanel.curLevelWave);
@@ -1400,9 +1400,6 @@ public class TFTCCombatPanel : MonoBehaviour
                 return;
             }
 
-			// This sets MaxSkillEvent on the master's attack launcher, which builds its own
-			// TFBigSkill. Another TFBigSkill is also created here straight away.
-			PlayMaxSkill ();
             TFTCManager.instance.masterHero.PlayMaxSkill();
 			TFBigSkill bigSkill = TFGlobal.InstantiateUIObject(pfbBigSkill, transform).GetComponent<TFBigSkill>();
 			bigSkill.master = TFTCManager.instance.masterHero;

@@ -719,9 +719,11 @@ public class TFTCManager:MonoBehaviour
 		// Setting CurWave through the property needs totalWave set first, since the label divides
 		// it by 3.
 		CurWave = 0 ;
-		
+		// Splits raised the total in an earlier attempt, so it is counted again from the spawns.
+		MonsterTotal = 0;
 		foreach (var item in Singleton<TcpMonster>.instance.lsMapMonsterData)
 		{
+			MonsterTotal += item.monster_num;
 			//time
 			int monsterId = item.monster_id;
 			StartCoroutine(CreateSingleWaveMonster(item,Singleton<TcpMonster>.instance.dicMonsterAttributeData[monsterId]));

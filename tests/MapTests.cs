@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Map levels (J7) and the map battle (J8) of the expedition building, on map 9 (stages 25-27).</summary>
+	public class MapTests
+	{
+		const string Expedition = "click XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton";
+		const string Levels = "UIRoot/Camera/LevelPanel";
+		const string Select = "UIRoot/Camera/SelectHeroPanel";
+		const string Combat = "UIRoot/Camera/CombatPanel";
+
+		// A role past stage 25 with 3 stars on each stage, 5 sweep tickets and heroes 1001 and 1005.
+		static MainScene Scene()
+		{
+			return new MainScene(role =>
+			{
+				for (int wave = 1; wave <= 25; wave++)
+				{
+					role.WaveStars[wave] = 3;
+				}
+				role.Items[113] = 5;
+				role.Heroes.Add(new GameServer.Hero { Id = 1001 });
+				role.Heroes.Add(new GameServer.Hero { Id = 1005 });
+			});
+		}
+
+		// From the town to the battle of stage 26 with the heroes chosen, before they are placed.
+		static void EnterBattle(MainScene scene, params int[] heroes)
+		{
+			scene.game.Do(Expedition);
+			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
+			foreach (int hero in heroes)
+			{
+				scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/" + hero);
+			}
+			scene.game.Do("click " + Select + "/Right/ContinueButton");
+		}
+
+		// The battle of stage 26 with hero 1001 placed by auto-place, started.
+		static void StartFight(MainScene scene)
+		{
+			EnterBattle(scene, 1001);
+			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
+		}
+
+		[Fact]
+		public void TheLevelPanelShowsTheMapsStagesAndStarsAndAStarBoxGivesOnce()
+		{
+			using MainScene scene = Scene();
+			scene.game.Do(Expedition);
+			string panel = scene.game.Do("screen " + Levels);
+			Assert.Contains("Label1 \"第1章-黄巾之乱\"", panel);
+			Assert.Contains("Label2 \"关卡1-9\"", panel);
+			Assert.Contains("Label11 \"关卡1-9精英\"", panel);
+			Assert.Matches("8 \\[\\] \\(on\\)\\n( .*\\n)*? +Label \"3/9\"", panel);
+			Assert.Matches("25 \\(off\\)\\n( .*\\n)*? +Star3 \\[star\\]\\n +26 \\(on\\)", panel);
+			Assert.Matches("27 \\(off\\)\\n +enable", panel);
+			Assert.Contains("nLabel5 \"6\"", panel);
+			Assert.Contains("nLabel6 \"5\"", panel);
+
+			scene.game.Do("click " + Levels + "/Left/TypeButton/BoxGrid/RewardBox1");
+			string box = scene.game.Do("screen " + Levels + "/LevelRewardBoxPanel");
+			Assert.Contains("Label2 \"1000\"", box);
+			Assert.Contains("Label3 \"10\"", box);
+			Assert.Equal(2000, scene.role.Coins);
+			string boxes = scene.game.Do("screen " + Levels + "/Left/TypeButton/BoxGrid");
+			Assert.Contains("Label3 \"3/6\"", boxes);
+			Assert.Contains("RewardBox2\n    Background [box1]", boxes);
+			Assert.DoesNotContain("RewardBox1", boxes);
+		}
+
+		[Fact]
+		public void ASweepOfAThreeStarStageSpendsStaminaAndATicketAndOthersAreRefused()
+		{
+			using MainScene scene = Scene();
+			scene.game.Do(Expedition);
+			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/25");
+			scene.game.Do("click " + Levels + "/NormalPanel/Button/nButton1");
+			string sweep = scene.game.Do("screen UIRoot/Camera/SweepPanel");
+			Assert.Contains("LevelLabel \"第 1 次\"", sweep);
+			Assert.Contains("Name \"[E9DDC3]小经验丹\"", sweep);
+			Assert.Contains("Over", sweep);
+			Assert.Contains("nLabel6 \"4\"", scene.game.Do("screen " + Levels + "/NormalPanel/nLabel6"));
+			Assert.Equal(54, scene.role.Stamina);
+			Assert.Equal(4, scene.role.Items[113]);
+
+			scene.game.Do("click UIRoot/Camera/SweepPanel/CloseButton");
+			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/26");
+			scene.game.Do("click " + Levels + "/NormalPanel/Button/nButton1");
+			Assert.Contains("未达3星,不能扫荡", scene.game.Do("screen UILogding/Camera/HelpPanel/Toast"));
+			Assert.Equal(54, scene.role.Stamina);
+			Assert.Equal(4, scene.role.Items[113]);
+		}
+
+		[Fact]
+		public void HeroesPlacedOnTheMapKillTheWaveAndTheWinOpensTheNextStage()
+		{
+			using MainScene scene = Scene();
+			EnterBattle(scene, 1001);
+			Assert.Contains("Label \"[AA8c6D]波数[-]   [ED6237]1/1\"", scene.game.Do("screen " + Combat + "/TopLeft"));
+			scene.game.Do("click " + Combat + "/1");
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomCenter/Panel/Grid/1001");
+			scene.game.Do("click " + Combat + "/AccreditHero/Button");
+			Assert.Contains("1001_1", scene.game.Do("screen Scene/Hero"));
+			Assert.Equal(2, scene.role.Heroes[0].Slot);
+			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
+			string heroes = scene.game.Do("screen Scene/Hero");
+			Assert.Contains("1001_0", heroes);
+			Assert.DoesNotContain("1001_1", heroes);
+			Assert.Equal(1, scene.role.Heroes[0].Slot);
+
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
+			Assert.Contains("HpLabel", scene.game.Do("screen UIRoot/Camera"));
+			scene.game.Do("wait 10");
+			string win = scene.game.Do("screen UIRoot/Camera/WinPanel");
+			Assert.Contains("Label1 \"1\"", win);
+			Assert.Contains("Label2 \"6/100\"", win);
+			Assert.Contains("nameLabel \"关羽\"", win);
+			// Every monster was killed: none got away (lostNum 0), so the stage has 3 stars.
+			Assert.Equal(3, scene.role.WaveStars[26]);
+			Assert.Equal(26, scene.role.LastWave);
+
+			scene.game.Do("click UIRoot/Camera/WinPanel/bg/Box");
+			Assert.Matches("26 \\(off\\)\\n( .*\\n)*? +27 \\(on\\)", scene.game.Do("screen " + Levels + "/NormalPanel/LevelGrid"));
+		}
+
+		[Fact]
+		public void AWaveTooStrongForTheHeroesEndsInTheFailPanel()
+		{
+			using MainScene scene = Scene();
+			var strong = new GameServer.MonsterKind { Id = 2, Hp = 100000 };
+			scene.server.State.Waves[26] = new List<GameServer.Spawn>
+			{
+				new GameServer.Spawn { Monster = strong, Count = 4, Interval = 0.5f },
+				new GameServer.Spawn { Monster = strong, Count = 4, Interval = 0.5f },
+				new GameServer.Spawn { Monster = strong, Count = 4, Interval = 0.5f }
+			};
+			StartFight(scene);
+			scene.game.Do("wait 8");
+			Assert.StartsWith("FailPanel", scene.game.Do("screen UIRoot/Camera/FailPanel"));
+			Assert.False(scene.role.WaveStars.ContainsKey(26));
+			Assert.Equal(25, scene.role.LastWave);
+		}
+
+		[Fact]
+		public void TheSpeedButtonSwitchesAndThePauseHoldsTheBattleUntilItsQuitReturnsToTheTown()
+		{
+			using MainScene scene = Scene();
+			StartFight(scene);
+			const string Quick = Combat + "/CombatPanel/TopRight/Tween/QuickButton";
+			scene.game.Do("click " + Quick);
+			Assert.Contains("Background [jiansu2]", scene.game.Do("screen " + Quick));
+			scene.game.Do("click " + Quick);
+			Assert.Contains("Background [jiansu1]", scene.game.Do("screen " + Quick));
+
+			scene.game.Do("click " + Combat + "/TopLeft/PauseButton");
+			Assert.Contains("QuitButton", scene.game.Do("screen " + Combat + "/PausePanel"));
+			string monsters = scene.game.Do("screen Scene/Monster");
+			scene.game.Do("wait 10");
+			Assert.Equal(monsters, scene.game.Do("screen Scene/Monster"));
+			Assert.StartsWith("no active object", scene.game.Do("screen UIRoot/Camera/WinPanel"));
+			scene.game.Do("click " + Combat + "/PausePanel/QuitButton");
+			Assert.Equal("Expediton\n", scene.game.Do("screen XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton"));
+			Assert.StartsWith("no active object", scene.game.Do("screen " + Combat));
+		}
+
+		[Fact]
+		public void TheMastersBigSkillIsCastOnceAndTheBattleGoesOnToItsEnd()
+		{
+			using MainScene scene = Scene();
+			StartFight(scene);
+			scene.game.Do("click " + Combat + "/CombatPanel/BottomLeft/Tween/Grid/skill0");
+			Assert.StartsWith("BigSkill", scene.game.Do("screen " + Combat + "/BigSkill"));
+			scene.game.Do("wait 10");
+			Assert.StartsWith("WinPanel", scene.game.Do("screen UIRoot/Camera/WinPanel"));
+			Assert.DoesNotContain("IndexOutOfRange", scene.game.errors.ToString());
+		}
+	}
+}
