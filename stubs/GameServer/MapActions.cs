@@ -31,7 +31,7 @@ namespace GameServer
 			handlers["act_7005"] = Result;
 		}
 
-		// The MapLevel rows (maps in order) and the first wave of each, 1-based.
+		// A map's first wave (1-based): one past the waves of the maps before it in MapLevel.
 		static int FirstWave(int mapId)
 		{
 			int wave = 1;
@@ -52,10 +52,22 @@ namespace GameServer
 			return mapId;
 		}
 
-		static int Stars(Dictionary<int, int> stars, int key)
+		// The count kept for the key, 0 when there is none.
+		static int CountOf(Dictionary<int, int> counts, int key)
 		{
-			stars.TryGetValue(key, out int n);
+			counts.TryGetValue(key, out int n);
 			return n;
+		}
+
+		// The stars of a map's normal stages.
+		static int MapStars(Role role, int mapId)
+		{
+			int stars = 0;
+			for (int wave = FirstWave(mapId); wave < FirstWave(mapId + 1); wave++)
+			{
+				stars += CountOf(role.WaveStars, wave);
+			}
+			return stars;
 		}
 
 		// mapId's stages: the maps opened so far and their stars, the stages of this map opened so far,
@@ -70,7 +82,7 @@ namespace GameServer
 				return req.Reply(-1);
 			}
 			JsonObject reply = req.Reply(1);
-			reply["sdq"] = Stars(role.Items, SweepTicket);
+			reply["sdq"] = CountOf(role.Items, SweepTicket);
 			var normalMaps = new JsonObject();
 			var eliteMaps = new JsonObject();
 			foreach (var row in Tables.Rows("MapLevel"))
@@ -80,15 +92,10 @@ namespace GameServer
 				{
 					break;
 				}
-				int stars = 0;
-				for (int w = FirstWave(id); w < FirstWave(id + 1); w++)
-				{
-					stars += Stars(role.WaveStars, w);
-				}
-				normalMaps[id.ToString()] = stars;
+				normalMaps[id.ToString()] = MapStars(role, id);
 				if (role.LastWave >= int.Parse(Tables.Find("HardLevel", "map_id", id)["need_monster_wave"]))
 				{
-					eliteMaps[id.ToString()] = Stars(role.EliteStars, id);
+					eliteMaps[id.ToString()] = CountOf(role.EliteStars, id);
 				}
 			}
 			reply["mapStar"] = new JsonObject { ["1"] = normalMaps, ["2"] = eliteMaps };
@@ -106,12 +113,12 @@ namespace GameServer
 				rewards.Add(new JsonObject { ["monster_wave"] = wave, ["fight_star3"] = elite["reward"] });
 				if (wave <= role.LastWave + 1)
 				{
-					waveStars[wave.ToString()] = Stars(role.WaveStars, wave);
+					waveStars[wave.ToString()] = CountOf(role.WaveStars, wave);
 				}
 			}
 			int eliteWave = int.Parse(elite["monster_wave"]);
 			reply["mapLt"] = stages;
-			reply["waveAtt"] = new JsonObject { ["1"] = new JsonObject(), ["2"] = new JsonObject { [eliteWave.ToString()] = Stars(role.EliteAttempts, eliteWave) } };
+			reply["waveAtt"] = new JsonObject { ["1"] = new JsonObject(), ["2"] = new JsonObject { [eliteWave.ToString()] = CountOf(role.EliteAttempts, eliteWave) } };
 			reply["waveStar"] = new JsonObject { ["1"] = waveStars };
 			role.StarBoxes.TryGetValue(mapId, out List<int> claimed);
 			var boxes = new JsonArray();
@@ -131,11 +138,7 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
-			int stars = 0;
-			for (int w = FirstWave(mapId); w < FirstWave(mapId + 1); w++)
-			{
-				stars += Stars(role.WaveStars, w);
-			}
+			int stars = MapStars(role, mapId);
 			if (!role.StarBoxes.ContainsKey(mapId))
 			{
 				role.StarBoxes[mapId] = new List<int>();
@@ -159,10 +162,10 @@ namespace GameServer
 			{
 				var elite = Tables.Find("HardLevel", "monster_wave", wave);
 				int mapId = int.Parse(elite["map_id"]);
-				return (Stars(role.EliteStars, mapId), int.Parse(elite["cost"]), elite["reward"]);
+				return (CountOf(role.EliteStars, mapId), int.Parse(elite["cost"]), elite["reward"]);
 			}
 			int map = MapOfWave(wave);
-			return (Stars(role.WaveStars, wave), int.Parse(Tables.Find("MapLevel", "map_id", map)["cost"]), Tables.Find("HardLevel", "map_id", map)["reward"]);
+			return (CountOf(role.WaveStars, wave), int.Parse(Tables.Find("MapLevel", "map_id", map)["cost"]), Tables.Find("HardLevel", "map_id", map)["reward"]);
 		}
 
 		// Gives the stage's rewards and the master experience; returns their rwd entries.
@@ -194,11 +197,11 @@ namespace GameServer
 			{
 				rs = 2;
 			}
-			else if (diff == 2 && Stars(role.EliteAttempts, wave) + times > int.Parse(Tables.Find("HardLevel", "monster_wave", wave)["play_num"]))
+			else if (diff == 2 && CountOf(role.EliteAttempts, wave) + times > int.Parse(Tables.Find("HardLevel", "monster_wave", wave)["play_num"]))
 			{
 				rs = 3;
 			}
-			else if (Stars(role.Items, SweepTicket) < times)
+			else if (CountOf(role.Items, SweepTicket) < times)
 			{
 				rs = 4;
 			}
@@ -218,7 +221,7 @@ namespace GameServer
 			role.Stamina -= stage.cost * times;
 			if (diff == 2)
 			{
-				role.EliteAttempts[wave] = Stars(role.EliteAttempts, wave) + times;
+				role.EliteAttempts[wave] = CountOf(role.EliteAttempts, wave) + times;
 			}
 			for (int i = 0; i < times; i++)
 			{
@@ -371,7 +374,7 @@ namespace GameServer
 				{
 					int mapId = int.Parse(Tables.Find("HardLevel", "monster_wave", wave)["map_id"]);
 					role.EliteStars[mapId] = Math.Max(stage.stars, star);
-					role.EliteAttempts[wave] = Stars(role.EliteAttempts, wave) + 1;
+					role.EliteAttempts[wave] = CountOf(role.EliteAttempts, wave) + 1;
 				}
 				else
 				{
@@ -402,7 +405,7 @@ namespace GameServer
 			reply["expMax"] = MasterExpMax(role);
 			reply["exp"] = role.Exp;
 			reply["lv"] = role.Level;
-			reply["sdq"] = Stars(role.Items, SweepTicket);
+			reply["sdq"] = CountOf(role.Items, SweepTicket);
 			return reply;
 		}
 	}
