@@ -688,10 +688,11 @@ public class XHRolePanelBase : XHArrangeBase
 					skillGridList[i].gameObject.SetActive(true);
 					
 					XHHeroGetSkill getSkill = new XHHeroGetSkill ();					
-					// Matches the owned-skill entry by list position, not by id. If no entry
-					// exists, a new XHHeroGetSkill is used and the skill shows as locked.
+					// Matches the owned-skill entry by its skill number: slot 0 holds the last
+					// skill, slot i skill i. If no entry exists, a new XHHeroGetSkill is used and
+					// the skill shows as locked.
 					for (int j = 0; j < getSkillList.Count; j++) {
-						if (j == i) {
+						if (getSkillList [j].skillIndex == (i == 0 ? length : i)) {
 							getSkill = getSkillList [j];
 							break;
 						}
@@ -872,12 +873,12 @@ public class XHRolePanelBase : XHArrangeBase
 		}
 
 		
-		// Looks up the level by skillIndex == index + 1. If no entry matches, the level stays 0.
+		// Looks up the level by the slot's skill number. If no entry matches, the level stays 0.
 		int length = heroAttribute.getTowerSkillList.Count;
 		int skillLevel = 0;
 		for (int i = 0; i < length; i++) {
-			// Dialog index is zero-based, and skillIndex is one-based.
-			if (heroAttribute.getTowerSkillList [i].skillIndex == index + 1) {
+			// Dialog index is the slot: slot 0 holds skill 6 and slot i skill i, as in SkillBtnEvent.
+			if (heroAttribute.getTowerSkillList [i].skillIndex == (index == 0 ? 6 : index)) {
 				skillLevel = heroAttribute.getTowerSkillList [i].skillLevel;
 				break;
 			}
