@@ -310,7 +310,7 @@ public class XHSingleHreoView : XHRoleElementBase
 	{
 		starPanel.SetActive(true);
 		starAttributePanel.SetActive(false);
-		starAttributeBtn.name = "StarAttributeBack";
+		starAttributeBtn.name = "ButtonStarInfo";
 		int count = XHHeroDataManage.Instance.heroStarInfoList.Count;
 		hasStarValue = 0;
 		if(starMapList.Count == 0)
