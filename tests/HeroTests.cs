@@ -1,0 +1,118 @@
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	public class HeroTests
+	{
+		const string List = "UIRoot/Camera/XHGameManage/XHHeroPanel";
+		const string Page = "UIRoot/Camera/XHGameManage/XHSingleHeroPanel";
+		const string One = Page + "/MainElement/PanelType/OnePanel";
+		const string Rows = "/GridPanel/Panel/UIChild/Page_0";
+
+		/// <summary>The role owns 关羽 (1001), has the shards to unlock 赵云 (1009) and sees 张飞 and 黄忠.</summary>
+		public static void Setup(GameServer.Role role)
+		{
+			role.Heroes.Add(new GameServer.Hero { Id = 1001 });
+			role.Items[3009] = 20;
+		}
+
+		/// <summary>Opens the hero list and 关羽's page.</summary>
+		static void OpenPage(MainScene scene)
+		{
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/ZoomTarget/Zoom/ElementOne/Btn0");
+			scene.game.Do("click " + List + "/PanelType" + Rows + "/item_1");
+		}
+
+		[Fact]
+		public void HeroListShowsOwnedUnlockableAndSeenHeroesAndUnlocksFromShards()
+		{
+			using MainScene scene = new MainScene(Setup);
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/ZoomTarget/Zoom/ElementOne/Btn0");
+			string list = scene.game.Do("screen " + List + "/PanelType" + Rows);
+			Assert.Matches("item_0(.|\n)*赵云\\+1(.|\n)*\"20/20\"(.|\n)*item_1(.|\n)*关羽\\+1(.|\n)*item_2(.|\n)*张飞(.|\n)*\"0/20\"(.|\n)*item_3(.|\n)*黄忠(.|\n)*LineWear", list);
+			scene.game.Do("click " + List + "/BtnType/BtnTwo");
+			list = scene.game.Do("screen " + List + "/PanelType" + Rows);
+			Assert.Contains("赵云", list);
+			Assert.DoesNotContain("关羽", list);
+			scene.game.Do("click " + List + "/BtnType/BtnAll");
+			scene.game.Do("click " + List + "/PanelType" + Rows + "/item_0/ComBin/ButtonCom");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHPublicRemindDialog/ButtonOk");
+			scene.game.Do("wait 2");
+			Assert.Contains("Label \"[FFFCF3]赵云+1\"", scene.game.Do("screen " + List + "/RewardHeroPanel"));
+			Assert.NotNull(scene.role.FindHero(1009));
+			Assert.False(scene.role.Items.ContainsKey(3009));
+		}
+
+		[Fact]
+		public void OneKeyEquipCraftingAndAdvanceRaiseTheHerosColour()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				Setup(role);
+				for (int id = 5101; id <= 5105; id++)
+					role.Items[id] = 1;
+				role.Items[6106] = 5;
+				role.Items[110] = 1;
+				role.Items[111] = 1;
+			});
+			OpenPage(scene);
+			Assert.Contains("State \"可合成\"", scene.game.Do("screen " + One + "/EquipList/Equip_6"));
+			scene.game.Do("click " + One + "/BtnAKeyEquip");
+			Assert.Contains("State \"\"", scene.game.Do("screen " + One + "/EquipList/Equip_5"));
+			scene.game.Do("click " + One + "/EquipList/Equip_6");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHHeroWearEquipPanel/Theleft/Element/BtnCom");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHHeroWearEquipPanel/RightPanel/Element/Panel_1/ButtonCompFormula");
+			Assert.Equal(500, scene.role.Coins);
+			Assert.False(scene.role.Items.ContainsKey(6106));
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHHeroWearEquipPanel/Theleft/Element/BtnEquip");
+			Assert.Contains("Label \"升   阶\"", scene.game.Do("screen " + One + "/BtnAdvance"));
+			scene.game.Do("click " + One + "/BtnAdvance");
+			scene.game.Do("wait 3");
+			string advanced = scene.game.Do("screen " + Page + "/RewardHeroPanel");
+			Assert.Contains("rightName \"[FFFCF3]关羽+2\"", advanced);
+			Assert.Contains("name \"关羽技能6\"", advanced);
+			Assert.Equal(2, scene.role.FindHero(1001).Color);
+			Assert.Empty(scene.role.FindHero(1001).Worn);
+		}
+
+		[Fact]
+		public void StarSkillAndStarMapRiseForTheirCosts()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				Setup(role);
+				role.Level = 25;
+				role.Items[3001] = 10;
+				role.StarSouls = 1500;
+			});
+			OpenPage(scene);
+			scene.game.Do("click " + One + "/SttributeOne/RoleStar");
+			string star = scene.game.Do("screen " + Page + "/RewardHeroPanel");
+			Assert.Contains("Value \"1\n1\n1\"", star);
+			Assert.Contains("ValueTwo \"1.1\n1.1\n1.1\"", star);
+			Assert.Equal(2, scene.role.FindHero(1001).Star);
+			scene.game.Do("click " + Page + "/RewardHeroPanel/BoxCollider");
+
+			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnTwo");
+			string skills = Page + "/MainElement/PanelType/TwoPanel/SkillPanel" + Rows;
+			scene.game.Do("click " + skills + "/item_1/BtnAdd");
+			string skill = scene.game.Do("screen " + skills + "/item_1");
+			Assert.Contains("LV \"Lv.2\"", skill);
+			Assert.Contains("Value \"120\"", skill);
+			Assert.Equal(900, scene.role.Coins);
+
+			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnFive");
+			scene.game.Do("click " + Page + "/MainElement/PanelType/FivePanel/StarPanel" + Rows + "/1");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/StarMapPanel/Upgrade");
+			Assert.Contains("Number \"拥有星魂数 500\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/StarMapPanel"));
+			Assert.Equal(1, scene.role.FindHero(1001).StarMap[1]);
+		}
+
+		public static string Dump(GameServer.Role role)
+		{
+			return "coins " + role.Coins + " heroes " + string.Join(";", role.Heroes.Select(h => h.Id + " lv" + h.Level + " exp" + h.Exp + " s" + h.Star + " c" + h.Color + " worn " + string.Join(",", h.Worn.Select(w => w.Key + ":" + w.Value)) + " skills " + string.Join(",", h.SkillLevels.Select(w => w.Key + ":" + w.Value)) + " map " + string.Join(",", h.StarMap.Select(w => w.Key + ":" + w.Value))))
+				+ " items " + string.Join(",", role.Items.Select(i => i.Key + "x" + i.Value)) + " souls " + role.StarSouls + "/" + role.GuardSouls;
+		}
+	}
+}
