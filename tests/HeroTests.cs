@@ -15,6 +15,8 @@ namespace Tests
 		{
 			role.Heroes.Add(new GameServer.Hero { Id = 1001 });
 			role.Items[3009] = 20;
+			role.WaveStars[1] = 3;
+			role.Items[113] = 2;
 		}
 
 		/// <summary>Opens the hero list and 关羽's page.</summary>
@@ -107,6 +109,22 @@ namespace Tests
 			scene.game.Do("click UIRoot/Camera/XHGameManage/StarMapPanel/Upgrade");
 			Assert.Contains("Number \"拥有星魂数 500\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/StarMapPanel"));
 			Assert.Equal(1, scene.role.FindHero(1001).StarMap[1]);
+		}
+
+		[Fact]
+		public void TooFewStonesOpenTheirSourceWhoseStageSweeps()
+		{
+			using MainScene scene = new MainScene(Setup);
+			OpenPage(scene);
+			scene.game.Do("click " + One + "/SttributeOne/RoleStar");
+			string source = scene.game.Do("screen UIRoot/Camera/XHGameManage/SourcePanel");
+			Assert.Contains("Desc \"[FCFDF5]武将招募\"", source);
+			Assert.Contains("Desc \"[FCFDF5]第1章 关卡1-1\"", source);
+			Assert.Contains("Type \"(第1波)\"", source);
+			scene.game.Do("click UIRoot/Camera/XHGameManage/SourcePanel/Parent" + Rows + "/1_1/1_1");
+			Assert.Contains("LevelLabel \"第 1 次\"", scene.game.Do("screen UIRoot/Camera/SweepPanel"));
+			Assert.Equal(54, scene.role.Stamina);
+			Assert.Equal(1, scene.role.Items[113]);
 		}
 
 		public static string Dump(GameServer.Role role)

@@ -18,7 +18,7 @@ namespace GameServer
 {
 	public static class MapActions
 	{
-		const int SweepTicket = 113;
+		public const int SweepTicket = 113;
 
 		public static void Register(Dictionary<string, Handler> handlers)
 		{
@@ -32,7 +32,7 @@ namespace GameServer
 		}
 
 		// A map's first wave (1-based): one past the waves of the maps before it in MapLevel.
-		static int FirstWave(int mapId)
+		public static int FirstWave(int mapId)
 		{
 			int wave = 1;
 			for (int i = 1; i < mapId; i++)
@@ -42,7 +42,7 @@ namespace GameServer
 			return wave;
 		}
 
-		static int MapOfWave(int wave)
+		public static int MapOfWave(int wave)
 		{
 			int mapId = 1;
 			while (FirstWave(mapId + 1) <= wave)
