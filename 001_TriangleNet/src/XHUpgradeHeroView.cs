@@ -287,7 +287,7 @@ public class XHUpgradeHeroView : XHArrangeBase
         if (ReceieveResult(mesg, XHServerModel.HeroUpgrade))
         {
             // Only confirmed spends are added to reductCount; the local hero data keeps the new
-            // level either way.
+            // level.
             reductCount += propCount;
             if (heroAttribute.heroXml.heroLevel - originalLv > 0)
             {
@@ -296,8 +296,9 @@ public class XHUpgradeHeroView : XHArrangeBase
         }
         else
         {
-            // On refusal only the display is reset to the snapshot; heroAttribute and total keep
-            // their raised values.
+            // On refusal the hero, the item total and the display go back to the snapshot.
+            FalseUpground();
+            numberText.text = total.ToString();
             XHPublicFunction.SetUILabelContentPath(nowClickItem, "LV", "等级: " + originalLv.ToString());
             XHPublicFunction.SetProgressValue(nowClickItem.Find("ProgressBar"), originalExp, originalTotalExp);
         }
