@@ -112,6 +112,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SkillRowsAndTheirDialogShowTheirOwnSkillAndTheStarInfoOpensAtOnce()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				Setup(role);
+				role.Level = 25;
+			});
+			OpenPage(scene);
+			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnTwo");
+			string skills = Page + "/MainElement/PanelType/TwoPanel/SkillPanel" + Rows;
+			Assert.Contains("Desc \"武将进阶到[ececfd]绿色[-]解锁\"", scene.game.Do("screen " + skills + "/item_0"));
+			Assert.Contains("LV \"Lv.1\"", scene.game.Do("screen " + skills + "/item_4"));
+			scene.game.Do("click " + skills + "/item_1/BtnAdd");
+			scene.game.Do("click " + skills + "/item_1/100101");
+			Assert.Contains("LV \"Lv.2\"", scene.game.Do("screen " + Page + "/SkillDialog"));
+			scene.game.Do("click " + Page + "/SkillDialog/BtnClose");
+
+			scene.role.Coins = 50;
+			scene.game.Do("click " + skills + "/item_2/BtnAdd");
+			Assert.Contains("银币不足", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+			Assert.Equal(50, scene.role.Coins);
+			Assert.Equal(1, scene.role.FindHero(1001).SkillLevel(2));
+
+			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnFive");
+			scene.game.Do("click " + Page + "/MainElement/PanelType/FivePanel/ButtonStarInfo");
+			Assert.StartsWith("AttributePanel", scene.game.Do("screen " + Page + "/MainElement/PanelType/FivePanel/AttributePanel"));
+		}
+
+		[Fact]
 		public void TooFewStonesOpenTheirSourceWhoseStageSweeps()
 		{
 			using MainScene scene = new MainScene(Setup);
