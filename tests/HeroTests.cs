@@ -156,6 +156,49 @@ namespace Tests
 			Assert.Equal(1, scene.role.Items[113]);
 		}
 
+		/// <summary>Opens fast level from the backpack's experience item (101: 100 experience a use).</summary>
+		static MainScene FastLevel()
+		{
+			MainScene scene = new MainScene(role =>
+			{
+				role.Heroes.Add(new GameServer.Hero { Id = 1001 });
+				role.Items[101] = 3;
+				role.Level = 10;
+			});
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/ZoomTarget/Zoom/ElementOne/Btn2");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHBackpackPanel/LeftElement/Element/Bottom/LeftBtn");
+			return scene;
+		}
+
+		const string Upgrade = "UIRoot/Camera/XHGameManage/XHUpgradeHeroPanel";
+
+		[Fact]
+		public void FastLevelSpendsAnExperienceItemForEachPress()
+		{
+			using MainScene scene = FastLevel();
+			Assert.Matches("Number \"3\"(.|\n)*LV \"等级: 1\"(.|\n)*\"0/50\"", scene.game.Do("screen " + Upgrade));
+			scene.game.Do("click " + Upgrade + "/PanelType" + Rows + "/item_0/Head");
+			Assert.Matches("Number \"2\"(.|\n)*LV \"等级: 2\"(.|\n)*\"50/100\"", scene.game.Do("screen " + Upgrade));
+			Assert.Contains("恭喜你升级了", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+			Assert.Equal(2, scene.role.FindHero(1001).Level);
+			Assert.Equal(50, scene.role.FindHero(1001).Exp);
+			Assert.Equal(2, scene.role.Items[101]);
+		}
+
+		[Fact]
+		public void ARefusedFastLevelPutsTheHeroBack()
+		{
+			using MainScene scene = FastLevel();
+			scene.role.Items.Remove(101);
+			scene.game.Do("click " + Upgrade + "/PanelType" + Rows + "/item_0/Head");
+			Assert.Contains("突飞令不足", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+			scene.game.Do("wait 3");
+			scene.role.Items[101] = 3;
+			scene.game.Do("click " + Upgrade + "/PanelType" + Rows + "/item_0/Head");
+			Assert.Matches("Number \"2\"(.|\n)*LV \"等级: 2\"(.|\n)*\"50/100\"", scene.game.Do("screen " + Upgrade));
+			Assert.Equal(50, scene.role.FindHero(1001).Exp);
+		}
+
 		public static string Dump(GameServer.Role role)
 		{
 			return "coins " + role.Coins + " heroes " + string.Join(";", role.Heroes.Select(h => h.Id + " lv" + h.Level + " exp" + h.Exp + " s" + h.Star + " c" + h.Color + " worn " + string.Join(",", h.Worn.Select(w => w.Key + ":" + w.Value)) + " skills " + string.Join(",", h.SkillLevels.Select(w => w.Key + ":" + w.Value)) + " map " + string.Join(",", h.StarMap.Select(w => w.Key + ":" + w.Value))))
