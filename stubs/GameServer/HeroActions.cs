@@ -422,9 +422,13 @@ namespace GameServer
 			return item == 1 ? Coins : item == 2 ? Diamonds : Items.TryGetValue(item, out int count) ? count : 0;
 		}
 
-		/// <summary>Takes num of the item if the role has them.</summary>
+		/// <summary>Takes num of the item (silver for 1, ingots for 2, else from the backpack) if the role has them.</summary>
 		public bool Spend(int item, int num)
 		{
+			if (item != 1 && item != 2)
+			{
+				return BackpackActions.Take(this, item, num);
+			}
 			if (Count(item) < num)
 			{
 				return false;
@@ -433,13 +437,9 @@ namespace GameServer
 			{
 				Coins -= num;
 			}
-			else if (item == 2)
+			else
 			{
 				Diamonds -= num;
-			}
-			else if ((Items[item] -= num) == 0)
-			{
-				Items.Remove(item);
 			}
 			return true;
 		}
