@@ -255,6 +255,10 @@ public class XHReadCSVData
                 itemData.equipMaterial1.id = tempMaterial[0];
                 itemData.equipMaterial1.typeId = tempMaterial[1];
                 itemData.equipMaterial1.number = tempMaterial[2];
+                // The first material is the piece's chip: the backpack and the source panel read
+                // it as the item it is combined from.
+                itemData.itemCombId = tempMaterial[0].ToString();
+                itemData.itemCombNum = tempMaterial[2];
 
                    tempMaterial = XHPublicFunction.GetIntInterception(Array[i][26], ':');//第二个材料
 
