@@ -119,6 +119,8 @@ public class XHHeroSourceView : XHArrangeBase
 						itemAttribute = XHBackPackXMLDataManage.Instance.GetItemXmlByID(itemTypeId, int.Parse(itemAttribute.itemCombId));
 					}
 				}
+				// The request asks for the item whose sources are listed (the chip for an equipment).
+				chipId = itemAttribute.itemSingle.itemId;
 			}
 			else if (heroAttribute != null)
 			{
