@@ -156,6 +156,24 @@ namespace Tests
 			Assert.Equal(1, scene.role.Items[113]);
 		}
 
+		[Fact]
+		public void BackpackSourcesFindAnEquipmentsChipAndCountTheStones()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.Items[5101] = 1;
+				role.Items[3009] = 20;
+			});
+			const string Backpack = "UIRoot/Camera/XHGameManage/XHBackpackPanel";
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/ZoomTarget/Zoom/ElementOne/Btn2");
+			scene.game.Do("click " + Backpack + "/LeftElement/Element/Bottom/RightBtn");
+			Assert.Matches("1_4(.|\n)*铁剑碎片(.|\n)*第1章 关卡1-2", scene.game.Do("screen UIRoot/Camera/XHGameManage/SourcePanel"));
+			scene.game.Do("click UIRoot/Camera/XHGameManage/SourcePanel/BtnClose");
+			scene.game.Do("click " + Backpack + "/RightElement/BtnType/BtnThree");
+			scene.game.Do("click " + Backpack + "/LeftElement/Element/Bottom/RightBtn");
+			Assert.Contains("Number \"(20/20)\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/SourcePanel"));
+		}
+
 		/// <summary>Opens fast level from the backpack's experience item (101: 100 experience a use).</summary>
 		static MainScene FastLevel()
 		{
