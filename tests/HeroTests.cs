@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -94,6 +93,7 @@ namespace Tests
 			Assert.Contains("Value \"1\n1\n1\"", star);
 			Assert.Contains("ValueTwo \"1.1\n1.1\n1.1\"", star);
 			Assert.Equal(2, scene.role.FindHero(1001).Star);
+			Assert.False(scene.role.Items.ContainsKey(3001));
 			scene.game.Do("click " + Page + "/RewardHeroPanel/BoxCollider");
 
 			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnTwo");
@@ -210,17 +210,10 @@ namespace Tests
 			scene.role.Items.Remove(101);
 			scene.game.Do("click " + Upgrade + "/PanelType" + Rows + "/item_0/Head");
 			Assert.Contains("突飞令不足", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
-			scene.game.Do("wait 3");
 			scene.role.Items[101] = 3;
 			scene.game.Do("click " + Upgrade + "/PanelType" + Rows + "/item_0/Head");
 			Assert.Matches("Number \"2\"(.|\n)*LV \"等级: 2\"(.|\n)*\"50/100\"", scene.game.Do("screen " + Upgrade));
 			Assert.Equal(50, scene.role.FindHero(1001).Exp);
-		}
-
-		public static string Dump(GameServer.Role role)
-		{
-			return "coins " + role.Coins + " heroes " + string.Join(";", role.Heroes.Select(h => h.Id + " lv" + h.Level + " exp" + h.Exp + " s" + h.Star + " c" + h.Color + " worn " + string.Join(",", h.Worn.Select(w => w.Key + ":" + w.Value)) + " skills " + string.Join(",", h.SkillLevels.Select(w => w.Key + ":" + w.Value)) + " map " + string.Join(",", h.StarMap.Select(w => w.Key + ":" + w.Value))))
-				+ " items " + string.Join(",", role.Items.Select(i => i.Key + "x" + i.Value)) + " souls " + role.StarSouls + "/" + role.GuardSouls;
 		}
 	}
 }
