@@ -43,6 +43,10 @@ namespace Tests
 			Assert.Contains("Label \"[FFFCF3]赵云+1\"", scene.game.Do("screen " + List + "/RewardHeroPanel"));
 			Assert.NotNull(scene.role.FindHero(1009));
 			Assert.False(scene.role.Items.ContainsKey(3009));
+			scene.game.Do("click " + List + "/RewardHeroPanel/BtnOk");
+			scene.game.Do("click " + MainScene.Title + "/Element/BtnClose");
+			Assert.StartsWith("no active object", scene.game.Do("screen " + MainScene.Alert));
+			Assert.StartsWith("no active object", scene.game.Do("screen " + List));
 		}
 
 		[Fact]
