@@ -270,6 +270,9 @@ public class XHTaskView : XHArrangeBase {
 				updateItemList.Add(item);
 
                 btnS = item.GetComponentsInChildren<UIButton>(true);
+                // A row reused from the other tab takes clicks again unless its task is claimed.
+                BoxCollider2D collider2D = btnS[0].gameObject.GetComponent<BoxCollider2D>();
+                collider2D.enabled = true;
 
                 // State 0 means unfinished, 1 means claimable, and anything else means already
                 // claimed, which disables the collider.
@@ -290,7 +293,6 @@ public class XHTaskView : XHArrangeBase {
 					XHPublicFunction.SetUILabelContentPath(btnS[0].transform, "Label", "领 取");
 					AddEvent(btnS[0], true);
                 } else {
-                    BoxCollider2D collider2D = btnS[0].gameObject.GetComponent<BoxCollider2D>();
                     collider2D.enabled = false;
 					
                     XHPublicFunction.SetUILabelContentPath(btnS[0].transform, "Label", "已领取");
@@ -325,6 +327,8 @@ public class XHTaskView : XHArrangeBase {
 		
 		// Only the rows that are in use are handed to the arranger.
 		arrangeScripte.contentList = updateItemList;
+		// Rows that the other tab hid or added are shown again where they are in view.
+		arrangeScripte.ScrollBarMoveEvent();
     }
 
     /// <summary>

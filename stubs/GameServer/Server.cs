@@ -41,6 +41,7 @@ namespace GameServer
 			HeroActions.Register(handlers);
 			SourceActions.Register(handlers);
 			SignInActions.Register(handlers);
+			TaskActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>
