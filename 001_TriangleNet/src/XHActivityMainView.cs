@@ -1094,7 +1094,7 @@ public class XHActivityMainView : XHArrangeBase
 				ArrangeElement();
 				CreateGridPanel();
 
-				pageParent = panelTypeParent.Find("Panel/UIChild/Page_0");
+				pageParent = panelTypeParent.Find("GridPanel/Panel/UIChild/Page_0");
 
 				for(int i=0;i<itemList.Count;i++)
 				{
@@ -1115,7 +1115,7 @@ public class XHActivityMainView : XHArrangeBase
 					
 					arrange.totalCount = totalCount;
 					
-					updateGridList = XHUIFillFunction.AddGrid(itemList,pageParent,arrange);
+					updateGridList = XHUIFillFunction.AddGrid(updateGridList,pageParent,arrange);
 				}
 			
 			}

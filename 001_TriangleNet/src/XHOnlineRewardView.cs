@@ -259,6 +259,9 @@ public class XHOnlineRewardView : XHArrangeBase
             UIButton btns = btn.gameObject.GetComponent<UIButton>();
             btns.normalSprite = "anjian";
             btns.gameObject.SetActive(true);
+            // As FillReward does for the current row: the button carries the reward's id and claims it.
+            btns.name = serveronline.id.ToString();
+            EventDelegate.Add(btns.onClick, RequestReward);
             btn = btn.Find("Label");
             UILabel timeLabel = btn.GetComponent<UILabel>();
             XHTimeLabel xlbale = timeLabel.gameObject.GetComponent<XHTimeLabel>();

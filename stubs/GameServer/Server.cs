@@ -42,6 +42,8 @@ namespace GameServer
 			SourceActions.Register(handlers);
 			SignInActions.Register(handlers);
 			TaskActions.Register(handlers);
+			ActivityActions.Register(handlers);
+			WelfareActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>

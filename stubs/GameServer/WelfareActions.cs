@@ -1,0 +1,127 @@
+// Stand-in for the game's server: the seven-day gifts (table SevenDayAndFirstPay 1-7) and the online rewards (table
+// Zxjl_award, each due after its time in minutes online, claimed in turn).
+// The stand-in picks: a role's online time runs on the server's clock from the role's making, and what a claim does not
+// spend goes on toward the next reward; the seven-day day is the role's state (SevenDay).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public static class WelfareActions
+	{
+		public static void Register(Dictionary<string, Handler> handlers)
+		{
+			handlers["act_2045"] = SevenDay;
+			handlers["act_2046"] = ClaimSevenDay;
+			handlers["act_2030"] = Online;
+			handlers["act_2031"] = ClaimOnline;
+		}
+
+		// day: the role's day of the seven; rec 1 its gift can be claimed, 0 claimed.
+		static JsonObject SevenDay(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			JsonObject reply = req.Reply(1);
+			reply["day"] = role.SevenDay;
+			reply["rec"] = role.SevenDayClaimed < role.SevenDay ? 1 : 0;
+			return reply;
+		}
+
+		// 1 claimed (rwd); 2 no gift (no day, or past the seventh), 3 today's is claimed.
+		static JsonObject ClaimSevenDay(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			var row = Tables.Find("SevenDayAndFirstPay", "id", role.SevenDay);
+			if (role.SevenDay < 1 || role.SevenDay > 7 || row == null)
+			{
+				return req.Reply(2);
+			}
+			if (role.SevenDayClaimed >= role.SevenDay)
+			{
+				return req.Reply(3);
+			}
+			role.SevenDayClaimed = role.SevenDay;
+			JsonObject reply = req.Reply(1);
+			reply["rwd"] = Rewards.GiveCell(role, row["reward"], 1);
+			return reply;
+		}
+
+		static JsonObject Online(Request req)
+		{
+			if (req.Role == null)
+			{
+				return req.Reply(-1);
+			}
+			return WithOnline(req.Role, req.Reply(1));
+		}
+
+		// 1 claimed (rwd, and the next reward in cur); 2 already claimed, 3 an earlier one is not claimed, 4 not online long enough.
+		static JsonObject ClaimOnline(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			int id = req.Int("id");
+			if (id < role.OnlineRewardId)
+			{
+				return req.Reply(2);
+			}
+			if (id > role.OnlineRewardId)
+			{
+				return req.Reply(3);
+			}
+			var row = Tables.Find("Zxjl_award", "id", id);
+			int due = int.Parse(row["time"]) * 60;
+			int online = OnlineSeconds(role);
+			if (online < due)
+			{
+				return req.Reply(4);
+			}
+			role.OnlineSeconds = online - due;
+			role.OnlineSince = DateTime.UtcNow;
+			role.OnlineRewardId++;
+			JsonObject reply = WithOnline(role, req.Reply(1));
+			reply["rwd"] = Rewards.GiveCell(role, row["reward"], 1);
+			return reply;
+		}
+
+		// cur: the reward to claim next (id; past the last one when all are claimed), recAb 1 when it is due, and the
+		// seconds online counted toward it (time).
+		static JsonObject WithOnline(Role role, JsonObject reply)
+		{
+			var row = Tables.Find("Zxjl_award", "id", role.OnlineRewardId);
+			int online = OnlineSeconds(role);
+			bool due = row != null && online >= int.Parse(row["time"]) * 60;
+			reply["cur"] = new JsonObject { ["id"] = role.OnlineRewardId, ["recAb"] = due ? 1 : 0, ["time"] = online };
+			return reply;
+		}
+
+		static int OnlineSeconds(Role role)
+		{
+			return role.OnlineSeconds + (int)(DateTime.UtcNow - role.OnlineSince).TotalSeconds;
+		}
+	}
+
+	public sealed partial class Role
+	{
+		/// <summary>Seven-day gifts: the role's day of the seven, and the last day claimed.</summary>
+		public int SevenDay = 1;
+		public int SevenDayClaimed;
+
+		/// <summary>Online rewards: the one to claim next (Zxjl_award id), and the seconds online toward it: OnlineSeconds, then the clock since OnlineSince.</summary>
+		public int OnlineRewardId = 1;
+		public int OnlineSeconds;
+		public DateTime OnlineSince = DateTime.UtcNow;
+	}
+}

@@ -1,0 +1,116 @@
+using Xunit;
+
+namespace Tests
+{
+	public class ActivityTests
+	{
+		const string Buttons = "UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/TopLeftAnchor/Element/";
+		const string Panel = "UIRoot/Camera/XHGameManage/XHActivaityPanel";
+		const string Tabs = Panel + "/BtnType/Panel/";
+		const string Rows = Panel + "/PanelType/100/GridPanel/Panel/UIChild/Page_0";
+		const string Wing = MainScene.Title + "/Wing";
+
+		[Fact]
+		public void AnActivityShowsItsProgressAndClaimsAReachedRowOnce()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.ActivityProgress[100] = 120;
+				role.ActivityProgress[104] = 2;
+			});
+			scene.game.Do("click " + Buttons + "Btn6");
+			string tabs = scene.game.Do("screen " + Panel + "/BtnType");
+			Assert.Contains("Label \"累计充值\"", tabs);
+			Assert.Contains("Label \"招财猫\"", tabs);
+
+			scene.game.Do("click " + Tabs + "100");
+			string rows = scene.game.Do("screen " + Panel + "/PanelType/100");
+			Assert.Contains("Value \"120/100\"", rows);
+			Assert.Contains("Value \"120/500\"", rows);
+			Assert.Contains("Time \"2015年06月01日至2015年06月30日\"", rows);
+			scene.game.Do("click " + Rows + "/item_0/Button");
+			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + Rows + "/item_0"));
+			scene.game.Do("wait 2");
+			Assert.Contains("小经验丹", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRewardDialogPanel"));
+			scene.game.Do("click " + Rows + "/item_0/Button");
+			scene.game.Do("click " + Rows + "/item_1/Button");
+			Assert.Equal(10, scene.role.Items[101]);
+			Assert.False(scene.role.Items.ContainsKey(4101));
+
+			// The login activity has a row more: it goes on the same page, after the two.
+			scene.game.Do("click " + Tabs + "104");
+			string login = scene.game.Do("screen " + Rows);
+			Assert.Contains("LogIndays \"登录3天\"", login);
+			scene.game.Do("click " + Rows + "/item_1/Button");
+			Assert.Equal(2000, scene.role.Coins);
+		}
+
+		[Fact]
+		public void FundsAndTheLuckyCatTradeIngots()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.Level = 20;
+				role.Diamonds = 1000;
+			});
+			scene.game.Do("click " + Buttons + "Btn6");
+			scene.game.Do("click " + Tabs + "106");
+			string funds = scene.game.Do("screen " + Panel + "/PanelType/106");
+			Assert.Contains("name \"新手基金\"", funds);
+			Assert.Contains("Label \"x200\"", funds);
+			scene.game.Do("click " + Panel + "/PanelType/106/1");
+			scene.game.Do("click " + Panel + "/PanelType/106/FundGridPanel/Panel/UIChild/Page_0/2/Button");
+			Assert.Contains("[dfd093]700", scene.game.Do("screen " + Wing));
+			// The advanced fund waits for every payout of the first.
+			scene.game.Do("click " + Panel + "/PanelType/106/GridPanel/Panel/UIChild/Page_0/2");
+			scene.game.Do("click " + Panel + "/PanelType/106/2");
+			Assert.Contains("前置未领完不可购买", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+			Assert.DoesNotContain(2, scene.role.FundsBought);
+
+			scene.game.Do("click " + Tabs + "105");
+			Assert.Contains("Number \"招财次数: 3/3\"", scene.game.Do("screen " + Panel + "/PanelType/105"));
+			scene.game.Do("click " + Panel + "/PanelType/105/Button");
+			string cat = scene.game.Do("screen " + Panel + "/PanelType/105");
+			Assert.Contains("Number \"招财次数: 2/3\"", cat);
+			Assert.Contains("Value \"0040\"", cat);
+			Assert.Contains("[dfd093]720", scene.game.Do("screen " + Wing));
+		}
+
+		[Fact]
+		public void SevenDayClaimsItsDay()
+		{
+			using MainScene scene = new MainScene(role => role.SevenDay = 2);
+			const string SevenDay = "UIRoot/Camera/XHGameManage/XHSevenDayPanel";
+			scene.game.Do("click " + Buttons + "Btn11");
+			string boxes = scene.game.Do("screen " + SevenDay);
+			Assert.Contains("2 [baoxiangkai]", boxes);
+			Assert.Contains("Number \"10\"", boxes);
+			scene.game.Do("click " + SevenDay + "/ButtonReceieve");
+			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + SevenDay + "/ButtonReceieve"));
+			Assert.Equal(10, scene.role.Items[101]);
+			Assert.Equal(2, scene.role.SevenDayClaimed);
+		}
+
+		[Fact]
+		public void OnlineRewardsCountDownAndAreClaimedInTurn()
+		{
+			// Online for the first reward (5 minutes) and all but five seconds of the second (10).
+			using MainScene scene = new MainScene(role => role.OnlineSeconds = 300 + 595);
+			const string Rewards = "UIRoot/Camera/XHGameManage/XHOnlinePanel/Panel/GridPanel/Panel/UIChild/Page_0";
+			scene.game.Do("click " + Buttons + "Btn9");
+			Assert.Contains("Label \"[FFFFFF]10:00\"", scene.game.Do("screen " + Rewards + "/item_1"));
+			scene.game.Do("click " + Rewards + "/item_0/1");
+			Assert.Contains("Silver \"[dfd093]1500\"", scene.game.Do("screen " + MainScene.Title));
+			Assert.Contains("Label \"00:0", scene.game.Do("screen " + Rewards + "/item_1"));
+
+			scene.game.Do("wait 6");
+			scene.role.OnlineSeconds += 6; // the server's clock has run on as well
+			Assert.Contains("Label \"[E6B692]领 取\"", scene.game.Do("screen " + Rewards + "/item_1"));
+			scene.game.Do("click " + Rewards + "/item_1/2");
+			Assert.Contains("Element", scene.game.Do("screen " + Rewards + "/item_1"));
+			Assert.Contains("[dfd093]120", scene.game.Do("screen " + Wing));
+			Assert.Equal(3, scene.role.OnlineRewardId);
+			Assert.Contains("Label \"29:5", scene.game.Do("screen " + Rewards + "/item_2"));
+		}
+	}
+}
