@@ -271,7 +271,6 @@ public class XHArtifactFallView : XHDestroyWindow
 	/// </summary>
 	void FallPick()
 	{
-		serverDictMesg.Clear ();
 		serverDictMesg.Add ("action",action);
 		ValteTra.RegisterReceiveEvent (action, ReceieveFallMesg);
 		ValteTra.SendData("act4",serverDictMesg);	

@@ -44,6 +44,7 @@ namespace GameServer
 			TaskActions.Register(handlers);
 			ActivityActions.Register(handlers);
 			WelfareActions.Register(handlers);
+			ArtifactFallActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>
