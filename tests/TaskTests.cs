@@ -48,13 +48,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void GoingToALockedTasksPanelSaysWhy()
+		public void GoingToATaskOpensItsPanelOnceItIsOpen()
 		{
 			using MainScene scene = new MainScene(role => role.LastWave = 18);
 			scene.game.Do("click " + Btn3);
 			scene.game.Do("click " + Rows + "/item_1/2");
 			Assert.Contains("通关【武平】后开启", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 			Assert.StartsWith("XHTaskPanel", scene.game.Do("screen " + Panel));
+
+			scene.game.Do("click " + Rows + "/item_3/4");
+			Assert.Contains("mianfei", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHSpotGoldPanel"));
+			Assert.StartsWith("no active object", scene.game.Do("screen " + Panel));
 		}
 	}
 }
