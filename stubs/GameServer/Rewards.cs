@@ -1,6 +1,7 @@
 // Stand-in for the game's server: gives a role what a reward names and answers it in the "rwd" form
-// the client reads ({id, type, num, zh}; type is the item's type in its table, zh 0: not converted);
-// id 4 is the master's experience (type 4), which raises the role's level as Majesty_exp says.
+// the client reads ({id, type, num, zh}; type is the item's type in its table, 21 a hero; zh 1: a hero
+// already owned, turned into its shards); id 4 is the master's experience (type 4), which raises the
+// role's level as Majesty_exp says.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.Json.Nodes;
@@ -12,9 +13,14 @@ namespace GameServer
 		// The tables that hold items, each with its "type" column.
 		static readonly string[] itemTables = { "Item", "Equip", "Equip_chip", "HeroStone", "Gift" };
 
-		/// <summary>Gives the role num of the item (1 silver, 2 ingots, else into the backpack) and returns its "rwd" entry.</summary>
+		/// <summary>Gives the role num of the item (1 silver, 2 ingots, a hero, else into the backpack) and returns its "rwd" entry.</summary>
 		public static JsonObject Give(Role role, int id, int num)
 		{
+			var hero = Tables.Find("Hero", "id", id);
+			if (hero != null)
+			{
+				return GiveHero(role, hero, num);
+			}
 			if (id == 1)
 			{
 				role.Coins += num;
@@ -66,6 +72,27 @@ namespace GameServer
 				level++;
 			}
 			return need;
+		}
+
+		// A hero the role lacks joins its heroes (the table's colour and star); one it owns turns into
+		// its shards (HeroStone stoneId, stoneNum a hero).
+		static JsonObject GiveHero(Role role, Dictionary<string, string> row, int num)
+		{
+			int id = int.Parse(row["id"]);
+			int zh = 0;
+			for (int i = 0; i < num; i++)
+			{
+				if (role.Heroes.Exists(h => h.Id == id))
+				{
+					Give(role, int.Parse(row["stoneId"]), int.Parse(row["stoneNum"]));
+					zh = 1;
+				}
+				else
+				{
+					role.Heroes.Add(new Hero { Id = id, Color = int.Parse(row["color"]), Star = int.Parse(row["star"]) });
+				}
+			}
+			return new JsonObject { ["id"] = id, ["type"] = 21, ["num"] = num, ["zh"] = zh };
 		}
 
 		/// <summary>The item's type in the table that holds it; 0 when none does.</summary>

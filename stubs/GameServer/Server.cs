@@ -45,6 +45,7 @@ namespace GameServer
 			ActivityActions.Register(handlers);
 			WelfareActions.Register(handlers);
 			ArtifactFallActions.Register(handlers);
+			RecruitActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>

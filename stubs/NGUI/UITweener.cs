@@ -102,6 +102,12 @@ public abstract class UITweener : MonoBehaviour
 		Play(-1f);
 	}
 
+	// Plays on from where it stands: back when it has moved, forward when it is at its start.
+	public void Toggle()
+	{
+		Play(mFactor > 0f ? -1f : 1f);
+	}
+
 	void Play(float direction)
 	{
 		mDirection = direction;
