@@ -244,6 +244,7 @@ public class XHMasterNewView : XHRoleElementBase
 		GetMasterData(int.Parse(nowClickItem.name));
 		
 		btnType = XHHeroBtnType.Attribute;
+		SetEnable(0);
 		
 		roleState = XHSingleHeroState.UpdateHero;
 		

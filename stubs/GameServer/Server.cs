@@ -46,6 +46,9 @@ namespace GameServer
 			WelfareActions.Register(handlers);
 			ArtifactFallActions.Register(handlers);
 			RecruitActions.Register(handlers);
+			MasterActions.Register(handlers);
+			WingActions.Register(handlers);
+			ArtifactActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>
