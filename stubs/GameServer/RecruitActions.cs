@@ -19,7 +19,8 @@ namespace GameServer
 		}
 
 		// cjcd/djcd: seconds left of the low/high cooldown; mf/mft: free low draws left/a day;
-		// cj1, cj10, dj1, dj10: prices; hdLt: recruit activity heroes (none).
+		// cj1, cj10, dj1, dj10: prices; smwj/smwjyq and hdLt: the recruit activity's bar and heroes
+		// (none).
 		static JsonObject Terms(Request req)
 		{
 			Role role = req.Role;

@@ -74,8 +74,8 @@ namespace GameServer
 			return need;
 		}
 
-		// A hero the role lacks joins its heroes (the table's colour and star); one it owns turns into
-		// its shards (HeroStone stoneId, stoneNum a hero).
+		// A hero the role lacks joins its heroes (the table's level, colour and star); one it owns turns
+		// into its shards (HeroStone stoneId, stoneNum a hero).
 		static JsonObject GiveHero(Role role, Dictionary<string, string> row, int num)
 		{
 			int id = int.Parse(row["id"]);
@@ -89,7 +89,7 @@ namespace GameServer
 				}
 				else
 				{
-					role.Heroes.Add(new Hero { Id = id, Color = int.Parse(row["color"]), Star = int.Parse(row["star"]) });
+					role.Heroes.Add(new Hero { Id = id, Level = int.Parse(row["level"]), Color = int.Parse(row["color"]), Star = int.Parse(row["star"]) });
 				}
 			}
 			return new JsonObject { ["id"] = id, ["type"] = 21, ["num"] = num, ["zh"] = zh };
