@@ -16,8 +16,8 @@ namespace Tests
 		{
 			using MainScene scene = new MainScene(role =>
 			{
-				role.Masters[0].Level = 5;
-				role.Masters[0].Exp = 20;
+				role.Level = 5;
+				role.Exp = 20;
 				role.Items[8001] = 30;
 				for (int id = 5101; id <= 5106; id++)
 					role.Items[id] = 1;
@@ -51,7 +51,6 @@ namespace Tests
 			using MainScene scene = new MainScene(role =>
 			{
 				role.Level = 30;
-				role.Masters[0].Level = 5;
 				role.Items[8001] = 20;
 			});
 			scene.game.Do("click " + Master);
@@ -124,7 +123,6 @@ namespace Tests
 			using MainScene scene = new MainScene(role =>
 			{
 				role.Level = 35;
-				role.Masters[0].Level = 5;
 				role.Items[114] = 10;
 				role.Items[6101] = 3;
 				foreach (int id in new[] { 106, 107, 108 })

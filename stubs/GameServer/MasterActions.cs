@@ -4,7 +4,8 @@
 // table's last star), advance the six pieces the master wears (Majesty_Color equip1..6, up to the
 // table's last colour; the next colour's pieces start unworn), a skill level the Skill_majesty
 // cost_item "type:id:base:step" in silver (base + step per level above 1). Picked here: a skill is
-// unlocked once the master's colour reaches its need_color and may rise to the master's level.
+// unlocked once the master's colour reaches its need_color and may rise to the master's level (the
+// role's, as the master's experience raises it).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -37,7 +38,7 @@ namespace GameServer
 				Master master = role.FindMaster(int.Parse(row["id"]));
 				if (master != null)
 				{
-					owned.Add(new JsonObject { ["majestyId"] = master.Id, ["color"] = master.Color, ["star"] = master.Star, ["lv"] = master.Level, ["eq"] = EquipBlock(role, master) });
+					owned.Add(new JsonObject { ["majestyId"] = master.Id, ["color"] = master.Color, ["star"] = master.Star, ["lv"] = role.Level, ["eq"] = EquipBlock(role, master) });
 					continue;
 				}
 				int shards = Count(role, int.Parse(row["needItemId"])), need = int.Parse(row["needItemNum"]);
@@ -168,7 +169,7 @@ namespace GameServer
 				return req.Reply(3);
 			}
 			int level = master.SkillLevel(number);
-			if (level >= master.Level)
+			if (level >= role.Level)
 			{
 				return req.Reply(4);
 			}
@@ -192,7 +193,7 @@ namespace GameServer
 			return req.Reply(1);
 		}
 
-		/// <summary>A master's page, as act_9003 and the changes on it answer it ("hi"), with the role's weapon and worn wing.</summary>
+		/// <summary>A master's page, as act_9003 and the changes on it answer it ("hi"), with the role's level and experience, weapon and worn wing.</summary>
 		static JsonObject MasterInfo(Role role, Master master)
 		{
 			var star = StarRow(master.Id, master.Star);
@@ -208,9 +209,9 @@ namespace GameServer
 			return new JsonObject
 			{
 				["majestyId"] = master.Id, ["weapon"] = WeaponBlock(role), ["wing"] = WingActions.WingBlock(role.WornWing()),
-				["sNum"] = Count(role, int.Parse(star["stoneID"])), ["nNum"] = int.Parse(star["stoneNum"]), ["exp"] = master.Exp,
-				["lvExp"] = int.Parse(Tables.Find("Majesty_exp", "level", master.Level)?["exp"] ?? "0"), ["color"] = master.Color,
-				["lv"] = master.Level, ["star"] = master.Star, ["eq"] = EquipBlock(role, master), ["towSkill"] = skills
+				["sNum"] = Count(role, int.Parse(star["stoneID"])), ["nNum"] = int.Parse(star["stoneNum"]), ["exp"] = role.Exp,
+				["lvExp"] = int.Parse(Tables.Find("Majesty_exp", "level", role.Level)?["exp"] ?? "0"), ["color"] = master.Color,
+				["lv"] = role.Level, ["star"] = master.Star, ["eq"] = EquipBlock(role, master), ["towSkill"] = skills
 			};
 		}
 
@@ -241,7 +242,7 @@ namespace GameServer
 			}
 			if (Count(role, id) > 0)
 			{
-				return master.Level >= int.Parse(Tables.Find("Equip", "id", id)["use_level"]) ? 1 : 2;
+				return role.Level >= int.Parse(Tables.Find("Equip", "id", id)["use_level"]) ? 1 : 2;
 			}
 			return 4;
 		}
@@ -255,7 +256,7 @@ namespace GameServer
 		static Master NewMaster(int id)
 		{
 			var row = Tables.Find("Majesty", "id", id);
-			return new Master { Id = id, Level = int.Parse(row["level"]), Color = int.Parse(row["color"]), Star = int.Parse(row["star"]) };
+			return new Master { Id = id, Color = int.Parse(row["color"]), Star = int.Parse(row["star"]) };
 		}
 
 		static Dictionary<string, string> ColorRow(int id, int color)
@@ -321,12 +322,10 @@ namespace GameServer
 		}
 	}
 
-	/// <summary>A master a role has unlocked (Majesty table id).</summary>
+	/// <summary>A master a role has unlocked (Majesty table id); its level and experience are the role's.</summary>
 	public sealed class Master
 	{
 		public int Id;
-		public int Level = 1;
-		public int Exp;
 		public int Star = 1;
 		public int Color = 1;
 		/// <summary>Slot 1..6 to the piece worn there.</summary>
