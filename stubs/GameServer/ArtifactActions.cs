@@ -40,7 +40,7 @@ namespace GameServer
 		// qhsj: strengthening crystals, bhf: protection charms, upSuc: the strengthen took.
 		static void Crystals(Role role, JsonObject reply)
 		{
-			reply["qhsj"] = MasterActions.Count(role, int.Parse(LevelRow(0)["up_item_id"]));
+			reply["qhsj"] = role.Count(int.Parse(LevelRow(0)["up_item_id"]));
 			reply["bhf"] = 0;
 			reply["upSuc"] = 1;
 		}
@@ -53,7 +53,7 @@ namespace GameServer
 			{
 				return 5;
 			}
-			if (!MasterActions.Spend(role, int.Parse(row["up_item_id"]), int.Parse(row["up_item_num"])))
+			if (!role.Spend(int.Parse(row["up_item_id"]), int.Parse(row["up_item_num"])))
 			{
 				return 4;
 			}
@@ -67,7 +67,7 @@ namespace GameServer
 			JsonArray shards = new JsonArray();
 			foreach (var row in Tables.Rows("Equip_chip"))
 			{
-				int id = int.Parse(row["id"]), count = MasterActions.Count(role, id);
+				int id = int.Parse(row["id"]), count = role.Count(id);
 				if (count > 0)
 				{
 					shards.Add(new JsonObject { ["gdId"] = id, ["type"] = int.Parse(row["type"]), ["seq"] = id, ["lv"] = 1, ["num"] = count, ["exp"] = 0, ["st"] = 0 });
@@ -88,14 +88,14 @@ namespace GameServer
 			foreach (var entry in fed ?? new JsonObject())
 			{
 				var row = Tables.Find("Equip_chip", "id", entry.Key);
-				if (row == null || MasterActions.Count(role, int.Parse(entry.Key)) < (int)entry.Value)
+				if (row == null || role.Count(int.Parse(entry.Key)) < (int)entry.Value)
 				{
 					return 4;
 				}
 			}
 			foreach (var entry in fed)
 			{
-				MasterActions.Spend(role, int.Parse(entry.Key), (int)entry.Value);
+				role.Spend(int.Parse(entry.Key), (int)entry.Value);
 				role.WeaponStarExp += int.Parse(Tables.Find("Equip_chip", "id", entry.Key)["add_exp"]) * (int)entry.Value;
 			}
 			for (var row = StarRow(role, role.WeaponStar); StarRow(role, role.WeaponStar + 1) != null && role.WeaponStarExp >= int.Parse(row["stone_num"]); row = StarRow(role, role.WeaponStar))
@@ -112,7 +112,7 @@ namespace GameServer
 			var row = ColorRow(role, role.WeaponColor);
 			for (int i = 1; i <= 4; i++)
 			{
-				reply["dj" + i] = MasterActions.Count(role, int.Parse(row["prop" + i]));
+				reply["dj" + i] = role.Count(int.Parse(row["prop" + i]));
 			}
 		}
 
@@ -126,14 +126,14 @@ namespace GameServer
 			}
 			for (int i = 1; i <= 4; i++)
 			{
-				if (MasterActions.Count(role, int.Parse(row["prop" + i])) < int.Parse(row["num" + i]))
+				if (role.Count(int.Parse(row["prop" + i])) < int.Parse(row["num" + i]))
 				{
 					return 4;
 				}
 			}
 			for (int i = 1; i <= 4; i++)
 			{
-				MasterActions.Spend(role, int.Parse(row["prop" + i]), int.Parse(row["num" + i]));
+				role.Spend(int.Parse(row["prop" + i]), int.Parse(row["num" + i]));
 			}
 			role.WeaponColor++;
 			return 1;

@@ -104,7 +104,7 @@ namespace GameServer
 		}
 
 		// 1 worn; 2 nothing to wear, 3 the hero's level is below the piece's (the client's codes).
-		static int Equip(Role role, Hero hero, int slot)
+		internal static int Equip(Role role, Hero hero, int slot)
 		{
 			int flag = SlotFlag(role, hero, slot);
 			if (flag == 2)
@@ -121,7 +121,7 @@ namespace GameServer
 			return 1;
 		}
 
-		static int EquipAll(Role role, Hero hero)
+		internal static int EquipAll(Role role, Hero hero)
 		{
 			int rs = 2;
 			for (int slot = 1; slot <= 6; slot++)
@@ -135,10 +135,10 @@ namespace GameServer
 		}
 
 		// 1 a star up; 3 at the table's last star, 4 too few stones.
-		static int StarUp(Role role, Hero hero)
+		internal static int StarUp(Role role, Hero hero)
 		{
-			var row = StarRow(hero.Id, hero.Star);
-			if (StarRow(hero.Id, hero.Star + 1) == null)
+			var row = StarRow(hero, hero.Star);
+			if (StarRow(hero, hero.Star + 1) == null)
 			{
 				return 3;
 			}
@@ -151,9 +151,9 @@ namespace GameServer
 		}
 
 		// 1 a colour up, the worn pieces spent; 3 at the table's last colour, 4 a piece is missing.
-		static int Advance(Role role, Hero hero)
+		internal static int Advance(Role role, Hero hero)
 		{
-			if (ColorRow(hero.Id, hero.Color + 1) == null)
+			if (ColorRow(hero, hero.Color + 1) == null)
 			{
 				return 3;
 			}
@@ -173,24 +173,24 @@ namespace GameServer
 		static JsonObject SkillUp(Request req)
 		{
 			Hero hero = req.Role.FindHero(req.Int("heroId"));
-			int number = req.Int("num");
-			if (hero == null)
-			{
-				return req.Reply(2);
-			}
+			return req.Reply(hero == null ? 2 : RaiseSkill(req.Role, hero, req.Int("num")));
+		}
+
+		internal static int RaiseSkill(Role role, Hero hero, int number)
+		{
 			var skill = Skill(hero, number);
 			if (skill == null || int.Parse(skill["need_color"]) > hero.Color)
 			{
-				return req.Reply(3);
+				return 3;
 			}
 			string[] cost = skill["cost_item"].Split(':');
 			int level = hero.SkillLevel(number);
-			if (!req.Role.Spend(int.Parse(cost[1]), int.Parse(cost[2]) + (level - 1) * int.Parse(cost[3])))
+			if (!role.Spend(int.Parse(cost[1]), int.Parse(cost[2]) + (level - 1) * int.Parse(cost[3])))
 			{
-				return req.Reply(10);
+				return 10;
 			}
 			hero.SkillLevels[number] = level + 1;
-			return req.Reply(1);
+			return 1;
 		}
 
 		static JsonObject StarSouls(Request req)
@@ -271,7 +271,7 @@ namespace GameServer
 			}
 			Rewards.Give(role, req.Int("chipId"), 1);
 			JsonObject reply = req.Reply(1);
-			Hero hero = role.FindHero(req.Int("objId"));
+			Hero hero = role.FindHero(req.Int("objId")) ?? role.FindMaster(req.Int("objId"));
 			reply["eq"] = hero == null ? new JsonObject() : EquipBlock(role, hero);
 			return reply;
 		}
@@ -319,12 +319,24 @@ namespace GameServer
 		/// <summary>A hero's page, as act_6003 and the changes on it answer it ("hi").</summary>
 		static JsonObject HeroInfo(Role role, Hero hero)
 		{
-			var star = StarRow(hero.Id, hero.Star);
-			JsonObject map = new JsonObject(), skills = new JsonObject();
+			var star = StarRow(hero, hero.Star);
+			JsonObject map = new JsonObject();
 			foreach (var entry in hero.StarMap)
 			{
 				map[entry.Key.ToString()] = entry.Value;
 			}
+			return new JsonObject
+			{
+				["heroId"] = hero.Id, ["xz"] = map, ["sNum"] = role.Count(int.Parse(star["stoneID"])), ["nNum"] = int.Parse(star["stoneNum"]),
+				["exp"] = hero.Exp, ["lvExp"] = int.Parse(Tables.Find("HeroExp", "level", hero.Level)?["exp"] ?? "0"), ["color"] = hero.Color,
+				["lv"] = hero.Level, ["star"] = hero.Star, ["eq"] = EquipBlock(role, hero), ["towSkill"] = SkillBlock(hero)
+			};
+		}
+
+		/// <summary>The hero's open skills "1".."6" with their levels (towSkill).</summary>
+		internal static JsonObject SkillBlock(Hero hero)
+		{
+			JsonObject skills = new JsonObject();
 			for (int number = 1; number <= 6; number++)
 			{
 				var skill = Skill(hero, number);
@@ -333,12 +345,7 @@ namespace GameServer
 					skills[number.ToString()] = new JsonObject { ["level"] = hero.SkillLevel(number) };
 				}
 			}
-			return new JsonObject
-			{
-				["heroId"] = hero.Id, ["xz"] = map, ["sNum"] = role.Count(int.Parse(star["stoneID"])), ["nNum"] = int.Parse(star["stoneNum"]),
-				["exp"] = hero.Exp, ["lvExp"] = int.Parse(Tables.Find("HeroExp", "level", hero.Level)?["exp"] ?? "0"), ["color"] = hero.Color,
-				["lv"] = hero.Level, ["star"] = hero.Star, ["eq"] = EquipBlock(role, hero), ["towSkill"] = skills
-			};
+			return skills;
 		}
 
 		/// <summary>The six slots "1".."6": flag 0 worn (ev.eqId), 1 can wear, 2 has it but the level is too low, 3 can craft it, 4 none.</summary>
@@ -371,7 +378,7 @@ namespace GameServer
 		/// <summary>The piece the hero's colour asks for in the slot (HeroColor equip1..6).</summary>
 		static int SlotEquip(Hero hero, int slot)
 		{
-			return int.Parse(ColorRow(hero.Id, hero.Color)["equip" + slot]);
+			return int.Parse(ColorRow(hero, hero.Color)["equip" + slot]);
 		}
 
 		static bool CanCraft(Role role, Dictionary<string, string> equip)
@@ -387,21 +394,21 @@ namespace GameServer
 			return true;
 		}
 
-		static Dictionary<string, string> ColorRow(int heroId, int color)
+		static Dictionary<string, string> ColorRow(Hero hero, int color)
 		{
-			return Tables.Rows("HeroColor").Find(r => r["heroID"] == heroId.ToString() && r["color"] == color.ToString());
+			return Tables.Rows(hero.Kind.Color).Find(r => r["heroID"] == hero.Id.ToString() && r["color"] == color.ToString());
 		}
 
-		static Dictionary<string, string> StarRow(int heroId, int star)
+		internal static Dictionary<string, string> StarRow(Hero hero, int star)
 		{
-			return Tables.Rows("HeroStar").Find(r => r["heroID"] == heroId.ToString() && r["star"] == star.ToString());
+			return Tables.Rows(hero.Kind.Star).Find(r => r["heroID"] == hero.Id.ToString() && r["star"] == star.ToString());
 		}
 
 		/// <summary>The hero's skill number 1..6 (its Hero row's td_skill), from Skill_td.</summary>
-		static Dictionary<string, string> Skill(Hero hero, int number)
+		internal static Dictionary<string, string> Skill(Hero hero, int number)
 		{
-			var row = Tables.Find("Hero", "id", hero.Id);
-			return number < 1 || number > 6 ? null : Tables.Find("Skill_td", "id", row["td_skill" + number]);
+			var row = Tables.Find(hero.Kind.Main, "id", hero.Id);
+			return number < 1 || number > 6 ? null : Tables.Find(hero.Kind.Skill, "id", row["td_skill" + number]);
 		}
 	}
 
@@ -447,6 +454,8 @@ namespace GameServer
 
 	public sealed partial class Hero
 	{
+		/// <summary>The tables the hero reads its rows from: a hero's, or a master's (MasterActions).</summary>
+		public HeroKind Kind = HeroKind.Heroes;
 		/// <summary>Slot 1..6 to the piece worn there.</summary>
 		public readonly Dictionary<int, int> Worn = new Dictionary<int, int>();
 		/// <summary>Skill number 1..6 to its level, where raised past 1.</summary>
@@ -458,5 +467,16 @@ namespace GameServer
 		{
 			return SkillLevels.TryGetValue(number, out int level) ? level : 1;
 		}
+	}
+
+	/// <summary>The tables a kind of hero reads: its own row, its stars, its colours and its skills.</summary>
+	public sealed class HeroKind
+	{
+		public static readonly HeroKind Heroes = new HeroKind { Main = "Hero", Star = "HeroStar", Color = "HeroColor", Skill = "Skill_td" };
+
+		public string Main;
+		public string Star;
+		public string Color;
+		public string Skill;
 	}
 }

@@ -56,7 +56,7 @@ namespace GameServer
 			int times = req.Int("times") == 10 ? 10 : 1;
 			int price = (high ? state.RecruitHighPrice : state.RecruitLowPrice)[times == 10 ? 1 : 0];
 			bool free = times == 1 && (high ? SecondsLeft(role.RecruitHighReady) == 0 : role.RecruitFree > 0 && SecondsLeft(role.RecruitLowReady) == 0);
-			if (!free && (high ? role.Diamonds : role.Coins) < price)
+			if (!free && !role.Spend(high ? 2 : 1, price))
 			{
 				return req.Reply(high ? 11 : 10);
 			}
@@ -68,14 +68,6 @@ namespace GameServer
 			{
 				role.RecruitFree--;
 				role.RecruitLowReady = Now() + state.RecruitLowCooldown;
-			}
-			else if (high)
-			{
-				role.Diamonds -= price;
-			}
-			else
-			{
-				role.Coins -= price;
 			}
 			List<int[]> pool = high ? state.RecruitHighPool : state.RecruitLowPool;
 			JsonArray rwd = new JsonArray();

@@ -82,7 +82,7 @@ namespace GameServer
 			int zh = 0;
 			for (int i = 0; i < num; i++)
 			{
-				if (role.Heroes.Exists(h => h.Id == id))
+				if (role.FindHero(id) != null)
 				{
 					Give(role, int.Parse(row["stoneId"]), int.Parse(row["stoneNum"]));
 					zh = 1;

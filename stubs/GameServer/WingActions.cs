@@ -33,7 +33,7 @@ namespace GameServer
 			{
 				Wing wing = role.WornWing();
 				reply["wv"] = WingBlock(wing);
-				reply["dj"] = wing == null ? 0 : MasterActions.Count(role, int.Parse(Row(wing, wing.Color)["upItemId"]));
+				reply["dj"] = wing == null ? 0 : role.Count(int.Parse(Row(wing, wing.Color)["upItemId"]));
 			}
 			return reply;
 		}
@@ -66,7 +66,7 @@ namespace GameServer
 			{
 				return 4;
 			}
-			if (!MasterActions.Spend(role, int.Parse(row["upItemId"]), int.Parse(row["upItemNum"])))
+			if (!role.Spend(int.Parse(row["upItemId"]), int.Parse(row["upItemNum"])))
 			{
 				return 5;
 			}
@@ -93,7 +93,7 @@ namespace GameServer
 			{
 				return req.Reply(14);
 			}
-			if (!MasterActions.Spend(role, int.Parse(train["costItemId"]), int.Parse(train["costItemNum"])))
+			if (!role.Spend(int.Parse(train["costItemId"]), int.Parse(train["costItemNum"])))
 			{
 				return req.Reply(4);
 			}
