@@ -46,6 +46,33 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASlotWearsOrCraftsItsPieceAndAStarShortOfStonesShowsWhereTheyDrop()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.Items[5101] = 1;
+				role.Items[6102] = 5;
+				role.Items[110] = 1;
+				role.Items[111] = 1;
+			});
+			const string Wear = "UIRoot/Camera/XHGameManage/XHHeroWearEquipPanel";
+			scene.game.Do("click " + Master);
+			scene.game.Do("click " + One + "/EquipList/Equip_1");
+			scene.game.Do("click " + Wear + "/Theleft/Element/BtnEquip");
+			scene.game.Do("click " + One + "/EquipList/Equip_2");
+			scene.game.Do("click " + Wear + "/Theleft/Element/BtnCom");
+			scene.game.Do("click " + Wear + "/RightPanel/Element/Panel_1/ButtonCompFormula");
+			Assert.Contains("State \"\"", scene.game.Do("screen " + One + "/EquipList/Equip_1"));
+			Assert.Contains("State \"可装备\"", scene.game.Do("screen " + One + "/EquipList/Equip_2"));
+			Assert.Equal(5101, scene.role.Masters[0].Worn[1]);
+			Assert.Equal(1, scene.role.Items[5102]);
+
+			scene.game.Do("click " + One + "/SttributeOne/RoleStar");
+			Assert.Contains("Name \"[E9DDC3]主公魂石\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/SourcePanel"));
+			Assert.Equal(1, scene.role.Masters[0].Star);
+		}
+
+		[Fact]
 		public void SkillsRiseForSilverAndAnUnlockedMasterGoesIntoBattle()
 		{
 			using MainScene scene = new MainScene(role =>
