@@ -404,7 +404,7 @@ namespace GameServer
 			return Tables.Rows(hero.Kind.Star).Find(r => r["heroID"] == hero.Id.ToString() && r["star"] == star.ToString());
 		}
 
-		/// <summary>The hero's skill number 1..6 (its Hero row's td_skill), from Skill_td.</summary>
+		/// <summary>The hero's skill number 1..6 (its row's td_skill), from its kind's skills (Skill_td for a hero).</summary>
 		internal static Dictionary<string, string> Skill(Hero hero, int number)
 		{
 			var row = Tables.Find(hero.Kind.Main, "id", hero.Id);

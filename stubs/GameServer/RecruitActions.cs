@@ -96,8 +96,8 @@ namespace GameServer
 	public sealed partial class State
 	{
 		// Recruit terms: free low draws a day, cooldowns after a free draw (seconds), the prices of one
-		// and of ten draws (low in silver, high in diamonds), and the pools the draws take their entries from in turn (item
-		// or hero id, count).
+		// and of ten draws (low in silver, high in diamonds), and the pools the draws take their
+		// entries from in turn (item or hero id, count).
 		public int RecruitFreeTotal = 5;
 		public int RecruitLowCooldown = 600;
 		public int RecruitHighCooldown = 86400;
