@@ -60,6 +60,7 @@ namespace Tests
 			scene.game.Do("click " + Panel + "/RecInfo");
 			Assert.Contains("Info", scene.game.Do("screen " + Panel + "/Explain"));
 			scene.game.Do("click " + Panel + "/RecInfo");
+			scene.game.Do("wait 1");
 			Assert.DoesNotContain("Info", scene.game.Do("screen " + Panel + "/Explain"));
 		}
 	}
