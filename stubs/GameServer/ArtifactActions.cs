@@ -5,6 +5,7 @@
 // weapon's star (stone_num, up to the table's last star), a product the WeaponColor row of its colour
 // (prop1..4 x num1..4, up to the table's last colour). Picked here: a strengthen always succeeds; the
 // role holds no protection charms (bhf 0).
+using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -23,18 +24,14 @@ namespace GameServer
 		}
 
 		// Applies the change for the request's unlocked master and answers the weapon and the keys of
-		// its panel; 2 the master is not unlocked.
-		static JsonObject WithMaster(Request req, System.Func<Role, int> change, System.Action<Role, JsonObject> panel)
+		// its panel.
+		static JsonObject WithMaster(Request req, Func<Role, int> change, Action<Role, JsonObject> panel)
 		{
-			Role role = req.Role;
-			int rs = role.FindMaster(req.Int("majestyId")) == null ? 2 : change(role);
-			JsonObject reply = req.Reply(rs);
-			if (rs == 1)
+			return MasterActions.WithMaster(req, (role, master) => change(role), (role, master, reply) =>
 			{
 				reply["weapon"] = MasterActions.WeaponBlock(role);
 				panel(role, reply);
-			}
-			return reply;
+			});
 		}
 
 		// qhsj: strengthening crystals, bhf: protection charms, upSuc: the strengthen took.

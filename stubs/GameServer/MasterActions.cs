@@ -72,16 +72,24 @@ namespace GameServer
 			return reply;
 		}
 
-		// Applies the change to the request's unlocked master and answers its page ("hi") on success;
-		// 2 not unlocked.
+		// Applies the change to the request's unlocked master and answers its page ("hi") on success.
 		static JsonObject WithMaster(Request req, Func<Role, Hero, int> change)
+		{
+			return WithMaster(req, change, (role, master, reply) => reply["hi"] = MasterInfo(role, master));
+		}
+
+		/// <summary>
+		/// Applies the change to the request's unlocked master and, on success (rs 1), lets answer add
+		/// its keys to the reply; 2 the master is not unlocked.
+		/// </summary>
+		internal static JsonObject WithMaster(Request req, Func<Role, Hero, int> change, Action<Role, Hero, JsonObject> answer)
 		{
 			Hero master = req.Role.FindMaster(req.Int("majestyId"));
 			int rs = master == null ? 2 : change(req.Role, master);
 			JsonObject reply = req.Reply(rs);
-			if (rs == 1)
+			if (rs == 1 && answer != null)
 			{
-				reply["hi"] = MasterInfo(req.Role, master);
+				answer(req.Role, master, reply);
 			}
 			return reply;
 		}

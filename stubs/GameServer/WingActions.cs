@@ -14,28 +14,20 @@ namespace GameServer
 	{
 		public static void Register(Dictionary<string, Handler> handlers)
 		{
-			handlers["act_9030"] = req => WithMaster(req, role => 1, true);
-			handlers["act_9031"] = req => WithMaster(req, role => Wear(role, req.Int("seq")), true);
-			handlers["act_9032"] = req => WithMaster(req, Advance, false);
-			handlers["act_9033"] = Cultivate;
-			handlers["act_9034"] = req => WithMaster(req, Keep, false);
+			handlers["act_9030"] = req => MasterActions.WithMaster(req, (role, master) => 1, Worn);
+			handlers["act_9031"] = req => MasterActions.WithMaster(req, (role, master) => Wear(role, req.Int("seq")), Worn);
+			handlers["act_9032"] = req => MasterActions.WithMaster(req, (role, master) => Advance(role), null);
+			handlers["act_9033"] = req => MasterActions.WithMaster(req, (role, master) => Cultivate(role, req.Int("type")), Gains);
+			handlers["act_9034"] = req => MasterActions.WithMaster(req, (role, master) => Keep(role), null);
 			handlers["act_9035"] = Owned;
 		}
 
-		// Applies the change for the request's unlocked master; with worn, answers the worn wing (wv)
-		// and the advance items the role has (dj). 2 the master is not unlocked.
-		static JsonObject WithMaster(Request req, Func<Role, int> change, bool worn)
+		// wv: the worn wing, dj: the advance items the role has.
+		static void Worn(Role role, Hero master, JsonObject reply)
 		{
-			Role role = req.Role;
-			int rs = role.FindMaster(req.Int("majestyId")) == null ? 2 : change(role);
-			JsonObject reply = req.Reply(rs);
-			if (rs == 1 && worn)
-			{
-				Wing wing = role.WornWing();
-				reply["wv"] = WingBlock(wing);
-				reply["dj"] = wing == null ? 0 : role.Count(int.Parse(Row(wing, wing.Color)["upItemId"]));
-			}
-			return reply;
+			Wing wing = role.WornWing();
+			reply["wv"] = WingBlock(wing);
+			reply["dj"] = wing == null ? 0 : role.Count(int.Parse(Row(wing, wing.Color)["upItemId"]));
 		}
 
 		// 1 worn; 3 the role has no such wing.
@@ -74,28 +66,22 @@ namespace GameServer
 			return 1;
 		}
 
-		// 1 the gains to keep (add 0, proAdd "1" attack, "2" hp, "3" defence); 2 the master is not
-		// unlocked, 3 no wing worn, 4 too few items, 14 below the kind's VIP level.
-		static JsonObject Cultivate(Request req)
+		// 1 the gains to keep; 3 no wing worn, 4 too few items, 14 below the kind's VIP level.
+		static int Cultivate(Role role, int type)
 		{
-			Role role = req.Role;
 			Wing wing = role.WornWing();
-			var train = Tables.Find("MasterWingsTrain", "id", req.Int("type"));
-			if (role.FindMaster(req.Int("majestyId")) == null)
-			{
-				return req.Reply(2);
-			}
+			var train = Tables.Find("MasterWingsTrain", "id", type);
 			if (wing == null || train == null)
 			{
-				return req.Reply(3);
+				return 3;
 			}
 			if (role.VipLevel < int.Parse(train["vipLevel"]))
 			{
-				return req.Reply(14);
+				return 14;
 			}
 			if (!role.Spend(int.Parse(train["costItemId"]), int.Parse(train["costItemNum"])))
 			{
-				return req.Reply(4);
+				return 4;
 			}
 			var row = Row(wing, wing.Color);
 			int gain = int.Parse(train["randomMax"]);
@@ -104,10 +90,14 @@ namespace GameServer
 				Math.Min(gain, int.Parse(row["maxAttack"]) - wing.Att), Math.Min(gain, int.Parse(row["maxHp"]) - wing.Hp),
 				Math.Min(gain, int.Parse(row["maxDefense"]) - wing.Def)
 			};
-			JsonObject reply = req.Reply(1);
+			return 1;
+		}
+
+		// add 0: the gains wait to be kept; proAdd "1" attack, "2" hp, "3" defence.
+		static void Gains(Role role, Hero master, JsonObject reply)
+		{
 			reply["add"] = 0;
 			reply["proAdd"] = new JsonObject { ["1"] = role.WingGain[0], ["2"] = role.WingGain[1], ["3"] = role.WingGain[2] };
-			return reply;
 		}
 
 		// 1 the last cultivation's gains kept (rs only); 3 none to keep.
