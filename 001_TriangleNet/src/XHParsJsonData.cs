@@ -850,8 +850,7 @@ public class XHParsJsonData
             XHArenaDataManager.Instance.arenaGrandList.Add(ArenaGrandData(grand));
         }
 
-        // "gslt" entries are appended without clearing arenaHeightGrandList, unlike arenaGrandList
-        // above.
+        XHArenaDataManager.Instance.arenaHeightGrandList.Clear();
         gbList = grandData["gslt"] as List<object>;
         count = gbList.Count;
         for (int i = 0; i < count; i++)

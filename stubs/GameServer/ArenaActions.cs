@@ -1,0 +1,358 @@
+// Stand-in for the game's server: the arena (attempts, opponents, records, the rank lists, the
+// exchange shop). Where the server must pick, the stand-in picks plainly: the arena's players stand
+// in one ladder (State.Arena, rank = place, a role joins at the end on its first visit); the
+// opponents are three players ranked above the role (below it when too few are), the next three on
+// each refresh; a win over a player ranked above takes that player's place, who moves down one.
+// The rank lists are built from the roles and the arena's players.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public static class ArenaActions
+	{
+		public static void Register(Dictionary<string, Handler> handlers)
+		{
+			handlers["act_10000"] = Arena;
+			handlers["act_10001"] = Refresh;
+			handlers["act_10004"] = BuyAttempt;
+			handlers["act_10011"] = Records;
+			handlers["act_8010"] = req => RankList(req, "master");
+			handlers["act_8011"] = req => RankList(req, "hero");
+			handlers["act_8012"] = req => RankList(req, "goon");
+			handlers["act_8013"] = req => RankList(req, "arena");
+			handlers["act_10100"] = Shop;
+			handlers["act_10101"] = RefreshShop;
+			handlers["act_10102"] = BuyGood;
+		}
+
+		// myInfo, emLt (three opponents), attempts left (pk), attempts bought (buy), arena coins (md)
+		// and the cost of an attempt (cost).
+		static JsonObject Arena(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			if (!req.State.Arena.Contains(role))
+			{
+				req.State.Arena.Add(role);
+			}
+			JsonObject reply = Players(req, req.Reply(1));
+			reply["pk"] = role.ArenaAttempts;
+			reply["buy"] = role.ArenaBought;
+			reply["md"] = role.ArenaCoins;
+			reply["cost"] = req.State.ArenaAttemptCost;
+			return reply;
+		}
+
+		static JsonObject Refresh(Request req)
+		{
+			if (req.Role == null || !req.State.Arena.Contains(req.Role))
+			{
+				return req.Reply(-1);
+			}
+			req.Role.ArenaRefreshes++;
+			return Players(req, req.Reply(1));
+		}
+
+		static JsonObject Players(Request req, JsonObject reply)
+		{
+			List<Role> ladder = req.State.Arena;
+			int rank = ladder.IndexOf(req.Role);
+			List<Role> others = ladder.Take(rank).Reverse().Concat(ladder.Skip(rank + 1)).ToList();
+			JsonArray emLt = new JsonArray();
+			if (others.Count > 0)
+			{
+				int start = req.Role.ArenaRefreshes * 3 % Math.Max(others.Count, 3);
+				foreach (Role em in others.Skip(start).Concat(others).Take(Math.Min(3, others.Count)))
+				{
+					JsonObject info = PlayerInfo(req.State, em);
+					info["uid"] = em.UId;
+					emLt.Add(info);
+				}
+			}
+			reply["myInfo"] = PlayerInfo(req.State, req.Role);
+			reply["emLt"] = emLt;
+			return reply;
+		}
+
+		static JsonObject PlayerInfo(State state, Role role)
+		{
+			return new JsonObject
+			{
+				["zg"] = role.MasterId, ["name"] = role.Name, ["zdl"] = role.ArenaPower, ["rank"] = state.ArenaRank(role),
+				["wing"] = new JsonObject { ["id"] = role.WingId, ["color"] = role.WingColor },
+				["weapon"] = new JsonObject { ["id"] = role.WeaponId, ["color"] = role.WeaponColor }
+			};
+		}
+
+		// 1 bought (the next one's cost); 11 too few diamonds.
+		static JsonObject BuyAttempt(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			if (role.Diamonds < req.State.ArenaAttemptCost)
+			{
+				return req.Reply(11);
+			}
+			role.Diamonds -= req.State.ArenaAttemptCost;
+			role.ArenaAttempts++;
+			role.ArenaBought++;
+			JsonObject reply = req.Reply(1);
+			reply["cost"] = req.State.ArenaAttemptCost;
+			return reply;
+		}
+
+		// The role's fights (lt) and the arena's latest fights (gslt), newest first.
+		static JsonObject Records(Request req)
+		{
+			if (req.Role == null)
+			{
+				return req.Reply(-1);
+			}
+			JsonObject reply = req.Reply(1);
+			List<ArenaRecord> records = Enumerable.Reverse(req.State.ArenaRecords).ToList();
+			reply["lt"] = new JsonArray(records.Where(r => r.Self == req.Role || r.Enemy == req.Role).Select(r => (JsonNode)Record(r)).ToArray());
+			reply["gslt"] = new JsonArray(records.Select(r => (JsonNode)Record(r)).ToArray());
+			return reply;
+		}
+
+		static JsonObject Record(ArenaRecord r)
+		{
+			// wf 1 won; ra 1 rose, 2 fell, 0 stayed.
+			return new JsonObject
+			{
+				["uid"] = int.Parse(r.Self.UId), ["name"] = r.Self.Name, ["hd"] = r.Self.HeadIcon, ["wf"] = r.Won ? 1 : 0,
+				["ra"] = r.Moved ? (r.Won ? 1 : 2) : 0, ["rank"] = r.Rank,
+				["emUid"] = int.Parse(r.Enemy.UId), ["emName"] = r.Enemy.Name, ["emHd"] = r.Enemy.HeadIcon, ["emWf"] = r.Won ? 0 : 1,
+				["emRa"] = r.Moved ? (r.Won ? 2 : 1) : 0, ["emRank"] = r.EnemyRank, ["time"] = r.Time
+			};
+		}
+
+		// The rows ranked start..ed of one list (rankLt) and the role's own row (myRk).
+		static JsonObject RankList(Request req, string list)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			List<Role> players = req.State.Roles.Union(req.State.Arena).ToList();
+			switch (list)
+			{
+				case "master":
+					players = players.OrderByDescending(p => p.Level).ToList();
+					break;
+				case "hero":
+					players = players.Where(p => p.Heroes.Count > 0).OrderByDescending(p => BestHero(p).Star).ThenByDescending(p => BestHero(p).Level).ToList();
+					break;
+				case "goon":
+					players = players.OrderByDescending(p => p.LastWave).ToList();
+					break;
+				case "arena":
+					players = req.State.Arena.ToList();
+					break;
+			}
+			int start = Math.Max(req.Int("start"), 1);
+			int end = req.Int("ed");
+			JsonArray rows = new JsonArray();
+			for (int i = start - 1; i < players.Count && i < end; i++)
+			{
+				rows.Add(RankRow(req.State, players[i], i + 1, list));
+			}
+			JsonObject reply = req.Reply(1);
+			reply["rankLt"] = rows;
+			reply["myRk"] = RankRow(req.State, role, players.IndexOf(role) + 1, list);
+			return reply;
+		}
+
+		static Hero BestHero(Role role)
+		{
+			return role.Heroes.OrderByDescending(h => h.Star).ThenByDescending(h => h.Level).FirstOrDefault() ?? new Hero();
+		}
+
+		// A rank 0 is a role not in the list. The score: power (arena, hero lists) or the waves passed (goon).
+		static JsonObject RankRow(State state, Role role, int rank, string list)
+		{
+			JsonObject row = new JsonObject
+			{
+				["rank"] = rank, ["uid"] = role.UId, ["uname"] = role.Name, ["hdicon"] = role.HeadIcon.ToString(),
+				["lv"] = role.Level, ["vlv"] = role.VipLevel, ["score"] = list == "goon" ? role.LastWave : role.ArenaPower
+			};
+			if (list == "hero")
+			{
+				row["heroId"] = BestHero(role).Id;
+				row["heroStar"] = BestHero(role).Star;
+			}
+			if (list == "goon")
+			{
+				row["mpId"] = MapOfWave(role.LastWave);
+				row["show_wave"] = role.LastWave;
+			}
+			return row;
+		}
+
+		// The map (MapLevel map_id) that holds the wave, counting each map's wave_num.
+		static int MapOfWave(int wave)
+		{
+			int waves = 0;
+			foreach (var map in Tables.Rows("MapLevel"))
+			{
+				waves += int.Parse(map["wave_num"]);
+				if (wave < waves)
+				{
+					return int.Parse(map["map_id"]);
+				}
+			}
+			return 0;
+		}
+
+		// The goods on show (siLt), those bought (buyLt), refreshes made (rft), seconds to the next
+		// restock (djs) and the cost of a refresh (cost).
+		static JsonObject Shop(Request req)
+		{
+			if (req.Role == null)
+			{
+				return req.Reply(-1);
+			}
+			JsonObject reply = Goods(req, req.Reply(1));
+			reply["buyLt"] = new JsonArray(req.Role.ArenaGoodsBought.Select(id => (JsonNode)id).ToArray());
+			return reply;
+		}
+
+		static JsonObject Goods(Request req, JsonObject reply)
+		{
+			reply["siLt"] = new JsonArray(req.Role.ArenaGoods.Select(id => (JsonNode)id).ToArray());
+			reply["rft"] = req.Role.ArenaShopRefreshes;
+			reply["djs"] = req.State.ArenaShopRestock;
+			reply["cost"] = req.State.ArenaShopRefreshCost;
+			return reply;
+		}
+
+		// 1 new goods: the Pk_Shop rows after those on show; 11 too few diamonds.
+		static JsonObject RefreshShop(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			if (role.Diamonds < req.State.ArenaShopRefreshCost)
+			{
+				return Goods(req, req.Reply(11));
+			}
+			role.Diamonds -= req.State.ArenaShopRefreshCost;
+			role.ArenaShopRefreshes++;
+			List<int> ids = Tables.Rows("Pk_Shop").Select(row => int.Parse(row["id"])).ToList();
+			int next = ids.IndexOf(role.ArenaGoods.LastOrDefault()) + 1;
+			List<int> goods = ids.Skip(next).Concat(ids).Take(role.ArenaGoods.Count).ToList();
+			role.ArenaGoods.Clear();
+			role.ArenaGoods.AddRange(goods);
+			role.ArenaGoodsBought.Clear();
+			return Goods(req, req.Reply(1));
+		}
+
+		// 1 bought (md: the coins left); 2 not on show, 3 bought already, 15 too few arena coins.
+		static JsonObject BuyGood(Request req)
+		{
+			Role role = req.Role;
+			if (role == null)
+			{
+				return req.Reply(-1);
+			}
+			int id = req.Int("siId");
+			var good = Tables.Find("Pk_Shop", "id", id);
+			JsonObject reply;
+			if (good == null || !role.ArenaGoods.Contains(id))
+			{
+				reply = req.Reply(2);
+			}
+			else if (role.ArenaGoodsBought.Contains(id))
+			{
+				reply = req.Reply(3);
+			}
+			else if (role.ArenaCoins < int.Parse(good["cost_item_num"]))
+			{
+				reply = req.Reply(15);
+			}
+			else
+			{
+				role.ArenaCoins -= int.Parse(good["cost_item_num"]);
+				role.ArenaGoodsBought.Add(id);
+				reply = req.Reply(1);
+				reply["rwd"] = new JsonArray(Rewards.Give(role, int.Parse(good["item_id"]), int.Parse(good["item_num"])));
+			}
+			reply["md"] = role.ArenaCoins;
+			return reply;
+		}
+	}
+
+	public sealed partial class State
+	{
+		/// <summary>The arena's ladder, rank 1 first: players the stand-in makes up and the roles that entered.</summary>
+		public readonly List<Role> Arena = new List<Role>
+		{
+			ArenaPlayer("20001", "张角", 30, 5000),
+			ArenaPlayer("20002", "张宝", 25, 3000),
+			ArenaPlayer("20003", "张梁", 20, 2000),
+			ArenaPlayer("20004", "何仪", 15, 1000),
+			ArenaPlayer("20005", "黄邵", 10, 500)
+		};
+
+		public readonly List<ArenaRecord> ArenaRecords = new List<ArenaRecord>();
+
+		// Diamonds an arena attempt costs, diamonds a shop refresh costs, seconds to the shop's restock.
+		public int ArenaAttemptCost = 20;
+		public int ArenaShopRefreshCost = 20;
+		public int ArenaShopRestock = 7200;
+
+		/// <summary>The role's place in the arena (1 the top); 0 when it has not entered.</summary>
+		public int ArenaRank(Role role)
+		{
+			return Arena.IndexOf(role) + 1;
+		}
+
+		/// <summary>A player of the arena who is no one's role, with a hero at the level.</summary>
+		public static Role ArenaPlayer(string uId, string name, int level, int power)
+		{
+			Role player = new Role { UId = uId, Name = name, Level = level, HeadIcon = 1, ArenaPower = power };
+			player.Heroes.Add(new Hero { Id = 1001, Level = level });
+			return player;
+		}
+	}
+
+	public sealed partial class Role
+	{
+		// The arena: attempts left today (pk), attempts bought (buy), arena coins (md), the power
+		// shown (zdl), opponent refreshes made.
+		public int ArenaAttempts = 5;
+		public int ArenaBought;
+		public int ArenaCoins;
+		public int ArenaPower = 100;
+		public int ArenaRefreshes;
+
+		// The exchange shop: goods on show (Pk_Shop ids), those bought, refreshes made.
+		public readonly List<int> ArenaGoods = new List<int> { 1, 2, 3, 4 };
+		public readonly List<int> ArenaGoodsBought = new List<int>();
+		public int ArenaShopRefreshes;
+	}
+
+	/// <summary>A fight in the arena: who challenged whom, who won, the ranks after it.</summary>
+	public sealed class ArenaRecord
+	{
+		public Role Self;
+		public Role Enemy;
+		public bool Won;
+		public bool Moved;
+		public int Rank;
+		public int EnemyRank;
+		public string Time;
+	}
+}

@@ -1,0 +1,90 @@
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	public class ArenaTests
+	{
+		const string Arena = "UIRoot/Camera/XHGameManage/XHMainArenaPanel";
+		const string Shop = "UIRoot/Camera/XHGameManage/XHExchShopPanel";
+		const string Grid = "/GridPanel/Panel/UIChild/Page_0";
+
+		/// <summary>What the screen shows under the path, one object a line, without the indents.</summary>
+		static string Screen(MainScene scene, string path)
+		{
+			return string.Join("\n", scene.game.Do("screen " + path).Split('\n').Select(line => line.Trim()));
+		}
+
+		static MainScene EnterArena(System.Action<GameServer.Role> setup = null)
+		{
+			MainScene scene = new MainScene(setup);
+			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/Arena");
+			return scene;
+		}
+
+		[Fact]
+		public void TheArenaShowsRankAndOpponentsRefreshesThemAndSellsAttempts()
+		{
+			using MainScene scene = EnterArena(role => role.ArenaCoins = 80);
+			string arena = Screen(scene, Arena);
+			Assert.Contains("3\nButtonFight\nRank \"5\"\nName \"黄邵\"", arena);
+			Assert.Contains("My\nRank \"6\"\nName \"赵子明\"", arena);
+			Assert.Contains("Numbers\nValue \"5\"", arena);
+			Assert.Contains("Fate\nValue \"[dfd093]80\"", arena);
+
+			scene.game.Do("click " + Arena + "/BtnUpdate");
+			Assert.Contains("1\nButtonFight\nRank \"1\"\nName \"张角\"", Screen(scene, Arena + "/ItemS"));
+
+			scene.game.Do("click " + Arena + "/BottomRight/BuyPKNumber");
+			Assert.Contains("Value \"20\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHBuyDialogPanel"));
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHBuyDialogPanel/ButtonOk");
+			Assert.Contains("Value \"6\"", Screen(scene, Arena + "/BottomRight/Numbers"));
+			Assert.Contains("Wing \"[dfd093]80\"", Screen(scene, MainScene.Title));
+			Assert.Equal(6, scene.role.ArenaAttempts);
+		}
+
+		[Fact]
+		public void RecordsAndRankTabsListTheServersRows()
+		{
+			using MainScene scene = EnterArena();
+			GameServer.State state = scene.server.State;
+			state.ArenaRecords.Add(new GameServer.ArenaRecord { Self = scene.role, Enemy = state.Arena[1], Won = false, Rank = 6, EnemyRank = 2, Time = "10:30" });
+			state.ArenaRecords.Add(new GameServer.ArenaRecord { Self = state.Arena[4], Enemy = state.Arena[0], Won = false, Rank = 5, EnemyRank = 1, Time = "11:00" });
+			// Opened twice: the arena's latest fights show once.
+			for (int i = 0; i < 2; i++)
+			{
+				scene.game.Do("click " + Arena + "/BtnFightInfo");
+				scene.game.Do("click UIRoot/Camera/XHGameManage/XHArenaGrandPanel/BtnType/BtnTwo");
+				string records = Screen(scene, "UIRoot/Camera/XHGameManage/XHArenaGrandPanel/PanelType");
+				Assert.Contains("Name \"[FFFCF3]赵子明\"", records);
+				Assert.Contains("Name \"[FFFCF3]黄邵\"", records);
+				Assert.DoesNotContain("item_2", records);
+				scene.game.Do("click UIRoot/Camera/XHGameManage/XHArenaGrandPanel/BtnClose");
+			}
+
+			scene.game.Do("click " + Arena + "/BtnRank");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHArenaRankPanel/BtnType/BtnFour");
+			string ranks = Screen(scene, "UIRoot/Camera/XHGameManage/XHArenaRankPanel/PanelType");
+			Assert.Contains("item_4\nRankLabel \"5\"\nName \"[ebdec4]黄邵\"", ranks);
+			Assert.Contains("MyRank\nRankLabel \"6\"\nName \"[ebdec4]赵子明\"", ranks);
+		}
+
+		[Fact]
+		public void AnExchangeSpendsArenaCoinsAndMarksTheGoodBought()
+		{
+			using MainScene scene = EnterArena(role => role.ArenaCoins = 80);
+			scene.game.Do("click " + Arena + "/BtnExchange");
+			scene.game.Do("click " + Shop + "/PanelType/OnePanel" + Grid + "/1");
+			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
+			Assert.Contains("Value \"30\"", Screen(scene, Shop + "/Prop"));
+			Assert.Contains("Value \"[DFCF94]已购买\"", Screen(scene, Shop + "/PanelType/OnePanel" + Grid + "/1"));
+			Assert.Equal(5, scene.role.Items[101]);
+
+			// Too few coins for the next: the reason, nothing spent.
+			scene.game.Do("click " + Shop + "/PanelType/OnePanel" + Grid + "/2");
+			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
+			Assert.Contains("功勋不足", scene.game.Do("screen UIRoot/Camera/XHGameManage"));
+			Assert.Equal(30, scene.role.ArenaCoins);
+		}
+	}
+}
