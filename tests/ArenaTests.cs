@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -8,12 +7,6 @@ namespace Tests
 		const string Arena = "UIRoot/Camera/XHGameManage/XHMainArenaPanel";
 		const string Shop = "UIRoot/Camera/XHGameManage/XHExchShopPanel";
 		const string Grid = "/GridPanel/Panel/UIChild/Page_0";
-
-		/// <summary>What the screen shows under the path, one object a line, without the indents.</summary>
-		static string Screen(MainScene scene, string path)
-		{
-			return string.Join("\n", scene.game.Do("screen " + path).Split('\n').Select(line => line.Trim()));
-		}
 
 		static MainScene EnterArena(System.Action<GameServer.Role> setup = null)
 		{
@@ -26,20 +19,20 @@ namespace Tests
 		public void TheArenaShowsRankAndOpponentsRefreshesThemAndSellsAttempts()
 		{
 			using MainScene scene = EnterArena(role => role.ArenaCoins = 80);
-			string arena = Screen(scene, Arena);
+			string arena = scene.Flat(Arena);
 			Assert.Contains("3\nButtonFight\nRank \"5\"\nName \"黄邵\"", arena);
 			Assert.Contains("My\nRank \"6\"\nName \"赵子明\"", arena);
 			Assert.Contains("Numbers\nValue \"5\"", arena);
 			Assert.Contains("Fate\nValue \"[dfd093]80\"", arena);
 
 			scene.game.Do("click " + Arena + "/BtnUpdate");
-			Assert.Contains("1\nButtonFight\nRank \"1\"\nName \"张角\"", Screen(scene, Arena + "/ItemS"));
+			Assert.Contains("1\nButtonFight\nRank \"1\"\nName \"张角\"", scene.Flat(Arena + "/ItemS"));
 
 			scene.game.Do("click " + Arena + "/BottomRight/BuyPKNumber");
 			Assert.Contains("Value \"20\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHBuyDialogPanel"));
 			scene.game.Do("click UIRoot/Camera/XHGameManage/XHBuyDialogPanel/ButtonOk");
-			Assert.Contains("Value \"6\"", Screen(scene, Arena + "/BottomRight/Numbers"));
-			Assert.Contains("Wing \"[dfd093]80\"", Screen(scene, MainScene.Title));
+			Assert.Contains("Value \"6\"", scene.Flat(Arena + "/BottomRight/Numbers"));
+			Assert.Contains("Wing \"[dfd093]80\"", scene.Flat(MainScene.Title));
 			Assert.Equal(6, scene.role.ArenaAttempts);
 		}
 
@@ -55,7 +48,7 @@ namespace Tests
 			{
 				scene.game.Do("click " + Arena + "/BtnFightInfo");
 				scene.game.Do("click UIRoot/Camera/XHGameManage/XHArenaGrandPanel/BtnType/BtnTwo");
-				string records = Screen(scene, "UIRoot/Camera/XHGameManage/XHArenaGrandPanel/PanelType");
+				string records = scene.Flat("UIRoot/Camera/XHGameManage/XHArenaGrandPanel/PanelType");
 				Assert.Contains("Name \"[FFFCF3]赵子明\"", records);
 				Assert.Contains("Name \"[FFFCF3]黄邵\"", records);
 				Assert.DoesNotContain("item_2", records);
@@ -64,7 +57,7 @@ namespace Tests
 
 			scene.game.Do("click " + Arena + "/BtnRank");
 			scene.game.Do("click UIRoot/Camera/XHGameManage/XHArenaRankPanel/BtnType/BtnFour");
-			string ranks = Screen(scene, "UIRoot/Camera/XHGameManage/XHArenaRankPanel/PanelType");
+			string ranks = scene.Flat("UIRoot/Camera/XHGameManage/XHArenaRankPanel/PanelType");
 			Assert.Contains("item_4\nRankLabel \"5\"\nName \"[ebdec4]黄邵\"", ranks);
 			Assert.Contains("MyRank\nRankLabel \"6\"\nName \"[ebdec4]赵子明\"", ranks);
 		}
@@ -76,8 +69,8 @@ namespace Tests
 			scene.game.Do("click " + Arena + "/BtnExchange");
 			scene.game.Do("click " + Shop + "/PanelType/OnePanel" + Grid + "/1");
 			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
-			Assert.Contains("Value \"30\"", Screen(scene, Shop + "/Prop"));
-			Assert.Contains("Value \"[DFCF94]已购买\"", Screen(scene, Shop + "/PanelType/OnePanel" + Grid + "/1"));
+			Assert.Contains("Value \"30\"", scene.Flat(Shop + "/Prop"));
+			Assert.Contains("Value \"[DFCF94]已购买\"", scene.Flat(Shop + "/PanelType/OnePanel" + Grid + "/1"));
 			Assert.Equal(5, scene.role.Items[101]);
 
 			// Too few coins for the next: the reason, nothing spent.

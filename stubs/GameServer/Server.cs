@@ -50,6 +50,7 @@ namespace GameServer
 			WingActions.Register(handlers);
 			ArtifactActions.Register(handlers);
 			ArenaActions.Register(handlers);
+			TrialActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>
