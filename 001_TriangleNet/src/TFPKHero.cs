@@ -415,7 +415,7 @@ public class TFPKHero : TFBaseHero, IHeroAnimtor
 				TFPKManager.instance.playerDieCount++;
 			}
 
-			if (IsAllHeroDie()) TFPKCombatPanel.instance.SetFailResult();
+			if (TFPKManager.instance.isCombatState && IsAllHeroDie()) TFPKCombatPanel.instance.SetFailResult();
 		}
 		else if (orient == -1)
 		{
@@ -424,7 +424,7 @@ public class TFPKHero : TFBaseHero, IHeroAnimtor
 				TFPKManager.instance.enemyDieCount++;
 			}
 			
-			if (IsAllHeroDie()) TFPKCombatPanel.instance.SetFailResult();
+			if (TFPKManager.instance.isCombatState && IsAllHeroDie()) TFPKCombatPanel.instance.SetFailResult();
 		}
 
 		atkLaunch.ClearEffect();

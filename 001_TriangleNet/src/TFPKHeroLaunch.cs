@@ -322,8 +322,7 @@ public class TFPKHeroLaunch : TFBaseLaunch {
 			return;
 		}
 		FrameData frameData = hero.GetCurrentFrameData(id);
-		// Gets the prefab from TFTCManager, whereas every other method here uses TFPKManager.
-		GameObject weapon = TFTCManager.instance.dicPfbEffect[frameData.id] as GameObject;
+		GameObject weapon = TFPKManager.instance.dicPfbEffect[frameData.id] as GameObject;
 		int maxNbr = 0;
 		Transform[] lsTargetTransform;
 		MoveCompleteCallback[] lsCallback;

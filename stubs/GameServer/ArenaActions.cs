@@ -2,8 +2,9 @@
 // exchange shop). Where the server must pick, the stand-in picks plainly: the arena's players stand
 // in one ladder (State.Arena, rank = place, a role joins at the end on its first visit); the
 // opponents are three players ranked above the role (below it when too few are), the next three on
-// each refresh; a win over a player ranked above takes that player's place, who moves down one.
-// The rank lists are built from the roles and the arena's players.
+// each refresh; a fight counts when its result comes (act_10010): it takes an attempt and a win
+// over a player ranked above takes that player's place, who moves down one; the opponent fights
+// with all its heroes. The rank lists are built from the roles and the arena's players.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +27,10 @@ namespace GameServer
 			handlers["act_10100"] = Shop;
 			handlers["act_10101"] = RefreshShop;
 			handlers["act_10102"] = BuyGood;
+			handlers["act_10005"] = req => MapActions.HeroesToChoose(req, hero => hero.ArenaSlot);
+			handlers["act_10008"] = Fight;
+			handlers["act_10006"] = req => MapActions.Formation(req, (hero, block) => hero.ArenaSlot = block);
+			handlers["act_10010"] = FightResult;
 		}
 
 		// myInfo, emLt (three opponents), attempts left (pk), attempts bought (buy), arena coins (md)
@@ -193,25 +198,10 @@ namespace GameServer
 			}
 			if (list == "goon")
 			{
-				row["mpId"] = MapOfWave(role.LastWave);
+				row["mpId"] = MapActions.MapOfWave(role.LastWave);
 				row["show_wave"] = role.LastWave;
 			}
 			return row;
-		}
-
-		// The map (MapLevel map_id) that holds the wave, counting each map's wave_num.
-		static int MapOfWave(int wave)
-		{
-			int waves = 0;
-			foreach (var map in Tables.Rows("MapLevel"))
-			{
-				waves += int.Parse(map["wave_num"]);
-				if (wave < waves)
-				{
-					return int.Parse(map["map_id"]);
-				}
-			}
-			return 0;
 		}
 
 		// The goods on show (siLt), those bought (buyLt), refreshes made (rft), seconds to the next
@@ -292,6 +282,69 @@ namespace GameServer
 			reply["md"] = role.ArenaCoins;
 			return reply;
 		}
+
+		// The fight with the opponent (emId) of the chosen heroes (hidLt, the master first): both sides
+		// (self, em) and the opponent's formation (emForm: block + 1 to hero).
+		static JsonObject Fight(Request req)
+		{
+			Role role = req.Role;
+			Role enemy = req.State.Arena.Find(r => r.UId == req.Str("emId"));
+			if (role == null || enemy == null)
+			{
+				return req.Reply(-1);
+			}
+			var chosen = (req.Body["hidLt"] as JsonArray ?? new JsonArray()).Select(id => (int)id).ToList();
+			JsonObject reply = req.Reply(1);
+			reply["self"] = Side(role, role.Heroes.Where(h => chosen.Contains(h.Id)));
+			reply["em"] = Side(enemy, enemy.Heroes);
+			var form = new JsonObject();
+			for (int i = 0; i < enemy.Heroes.Count; i++)
+			{
+				form[(i + 1).ToString()] = enemy.Heroes[i].Id;
+			}
+			reply["emForm"] = form;
+			return reply;
+		}
+
+		/// <summary>One side of a PK fight: its heroes (heroLt) and its master at the role's level (majest).</summary>
+		public static JsonObject Side(Role role, IEnumerable<Hero> heroes)
+		{
+			var heroLt = new JsonObject();
+			foreach (Hero hero in heroes)
+			{
+				heroLt[hero.Id.ToString()] = MapActions.Fighter("HeroColor", hero.Id, hero.Color);
+			}
+			JsonObject master = MapActions.Master(role);
+			master["lv"] = role.Level;
+			return new JsonObject { ["heroLt"] = heroLt, ["majest"] = master };
+		}
+
+		// The fight's result (suc 1 won) against the opponent (ruid): an attempt is spent, a win over
+		// a player ranked above takes its place, the fight is recorded.
+		static JsonObject FightResult(Request req)
+		{
+			Role role = req.Role;
+			Role enemy = req.State.Arena.Find(r => r.UId == req.Str("ruid"));
+			if (role == null || enemy == null)
+			{
+				return req.Reply(-1);
+			}
+			List<Role> ladder = req.State.Arena;
+			bool won = req.Int("suc") == 1;
+			bool moved = won && ladder.IndexOf(enemy) < ladder.IndexOf(role);
+			role.ArenaAttempts = Math.Max(0, role.ArenaAttempts - 1);
+			if (moved)
+			{
+				ladder.Remove(role);
+				ladder.Insert(ladder.IndexOf(enemy), role);
+			}
+			req.State.ArenaRecords.Add(new ArenaRecord
+			{
+				Self = role, Enemy = enemy, Won = won, Moved = moved, Rank = req.State.ArenaRank(role), EnemyRank = req.State.ArenaRank(enemy),
+				Time = DateTime.Now.ToString("HH:mm")
+			});
+			return req.Reply(1);
+		}
 	}
 
 	public sealed partial class State
@@ -342,6 +395,12 @@ namespace GameServer
 		public readonly List<int> ArenaGoods = new List<int> { 1, 2, 3, 4 };
 		public readonly List<int> ArenaGoodsBought = new List<int>();
 		public int ArenaShopRefreshes;
+	}
+
+	public sealed partial class Hero
+	{
+		/// <summary>The hero's block in the arena's formation, 1-based, or 0.</summary>
+		public int ArenaSlot;
 	}
 
 	/// <summary>A fight in the arena: who challenged whom, who won, the ranks after it.</summary>

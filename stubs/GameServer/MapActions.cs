@@ -25,9 +25,9 @@ namespace GameServer
 			handlers["act_7001"] = MapLevels;
 			handlers["act_7007"] = StarBox;
 			handlers["act_7006"] = Sweep;
-			handlers["act_7003"] = HeroesToChoose;
+			handlers["act_7003"] = req => HeroesToChoose(req, hero => hero.Slot);
 			handlers["act_7002"] = Battle;
-			handlers["act_7004"] = Formation;
+			handlers["act_7004"] = req => Formation(req, (hero, slot) => hero.Slot = slot);
 			handlers["act_7005"] = Result;
 		}
 
@@ -232,7 +232,7 @@ namespace GameServer
 		}
 
 		// The heroes and the master to choose from: heroLt, majestLt (cz the hero's slot, 1-based, or 0).
-		static JsonObject HeroesToChoose(Request req)
+		public static JsonObject HeroesToChoose(Request req, Func<Hero, int> slot)
 		{
 			Role role = req.Role;
 			if (role == null)
@@ -247,7 +247,7 @@ namespace GameServer
 				heroes[hero.Id.ToString()] = new JsonObject
 				{
 					["name"] = row["name"], ["lv"] = hero.Level, ["star"] = hero.Star, ["color"] = hero.Color,
-					["occur"] = int.Parse(row["profess"]), ["cz"] = hero.Slot
+					["occur"] = int.Parse(row["profess"]), ["cz"] = slot(hero)
 				};
 			}
 			reply["heroLt"] = heroes;
@@ -264,7 +264,7 @@ namespace GameServer
 		}
 
 		// A fighter's stats (its colour's basic ones) and skills, every one at level 1.
-		static JsonObject Fighter(string table, int id, int color)
+		public static JsonObject Fighter(string table, int id, int color)
 		{
 			var row = Tables.Rows(table).Find(r => r["heroID"] == id.ToString() && r["color"] == color.ToString());
 			var skills = new JsonObject();
@@ -323,16 +323,22 @@ namespace GameServer
 				}
 			}
 			reply["heroLt"] = heroes;
+			reply["majest"] = Master(role);
+			return reply;
+		}
+
+		/// <summary>The role's master as a fighter (majest): its stats, skills, wing and weapon.</summary>
+		public static JsonObject Master(Role role)
+		{
 			JsonObject master = Fighter("Majesty_Color", role.MasterId, 1);
 			master["heroId"] = role.MasterId;
 			master["wing"] = new JsonObject { ["id"] = role.WingId, ["color"] = role.WingColor };
 			master["weapon"] = new JsonObject { ["id"] = role.WeaponId, ["color"] = role.WeaponColor };
-			reply["majest"] = master;
-			return reply;
+			return master;
 		}
 
-		// The formation: form {"slot+1": hero, "0": master}; each hero keeps its slot (cz) or none.
-		static JsonObject Formation(Request req)
+		// The formation: form {"slot+1": hero, "0": master}; each hero keeps its slot (cz) or none (0).
+		public static JsonObject Formation(Request req, Action<Hero, int> place)
 		{
 			Role role = req.Role;
 			var form = req.Body["form"] as JsonObject;
@@ -342,12 +348,12 @@ namespace GameServer
 			}
 			foreach (Hero hero in role.Heroes)
 			{
-				hero.Slot = 0;
+				place(hero, 0);
 				foreach (var pair in form)
 				{
 					if (pair.Key != "0" && pair.Value.ToString() == hero.Id.ToString())
 					{
-						hero.Slot = int.Parse(pair.Key);
+						place(hero, int.Parse(pair.Key));
 					}
 				}
 			}

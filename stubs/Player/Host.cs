@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's part: loads the start scene, runs frames, and carries out a
-// player's typed commands (click, input, wait, screen, quit) as the player's hand and eyes.
+// player's typed commands (click, drag, input, wait, screen, quit) as the player's hand and eyes.
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -31,6 +31,8 @@ namespace Player
 			{
 				case "click":
 					return Click(path);
+				case "drag":
+					return Drag(path, words.Length > 2 ? words[2] : "");
 				case "input":
 					GameObject field = GameObject.Find(path);
 					if (field == null)
@@ -66,9 +68,7 @@ namespace Player
 			Collider2D[] colliders2D = target.GetComponents<Collider2D>();
 			if (colliders.Length + colliders2D.Length > 0 && !System.Array.Exists(colliders, c => c.enabled) && !System.Array.Exists(colliders2D, c => c.enabled))
 				return "";
-			Camera camera = Camera.main;
-			if (camera != null)
-				Input.SetMousePosition(camera.WorldToScreenPoint(target.transform.position));
+			PointAt(target);
 			UICamera.isOverUI = UnderUIRoot(target.transform);
 			UICamera.hoveredObject = target;
 			Input.SetMouseButton(0, true);
@@ -82,6 +82,39 @@ namespace Player
 			UICamera.hoveredObject = null;
 			Settle();
 			return "";
+		}
+
+		/// <summary>
+		/// Presses the pointer on one object, moves it over the other (found once the press is made,
+		/// which may show it) for some frames while held and releases it there; the press and release
+		/// go to the first object, as UICamera sends them.
+		/// </summary>
+		string Drag(string fromPath, string toPath)
+		{
+			GameObject from = GameObject.Find(fromPath);
+			if (from == null)
+				return "no active object " + fromPath + "\n";
+			PointAt(from);
+			Input.SetMouseButton(0, true);
+			PlayerLoop.RunFrame();
+			Press(from, true);
+			GameObject to = GameObject.Find(toPath);
+			if (to != null)
+				PointAt(to);
+			for (int i = 0; i < 5; i++)
+				PlayerLoop.RunFrame();
+			Input.SetMouseButton(0, false);
+			PlayerLoop.RunFrame();
+			Press(from, false);
+			Settle();
+			return to == null ? "no active object " + toPath + "\n" : "";
+		}
+
+		static void PointAt(GameObject target)
+		{
+			Camera camera = Camera.main;
+			if (camera != null)
+				Input.SetMousePosition(camera.WorldToScreenPoint(target.transform.position));
 		}
 
 		static void Press(GameObject target, bool pressed)
@@ -117,13 +150,12 @@ namespace Player
 		public void Settle()
 		{
 			int quiet = 0;
-			// Frames, not the game's clock, bound the settling: a paused game (timeScale 0) stays busy.
-			float start = Time.unscaledTime;
+			float start = Time.time;
 			var clock = System.Diagnostics.Stopwatch.StartNew();
 			while (quiet < 15 && clock.Elapsed.TotalSeconds < 60)
 			{
 				Frame();
-				bool busy = Sending() || (Time.unscaledTime - start < 10f && PlayerLoop.Busy(3f));
+				bool busy = Sending() || (Time.time - start < 10f && PlayerLoop.Busy(3f));
 				quiet = busy ? 0 : quiet + 1;
 			}
 		}
