@@ -296,12 +296,19 @@ namespace GameServer
 				return req.Reply(-1);
 			}
 			role.Stamina = Math.Max(0, role.Stamina - Stage(role, diff, wave).cost);
+			req.State.Waves.TryGetValue(wave, out List<Spawn> waveSpawns);
+			return Fight(req, waveSpawns ?? req.State.Spawns, wave);
+		}
+
+		/// <summary>A map battle's monsters (map_monster, monster) and the chosen heroes (hidLt) and master as fighters.</summary>
+		public static JsonObject Fight(Request req, List<Spawn> waveSpawns, int wave)
+		{
+			Role role = req.Role;
 			role.Fighters.Clear();
 			JsonObject reply = req.Reply(1);
 			var spawns = new JsonArray();
 			var monsters = new JsonObject();
-			req.State.Waves.TryGetValue(wave, out List<Spawn> waveSpawns);
-			foreach (Spawn spawn in waveSpawns ?? req.State.Spawns)
+			foreach (Spawn spawn in waveSpawns)
 			{
 				spawns.Add(new JsonObject
 				{
@@ -370,10 +377,8 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
-			JsonObject reply = req.Reply(1);
 			var stage = Stage(role, diff, wave);
-			int star = lost == 0 ? 3 : lost <= 3 ? 2 : lost < 10 ? 1 : 0;
-			reply["star"] = star;
+			int star = Star(lost);
 			if (star > 0)
 			{
 				if (diff == 2)
@@ -387,13 +392,34 @@ namespace GameServer
 					role.WaveStars[wave] = Math.Max(stage.stars, star);
 					role.LastWave = Math.Max(role.LastWave, wave);
 				}
-				JsonArray rwd = GiveStageRewards(role, stage.rewards, stage.cost);
+			}
+			return Settle(req, star, stage.rewards, stage.cost);
+		}
+
+		/// <summary>A battle's stars from the monsters that got away; 0 is a defeat.</summary>
+		public static int Star(int lost)
+		{
+			return lost == 0 ? 3 : lost <= 3 ? 2 : lost < 10 ? 1 : 0;
+		}
+
+		/// <summary>
+		/// A map battle's result reply: won (stars), the rewards, the master's experience and each
+		/// fighter's (rwd, hlt); the role's level and experience.
+		/// </summary>
+		public static JsonObject Settle(Request req, int star, string rewards, int cost)
+		{
+			Role role = req.Role;
+			JsonObject reply = req.Reply(1);
+			reply["star"] = star;
+			if (star > 0)
+			{
+				JsonArray rwd = GiveStageRewards(role, rewards, cost);
 				var heroes = new JsonArray();
 				foreach (int id in role.Fighters)
 				{
 					Hero hero = role.Heroes.Find(h => h.Id == id);
 					int level = hero.Level;
-					hero.Exp += stage.cost;
+					hero.Exp += cost;
 					int expMax = Rewards.LevelUp("HeroExp", ref hero.Level, ref hero.Exp);
 					heroes.Add(new JsonObject
 					{
@@ -403,7 +429,7 @@ namespace GameServer
 				}
 				if (heroes.Count > 0)
 				{
-					rwd.Add(new JsonObject { ["id"] = 5, ["type"] = 5, ["num"] = stage.cost, ["zh"] = 0 });
+					rwd.Add(new JsonObject { ["id"] = 5, ["type"] = 5, ["num"] = cost, ["zh"] = 0 });
 				}
 				reply["rwd"] = rwd;
 				reply["hlt"] = heroes;

@@ -1,5 +1,7 @@
 // Stand-in for the game's server: the hero trial. A trial is open on the weekdays its Extra_reward
-// rows name (open_time) and may be played play_num times a day.
+// rows name (open_time) and may be played play_num times a day; a battle of a difficulty costs its
+// row's stamina when it starts, its result takes an attempt and, won, gives the row's rewards as a
+// map battle does (MapActions); its monsters are the map battle's default (State.Spawns).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -11,6 +13,42 @@ namespace GameServer
 		public static void Register(Dictionary<string, Handler> handlers)
 		{
 			handlers["act_12001"] = Trials;
+			handlers["act_12003"] = req => MapActions.HeroesToChoose(req, hero => hero.Slot);
+			handlers["act_12002"] = Battle;
+			handlers["act_12004"] = req => MapActions.Formation(req, (hero, slot) => hero.Slot = slot);
+			handlers["act_12005"] = Result;
+		}
+
+		// The Extra_reward row of a trial (fbid) and difficulty (diff), both 1-based.
+		static Dictionary<string, string> Row(Request req)
+		{
+			return Tables.Rows("Extra_reward").Find(r => r["fuben_id"] == req.Int("fbid").ToString() && r["hard"] == req.Int("diff").ToString());
+		}
+
+		// A battle of the difficulty with the chosen heroes (hidLt, the master first).
+		static JsonObject Battle(Request req)
+		{
+			var row = Row(req);
+			if (req.Role == null || row == null)
+			{
+				return req.Reply(-1);
+			}
+			req.Role.Stamina = Math.Max(0, req.Role.Stamina - int.Parse(row["cost"]));
+			return MapActions.Fight(req, req.State.Spawns, 1);
+		}
+
+		// The battle's result from the monsters that got away (lostNum).
+		static JsonObject Result(Request req)
+		{
+			var row = Row(req);
+			if (req.Role == null || row == null)
+			{
+				return req.Reply(-1);
+			}
+			int trial = req.Int("fbid");
+			req.Role.TrialsPlayed.TryGetValue(trial, out int played);
+			req.Role.TrialsPlayed[trial] = played + 1;
+			return MapActions.Settle(req, MapActions.Star(req.Int("lostNum")), row["reward"], int.Parse(row["cost"]));
 		}
 
 		// kq1..4: the trial is open today (1) or not (0); cs1..4: attempts left today.
