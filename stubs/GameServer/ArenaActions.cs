@@ -4,7 +4,9 @@
 // opponents are three players ranked above the role (below it when too few are), the next three on
 // each refresh; a fight counts when its result comes (act_10010): it takes an attempt and a win
 // over a player ranked above takes that player's place, who moves down one; the opponent fights
-// with all its heroes. The rank lists are built from the roles and the arena's players.
+// with all its heroes. The rank lists are built from the roles and the arena's players, their score
+// the power the arena shows (the waves passed for stage progress). A shop refresh shows the Pk_Shop
+// rows after those on show and clears what was bought.
 using System;
 using System.Collections.Generic;
 using System.Linq;
