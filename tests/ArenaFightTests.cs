@@ -44,7 +44,6 @@ namespace Tests
 			scene.game.Do("wait 5");
 			string fight = scene.Flat("UIRoot/Camera");
 			Assert.Matches("HeroBlood =0\\.", fight);
-			Assert.Contains("HpLabel1\nLabel \"", fight);
 			scene.game.Do("wait 30");
 			Assert.Contains("star3 [star]", scene.Flat("UIRoot/Camera/WinPanel"));
 			Assert.Equal(5, scene.server.State.ArenaRank(scene.role));

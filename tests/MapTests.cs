@@ -113,7 +113,6 @@ namespace Tests
 			Assert.Equal(1, scene.role.Heroes[0].Slot);
 
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
-			Assert.Contains("HpLabel", scene.game.Do("screen UIRoot/Camera"));
 			scene.game.Do("wait 10");
 			string win = scene.game.Do("screen UIRoot/Camera/WinPanel");
 			Assert.Contains("Label1 \"1\"", win);

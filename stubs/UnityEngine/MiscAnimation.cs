@@ -107,7 +107,8 @@ namespace UnityEngine
 	/// Assets). Each line not indented is a state: its name (also its clip's), the clip's length in
 	/// seconds, and "loop" for a looping clip; the first state is the default one. Each indented line
 	/// below a state is a transition from it: the state it goes to, then "name=value" (an int
-	/// parameter holding that value) or "end" (the clip's end). "#" starts a comment line.
+	/// parameter holding that value) or "end" (the clip's end); or an event of its clip, as the
+	/// clip's asset holds it: "event", the function's name and its time. "#" starts a comment line.
 	/// </summary>
 	public class RuntimeAnimatorController : Object
 	{
@@ -159,6 +160,11 @@ namespace UnityEngine
 			}
 			foreach (var (state, words) in transitions)
 			{
+				if (words[0] == "event")
+				{
+					state.clip.AddEvent(new AnimationEvent { functionName = words[1], time = float.Parse(words[2], CultureInfo.InvariantCulture) });
+					continue;
+				}
 				var transition = new Transition { to = controller.Find(words[0]) };
 				if (transition.to == null)
 					throw new InvalidDataException(file + " names an unknown state " + words[0]);
