@@ -28,7 +28,7 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
-			return WithFall(req.Role, req.Reply(1));
+			return WithFall(req.State, req.Role, req.Reply(1));
 		}
 
 		// ff 0 a ripe fruit (free), 1 an unripe one (its price in ingots); pos the slot 1-3. 1 picked (rwd [[…]]);
@@ -50,7 +50,7 @@ namespace GameServer
 			{
 				price = Price(35 + pos);
 			}
-			else if (SecondsToRipe(role, pos) > 0)
+			else if (SecondsToRipe(req.State, role, pos) > 0)
 			{
 				return req.Reply(2);
 			}
@@ -59,8 +59,8 @@ namespace GameServer
 				return req.Reply(11);
 			}
 			role.Diamonds -= price;
-			role.FallRipeAt[pos - 1] = DateTime.UtcNow.AddHours(pos);
-			return WithFall(role, req.Reply(1), new JsonArray { Drop(role, 1) });
+			role.FallRipeAt[pos - 1] = req.State.Now.AddHours(pos);
+			return WithFall(req.State, role, req.Reply(1), new JsonArray { Drop(role, 1) });
 		}
 
 		// Ten paid picks of slot 3 (ff 1, pos 3) for Init_info 39's ingots: 1 (rwd, ten lists); 3 no such slot, 11 too few ingots.
@@ -86,7 +86,7 @@ namespace GameServer
 			{
 				drops.Add(Drop(role, 1));
 			}
-			return WithFall(role, req.Reply(1), drops);
+			return WithFall(req.State, role, req.Reply(1), drops);
 		}
 
 		// A potion (type 1-3: item 105 + type) ripens a fruit of slot type + 3 and picks it: 1 (rwd, one flat list; empty
@@ -111,7 +111,7 @@ namespace GameServer
 				role.FallFruits[type - 1]--;
 				drop = Drop(role, 2);
 			}
-			return WithFall(role, req.Reply(1), drop);
+			return WithFall(req.State, role, req.Reply(1), drop);
 		}
 
 		// One pick's drop: a row of the box by the count of drops, and box 3's as well when the guaranteed count runs out.
@@ -136,12 +136,12 @@ namespace GameServer
 
 		// ggld: slots 1-3's seconds to ripe, slots 4-6's fruits; props: potions 106-108 (mscsj, yscsj, jscsj) and the picks
 		// left to the guaranteed drop (bccs); rwd when given.
-		static JsonObject WithFall(Role role, JsonObject reply, JsonArray rwd = null)
+		static JsonObject WithFall(State state, Role role, JsonObject reply, JsonArray rwd = null)
 		{
 			JsonArray slots = new JsonArray();
 			for (int pos = 1; pos <= 3; pos++)
 			{
-				slots.Add(SecondsToRipe(role, pos));
+				slots.Add(SecondsToRipe(state, role, pos));
 			}
 			foreach (int fruits in role.FallFruits)
 			{
@@ -159,9 +159,9 @@ namespace GameServer
 			return reply;
 		}
 
-		static int SecondsToRipe(Role role, int pos)
+		static int SecondsToRipe(State state, Role role, int pos)
 		{
-			return Math.Max(0, (int)Math.Ceiling((role.FallRipeAt[pos - 1] - DateTime.UtcNow).TotalSeconds));
+			return Math.Max(0, (int)Math.Ceiling((role.FallRipeAt[pos - 1] - state.Now).TotalSeconds));
 		}
 
 		static int Price(int initInfoId)

@@ -30,8 +30,8 @@ namespace GameServer
 			}
 			State state = req.State;
 			JsonObject reply = req.Reply(1);
-			reply["cjcd"] = SecondsLeft(role.RecruitLowReady);
-			reply["djcd"] = SecondsLeft(role.RecruitHighReady);
+			reply["cjcd"] = SecondsLeft(req.State, role.RecruitLowReady);
+			reply["djcd"] = SecondsLeft(req.State, role.RecruitHighReady);
 			reply["mf"] = role.RecruitFree;
 			reply["mft"] = state.RecruitFreeTotal;
 			reply["smwj"] = 0;
@@ -55,19 +55,19 @@ namespace GameServer
 			State state = req.State;
 			int times = req.Int("times") == 10 ? 10 : 1;
 			int price = (high ? state.RecruitHighPrice : state.RecruitLowPrice)[times == 10 ? 1 : 0];
-			bool free = times == 1 && (high ? SecondsLeft(role.RecruitHighReady) == 0 : role.RecruitFree > 0 && SecondsLeft(role.RecruitLowReady) == 0);
+			bool free = times == 1 && (high ? SecondsLeft(req.State, role.RecruitHighReady) == 0 : role.RecruitFree > 0 && SecondsLeft(req.State, role.RecruitLowReady) == 0);
 			if (!free && !role.Spend(high ? 2 : 1, price))
 			{
 				return req.Reply(high ? 11 : 10);
 			}
 			if (free && high)
 			{
-				role.RecruitHighReady = Now() + state.RecruitHighCooldown;
+				role.RecruitHighReady = Now(state) + state.RecruitHighCooldown;
 			}
 			else if (free)
 			{
 				role.RecruitFree--;
-				role.RecruitLowReady = Now() + state.RecruitLowCooldown;
+				role.RecruitLowReady = Now(state) + state.RecruitLowCooldown;
 			}
 			List<int[]> pool = high ? state.RecruitHighPool : state.RecruitLowPool;
 			JsonArray rwd = new JsonArray();
@@ -82,14 +82,14 @@ namespace GameServer
 			return reply;
 		}
 
-		static int Now()
+		static int Now(State state)
 		{
-			return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			return (int)new DateTimeOffset(state.Now).ToUnixTimeSeconds();
 		}
 
-		static int SecondsLeft(int readyAt)
+		static int SecondsLeft(State state, int readyAt)
 		{
-			return Math.Max(0, readyAt - Now());
+			return Math.Max(0, readyAt - Now(state));
 		}
 	}
 

@@ -28,6 +28,18 @@ namespace GameServer
 		public int StaminaBuyCost = 50;
 		public int StaminaBuyAmount = 120;
 
+		/// <summary>
+		/// How far the game's clock has run ahead of the machine's: the host program sets it, since its
+		/// wait runs game time faster than real time, so that the server's countdowns keep to the game's.
+		/// </summary>
+		public TimeSpan Skew;
+
+		/// <summary>The server's clock.</summary>
+		public DateTime Now
+		{
+			get { return DateTime.UtcNow + Skew; }
+		}
+
 		int nextZhId = 1;
 		int nextUId = 10001;
 
@@ -41,7 +53,7 @@ namespace GameServer
 		/// <summary>A new role with a new player's data.</summary>
 		public Role AddRole(Account account, int serverId, string name, int headIcon)
 		{
-			Role role = new Role { UId = (nextUId++).ToString(), ZhId = account.ZhId, ServerId = serverId, Name = name, HeadIcon = headIcon };
+			Role role = new Role { UId = (nextUId++).ToString(), ZhId = account.ZhId, ServerId = serverId, Name = name, HeadIcon = headIcon, OnlineSince = Now };
 			Roles.Add(role);
 			return role;
 		}

@@ -61,7 +61,7 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
-			return WithOnline(req.Role, req.Reply(1));
+			return WithOnline(req.State, req.Role, req.Reply(1));
 		}
 
 		// 1 claimed (rwd, and the next reward in cur); 2 already claimed, 3 an earlier one is not claimed, 4 not online long enough.
@@ -83,33 +83,33 @@ namespace GameServer
 			}
 			var row = Tables.Find("Zxjl_award", "id", id);
 			int due = int.Parse(row["time"]) * 60;
-			int online = OnlineSeconds(role);
+			int online = OnlineSeconds(req.State, role);
 			if (online < due)
 			{
 				return req.Reply(4);
 			}
 			role.OnlineSeconds = online - due;
-			role.OnlineSince = DateTime.UtcNow;
+			role.OnlineSince = req.State.Now;
 			role.OnlineRewardId++;
-			JsonObject reply = WithOnline(role, req.Reply(1));
+			JsonObject reply = WithOnline(req.State, role, req.Reply(1));
 			reply["rwd"] = Rewards.GiveCell(role, row["reward"], 1);
 			return reply;
 		}
 
 		// cur: the reward to claim next (id; past the last one when all are claimed), recAb 1 when it is due, and the
 		// seconds online counted toward it (time).
-		static JsonObject WithOnline(Role role, JsonObject reply)
+		static JsonObject WithOnline(State state, Role role, JsonObject reply)
 		{
 			var row = Tables.Find("Zxjl_award", "id", role.OnlineRewardId);
-			int online = OnlineSeconds(role);
+			int online = OnlineSeconds(state, role);
 			bool due = row != null && online >= int.Parse(row["time"]) * 60;
 			reply["cur"] = new JsonObject { ["id"] = role.OnlineRewardId, ["recAb"] = due ? 1 : 0, ["time"] = online };
 			return reply;
 		}
 
-		static int OnlineSeconds(Role role)
+		static int OnlineSeconds(State state, Role role)
 		{
-			return role.OnlineSeconds + (int)(DateTime.UtcNow - role.OnlineSince).TotalSeconds;
+			return role.OnlineSeconds + (int)(state.Now - role.OnlineSince).TotalSeconds;
 		}
 	}
 
@@ -122,6 +122,6 @@ namespace GameServer
 		/// <summary>Online rewards: the one to claim next (Zxjl_award id), and the seconds online toward it: OnlineSeconds, then the clock since OnlineSince.</summary>
 		public int OnlineRewardId = 1;
 		public int OnlineSeconds;
-		public DateTime OnlineSince = DateTime.UtcNow;
+		public DateTime OnlineSince;
 	}
 }

@@ -12,6 +12,9 @@ namespace Player
 	{
 		public bool quit;
 
+		/// <summary>Called after each frame that a command runs.</summary>
+		public System.Action onFrame;
+
 		/// <summary>Points the game's login server setting at the server stand-in and loads the start scene.</summary>
 		public Host(string serverIp, int serverPort)
 		{
@@ -176,6 +179,7 @@ namespace Player
 		void Frame()
 		{
 			PlayerLoop.RunFrame();
+			onFrame?.Invoke();
 			Thread.Sleep(Sending() ? (int)(PlayerLoop.FrameSeconds * 1000) : 1);
 			if (Application.isQuitRequested)
 				quit = true;
