@@ -51,6 +51,8 @@ namespace GameServer
 			ArtifactActions.Register(handlers);
 			ArenaActions.Register(handlers);
 			TrialActions.Register(handlers);
+			TowerActions.Register(handlers);
+			RidingActions.Register(handlers);
 		}
 
 		/// <summary>Listens on 127.0.0.1. After a Stop, Start listens again on the same port with the same state.</summary>
