@@ -259,9 +259,7 @@ public class TFPKCombatPanel : MonoBehaviour
             Dictionary<string, System.Object> dicPost2 = new Dictionary<string, System.Object>();
             dicPost2.Add("action", "act_13004");
             dicPost2.Add("form", GetHeroPointData());
-            // This value goes in before SendData, and while logged in SendData replaces it with
-            // the session "ss", so the tower id does not reach the server under that key.
-            dicPost2.Add("ss", TFMainSceneManager.pkTrialTower.id);
+            dicPost2.Add("cs", TFMainSceneManager.pkTrialTower.id);
 
             ValteTra.RegisterReceiveEvent("act_13004", ExplainSavePKPointData);
 
