@@ -18,7 +18,7 @@ namespace Tests
 		[Fact]
 		public void TheArenaShowsRankAndOpponentsRefreshesThemAndSellsAttempts()
 		{
-			using MainScene scene = EnterArena(role => role.ArenaCoins = 80);
+			using MainScene scene = EnterArena(role => role.ArenaShop.Coins = 80);
 			string arena = scene.Flat(Arena);
 			Assert.Contains("3\nButtonFight\nRank \"5\"\nName \"黄邵\"", arena);
 			Assert.Contains("My\nRank \"6\"\nName \"赵子明\"", arena);
@@ -65,7 +65,7 @@ namespace Tests
 		[Fact]
 		public void AnExchangeSpendsArenaCoinsAndMarksTheGoodBought()
 		{
-			using MainScene scene = EnterArena(role => role.ArenaCoins = 80);
+			using MainScene scene = EnterArena(role => role.ArenaShop.Coins = 80);
 			scene.game.Do("click " + Arena + "/BtnExchange");
 			scene.game.Do("click " + Shop + "/PanelType/OnePanel" + Grid + "/1");
 			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
@@ -77,7 +77,7 @@ namespace Tests
 			scene.game.Do("click " + Shop + "/PanelType/OnePanel" + Grid + "/2");
 			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
 			Assert.Contains("功勋不足", scene.game.Do("screen UIRoot/Camera/XHGameManage"));
-			Assert.Equal(30, scene.role.ArenaCoins);
+			Assert.Equal(30, scene.role.ArenaShop.Coins);
 		}
 	}
 }

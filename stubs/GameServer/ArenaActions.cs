@@ -26,9 +26,9 @@ namespace GameServer
 			handlers["act_8011"] = req => RankList(req, "hero");
 			handlers["act_8012"] = req => RankList(req, "goon");
 			handlers["act_8013"] = req => RankList(req, "arena");
-			handlers["act_10100"] = Shop;
-			handlers["act_10101"] = RefreshShop;
-			handlers["act_10102"] = BuyGood;
+			handlers["act_10100"] = req => Shop(req, role => role.ArenaShop);
+			handlers["act_10101"] = req => RefreshShop(req, role => role.ArenaShop);
+			handlers["act_10102"] = req => BuyGood(req, role => role.ArenaShop);
 			handlers["act_10005"] = req => MapActions.HeroesToChoose(req, hero => hero.ArenaSlot);
 			handlers["act_10008"] = Fight;
 			handlers["act_10006"] = req => MapActions.Formation(req, (hero, block) => hero.ArenaSlot = block);
@@ -51,7 +51,7 @@ namespace GameServer
 			JsonObject reply = Players(req, req.Reply(1));
 			reply["pk"] = role.ArenaAttempts;
 			reply["buy"] = role.ArenaBought;
-			reply["md"] = role.ArenaCoins;
+			reply["md"] = role.ArenaShop.Coins;
 			reply["cost"] = req.State.ArenaAttemptCost;
 			return reply;
 		}
@@ -206,82 +206,86 @@ namespace GameServer
 			return row;
 		}
 
-		// The goods on show (siLt), those bought (buyLt), refreshes made (rft), seconds to the next
-		// restock (djs) and the cost of a refresh (cost).
-		static JsonObject Shop(Request req)
+		// An exchange shop of the role (the arena's, the ride's): the goods on show (siLt), those bought
+		// (buyLt), refreshes made (rft), seconds to the next restock (djs) and the cost of a refresh (cost).
+		public static JsonObject Shop(Request req, Func<Role, ExchangeShop> shopOf)
 		{
 			if (req.Role == null)
 			{
 				return req.Reply(-1);
 			}
-			JsonObject reply = Goods(req, req.Reply(1));
-			reply["buyLt"] = new JsonArray(req.Role.ArenaGoodsBought.Select(id => (JsonNode)id).ToArray());
+			ExchangeShop shop = shopOf(req.Role);
+			JsonObject reply = Goods(req, shop, req.Reply(1));
+			reply["buyLt"] = new JsonArray(shop.Bought.Select(id => (JsonNode)id).ToArray());
 			return reply;
 		}
 
-		static JsonObject Goods(Request req, JsonObject reply)
+		static JsonObject Goods(Request req, ExchangeShop shop, JsonObject reply)
 		{
-			reply["siLt"] = new JsonArray(req.Role.ArenaGoods.Select(id => (JsonNode)id).ToArray());
-			reply["rft"] = req.Role.ArenaShopRefreshes;
+			reply["siLt"] = new JsonArray(shop.Goods.Select(id => (JsonNode)id).ToArray());
+			reply["rft"] = shop.Refreshes;
 			reply["djs"] = req.State.ArenaShopRestock;
 			reply["cost"] = req.State.ArenaShopRefreshCost;
 			return reply;
 		}
 
-		// 1 new goods: the Pk_Shop rows after those on show; 11 too few diamonds.
-		static JsonObject RefreshShop(Request req)
+		// 1 new goods: the shop table's rows after those on show; 11 too few diamonds.
+		public static JsonObject RefreshShop(Request req, Func<Role, ExchangeShop> shopOf)
 		{
 			Role role = req.Role;
 			if (role == null)
 			{
 				return req.Reply(-1);
 			}
+			ExchangeShop shop = shopOf(role);
 			if (role.Diamonds < req.State.ArenaShopRefreshCost)
 			{
-				return Goods(req, req.Reply(11));
+				return Goods(req, shop, req.Reply(11));
 			}
 			role.Diamonds -= req.State.ArenaShopRefreshCost;
-			role.ArenaShopRefreshes++;
-			List<int> ids = Tables.Rows("Pk_Shop").Select(row => int.Parse(row["id"])).ToList();
-			int next = ids.IndexOf(role.ArenaGoods.LastOrDefault()) + 1;
-			List<int> goods = ids.Skip(next).Concat(ids).Take(role.ArenaGoods.Count).ToList();
-			role.ArenaGoods.Clear();
-			role.ArenaGoods.AddRange(goods);
-			role.ArenaGoodsBought.Clear();
-			return Goods(req, req.Reply(1));
+			shop.Refreshes++;
+			List<int> ids = Tables.Rows(shop.Table).Select(row => int.Parse(row["id"])).ToList();
+			int next = ids.IndexOf(shop.Goods.LastOrDefault()) + 1;
+			List<int> goods = ids.Skip(next).Concat(ids).Take(shop.Goods.Count).ToList();
+			shop.Goods.Clear();
+			shop.Goods.AddRange(goods);
+			shop.Bought.Clear();
+			return Goods(req, shop, req.Reply(1));
 		}
 
-		// 1 bought (md: the coins left); 2 not on show, 3 bought already, 15 too few arena coins.
-		static JsonObject BuyGood(Request req)
+		// 1 bought (the coins left under the shop's key); 2 not on show, 3 bought already, 15 too few
+		// of the shop's coins.
+		public static JsonObject BuyGood(Request req, Func<Role, ExchangeShop> shopOf)
 		{
 			Role role = req.Role;
 			if (role == null)
 			{
 				return req.Reply(-1);
 			}
+			ExchangeShop shop = shopOf(role);
 			int id = req.Int("siId");
-			var good = Tables.Find("Pk_Shop", "id", id);
+			var good = Tables.Find(shop.Table, "id", id);
 			JsonObject reply;
-			if (good == null || !role.ArenaGoods.Contains(id))
+			if (good == null || !shop.Goods.Contains(id))
 			{
 				reply = req.Reply(2);
 			}
-			else if (role.ArenaGoodsBought.Contains(id))
+			else if (shop.Bought.Contains(id))
 			{
 				reply = req.Reply(3);
 			}
-			else if (role.ArenaCoins < int.Parse(good["cost_item_num"]))
+			else if (shop.Coins < int.Parse(good["cost_item_num"]))
 			{
 				reply = req.Reply(15);
 			}
 			else
 			{
-				role.ArenaCoins -= int.Parse(good["cost_item_num"]);
-				role.ArenaGoodsBought.Add(id);
+				shop.Coins -= int.Parse(good["cost_item_num"]);
+				shop.Bought.Add(id);
 				reply = req.Reply(1);
 				reply["rwd"] = new JsonArray(Rewards.Give(role, int.Parse(good["item_id"]), int.Parse(good["item_num"])));
 			}
-			reply["md"] = role.ArenaCoins;
+			reply[shop.CoinKey] = shop.Coins;
 			return reply;
 		}
 
@@ -295,6 +299,13 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
+			return Battle(req, enemy);
+		}
+
+		/// <summary>A PK fight of the chosen heroes (hidLt) against the enemy's: both sides (self, em) and the enemy's formation (emForm).</summary>
+		public static JsonObject Battle(Request req, Role enemy)
+		{
+			Role role = req.Role;
 			var chosen = (req.Body["hidLt"] as JsonArray ?? new JsonArray()).Select(id => (int)id).ToList();
 			JsonObject reply = req.Reply(1);
 			reply["self"] = Side(role, role.Heroes.Where(h => chosen.Contains(h.Id)));
@@ -385,18 +396,33 @@ namespace GameServer
 
 	public sealed partial class Role
 	{
-		// The arena: attempts left today (pk), attempts bought (buy), arena coins (md), the power
-		// shown (zdl), opponent refreshes made.
+		// The arena: attempts left today (pk), attempts bought (buy), the power shown (zdl), opponent
+		// refreshes made.
 		public int ArenaAttempts = 5;
 		public int ArenaBought;
-		public int ArenaCoins;
 		public int ArenaPower = 100;
 		public int ArenaRefreshes;
 
-		// The exchange shop: goods on show (Pk_Shop ids), those bought, refreshes made.
-		public readonly List<int> ArenaGoods = new List<int> { 1, 2, 3, 4 };
-		public readonly List<int> ArenaGoodsBought = new List<int>();
-		public int ArenaShopRefreshes;
+		/// <summary>The arena's exchange shop (Pk_Shop), its coins the arena coins (md).</summary>
+		public readonly ExchangeShop ArenaShop = new ExchangeShop("Pk_Shop", "md");
+	}
+
+	/// <summary>An exchange shop of a role: goods on show (ids of its table), those bought, refreshes made, its coins.</summary>
+	public sealed class ExchangeShop
+	{
+		public readonly string Table;
+		/// <summary>The key its coins go under in a reply.</summary>
+		public readonly string CoinKey;
+		public readonly List<int> Goods = new List<int> { 1, 2, 3, 4 };
+		public readonly List<int> Bought = new List<int>();
+		public int Refreshes;
+		public int Coins;
+
+		public ExchangeShop(string table, string coinKey)
+		{
+			Table = table;
+			CoinKey = coinKey;
+		}
 	}
 
 	public sealed partial class Hero

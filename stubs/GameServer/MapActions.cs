@@ -239,7 +239,12 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
-			JsonObject reply = req.Reply(1);
+			return Choices(role, slot, req.Reply(1));
+		}
+
+		/// <summary>The role's heroes (heroLt, cz each one's slot) and master (majestLt) as a choice of fighters shows them.</summary>
+		public static JsonObject Choices(Role role, Func<Hero, int> slot, JsonObject reply)
+		{
 			var heroes = new JsonObject();
 			foreach (Hero hero in role.Heroes)
 			{

@@ -4,7 +4,9 @@
 // Its picks, where no table names the value: a role has TowerResets resets a day; a reset starts the
 // tower again from floor 1; a sweep clears again, at once, the floors from the current one up to the
 // highest ever cleared and gives each one's TrialTower reward, as a win of the floor does; a reset
-// costs State.TowerResetPrice ingots, bought as often a day as the role's VIP level's tower_num (Vip).
+// costs State.TowerResetPrice ingots, bought as often a day as the role's VIP level's tower_num (Vip);
+// a floor's keeper (TrialTower) fights with its master and one hero, its boss_icon of its colour, at
+// its level; the tower's fights keep the formation of the arena's (Hero.ArenaSlot).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -19,6 +21,10 @@ namespace GameServer
 			handlers["act_13006"] = Sweep;
 			handlers["act_13007"] = Reset;
 			handlers["act_13008"] = BuyReset;
+			handlers["act_13002"] = req => MapActions.HeroesToChoose(req, hero => hero.ArenaSlot);
+			handlers["act_13003"] = Fight;
+			handlers["act_13004"] = Formation;
+			handlers["act_13005"] = Result;
 		}
 
 		// The resets left (sycs), the floors cleared since the last reset (zdcs) and the price of a
@@ -111,6 +117,49 @@ namespace GameServer
 			role.TowerResets++;
 			JsonObject reply = req.Reply(1);
 			reply["sycs"] = role.TowerResets;
+			return reply;
+		}
+
+		// The fight of the chosen heroes (hidLt) against the keeper of the floor (cs).
+		static JsonObject Fight(Request req)
+		{
+			var floor = Tables.Find("TrialTower", "id", req.Int("cs"));
+			if (req.Role == null || floor == null)
+			{
+				return req.Reply(-1);
+			}
+			Role keeper = new Role { Name = floor["boss_name"], Level = int.Parse(floor["boss_level"]) };
+			keeper.Heroes.Add(new Hero { Id = int.Parse(floor["boss_icon"]), Level = keeper.Level, Color = int.Parse(floor["color"]) });
+			return ArenaActions.Battle(req, keeper);
+		}
+
+		// The formation of the fight of the floor (cs).
+		static JsonObject Formation(Request req)
+		{
+			if (Tables.Find("TrialTower", "id", req.Int("cs")) == null)
+			{
+				return req.Reply(-1);
+			}
+			return MapActions.Formation(req, (hero, block) => hero.ArenaSlot = block);
+		}
+
+		// The fight's result (suc 1 won) on the floor (cs): a win clears the floor and gives its
+		// rewards (rwd).
+		static JsonObject Result(Request req)
+		{
+			Role role = req.Role;
+			int floor = req.Int("cs");
+			if (role == null || Tables.Find("TrialTower", "id", floor) == null)
+			{
+				return req.Reply(-1);
+			}
+			JsonObject reply = req.Reply(1);
+			if (req.Int("suc") == 1)
+			{
+				role.TowerFloor = Math.Max(role.TowerFloor, floor);
+				role.TowerBest = Math.Max(role.TowerBest, floor);
+				reply["rwd"] = FloorRewards(role, floor);
+			}
 			return reply;
 		}
 	}
