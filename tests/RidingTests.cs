@@ -35,6 +35,9 @@ namespace Tests
 			scene.server.State.RidingEnemies[0] = enemy;
 			scene.game.Do(QianLiZou);
 			Assert.Contains("ResetNumber \"重置次数: 1\"", scene.game.Do("screen " + Riding + "/Element"));
+			// The box of a stage not won is locked: it asks nothing.
+			scene.game.Do("click " + Stages + "/Box1");
+			Assert.StartsWith("no active object", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 			scene.game.Do("click " + Stages + "/Check1");
 			string panel = scene.game.Do("screen " + Enemy + "/Text");
 			Assert.Contains("NameLabel \"颜良\"", panel);
