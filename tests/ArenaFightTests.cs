@@ -41,9 +41,14 @@ namespace Tests
 			scene.game.Do("click " + Embattle + "/BottomRight/CombatButton");
 			Assert.Contains("Label \"黄邵\"", scene.Flat("UIRoot/Camera/CombatPanel/CombatPanel/TopRight"));
 
-			scene.game.Do("wait 5");
-			string fight = scene.Flat("UIRoot/Camera");
-			Assert.Matches("HeroBlood =0\\.", fight);
+			// Where the enemy's heroes stand is random: the first blows come within some seconds.
+			string fight = "";
+			for (int second = 0; second < 20 && !fight.Contains("HeroBlood =0."); second++)
+			{
+				scene.game.Do("wait 1");
+				fight = scene.Flat("UIRoot/Camera");
+			}
+			Assert.Contains("HeroBlood =0.", fight);
 			scene.game.Do("wait 30");
 			Assert.Contains("star3 [star]", scene.Flat("UIRoot/Camera/WinPanel"));
 			Assert.Equal(5, scene.server.State.ArenaRank(scene.role));
