@@ -1,5 +1,6 @@
 // Stand-in for the Unity player's part: loads the start scene, runs frames, and carries out a
-// player's typed commands (click, drag, input, wait, screen, quit) as the player's hand and eyes.
+// player's typed commands (click, drag, input, wait, screen, circle, quit) as the player's hand and eyes.
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -33,7 +34,7 @@ namespace Player
 			switch (words[0])
 			{
 				case "click":
-					return Click(path);
+					return Click(words.Length > 2 ? path + " " + words[2] : path);
 				case "drag":
 					return Drag(path, words.Length > 2 ? words[2] : "");
 				case "input":
@@ -48,6 +49,9 @@ namespace Player
 					return "";
 				case "screen":
 					return Screen(path);
+				case "circle":
+					Circle();
+					return "";
 				case "quit":
 				case "":
 					quit = words[0] == "quit";
@@ -65,7 +69,7 @@ namespace Player
 		{
 			GameObject target = GameObject.Find(path);
 			if (target == null)
-				return "no active object " + path + "\n";
+				return PressGUI(path) ? "" : "no active object " + path + "\n";
 			// A press reaches an object through an enabled collider of its own, where it has colliders.
 			Collider[] colliders = target.GetComponents<Collider>();
 			Collider2D[] colliders2D = target.GetComponents<Collider2D>();
@@ -118,6 +122,41 @@ namespace Player
 			Camera camera = Camera.main;
 			if (camera != null)
 				Input.SetMousePosition(camera.WorldToScreenPoint(target.transform.position));
+		}
+
+		/// <summary>Presses a button or toggle that the object's OnGUI drew ("object/text"), as a tap on it.</summary>
+		bool PressGUI(string path)
+		{
+			int slash = path.LastIndexOf('/');
+			GameObject drawer = slash > 0 ? GameObject.Find(path.Substring(0, slash)) : null;
+			if (drawer == null || !GUI.Press(drawer, path.Substring(slash + 1)))
+				return false;
+			Settle();
+			return true;
+		}
+
+		/// <summary>
+		/// One finger drawn once round a loop of about 600 px in the middle of the screen, as the
+		/// touch screen reports it frame by frame (the pointer follows it), then lifted.
+		/// </summary>
+		void Circle()
+		{
+			const int steps = 24;
+			Vector2 at = Vector2.zero;
+			Input.SetMouseButton(0, true);
+			for (int i = 0; i <= steps; i++)
+			{
+				double angle = 2 * System.Math.PI * i / steps;
+				at = new Vector2(UnityEngine.Screen.width / 2 + 100 * (float)System.Math.Cos(angle), UnityEngine.Screen.height / 2 + 100 * (float)System.Math.Sin(angle));
+				Input.SetMousePosition(at);
+				Input.SetTouches(new Touch { position = at, phase = TouchPhase.Moved });
+				Frame();
+			}
+			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
+			Input.SetMouseButton(0, false);
+			Frame();
+			Input.SetTouches();
+			Settle();
 		}
 
 		static void Press(GameObject target, bool pressed)
@@ -227,6 +266,12 @@ namespace Player
 			if (input != null)
 				text.Append(" input \"").Append(input.value).Append('"');
 			text.Append('\n');
+			List<string> controls;
+			if (GUI.drawn.TryGetValue(go, out controls))
+			{
+				foreach (string control in controls)
+					text.Append(' ', depth * 2 + 2).Append("GUI ").Append(control).Append('\n');
+			}
 			foreach (Transform child in t)
 				Print(child, depth + 1, text);
 		}

@@ -4,6 +4,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -21,18 +23,31 @@ namespace UnityEngine
 	{
 		public static void Log(object message)
 		{
-			Application.CallLogCallback(message + "", Environment.StackTrace, LogType.Log);
+			Application.CallLogCallback(message + "", GameStack(), LogType.Log);
 		}
 
 		public static void LogWarning(object message)
 		{
-			Application.CallLogCallback(message + "", Environment.StackTrace, LogType.Warning);
+			Application.CallLogCallback(message + "", GameStack(), LogType.Warning);
 		}
 
 		public static void LogError(object message)
 		{
 			Console.Error.WriteLine("Error: " + message);
-			Application.CallLogCallback(message + "", Environment.StackTrace, LogType.Error);
+			Application.CallLogCallback(message + "", GameStack(), LogType.Error);
+		}
+
+		/// <summary>The game's calls that led to the message, innermost first, one "Class:Method()" a line, as Unity hands them to the log callback.</summary>
+		static string GameStack()
+		{
+			var stack = new StringBuilder();
+			foreach (StackFrame frame in new StackTrace(2).GetFrames())
+			{
+				Type type = frame.GetMethod()?.DeclaringType;
+				if (type != null && type.Assembly.GetName().Name == "Assembly-CSharp")
+					stack.Append(type.FullName).Append(':').Append(frame.GetMethod().Name).Append("()\n");
+			}
+			return stack.ToString();
 		}
 
 		public static void LogException(Exception exception)
@@ -98,7 +113,8 @@ namespace UnityEngine
 			}
 			Animator.UpdateAll();
 			Each("LateUpdate");
-			Each("OnGUI");
+			GUI.BeginPass();
+			Each("OnGUI", mb => GUI.BeginDrawing(mb.gameObject));
 			coroutines.RemoveAll(c => c.done);
 			foreach (var entry in destroys.ToArray())
 			{
@@ -130,12 +146,15 @@ namespace UnityEngine
 			return false;
 		}
 
-		static void Each(string message)
+		static void Each(string message, Action<MonoBehaviour> before = null)
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{
 				if (mb.started && mb.isActiveAndEnabled && !mb.destroyed)
+				{
+					before?.Invoke(mb);
 					mb.Call(message);
+				}
 			}
 		}
 

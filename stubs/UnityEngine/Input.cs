@@ -76,6 +76,12 @@ namespace UnityEngine
 			pointer = position;
 		}
 
+		/// <summary>The touches on the screen, as the touch screen reports them, until the host sets others.</summary>
+		public static void SetTouches(params Touch[] touches)
+		{
+			currentTouches = touches;
+		}
+
 		/// <summary>Presses or releases a mouse button (0 left, 1 right, 2 middle).</summary>
 		public static void SetMouseButton(int button, bool pressed)
 		{
