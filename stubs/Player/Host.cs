@@ -265,6 +265,9 @@ namespace Player
 			UIInput input = go.GetComponent<UIInput>();
 			if (input != null)
 				text.Append(" input \"").Append(input.value).Append('"');
+			AudioSource source = go.GetComponent<AudioSource>();
+			if (source != null && source.isPlaying && source.volume * AudioListener.volume > 0)
+				text.Append(" ♪").Append(source.clip.name);
 			text.Append('\n');
 			List<string> controls;
 			if (GUI.drawn.TryGetValue(go, out controls))

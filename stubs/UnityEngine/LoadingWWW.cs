@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW and AssetBundle: WWW reads a local file at once (file:// or a plain path; http(s) gives an error); a bundle file holds its one asset as a plain file (a PNG, a view or a text).
+// Stand-in for Unity's WWW and AssetBundle: WWW reads a local file at once (file:// or a plain path; http(s) gives an error); a bundle file holds its one asset as a plain file (a PNG, a WAV sound, a view or a text).
 using System.IO;
 
 namespace UnityEngine
@@ -62,7 +62,7 @@ namespace UnityEngine
 		internal static AssetBundle FromFile(string file)
 		{
 			AssetBundle bundle = new AssetBundle();
-			bundle.asset = PngTexture(file) ?? View.LoadAsset(file);
+			bundle.asset = PngTexture(file) ?? WavClip(file) ?? View.LoadAsset(file);
 			if (bundle.asset == null)
 			{
 				bundle.asset = TextAsset.FromFile(file);
@@ -83,6 +83,24 @@ namespace UnityEngine
 				}
 			}
 			return new Texture2D(head[18] << 8 | head[19], head[22] << 8 | head[23]);
+		}
+
+		// A WAV sound (a silent placeholder) as a clip named after the file, of the length its header gives; null for other files.
+		internal static AudioClip WavClip(string file)
+		{
+			byte[] head = new byte[44];
+			using (FileStream stream = File.OpenRead(file))
+			{
+				if (stream.Read(head, 0, 44) < 44 || System.Text.Encoding.ASCII.GetString(head, 8, 4) != "WAVE")
+				{
+					return null;
+				}
+			}
+			// The byte rate (bytes a second) and the data's size, from the canonical 44-byte header.
+			AudioClip clip = new AudioClip();
+			clip.length = (float)System.BitConverter.ToInt32(head, 40) / System.BitConverter.ToInt32(head, 28);
+			clip.name = Path.GetFileNameWithoutExtension(file);
+			return clip;
 		}
 
 		// The asset stays usable after Unload(false); Unload(true) drops it.
