@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -5,6 +6,61 @@ namespace Tests
 	public class GuideTests
 	{
 		const string Help = "UILogding/Camera/HelpPanel";
+		const string Dialog = Help + "/DialogBoxPanel";
+
+		// The guide lays the button on its panel; the player taps it there.
+		static void TapGuided(Game game, string button)
+		{
+			Assert.Matches(new Regex("\n  " + button + "[ \n]"), game.Do("screen " + Help + "/GuidePanel"));
+			game.Do("click " + Help + "/GuidePanel/" + button);
+		}
+
+		static void TapDialog(Game game, string line)
+		{
+			Assert.Contains(line, game.Do("screen " + Dialog));
+			game.Do("click " + Dialog + "/Box");
+		}
+
+		[Fact]
+		public void ANewPlayerIsGuidedIntoTheFirstBattleAndThroughIt()
+		{
+			using Game game = new Game();
+			game.Do("click UIRoot/Camera/EnterGamePanel/EnterGame");
+			game.Do("click UIRoot/Camera/CreateRolePanel/SureButton");
+			game.Do("wait 14");
+			TapDialog(game, "leftLabel \"主公，敌军来犯，快去出征吧！\"");
+			TapDialog(game, "righttLabel \"点击出征，选好武将就能开战。\"");
+			TapGuided(game, "TempClickButton");
+			TapGuided(game, "nCombatButton");
+			Assert.Contains("1038 (on)", game.Do("screen UIRoot/Camera/SelectHeroPanel/Left"));
+			TapGuided(game, "ContinueButton");
+
+			TapDialog(game, "点击发光的阵地");
+			TapGuided(game, "0");
+			TapGuided(game, "1038");
+			TapGuided(game, "AccreditButton");
+			Assert.Contains("1038_0", game.Do("screen Scene/Hero"));
+			TapDialog(game, "点击开战");
+			TapGuided(game, "CombatButton");
+			game.Do("click " + Help + "/GuideTargetPanel/Box");
+			game.Do("wait 20");
+			Assert.Contains("城池还能", game.Do("screen UIRoot/Camera"));
+			TapDialog(game, "城池就会失守");
+			game.Do("wait 11");
+			TapDialog(game, "点击技能");
+			TapGuided(game, "skill2");
+			TapGuided(game, "0");
+			game.Do("wait 13");
+			TapDialog(game, "技能用过之后");
+			game.Do("wait 10");
+			Assert.Contains("1004_2", game.Do("screen Scene/Hero"));
+			game.Do("wait 30");
+			TapDialog(game, "大获全胜！");
+			Assert.Contains("nameLabel \"卢植\"", game.Do("screen UIRoot/Camera/WinPanel"));
+
+			game.Do("click UIRoot/Camera/WinPanel/bg/Box");
+			Assert.Contains("主公，又有敌军来犯了！", game.Do("screen " + Dialog));
+		}
 
 		[Fact]
 		public void ALaterStageRevealsItsNewFeatureAndHighlightsItsButton()
@@ -14,13 +70,11 @@ namespace Tests
 				role.LastWave = 3;
 				role.Tiro = "4-0.0";
 			});
-			string reveal = scene.game.Do("screen " + Help + "/NewFeaturePanel");
-			Assert.Contains("NewTag", reveal);
+			Assert.Contains("NewTag", scene.game.Do("screen " + Help + "/NewFeaturePanel"));
 			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
 			scene.game.Do("wait 1");
-			string help = scene.game.Do("screen " + Help);
-			Assert.DoesNotContain("NewFeaturePanel", help);
-			Assert.Contains("TempClickButton", help);
+			Assert.DoesNotContain("NewFeaturePanel", scene.game.Do("screen " + Help));
+			TapGuided(scene.game, "TempClickButton");
 		}
 	}
 }

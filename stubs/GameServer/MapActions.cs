@@ -471,8 +471,17 @@ namespace GameServer
 	/// <summary>The monsters of map battles.</summary>
 	public sealed partial class State
 	{
-		/// <summary>A stage's monsters, by its wave; a stage not named fights Spawns.</summary>
-		public readonly Dictionary<int, List<Spawn>> Waves = new Dictionary<int, List<Spawn>>();
+		/// <summary>A stage's monsters, by its wave; a stage not named fights Spawns. Stage 1, the guide's
+		/// first battle, keeps a soldier on the road through its 80 s of steps (they point at the first monster).</summary>
+		public readonly Dictionary<int, List<Spawn>> Waves = new Dictionary<int, List<Spawn>>
+		{
+			[1] = new List<Spawn>
+			{
+				new Spawn { Monster = MonsterKind.Slow, Start = 1, Interval = 2, Count = 13 },
+				new Spawn { Monster = MonsterKind.Slow, Start = 27, Interval = 2, Count = 13 },
+				new Spawn { Monster = MonsterKind.Slow, Start = 53, Interval = 2, Count = 13 }
+			}
+		};
 
 		/// <summary>Three spawn groups (the game counts a wave in threes), one monster each, on road 1.</summary>
 		public List<Spawn> Spawns = new List<Spawn>
@@ -497,6 +506,7 @@ namespace GameServer
 	public sealed class MonsterKind
 	{
 		public static readonly MonsterKind Soldier = new MonsterKind();
+		public static readonly MonsterKind Slow = new MonsterKind { MoveSpeed = 0.5f };
 
 		public int Id = 1;
 		public int Img = 1;

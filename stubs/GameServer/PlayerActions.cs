@@ -61,6 +61,8 @@ namespace GameServer
 				return req.Reply(2);
 			}
 			req.Role = req.State.AddRole(account, serverId, name, req.Int("headIcon"));
+			// A new player's first hero, whom the guide's first battle places (TFSelectHeroPanel.SetGuideDefaultData).
+			req.Role.Heroes.Add(new Hero { Id = 1038 });
 			JsonObject reply = req.Reply(1);
 			reply["uId"] = req.Role.UId;
 			return reply;
