@@ -103,7 +103,7 @@ namespace Tests
 			Assert.Contains("Label \"[AA8c6D]波数[-]   [ED6237]1/1\"", scene.game.Do("screen " + Combat + "/TopLeft"));
 			scene.game.Do("click " + Combat + "/1");
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomCenter/Panel/Grid/1001");
-			scene.game.Do("click " + Combat + "/AccreditHero/Button");
+			scene.game.Do("click " + Combat + "/AccreditHero/AccreditButton");
 			Assert.Contains("1001_1", scene.game.Do("screen Scene/Hero"));
 			Assert.Equal(2, scene.role.Heroes[0].Slot);
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
