@@ -192,12 +192,13 @@ namespace Player
 		public void Settle()
 		{
 			int quiet = 0;
-			float start = Time.time;
+			// Frames, not the game's clock, bound the settling: a paused game (timeScale 0) stays busy.
+			float start = Time.unscaledTime;
 			var clock = System.Diagnostics.Stopwatch.StartNew();
 			while (quiet < 15 && clock.Elapsed.TotalSeconds < 60)
 			{
 				Frame();
-				bool busy = Sending() || (Time.time - start < 10f && PlayerLoop.Busy(3f));
+				bool busy = Sending() || (Time.unscaledTime - start < 10f && PlayerLoop.Busy(3f));
 				quiet = busy ? 0 : quiet + 1;
 			}
 		}
