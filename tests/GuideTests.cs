@@ -75,6 +75,8 @@ namespace Tests
 			scene.game.Do("wait 1");
 			Assert.DoesNotContain("NewFeaturePanel", scene.game.Do("screen " + Help));
 			TapGuided(scene.game, "TempClickButton");
+			// The recruit panel's first button, found under UIRoot/Camera by the guide's XHGameManage/ path.
+			Assert.Contains("\n  BtnLowOne\n", scene.game.Do("screen " + Help + "/GuidePanel"));
 		}
 	}
 }
