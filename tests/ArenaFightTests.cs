@@ -49,7 +49,7 @@ namespace Tests
 				fight = scene.Flat("UIRoot/Camera");
 			}
 			Assert.Contains("HeroBlood =0.", fight);
-			scene.game.Do("wait 30");
+			scene.game.WaitFor("UIRoot/Camera/WinPanel", 90);
 			Assert.Contains("star3 [star]", scene.Flat("UIRoot/Camera/WinPanel"));
 			Assert.Equal(5, scene.server.State.ArenaRank(scene.role));
 			Assert.Equal(4, scene.role.ArenaAttempts);
@@ -69,8 +69,7 @@ namespace Tests
 			scene.game.Do("wait 3");
 			Assert.Contains("1001", scene.game.Do("screen Scene/playerChara"));
 			scene.game.Do("click " + Embattle + "/BottomRight/CombatButton");
-			scene.game.Do("wait 60");
-			Assert.StartsWith("FailPanel", scene.game.Do("screen UIRoot/Camera/FailPanel"));
+			Assert.StartsWith("FailPanel", scene.game.WaitFor("UIRoot/Camera/FailPanel", 95));
 			Assert.Equal(6, scene.server.State.ArenaRank(scene.role));
 			Assert.Equal(4, scene.role.ArenaAttempts);
 

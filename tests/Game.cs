@@ -55,6 +55,21 @@ namespace Tests
 			return output.ToString();
 		}
 
+		/// <summary>
+		/// Runs the game a second at a time until the object is on the screen, for at most the
+		/// seconds (a battle lasts as long as its blows take), and returns what it shows.
+		/// </summary>
+		public string WaitFor(string path, int seconds)
+		{
+			string screen = Do("screen " + path);
+			for (int second = 0; second < seconds && screen.StartsWith("no active object"); second++)
+			{
+				Do("wait 1");
+				screen = Do("screen " + path);
+			}
+			return screen;
+		}
+
 		/// <summary>A fresh game from the start: the commands, then quit.</summary>
 		public static string Run(params string[] commands)
 		{

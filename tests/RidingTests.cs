@@ -49,8 +49,7 @@ namespace Tests
 			scene.game.Do("click " + Select + "/Right/ContinueButton");
 			scene.game.Do("wait 3");
 			scene.game.Do("click UIRoot/Camera/CombatPanel/EmbattlePanel/BottomRight/CombatButton");
-			scene.game.Do("wait 60");
-			Assert.StartsWith("WinPanel", scene.game.Do("screen UIRoot/Camera/WinPanel"));
+			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 90));
 			Assert.Equal(1, scene.role.RidingStage);
 			scene.game.Do("click UIRoot/Camera/WinPanel/bg/Box");
 

@@ -55,8 +55,7 @@ namespace Tests
 			// result name the floor.
 			Fight(scene);
 			Assert.Contains("Label \"守塔者1\"", scene.game.Do("screen UIRoot/Camera/CombatPanel/CombatPanel/TopRight"));
-			scene.game.Do("wait 40");
-			Assert.Contains("Name \"[E9DDC3]小经验丹\"", scene.game.Do("screen UIRoot/Camera/WinPanel"));
+			Assert.Contains("Name \"[E9DDC3]小经验丹\"", scene.game.WaitFor("UIRoot/Camera/WinPanel", 90));
 			Assert.Equal(1, scene.role.TowerFloor);
 			Assert.Equal(5, scene.role.Items[101]);
 			scene.game.Do("click UIRoot/Camera/WinPanel/bg/Box");
