@@ -242,7 +242,7 @@ namespace GameServer
 			return Choices(role, slot, req.Reply(1));
 		}
 
-		/// <summary>The role's heroes (heroLt, cz each one's slot) and master (majestLt) as a choice of fighters shows them.</summary>
+		/// <summary>The role's heroes (heroLt, cz each one's slot) and masters (majestLt, cz 1 the one sent into battle) as a choice of fighters shows them.</summary>
 		public static JsonObject Choices(Role role, Func<Hero, int> slot, JsonObject reply)
 		{
 			var heroes = new JsonObject();
@@ -256,15 +256,17 @@ namespace GameServer
 				};
 			}
 			reply["heroLt"] = heroes;
-			var master = Tables.Find("Majesty", "id", role.MasterId);
-			reply["majestLt"] = new JsonObject
+			var masters = new JsonObject();
+			foreach (Hero master in role.Masters)
 			{
-				[role.MasterId.ToString()] = new JsonObject
+				var row = Tables.Find("Majesty", "id", master.Id);
+				masters[master.Id.ToString()] = new JsonObject
 				{
-					["name"] = master["name"], ["lv"] = role.Level, ["star"] = int.Parse(master["star"]), ["color"] = int.Parse(master["color"]),
-					["occur"] = int.Parse(master["profess"]), ["cz"] = 1
-				}
-			};
+					["name"] = row["name"], ["lv"] = role.Level, ["star"] = master.Star, ["color"] = master.Color,
+					["occur"] = int.Parse(row["profess"]), ["cz"] = master.Id == role.MasterId ? 1 : 0
+				};
+			}
+			reply["majestLt"] = masters;
 			return reply;
 		}
 
