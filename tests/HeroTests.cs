@@ -10,7 +10,7 @@ namespace Tests
 		const string Rows = "/GridPanel/Panel/UIChild/Page_0";
 
 		/// <summary>The role owns 关羽 (1001), has the shards to unlock 赵云 (1009) and sees 张飞 and 黄忠.</summary>
-		public static void Setup(GameServer.Role role)
+		static void Setup(GameServer.Role role)
 		{
 			role.Heroes.Add(new GameServer.Hero { Id = 1001 });
 			role.Items[3009] = 20;
