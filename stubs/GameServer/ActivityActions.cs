@@ -54,10 +54,6 @@ namespace GameServer
 		static JsonObject Activity(Request req, int type)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			role.ActivityProgress.TryGetValue(type, out int progress);
 			JsonArray rows = new JsonArray();
 			foreach (var row in Tables.Rows("Huodong").FindAll(r => r["type"] == type.ToString()))
@@ -85,7 +81,7 @@ namespace GameServer
 			Role role = req.Role;
 			int id = req.Int("id");
 			var row = Tables.Rows("Huodong").Find(r => r["type"] == type.ToString() && r["activity_id"] == id.ToString());
-			if (role == null || row == null)
+			if (row == null)
 			{
 				return req.Reply(-1);
 			}
@@ -97,10 +93,6 @@ namespace GameServer
 		static JsonObject Levels(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonArray claimed = new JsonArray();
 			foreach (var claim in role.ActivityClaims)
 			{
@@ -119,7 +111,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			var row = Tables.Find("Huodong_level_rwd", "activity_id", req.Int("id"));
-			if (role == null || row == null)
+			if (row == null)
 			{
 				return req.Reply(-1);
 			}
@@ -147,10 +139,6 @@ namespace GameServer
 		static JsonObject Funds(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject funds = new JsonObject();
 			foreach (var fund in Tables.Rows("Huodong_growth_fund"))
 			{
@@ -175,7 +163,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			var fund = Tables.Find("Huodong_growth_fund", "fund_id", req.Int("id"));
-			if (role == null || fund == null)
+			if (fund == null)
 			{
 				return req.Reply(-1);
 			}
@@ -203,7 +191,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			var row = Tables.Find("Huodong_growth_get_fund", "id", req.Int("id"));
-			if (role == null || row == null)
+			if (row == null)
 			{
 				return req.Reply(-1);
 			}
@@ -234,10 +222,6 @@ namespace GameServer
 		// lt: the cat while it has pulls left (id, cost, sycs left, zcs in all); its start, end and seconds left.
 		static JsonObject Cat(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			return WithTime(req, WithCat(req.Role, req.Reply(1)));
 		}
 
@@ -245,10 +229,6 @@ namespace GameServer
 		static JsonObject PullCat(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.CatPulls >= CatPulls)
 			{
 				return req.Reply(3);

@@ -40,10 +40,6 @@ namespace GameServer
 		static JsonObject Arena(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (!req.State.Arena.Contains(role))
 			{
 				req.State.Arena.Add(role);
@@ -58,7 +54,7 @@ namespace GameServer
 
 		static JsonObject Refresh(Request req)
 		{
-			if (req.Role == null || !req.State.Arena.Contains(req.Role))
+			if (!req.State.Arena.Contains(req.Role))
 			{
 				return req.Reply(-1);
 			}
@@ -101,10 +97,6 @@ namespace GameServer
 		static JsonObject BuyAttempt(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.Diamonds < req.State.ArenaAttemptCost)
 			{
 				return req.Reply(11);
@@ -120,10 +112,6 @@ namespace GameServer
 		// The role's fights (lt) and the arena's latest fights (gslt), newest first.
 		static JsonObject Records(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			List<ArenaRecord> records = Enumerable.Reverse(req.State.ArenaRecords).ToList();
 			reply["lt"] = new JsonArray(records.Where(r => r.Self == req.Role || r.Enemy == req.Role).Select(r => (JsonNode)Record(r)).ToArray());
@@ -147,10 +135,6 @@ namespace GameServer
 		static JsonObject RankList(Request req, string list)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			List<Role> players = req.State.Roles.Union(req.State.Arena).ToList();
 			switch (list)
 			{
@@ -210,10 +194,6 @@ namespace GameServer
 		// (buyLt), refreshes made (rft), seconds to the next restock (djs) and the cost of a refresh (cost).
 		public static JsonObject Shop(Request req, Func<Role, ExchangeShop> shopOf)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			ExchangeShop shop = shopOf(req.Role);
 			JsonObject reply = Goods(req, shop, req.Reply(1));
 			reply["buyLt"] = new JsonArray(shop.Bought.Select(id => (JsonNode)id).ToArray());
@@ -233,10 +213,6 @@ namespace GameServer
 		public static JsonObject RefreshShop(Request req, Func<Role, ExchangeShop> shopOf)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			ExchangeShop shop = shopOf(role);
 			if (role.Diamonds < req.State.ArenaShopRefreshCost)
 			{
@@ -258,10 +234,6 @@ namespace GameServer
 		public static JsonObject BuyGood(Request req, Func<Role, ExchangeShop> shopOf)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			ExchangeShop shop = shopOf(role);
 			int id = req.Int("siId");
 			var good = Tables.Find(shop.Table, "id", id);
@@ -295,7 +267,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			Role enemy = req.State.Arena.Find(r => r.UId == req.Str("emId"));
-			if (role == null || enemy == null)
+			if (enemy == null)
 			{
 				return req.Reply(-1);
 			}
@@ -338,7 +310,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			Role enemy = req.State.Arena.Find(r => r.UId == req.Str("ruid"));
-			if (role == null || enemy == null)
+			if (enemy == null)
 			{
 				return req.Reply(-1);
 			}

@@ -24,10 +24,6 @@ namespace GameServer
 
 		static JsonObject Show(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			return WithFall(req.State, req.Role, req.Reply(1));
 		}
 
@@ -36,10 +32,6 @@ namespace GameServer
 		static JsonObject Pick(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			int pos = req.Int("pos");
 			if (pos < 1 || pos > 3)
 			{
@@ -67,10 +59,6 @@ namespace GameServer
 		static JsonObject PickTen(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (req.Int("ff") != 1 || req.Int("pos") != 3)
 			{
 				return req.Reply(3);
@@ -95,7 +83,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			int type = req.Int("type");
-			if (role == null || type < 1 || type > 3)
+			if (type < 1 || type > 3)
 			{
 				return req.Reply(-1);
 			}

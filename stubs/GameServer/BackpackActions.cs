@@ -17,10 +17,6 @@ namespace GameServer
 		// The backpack (XHParsJsonData.ParseBackpackData): pack [{gdId, type, seq, lv, num, exp, st}].
 		static JsonObject List(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonArray pack = new JsonArray();
 			foreach (KeyValuePair<int, int> item in req.Role.Items)
 			{
@@ -39,10 +35,6 @@ namespace GameServer
 		static JsonObject Sell(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			int id = req.Int("id");
 			int num = req.Int("num");
 			if (num <= 0 || !Take(role, id, num))
@@ -57,10 +49,6 @@ namespace GameServer
 		static JsonObject OpenBox(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			int id = req.Int("giftId");
 			int num = req.Int("num");
 			var gift = Tables.Find("Gift", "id", id);

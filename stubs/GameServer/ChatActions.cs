@@ -23,10 +23,6 @@ namespace GameServer
 		static JsonObject Lines(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonArray world = new JsonArray();
 			JsonArray own = new JsonArray();
 			foreach (ChatLine line in req.State.Chat)
@@ -49,10 +45,6 @@ namespace GameServer
 
 		static JsonObject World(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			req.State.AddChat(ChatChannel.World, req.Role, null, req.Str("content"));
 			return Lines(req);
 		}
@@ -60,16 +52,16 @@ namespace GameServer
 		// 2: not in a guild.
 		static JsonObject Guild(Request req)
 		{
-			return req.Reply(req.Role == null ? -1 : 2);
+			return req.Reply(2);
 		}
 
 		// 2: no such player.
 		static JsonObject Private(Request req)
 		{
 			Role to = req.State.FindPlayer(req.Str("rId"));
-			if (req.Role == null || to == null)
+			if (to == null)
 			{
-				return req.Reply(req.Role == null ? -1 : 2);
+				return req.Reply(2);
 			}
 			req.State.AddChat(ChatChannel.Private, req.Role, to, req.Str("content"));
 			return Lines(req);
@@ -80,10 +72,6 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			Role other = req.State.FindPlayer(req.Str("reqUid"));
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (other == null || other == role)
 			{
 				return req.Reply(other == null ? 2 : 3);

@@ -27,10 +27,6 @@ namespace GameServer
 		// ufLt: friends, reqLt: players asking to be friends.
 		static JsonObject Friends(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			reply["ufLt"] = Players(req.State, req.Role.Friends);
 			reply["reqLt"] = Players(req.State, req.Role.Requests);
@@ -40,10 +36,6 @@ namespace GameServer
 		static JsonObject Suggestions(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			List<string> uIds = new List<string>();
 			foreach (Role r in req.State.Roles)
 			{
@@ -62,10 +54,6 @@ namespace GameServer
 		// uf: the player of that name on the server; 2 none, 3 the role itself.
 		static JsonObject Search(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			string name = req.Str("reqName");
 			int serverId = req.Int("serverId");
 			Role found = req.State.Roles.Find(r => r.Name == name && r.ServerId == serverId) ?? req.State.Others.Find(r => r.Name == name && r.ServerId == serverId);
@@ -83,10 +71,6 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			Role other = req.State.FindPlayer(req.Str("reqUid"));
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (other == null || other == role)
 			{
 				return req.Reply(other == null ? 3 : 4);
@@ -107,10 +91,6 @@ namespace GameServer
 		static JsonObject Answer(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			string uId = req.Str("reqUid");
 			if (!role.Requests.Contains(uId))
 			{
@@ -123,10 +103,6 @@ namespace GameServer
 		static JsonObject AnswerAll(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			int rs = 1;
 			foreach (string uId in role.Requests.ToArray())
 			{
@@ -168,10 +144,6 @@ namespace GameServer
 		static JsonObject Delete(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			string uId = req.Str("reqUid");
 			role.Friends.Remove(uId);
 			req.State.FindPlayer(uId)?.Friends.Remove(role.UId);
@@ -181,10 +153,6 @@ namespace GameServer
 		// blackLt: the players the role has blocked.
 		static JsonObject BlockList(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			reply["blackLt"] = Players(req.State, req.Role.Blocked);
 			return reply;
@@ -192,10 +160,6 @@ namespace GameServer
 
 		static JsonObject Unblock(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			req.Role.Blocked.Remove(req.Str("reqUid"));
 			return req.Reply(1);
 		}
@@ -204,10 +168,6 @@ namespace GameServer
 		static JsonObject FriendChat(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonArray lines = new JsonArray();
 			foreach (ChatLine line in req.State.Chat)
 			{
@@ -226,9 +186,9 @@ namespace GameServer
 		static JsonObject FriendChatSend(Request req)
 		{
 			Role to = req.State.FindPlayer(req.Str("rId"));
-			if (req.Role == null || to == null)
+			if (to == null)
 			{
-				return req.Reply(req.Role == null ? -1 : 2);
+				return req.Reply(2);
 			}
 			req.State.AddChat(ChatChannel.Friend, req.Role, to, req.Str("content"));
 			return FriendChat(req);

@@ -41,7 +41,7 @@ namespace GameServer
 			};
 			foreach (var action in actions)
 			{
-				handlers[action.Key] = req => req.Role == null ? req.Reply(-1) : action.Value(req);
+				handlers[action.Key] = action.Value;
 			}
 		}
 

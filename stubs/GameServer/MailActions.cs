@@ -17,10 +17,6 @@ namespace GameServer
 		// lt: the mails, each with its rewards (rwdLt in the rwd form).
 		static JsonObject List(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonArray mails = new JsonArray();
 			foreach (Mail mail in req.Role.Mails)
 			{
@@ -43,10 +39,6 @@ namespace GameServer
 		// Gives the mail's rewards; 2 no such mail, 3 already claimed.
 		static JsonObject Claim(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			Mail mail = req.Role.Mails.Find(m => m.Seq == req.Int("seq"));
 			if (mail == null || mail.Claimed)
 			{
@@ -63,10 +55,6 @@ namespace GameServer
 		// Deletes the mails whose seqs seqLt holds; 2 when one of them is not there.
 		static JsonObject Delete(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			List<int> seqs = new List<int>();
 			foreach (JsonNode seq in req.Body["seqLt"] as JsonArray ?? new JsonArray())
 			{

@@ -77,7 +77,7 @@ namespace GameServer
 			Role role = req.Role;
 			int mapId = req.Int("mapId");
 			var map = Tables.Find("MapLevel", "map_id", mapId);
-			if (role == null || map == null)
+			if (map == null)
 			{
 				return req.Reply(-1);
 			}
@@ -134,7 +134,7 @@ namespace GameServer
 			Role role = req.Role;
 			int mapId = req.Int("mapId"), num = req.Int("num");
 			var map = Tables.Find("MapLevel", "map_id", mapId);
-			if (role == null || map == null)
+			if (map == null)
 			{
 				return req.Reply(-1);
 			}
@@ -187,7 +187,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			int diff = req.Int("diff"), wave = req.Int("wave"), times = req.Int("times");
-			if (role == null || times < 1)
+			if (times < 1)
 			{
 				return req.Reply(-1);
 			}
@@ -235,10 +235,6 @@ namespace GameServer
 		public static JsonObject HeroesToChoose(Request req, Func<Hero, int> slot)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			return Choices(role, slot, req.Reply(1));
 		}
 
@@ -298,10 +294,6 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			int diff = req.Int("diff"), wave = req.Int("wave");
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			role.Stamina = Math.Max(0, role.Stamina - Stage(role, diff, wave).cost);
 			req.State.Waves.TryGetValue(wave, out List<Spawn> waveSpawns);
 			return Fight(req, waveSpawns ?? req.State.Spawns, wave);
@@ -356,7 +348,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			var form = req.Body["form"] as JsonObject;
-			if (role == null || form == null)
+			if (form == null)
 			{
 				return req.Reply(-1);
 			}
@@ -380,10 +372,6 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			int diff = req.Int("diff"), wave = req.Int("wave"), lost = req.Int("lostNum");
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			var stage = Stage(role, diff, wave);
 			int star = Star(lost);
 			if (star > 0)

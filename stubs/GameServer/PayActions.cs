@@ -19,10 +19,6 @@ namespace GameServer
 		static JsonObject Pay(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			reply["vlv"] = role.VipLevel;
 			reply["vd"] = role.VipExp;
@@ -34,10 +30,6 @@ namespace GameServer
 		static JsonObject FirstPay(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			reply["sc"] = role.VipExp == 0 ? 2 : role.FirstPayClaimed ? 0 : 1;
 			return reply;
@@ -47,10 +39,6 @@ namespace GameServer
 		static JsonObject FirstPayClaim(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.VipExp == 0)
 			{
 				return req.Reply(2);

@@ -72,10 +72,6 @@ namespace GameServer
 		static JsonObject PlayerData(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			reply["pkLm"] = role.PkLm;
 			reply["exp"] = role.Exp;

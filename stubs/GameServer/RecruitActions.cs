@@ -24,10 +24,6 @@ namespace GameServer
 		static JsonObject Terms(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			State state = req.State;
 			JsonObject reply = req.Reply(1);
 			reply["cjcd"] = SecondsLeft(req.State, role.RecruitLowReady);
@@ -48,10 +44,6 @@ namespace GameServer
 		static JsonObject Draw(Request req, bool high)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			State state = req.State;
 			int times = req.Int("times") == 10 ? 10 : 1;
 			int price = (high ? state.RecruitHighPrice : state.RecruitLowPrice)[times == 10 ? 1 : 0];

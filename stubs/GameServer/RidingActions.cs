@@ -38,10 +38,6 @@ namespace GameServer
 		static JsonObject Riding(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = NextEnemy(req, req.Reply(1));
 			reply["zdcs"] = role.RidingBest;
 			reply["bx"] = role.RidingBoxes;
@@ -104,10 +100,6 @@ namespace GameServer
 		static JsonObject Fight(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = ArenaActions.Battle(req, Enemy(req));
 			reply["sHpnq"] = Hpnq(role.RidingHp);
 			reply["emHpnq"] = Hpnq(role.RidingEnemyHp);
@@ -138,10 +130,6 @@ namespace GameServer
 		static JsonObject Result(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			Keep(role.RidingHp, req.Body["hpnq"] as JsonObject);
 			role.RidingEnemyHp.Clear();
 			if (req.Int("suc") == 1)
@@ -172,10 +160,6 @@ namespace GameServer
 		static JsonObject Box(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.RidingBoxes >= role.RidingStage)
 			{
 				return req.Reply(2);
@@ -192,10 +176,6 @@ namespace GameServer
 		static JsonObject Reset(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.RidingResets == 0)
 			{
 				return req.Reply(2);
@@ -217,10 +197,6 @@ namespace GameServer
 		static JsonObject LowerDifficulty(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.RidingDiff != 2)
 			{
 				return req.Reply(2);

@@ -17,6 +17,9 @@ namespace GameServer
 		static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		readonly Dictionary<string, Handler> handlers = new Dictionary<string, Handler>();
+
+		// The welcome screen's actions come before a player (no uId); every other action is a player's.
+		static readonly HashSet<string> welcome = new HashSet<string> { "act_0006", "act_0005", "act_0002", "act_0001", "act_1003", "act_1007" };
 		TcpListener listener;
 
 		/// <summary>The port it listens on; 0 before the first Start when built with port 0 (any free port).</summary>
@@ -183,6 +186,10 @@ namespace GameServer
 				{
 					role.Tiro = req.Str("tiro");
 				}
+			}
+			else if (!welcome.Contains(req.Action))
+			{
+				return req.Reply(-1);
 			}
 			return handler(req);
 		}

@@ -19,10 +19,6 @@ namespace GameServer
 		static JsonObject Buy(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			var goods = Tables.Find("Shop", "id", req.Int("id"));
 			int num = req.Int("num");
 			if (goods == null || num <= 0)
@@ -55,10 +51,6 @@ namespace GameServer
 		// The spot gold terms (XHHelpPareJsonData.ParseSpotGoldData): show {ptdj, ptLimit, gjdj, gjLimit, cost, exp, expMax}.
 		static JsonObject SpotGold(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			return WithTerms(req, req.Reply(1));
 		}
 
@@ -67,10 +59,6 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			State state = req.State;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			bool paid = req.Int("type") == 2;
 			if (paid ? role.SpotGoldPaid >= state.SpotGoldPaidLimit : role.SpotGoldFree >= state.SpotGoldFreeLimit)
 			{

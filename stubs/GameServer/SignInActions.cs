@@ -22,10 +22,6 @@ namespace GameServer
 		static JsonObject Show(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			DateTime today = req.State.Today;
 			int dayCount = DateTime.DaysInMonth(today.Year, today.Month);
 			JsonObject reply = req.Reply(1);
@@ -52,10 +48,6 @@ namespace GameServer
 		static JsonObject Sign(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.SignedToday)
 			{
 				return req.Reply(2);
@@ -68,10 +60,6 @@ namespace GameServer
 		static JsonObject MakeUp(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (!role.SignedToday || role.SignedDays >= req.State.Today.Day)
 			{
 				return req.Reply(2);

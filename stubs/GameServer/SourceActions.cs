@@ -18,10 +18,6 @@ namespace GameServer
 		static JsonObject Source(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject stars = new JsonObject();
 			foreach (string key in req.Str("src").Split(':', StringSplitOptions.RemoveEmptyEntries))
 			{

@@ -15,10 +15,6 @@ namespace GameServer
 		// times bought, limit, cost in diamonds, act stamina a buy adds.
 		static JsonObject Terms(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			return WithTerms(req, req.Reply(1));
 		}
 
@@ -27,10 +23,6 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			State state = req.State;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.StaminaBought >= state.StaminaBuyLimit)
 			{
 				return WithTerms(req, req.Reply(14));

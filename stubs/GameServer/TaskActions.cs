@@ -17,10 +17,6 @@ namespace GameServer
 
 		static JsonObject List(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			return WithTasks(req.Role, req.Reply(1));
 		}
 
@@ -28,10 +24,6 @@ namespace GameServer
 		static JsonObject Claim(Request req, string table)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			var row = Tables.Find(table, "id", req.Int("taskId"));
 			if (row == null)
 			{

@@ -32,10 +32,6 @@ namespace GameServer
 		static JsonObject Tower(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			reply["sycs"] = role.TowerResets;
 			reply["zdcs"] = role.TowerFloor;
@@ -58,10 +54,6 @@ namespace GameServer
 		static JsonObject Sweep(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.TowerFloor >= role.TowerBest)
 			{
 				return req.Reply(2);
@@ -80,10 +72,6 @@ namespace GameServer
 		static JsonObject Reset(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.TowerResets == 0)
 			{
 				return req.Reply(2);
@@ -100,10 +88,6 @@ namespace GameServer
 		static JsonObject BuyReset(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			if (role.TowerBought >= BuysADay(role))
 			{
 				return req.Reply(14);
@@ -124,7 +108,7 @@ namespace GameServer
 		static JsonObject Fight(Request req)
 		{
 			var floor = Tables.Find("TrialTower", "id", req.Int("cs"));
-			if (req.Role == null || floor == null)
+			if (floor == null)
 			{
 				return req.Reply(-1);
 			}
@@ -149,7 +133,7 @@ namespace GameServer
 		{
 			Role role = req.Role;
 			int floor = req.Int("cs");
-			if (role == null || Tables.Find("TrialTower", "id", floor) == null)
+			if (Tables.Find("TrialTower", "id", floor) == null)
 			{
 				return req.Reply(-1);
 			}

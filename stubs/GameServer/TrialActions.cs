@@ -29,7 +29,7 @@ namespace GameServer
 		static JsonObject Battle(Request req)
 		{
 			var row = Row(req);
-			if (req.Role == null || row == null)
+			if (row == null)
 			{
 				return req.Reply(-1);
 			}
@@ -41,7 +41,7 @@ namespace GameServer
 		static JsonObject Result(Request req)
 		{
 			var row = Row(req);
-			if (req.Role == null || row == null)
+			if (row == null)
 			{
 				return req.Reply(-1);
 			}
@@ -55,10 +55,6 @@ namespace GameServer
 		static JsonObject Trials(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			for (int trial = 1; trial <= 4; trial++)
 			{

@@ -22,10 +22,6 @@ namespace GameServer
 		static JsonObject SevenDay(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			JsonObject reply = req.Reply(1);
 			reply["day"] = role.SevenDay;
 			reply["rec"] = role.SevenDayClaimed < role.SevenDay ? 1 : 0;
@@ -36,10 +32,6 @@ namespace GameServer
 		static JsonObject ClaimSevenDay(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			var row = Tables.Find("SevenDayAndFirstPay", "id", role.SevenDay);
 			if (role.SevenDay < 1 || role.SevenDay > 7 || row == null)
 			{
@@ -57,10 +49,6 @@ namespace GameServer
 
 		static JsonObject Online(Request req)
 		{
-			if (req.Role == null)
-			{
-				return req.Reply(-1);
-			}
 			return WithOnline(req.State, req.Role, req.Reply(1));
 		}
 
@@ -68,10 +56,6 @@ namespace GameServer
 		static JsonObject ClaimOnline(Request req)
 		{
 			Role role = req.Role;
-			if (role == null)
-			{
-				return req.Reply(-1);
-			}
 			int id = req.Int("id");
 			if (id < role.OnlineRewardId)
 			{
