@@ -43,6 +43,12 @@ namespace Tests
 			scene.game.Do("click " + Chat + "Type/ChatDialog/ButtonBlack");
 			Assert.DoesNotContain("李四", scene.game.Do(Combined));
 			Assert.Contains("20001", scene.role.Blocked);
+
+			// Reopened, the chat leaves out the blocked player's private lines too.
+			scene.game.Do("click " + Chat + "BtnClose");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/BottomLeftAnchor/Chat");
+			scene.game.Do("click " + Chat + "TypeBtn/Privete");
+			Assert.DoesNotContain("在吗", scene.game.Do("screen " + Chat + "Type/PrivatePanel"));
 		}
 
 		[Fact]

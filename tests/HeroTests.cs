@@ -89,7 +89,8 @@ namespace Tests
 				Setup(role);
 				role.Level = 25;
 				role.Items[3001] = 10;
-				role.StarSouls = 1500;
+				role.StarSouls = 2500;
+				role.Heroes[0].Level = 11;
 			});
 			OpenPage(scene);
 			scene.game.Do("click " + One + "/SttributeOne/RoleStar");
@@ -108,11 +109,21 @@ namespace Tests
 			Assert.Contains("Value \"120\"", skill);
 			Assert.Equal(900, scene.role.Coins);
 
+			// 天璇 (its first level's record 16) raised before 天枢 shows raised once 天枢 is raised too.
+			string stars = Page + "/MainElement/PanelType/FivePanel/StarPanel" + Rows;
 			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnFive");
-			scene.game.Do("click " + Page + "/MainElement/PanelType/FivePanel/StarPanel" + Rows + "/1");
+			scene.game.Do("click " + stars + "/16");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/StarMapPanel/Upgrade");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/StarMapPanel/BtnClose");
+			scene.game.Do("click " + stars + "/1");
 			scene.game.Do("click UIRoot/Camera/XHGameManage/StarMapPanel/Upgrade");
 			Assert.Contains("Number \"拥有星魂数 500\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/StarMapPanel"));
 			Assert.Equal(1, scene.role.FindHero(1001).StarMap[1]);
+			scene.game.Do("click UIRoot/Camera/XHGameManage/StarMapPanel/BtnClose");
+			scene.game.Do("click " + MainScene.Title + "/Element/BtnClose");
+			scene.game.Do("click " + List + "/PanelType" + Rows + "/item_1");
+			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnFive");
+			Assert.Matches("天枢\"\n.*Point \"1/15\"(.|\n)*天璇\"\n.*Point \"1/15\"", scene.game.Do("screen " + stars));
 		}
 
 		[Fact]

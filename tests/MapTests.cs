@@ -11,8 +11,8 @@ namespace Tests
 		const string Select = "UIRoot/Camera/SelectHeroPanel";
 		const string Combat = "UIRoot/Camera/CombatPanel";
 
-		// A role past stage 25 with 3 stars on each stage, 5 sweep tickets and heroes 1001 and 1005.
-		static MainScene Scene()
+		// A role past stage 25 with 3 stars on each stage, 5 sweep tickets (or the tickets given) and heroes 1001 and 1005.
+		static MainScene Scene(int tickets = 5)
 		{
 			return new MainScene(role =>
 			{
@@ -20,7 +20,7 @@ namespace Tests
 				{
 					role.WaveStars[wave] = 3;
 				}
-				role.Items[113] = 5;
+				role.Items[113] = tickets;
 				role.Heroes.Add(new GameServer.Hero { Id = 1001 });
 				role.Heroes.Add(new GameServer.Hero { Id = 1005 });
 			});
@@ -75,24 +75,27 @@ namespace Tests
 		[Fact]
 		public void ASweepOfAThreeStarStageSpendsStaminaAndATicketAndOthersAreRefused()
 		{
-			using MainScene scene = Scene();
+			using MainScene scene = Scene(1);
 			scene.game.Do(Expedition);
+			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/26");
+			scene.game.Do("click " + Levels + "/NormalPanel/Button/nButton1");
+			Assert.Contains("未达3星,不能扫荡", scene.game.Do("screen UILogding/Camera/HelpPanel/Toast"));
+			Assert.Equal(60, scene.role.Stamina);
+
 			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/25");
 			scene.game.Do("click " + Levels + "/NormalPanel/Button/nButton1");
 			string sweep = scene.game.Do("screen UIRoot/Camera/SweepPanel");
 			Assert.Contains("LevelLabel \"第 1 次\"", sweep);
 			Assert.Contains("Name \"[E9DDC3]小经验丹\"", sweep);
 			Assert.Contains("Over", sweep);
-			Assert.Contains("nLabel6 \"4\"", scene.game.Do("screen " + Levels + "/NormalPanel/nLabel6"));
+			Assert.Contains("nLabel6 \"0\"", scene.game.Do("screen " + Levels + "/NormalPanel/nLabel6"));
 			Assert.Equal(54, scene.role.Stamina);
-			Assert.Equal(4, scene.role.Items[113]);
 
+			// The last ticket swept leaves no empty row in the backpack.
 			scene.game.Do("click UIRoot/Camera/SweepPanel/CloseButton");
-			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/26");
-			scene.game.Do("click " + Levels + "/NormalPanel/Button/nButton1");
-			Assert.Contains("未达3星,不能扫荡", scene.game.Do("screen UILogding/Camera/HelpPanel/Toast"));
-			Assert.Equal(54, scene.role.Stamina);
-			Assert.Equal(4, scene.role.Items[113]);
+			scene.game.Do("click " + Levels + "/CloseButton");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/ZoomTarget/Zoom/ElementOne/Btn2");
+			Assert.DoesNotContain("11_113", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHBackpackPanel"));
 		}
 
 		[Fact]

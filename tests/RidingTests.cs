@@ -122,6 +122,12 @@ namespace Tests
 			Assert.Contains("Value \"30\"", scene.game.Do("screen " + Shop + "/Prop"));
 			Assert.Equal(30, scene.role.RidingShop.Coins);
 			Assert.Equal(5, scene.role.Items[103]);
+
+			scene.game.Do("wait 3");
+			scene.game.Do("click " + Goods + "/2");
+			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
+			Assert.Contains("马币不足", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+			Assert.Equal(30, scene.role.RidingShop.Coins);
 		}
 	}
 }

@@ -229,8 +229,8 @@ namespace GameServer
 			return Goods(req, shop, req.Reply(1));
 		}
 
-		// 1 bought (the coins left under the shop's key); 2 not on show, 3 bought already, 15 too few
-		// of the shop's coins.
+		// 1 bought (the coins left under the shop's key); 2 not on show, 3 bought already, the shop's
+		// TooFewCoins too few of its coins.
 		public static JsonObject BuyGood(Request req, Func<Role, ExchangeShop> shopOf)
 		{
 			Role role = req.Role;
@@ -248,7 +248,7 @@ namespace GameServer
 			}
 			else if (shop.Coins < int.Parse(good["cost_item_num"]))
 			{
-				reply = req.Reply(15);
+				reply = req.Reply(shop.TooFewCoins);
 			}
 			else
 			{
@@ -375,8 +375,8 @@ namespace GameServer
 		public int ArenaPower = 100;
 		public int ArenaRefreshes;
 
-		/// <summary>The arena's exchange shop (Pk_Shop), its coins the arena coins (md).</summary>
-		public readonly ExchangeShop ArenaShop = new ExchangeShop("Pk_Shop", "md");
+		/// <summary>The arena's exchange shop (Pk_Shop), its coins the arena coins (md), too few of them 15 (功勋不足).</summary>
+		public readonly ExchangeShop ArenaShop = new ExchangeShop("Pk_Shop", "md", 15);
 	}
 
 	/// <summary>An exchange shop of a role: goods on show (ids of its table), those bought, refreshes made, its coins.</summary>
@@ -385,15 +385,18 @@ namespace GameServer
 		public readonly string Table;
 		/// <summary>The key its coins go under in a reply.</summary>
 		public readonly string CoinKey;
+		/// <summary>The code that refuses a good for too few of its coins.</summary>
+		public readonly int TooFewCoins;
 		public readonly List<int> Goods = new List<int> { 1, 2, 3, 4 };
 		public readonly List<int> Bought = new List<int>();
 		public int Refreshes;
 		public int Coins;
 
-		public ExchangeShop(string table, string coinKey)
+		public ExchangeShop(string table, string coinKey, int tooFewCoins)
 		{
 			Table = table;
 			CoinKey = coinKey;
+			TooFewCoins = tooFewCoins;
 		}
 	}
 

@@ -27,7 +27,11 @@ namespace GameServer
 			JsonArray own = new JsonArray();
 			foreach (ChatLine line in req.State.Chat)
 			{
-				if (line.Channel == ChatChannel.World && line.Id > req.Int("wdLtId") && !role.Blocked.Contains(line.SId))
+				if (role.Blocked.Contains(line.SId))
+				{
+					continue;
+				}
+				if (line.Channel == ChatChannel.World && line.Id > req.Int("wdLtId"))
 				{
 					world.Add(line.Json());
 				}

@@ -11,6 +11,7 @@
 // colour and star.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -320,8 +321,9 @@ namespace GameServer
 		static JsonObject HeroInfo(Role role, Hero hero)
 		{
 			var star = StarRow(hero, hero.Star);
+			// The client reads entry i as star i + 1, so the stars go in their order, not in the order they were raised.
 			JsonObject map = new JsonObject();
-			foreach (var entry in hero.StarMap)
+			foreach (var entry in hero.StarMap.OrderBy(entry => entry.Key))
 			{
 				map[entry.Key.ToString()] = entry.Value;
 			}

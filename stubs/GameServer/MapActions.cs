@@ -217,7 +217,7 @@ namespace GameServer
 			{
 				return reply;
 			}
-			role.Items[SweepTicket] -= times;
+			role.Spend(SweepTicket, times);
 			role.Stamina -= stage.cost * times;
 			if (diff == 2)
 			{

@@ -220,7 +220,7 @@ namespace GameServer
 		/// <summary>1 normal, 2 hard.</summary>
 		public int RidingDiff = 1;
 		/// <summary>The ride's shop (Qlzdj_shop), its coins the riding coins (lmb).</summary>
-		public readonly ExchangeShop RidingShop = new ExchangeShop("Qlzdj_shop", "lmb");
+		public readonly ExchangeShop RidingShop = new ExchangeShop("Qlzdj_shop", "lmb", 4);
 		/// <summary>HP and rage (hp, nq) left to the heroes that fought, by hero id; a hero not named is whole.</summary>
 		public readonly Dictionary<int, (int hp, int nq)> RidingHp = new Dictionary<int, (int hp, int nq)>();
 		/// <summary>The same of the next stage's enemy heroes.</summary>
