@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace Tests
@@ -9,40 +10,47 @@ namespace Tests
 		const string Tabs = Panel + "/BtnType/Panel/";
 		const string Rows = Panel + "/PanelType/100/GridPanel/Panel/UIChild/Page_0";
 		const string Wing = MainScene.Title + "/Wing";
+		const string Popup = "UIRoot/Camera/XHGameManage/XHRewardDialogPanel";
 
 		[Fact]
-		public void AnActivityShowsItsProgressAndClaimsAReachedRowOnce()
+		public void SpendingAndLoggingInMoveTheActivitiesAndAReachedRowIsClaimedOnce()
 		{
-			using MainScene scene = new MainScene(role =>
-			{
-				role.ActivityProgress[100] = 120;
-				role.ActivityProgress[104] = 2;
-			});
+			using MainScene scene = new MainScene(role => role.Diamonds = 1000);
+			// Ten recruits for 900 ingots.
+			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/HeroRecrite");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHRecruittePanel/TypeMedium/BtnMediumTen");
+			scene.game.Do("wait 2");
+			scene.game.Do("click " + Popup + "/RewardBgElement/BtnOk");
+			scene.game.Do("click " + MainScene.Title + "/Element/BtnClose");
+
 			scene.game.Do("click " + Buttons + "Btn6");
 			string tabs = scene.game.Do("screen " + Panel + "/BtnType");
-			Assert.Contains("Label \"累计充值\"", tabs);
+			Assert.Contains("Label \"累计消费\"", tabs);
 			Assert.Contains("Label \"招财猫\"", tabs);
-
-			scene.game.Do("click " + Tabs + "100");
+			scene.game.Do("click " + Tabs + "101");
 			string rows = scene.game.Do("screen " + Panel + "/PanelType/100");
-			Assert.Contains("Value \"120/100\"", rows);
-			Assert.Contains("Value \"120/500\"", rows);
-			Assert.Contains("Time \"2015年06月01日至2015年06月30日\"", rows);
+			Assert.Contains("Value \"900/100\"", rows);
+			Assert.Contains("Value \"900/500\"", rows);
+			DateTime now = DateTime.UtcNow;
+			Assert.Contains("Time \"" + now.ToString("yyyy年MM月") + "01日至" + now.ToString("yyyy年MM月") + DateTime.DaysInMonth(now.Year, now.Month) + "日\"", rows);
 			scene.game.Do("click " + Rows + "/item_0/Button");
 			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + Rows + "/item_0"));
 			scene.game.Do("wait 2");
-			Assert.Contains("小经验丹", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRewardDialogPanel"));
+			Assert.Contains("中经验丹", scene.game.Do("screen " + Popup));
+			scene.game.Do("click " + Popup + "/RewardBgElement/BtnOk");
+			scene.game.Do("click " + Rows + "/item_0/Button");
+			Assert.Equal(10, scene.role.Items[102]);
+			scene.game.Do("click " + Tabs + "103");
+			Assert.Contains("Value \"900/60\"", scene.game.Do("screen " + Rows));
+
+			// The login activity has a row more: it goes on the same page, after the two. Today is the first day.
+			scene.game.Do("click " + Tabs + "104");
+			Assert.Contains("LogIndays \"登录3天\"", scene.game.Do("screen " + Rows));
+			int coins = scene.role.Coins;
 			scene.game.Do("click " + Rows + "/item_0/Button");
 			scene.game.Do("click " + Rows + "/item_1/Button");
-			Assert.Equal(10, scene.role.Items[101]);
-			Assert.False(scene.role.Items.ContainsKey(4101));
-
-			// The login activity has a row more: it goes on the same page, after the two.
-			scene.game.Do("click " + Tabs + "104");
-			string login = scene.game.Do("screen " + Rows);
-			Assert.Contains("LogIndays \"登录3天\"", login);
-			scene.game.Do("click " + Rows + "/item_1/Button");
-			Assert.Equal(2000, scene.role.Coins);
+			Assert.Equal(5, scene.role.Items[105]);
+			Assert.Equal(coins, scene.role.Coins);
 		}
 
 		[Fact]

@@ -1,10 +1,10 @@
 // Stand-in for the game's server: the activities panel (open activities; the reward activities of table Huodong, each
 // loaded by its action_id and claimed by action_id + 1; the level rewards of Huodong_level_rwd; the growth funds of
 // Huodong_growth_fund and Huodong_growth_get_fund; the lucky cat).
-// Where no table names it, the stand-in picks: the activity's progress is what the role's state holds (other actions or a
-// test count it: ingots paid, spent, login days); every activity runs the month of State.Today; a fund costs the ingots
-// its desc_one names and pays out by level (day -1); the lucky cat gives CatPulls pulls of CatCost ingots, each paying
-// back twice its cost; no bun (id 0).
+// Where no table names it, the stand-in picks: an activity's progress is what the role did (Progress: ingots paid or
+// spent in all or today, login days), and a daily one's rows are claimed again the next day; every activity runs the
+// month of State.Today; a fund costs the ingots its desc_one names and pays out by level (day -1); the lucky cat gives
+// CatPulls pulls of CatCost ingots, each paying back twice its cost; no bun (id 0).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -17,6 +17,11 @@ namespace GameServer
 		public static readonly int[] Open = { 100, 101, 102, 103, 104, 105, 106, 108 };
 		const int LoginType = 104, LevelType = 108, FundType = 106;
 		const int CatCost = 20, CatPulls = 3;
+		// What an activity counts: ingots paid (100 in all, 102 today) or spent (101 in all, 103 today).
+		static readonly Dictionary<int, (Deed Deed, bool Today)> Counts = new Dictionary<int, (Deed, bool)>
+		{
+			[100] = (Deed.Paid, false), [101] = (Deed.Spent, false), [102] = (Deed.Paid, true), [103] = (Deed.Spent, true)
+		};
 
 		public static void Register(Dictionary<string, Handler> handlers)
 		{
@@ -54,7 +59,7 @@ namespace GameServer
 		static JsonObject Activity(Request req, int type)
 		{
 			Role role = req.Role;
-			role.ActivityProgress.TryGetValue(type, out int progress);
+			int progress = Progress(role, type);
 			JsonArray rows = new JsonArray();
 			foreach (var row in Tables.Rows("Huodong").FindAll(r => r["type"] == type.ToString()))
 			{
@@ -85,8 +90,18 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
-			role.ActivityProgress.TryGetValue(type, out int progress);
-			return Claimed(req, type, id, progress >= int.Parse(row["condition"]), row["reward"]);
+			return Claimed(req, type, id, Progress(role, type) >= int.Parse(row["condition"]), row["reward"]);
+		}
+
+		static int Progress(Role role, int type)
+		{
+			return type == LoginType ? role.LoginDays : role.Done(Counts[type].Deed, Counts[type].Today);
+		}
+
+		/// <summary>Whether the activity counts the day only.</summary>
+		public static bool Daily(int type)
+		{
+			return Counts.TryGetValue(type, out var count) && count.Today;
 		}
 
 		// rec: the level rewards claimed.
@@ -259,20 +274,19 @@ namespace GameServer
 		// An activity runs the month of State.Today: start, end ("yyyy-MM-dd HH:mm:ss") and the seconds left (sysj).
 		static JsonObject WithTime(Request req, JsonObject reply)
 		{
-			DateTime today = req.State.Today;
-			DateTime start = new DateTime(today.Year, today.Month, 1);
+			DateTime now = req.State.Now;
+			DateTime start = new DateTime(now.Year, now.Month, 1);
 			DateTime end = start.AddMonths(1).AddSeconds(-1);
 			reply["start"] = start.ToString("yyyy-MM-dd HH:mm:ss");
 			reply["end"] = end.ToString("yyyy-MM-dd HH:mm:ss");
-			reply["sysj"] = (int)(end - today).TotalSeconds;
+			reply["sysj"] = (int)(end - now).TotalSeconds;
 			return reply;
 		}
 	}
 
 	public sealed partial class Role
 	{
-		/// <summary>Activities: progress by activity id (ingots paid, spent, login days), rows claimed (activity id, row id), funds bought, lucky cat pulls.</summary>
-		public readonly Dictionary<int, int> ActivityProgress = new Dictionary<int, int>();
+		/// <summary>Activities: rows claimed (activity id, row id), funds bought, lucky cat pulls.</summary>
 		public readonly HashSet<(int Type, int Id)> ActivityClaims = new HashSet<(int Type, int Id)>();
 		public readonly HashSet<int> FundsBought = new HashSet<int>();
 		public int CatPulls;

@@ -314,6 +314,7 @@ namespace GameServer
 			{
 				return req.Reply(-1);
 			}
+			role.Did(Deed.Arena);
 			List<Role> ladder = req.State.Arena;
 			bool won = req.Int("suc") == 1;
 			bool moved = won && ladder.IndexOf(enemy) < ladder.IndexOf(role);

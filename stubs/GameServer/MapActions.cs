@@ -219,6 +219,7 @@ namespace GameServer
 			}
 			role.Items[SweepTicket] -= times;
 			role.Stamina -= stage.cost * times;
+			role.Did(Deed.Stage, times);
 			if (diff == 2)
 			{
 				role.EliteAttempts[wave] = CountOf(role.EliteAttempts, wave) + times;
@@ -376,6 +377,7 @@ namespace GameServer
 			int star = Star(lost);
 			if (star > 0)
 			{
+				role.Did(Deed.Stage);
 				if (diff == 2)
 				{
 					int mapId = int.Parse(Tables.Find("HardLevel", "monster_wave", wave)["map_id"]);

@@ -61,6 +61,7 @@ namespace GameServer
 				role.RecruitFree--;
 				role.RecruitLowReady = Now(state) + state.RecruitLowCooldown;
 			}
+			role.Did(Deed.Recruit, times);
 			List<int[]> pool = high ? state.RecruitHighPool : state.RecruitLowPool;
 			JsonArray rwd = new JsonArray();
 			for (int i = 0; i < times; i++)

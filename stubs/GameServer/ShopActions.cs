@@ -79,6 +79,7 @@ namespace GameServer
 				role.SpotGoldFree++;
 			}
 			role.Coins += coins;
+			role.Did(Deed.SpotGold);
 			JsonObject reply = WithTerms(req, req.Reply(1));
 			reply["add"] = new JsonObject { ["coinAdd"] = coins, ["bs"] = 1 };
 			return reply;

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the month's sign-in (show the month, sign today, make up a missed day with a make-up card).
 // No table names the sign-in rewards, so the stand-in picks them (SignInRow): a cell a day of the month, and
-// each sign takes the next cell, as the client fills them.
+// each sign takes the next cell, as the client fills them; the month and its days are the server's day's (State.Today),
+// and a new day or month starts them again (Role.Enter).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -103,8 +104,11 @@ namespace GameServer
 
 	public sealed partial class State
 	{
-		/// <summary>The server's day: the sign-in month and its days gone by.</summary>
-		public DateTime Today = new DateTime(2015, 6, 1);
+		/// <summary>The server's day, its clock's date: the sign-in month and its days gone by.</summary>
+		public DateTime Today
+		{
+			get { return Now.Date; }
+		}
 	}
 
 	public sealed partial class Role

@@ -134,7 +134,20 @@ namespace GameServer
 		// The "b" block (TcpPlayerBaseData).
 		public int Level = 1;       // lv
 		public int Coins = 1000;    // c (silver)
-		public int Diamonds = 100;  // d
+		/// <summary>d; a fall is a spend, counted (Deed.Spent).</summary>
+		public int Diamonds
+		{
+			get { return diamonds; }
+			set
+			{
+				if (value < diamonds)
+				{
+					Did(Deed.Spent, diamonds - value);
+				}
+				diamonds = value;
+			}
+		}
+		int diamonds = 100;
 		public int Stamina = 60;    // act
 		public int StaminaTimer;    // act_t
 		public int BagSpace = 100;  // bgsy (free backpack slots)
@@ -146,7 +159,20 @@ namespace GameServer
 		public string Tiro = "0";   // guide step; "0" is a new player
 		public int LastWave;
 		public int VipLevel;
-		public int VipExp;
+		/// <summary>The ingots paid (vd); a rise is a pay, counted (Deed.Paid).</summary>
+		public int VipExp
+		{
+			get { return vipExp; }
+			set
+			{
+				if (value > vipExp)
+				{
+					Did(Deed.Paid, value - vipExp);
+				}
+				vipExp = value;
+			}
+		}
+		int vipExp;
 		public int MasterId = 50001;
 		public int WingId;
 		public int WingColor;

@@ -1,6 +1,9 @@
 // Stand-in for the game's server: daily and achievement tasks (the lists with progress, claim a finished task's reward).
 // The tasks are the rows of the tables Task_day and Task_ach; an achievement shows once the one it follows (pre_id) is
-// claimed. Progress is what the role's state holds (other actions or a test count it); a task is finished at its para.
+// claimed. A task's progress is what its condition counts (Conditions; the role's day for a daily task, all the role did
+// for an achievement), up to its para, where it is finished. The stand-in picks: a sweep clears its stage once a time,
+// a draw of ten is ten recruits.
+using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -8,6 +11,14 @@ namespace GameServer
 {
 	public static class TaskActions
 	{
+		// The tables' conditions, as the client's go-to reads them (XHTaskView.PerformTask): 1 stages cleared (normal or
+		// elite), 2 arena fights, 5 (achievements) and 11 (daily) recruits, 8 spot gold uses; 13 the role's level.
+		static readonly Dictionary<int, Deed> Conditions = new Dictionary<int, Deed>
+		{
+			[1] = Deed.Stage, [2] = Deed.Arena, [5] = Deed.Recruit, [8] = Deed.SpotGold, [11] = Deed.Recruit
+		};
+		const int LevelCondition = 13;
+
 		public static void Register(Dictionary<string, Handler> handlers)
 		{
 			handlers["act_11001"] = List;
@@ -29,7 +40,7 @@ namespace GameServer
 			{
 				return req.Reply(4);
 			}
-			int state = State(role, row);
+			int state = State(role, table, row);
 			if (state != 1)
 			{
 				return req.Reply(state == 2 ? 2 : 3);
@@ -63,30 +74,33 @@ namespace GameServer
 					continue;
 				}
 				int id = int.Parse(row["id"]);
-				int state = State(role, row);
+				int state = State(role, table, row);
 				finished += state == 1 ? 1 : 0;
-				role.TaskProgress.TryGetValue(id, out int progress);
-				tasks.Add(new JsonObject { ["taskId"] = id, ["recAb"] = state, ["hNum"] = progress, ["nNum"] = int.Parse(row["para"]), ["order_num"] = int.Parse(row["order"]) });
+				tasks.Add(new JsonObject { ["taskId"] = id, ["recAb"] = state, ["hNum"] = Progress(role, table, row), ["nNum"] = int.Parse(row["para"]), ["order_num"] = int.Parse(row["order"]) });
 			}
 			return tasks;
 		}
 
-		static int State(Role role, Dictionary<string, string> row)
+		static int State(Role role, string table, Dictionary<string, string> row)
 		{
-			int id = int.Parse(row["id"]);
-			if (role.TasksClaimed.Contains(id))
+			if (role.TasksClaimed.Contains(int.Parse(row["id"])))
 			{
 				return 2;
 			}
-			role.TaskProgress.TryGetValue(id, out int progress);
-			return progress >= int.Parse(row["para"]) ? 1 : 0;
+			return Progress(role, table, row) >= int.Parse(row["para"]) ? 1 : 0;
+		}
+
+		static int Progress(Role role, string table, Dictionary<string, string> row)
+		{
+			int condition = int.Parse(row["condition"]);
+			int progress = condition == LevelCondition ? role.Level : Conditions.TryGetValue(condition, out Deed deed) ? role.Done(deed, table == "Task_day") : 0;
+			return Math.Min(progress, int.Parse(row["para"]));
 		}
 	}
 
 	public sealed partial class Role
 	{
-		/// <summary>Tasks: progress by task id (Task_day, Task_ach), and the tasks whose reward is claimed.</summary>
-		public readonly Dictionary<int, int> TaskProgress = new Dictionary<int, int>();
+		/// <summary>Tasks: those whose reward is claimed (a daily task's today).</summary>
 		public readonly HashSet<int> TasksClaimed = new HashSet<int>();
 	}
 }
