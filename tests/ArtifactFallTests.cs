@@ -16,14 +16,13 @@ namespace Tests
 				role.Level = 35;
 				role.FallRipeAt[1] = DateTime.UtcNow.AddSeconds(120);
 				role.FallRipeAt[2] = DateTime.UtcNow.AddSeconds(3600);
-				role.FallFruits[0] = 2;
 				role.Items[106] = 1;
 			});
 			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/Tiancaidibao");
 			string slots = scene.game.Do("screen " + Panel);
 			Assert.Contains("1\n      Sprite\n        Label \"已成熟\"", slots);
 			Assert.Contains("2\n      Sprite\n        Label \"00:0", slots);
-			Assert.Contains("4\n      Sprite\n        Label \"2\"", slots);
+			Assert.Contains("4\n      Sprite\n        Label \"0\"", slots);
 			Assert.Contains("Med_1\n      Background [item_2]\n      106\n      Number \"1\"", slots);
 			Assert.Contains("Desc \"必出紫色物品剩余次数 10\"", slots);
 
@@ -32,6 +31,8 @@ namespace Tests
 			Assert.Contains("催熟药水一", scene.game.Do("screen " + Popup));
 			Assert.Equal(2, scene.role.Items[106]);
 			Assert.Contains("Label \"00:59:", scene.game.Do("screen " + Panel + "/Type/1"));
+			// The ripe fruit picked leaves one in slot 4, which only its potion ripens.
+			Assert.Contains("Label \"1\"", scene.game.Do("screen " + Panel + "/Type/4"));
 			scene.game.Do("click " + Popup + "/RewardBgElement/BtnOk");
 
 			// Slot 3 is unripe: its dialog sells ten picks, which drop ten times.
@@ -46,10 +47,10 @@ namespace Tests
 			scene.game.Do("click " + Popup + "/RewardBgElement/BtnOk");
 
 			scene.game.Do("click " + Panel + "/Medicine/Med_1");
-			Assert.Contains("Label \"1\"", scene.game.Do("screen " + Panel + "/Type/4"));
+			Assert.Contains("Label \"0\"", scene.game.Do("screen " + Panel + "/Type/4"));
 			scene.game.Do("wait 2");
 			Assert.Contains("催熟药水四", scene.game.Do("screen " + Popup));
-			Assert.Equal(1, scene.role.FallFruits[0]);
+			Assert.Equal(0, scene.role.FallFruits[0]);
 		}
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the treasure fall (its slots and potions, pick a fruit, ten picks, ripen with a potion).
 // The drops are the rows of table Ggld_award; the prices Init_info 36-38 (an unripe fruit of slot 1-3) and 39 (ten
 // picks); the potions are the backpack's items 106-108.
-// The stand-in picks: slots 1-3 ripen on the server's clock, slot n again n hours after a pick; a fruit of slots 1-3
+// The stand-in picks: slots 1-3 ripen on the server's clock, slot n again n hours after a pick; a ripe fruit of slot n
+// picked leaves a fruit in slot n + 3, which ripens only by its potion (as the client's text says); a fruit of slots 1-3
 // drops from box_type 1, a fruit ripened by a potion (slots 4-6 count them) from box_type 2, the row of its box by the
 // count of drops so far; every drop counts down bccs, and at 0 it also drops box_type 3 and bccs starts again from 10.
 using System;
@@ -52,6 +53,10 @@ namespace GameServer
 			}
 			role.Diamonds -= price;
 			role.FallRipeAt[pos - 1] = req.State.Now.AddHours(pos);
+			if (req.Int("ff") != 1)
+			{
+				role.FallFruits[pos - 1]++;
+			}
 			return WithFall(req.State, role, req.Reply(1), new JsonArray { Drop(role, 1) });
 		}
 
