@@ -106,41 +106,52 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheWingsTabWearsAWingAdvancesAndKeepsACultivation()
+		public void TheWingShopSellsAWingThatTheWingsTabWearsAdvancesAndCultivates()
 		{
 			using MainScene scene = new MainScene(role =>
 			{
 				role.Level = 30;
-				role.Wings.Add(new GameServer.Wing { Seq = 1, Att = 50, Hp = 500, Def = 20 });
 				role.Items[102] = 15;
 				role.Items[103] = 3;
 			});
+			const string Shop = "UIRoot/Camera/XHGameManage/XHShopPanel";
 			scene.game.Do("click " + Master);
 			scene.game.Do("click " + Panel + "/MainElement/BtnType/BtnFour");
 			Assert.Contains("Name \"未装备\"", scene.game.Do("screen " + Four + "/WingInfo"));
 			scene.game.Do("click " + Four + "/WingInfo");
+			scene.game.Do("click " + Shop + "/BtnType/BtnThree");
+			string goods = scene.game.Do("screen " + Shop + "/PanelType");
+			Assert.Contains("Title \"[FCF9F0]凤翼\"", goods);
+			Assert.Contains("Value \"[DFCF94]60\"", goods);
+			scene.game.Do("click " + Shop + "/PanelType/ThreePanel/GridPanel/Panel/UIChild/Page_0/70001");
+			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
+			Assert.Contains("Wing \"[dfd093]40\"", scene.game.Do("screen " + MainScene.Title));
+			scene.game.Do("click " + MainScene.Title + "/Element/BtnClose");
+			scene.game.Do("click " + Master);
+			scene.game.Do("click " + Panel + "/MainElement/BtnType/BtnFour");
+			scene.game.Do("click " + Four + "/WingInfo");
 			string equip = scene.game.Do("screen UIRoot/Camera/XHGameManage/XHMasterEquipPanel/EquipInfo");
 			Assert.Contains("Name \"凤翼\"", equip);
-			Assert.Contains("Pow \"570\"", equip);
+			Assert.Contains("Pow \"0\"", equip);
 			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMasterEquipPanel/EquipInfo/1");
 			string wings = scene.game.Do("screen " + Four);
 			Assert.Contains("Name \"凤翼\"", wings);
-			Assert.Contains("Label \"50/100\"", wings);
+			Assert.Contains("Label \"0/100\"", wings);
 			Assert.Contains("Label \"15/10\"", wings);
 			Assert.Equal(1, scene.role.WingSeq);
 
 			scene.game.Do("click " + Four + "/WingAdvance");
-			Assert.Contains("Label \"50/200\"", scene.game.Do("screen " + Four + "/Attack"));
+			Assert.Contains("Label \"0/200\"", scene.game.Do("screen " + Four + "/Attack"));
 			Assert.Equal(2, scene.role.Wings[0].Color);
 			Assert.Equal(5, scene.role.Items[102]);
 
 			scene.game.Do("click " + Four + "/LowCultivate");
 			scene.game.Do("click " + Four + "/WingCultivate");
 			Assert.Contains("AddValue \"+10\"", scene.game.Do("screen " + Four + "/Attack"));
-			Assert.Equal(50, scene.role.Wings[0].Att);
+			Assert.Equal(0, scene.role.Wings[0].Att);
 			scene.game.Do("click " + Four + "/peiyanshuanzhe/WingCultivateOk");
-			Assert.Contains("Label \"60/200\"", scene.game.Do("screen " + Four + "/Attack"));
-			Assert.Equal(new[] { 60, 510, 30 }, new[] { scene.role.Wings[0].Att, scene.role.Wings[0].Hp, scene.role.Wings[0].Def });
+			Assert.Contains("Label \"10/200\"", scene.game.Do("screen " + Four + "/Attack"));
+			Assert.Equal(new[] { 10, 10, 10 }, new[] { scene.role.Wings[0].Att, scene.role.Wings[0].Hp, scene.role.Wings[0].Def });
 			Assert.Equal(2, scene.role.Items[103]);
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the shop (buy goods of the Shop table with their currency) and spot gold (turn a
 // free use or diamonds into coins, within the day's limits). Where it must pick: goods with a VIP level sell at their
-// VIP price to roles of that VIP level, as the client shows them; a spot gold use never multiplies its coins (bs 1).
+// VIP price to roles of that VIP level, as the client shows them; a spot gold use never multiplies its coins (bs 1);
+// a good of item_type 91 is a wing (MasterWings wingId at the row's color), each one bought joining the role's wings.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -44,7 +45,14 @@ namespace GameServer
 			{
 				role.Diamonds -= cost;
 			}
-			Rewards.Give(role, int.Parse(goods["item_id"]), num);
+			if (goods["item_type"] == "91")
+			{
+				role.AddWings(int.Parse(goods["item_id"]), int.Parse(goods["color"]), num);
+			}
+			else
+			{
+				Rewards.Give(role, int.Parse(goods["item_id"]), num);
+			}
 			return req.Reply(1);
 		}
 

@@ -152,6 +152,15 @@ namespace GameServer
 		public int WingSeq;
 		public int[] WingGain;
 
+		/// <summary>Num new wings of the id and colour, each with the next seq.</summary>
+		public void AddWings(int id, int color, int num)
+		{
+			for (int i = 0; i < num; i++)
+			{
+				Wings.Add(new Wing { Seq = Wings.Count + 1, Id = id, Color = color });
+			}
+		}
+
 		public Wing WornWing()
 		{
 			return Wings.Find(w => w.Seq == WingSeq && WingSeq != 0);
