@@ -7,6 +7,7 @@ namespace Tests
 		const string Arena = "UIRoot/Camera/XHGameManage/XHMainArenaPanel";
 		const string Select = "UIRoot/Camera/SelectHeroPanel";
 		const string Embattle = "UIRoot/Camera/CombatPanel/EmbattlePanel";
+		const string Goods = "UIRoot/Camera/XHGameManage/XHExchShopPanel/PanelType/OnePanel/GridPanel/Panel/UIChild/Page_0";
 
 		/// <summary>The role's two heroes of the colour against 黄邵 (rank 5) with his of the other, the fight chosen from the arena.</summary>
 		static MainScene Challenge(int color, int enemyColor, int[] enemyHeroes, int slot)
@@ -59,6 +60,19 @@ namespace Tests
 			string arena = scene.Flat(Arena + "/BottomRight");
 			Assert.Contains("My\nRank \"5\"", arena);
 			Assert.Contains("Numbers\nValue \"4\"", arena);
+
+			// The win's arena coins buy a good of the exchange shop; too few are left for the next.
+			Assert.Contains("Fate\nValue \"[dfd093]50\"", scene.Flat(Arena + "/Title"));
+			scene.game.Do("click " + Arena + "/BtnExchange");
+			scene.game.Do("click " + Goods + "/1");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHExchShopPanel/XHInputPanel/ButtonOk");
+			Assert.Contains("Value \"0\"", scene.Flat("UIRoot/Camera/XHGameManage/XHExchShopPanel/Prop"));
+			Assert.Contains("Value \"[DFCF94]已购买\"", scene.Flat(Goods + "/1"));
+			Assert.Equal(5, scene.role.Items[101]);
+			scene.game.Do("click " + Goods + "/2");
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHExchShopPanel/XHInputPanel/ButtonOk");
+			Assert.Contains("功勋不足", scene.game.Do("screen UIRoot/Camera/XHGameManage"));
+			Assert.Equal(0, scene.role.ArenaShop.Coins);
 		}
 
 		[Fact]
@@ -77,6 +91,7 @@ namespace Tests
 			string arena = scene.Flat(Arena + "/BottomRight");
 			Assert.Contains("My\nRank \"6\"", arena);
 			Assert.Contains("Numbers\nValue \"4\"", arena);
+			Assert.Contains("Fate\nValue \"[dfd093]20\"", scene.Flat(Arena + "/Title"));
 		}
 	}
 }

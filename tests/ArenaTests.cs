@@ -5,8 +5,6 @@ namespace Tests
 	public class ArenaTests
 	{
 		const string Arena = "UIRoot/Camera/XHGameManage/XHMainArenaPanel";
-		const string Shop = "UIRoot/Camera/XHGameManage/XHExchShopPanel";
-		const string Grid = "/GridPanel/Panel/UIChild/Page_0";
 
 		static MainScene EnterArena(System.Action<GameServer.Role> setup = null)
 		{
@@ -18,12 +16,12 @@ namespace Tests
 		[Fact]
 		public void TheArenaShowsRankAndOpponentsRefreshesThemAndSellsAttempts()
 		{
-			using MainScene scene = EnterArena(role => role.ArenaShop.Coins = 80);
+			using MainScene scene = EnterArena();
 			string arena = scene.Flat(Arena);
 			Assert.Contains("3\nButtonFight\nRank \"5\"\nName \"黄邵\"", arena);
 			Assert.Contains("My\nRank \"6\"\nName \"赵子明\"", arena);
 			Assert.Contains("Numbers\nValue \"5\"", arena);
-			Assert.Contains("Fate\nValue \"[dfd093]80\"", arena);
+			Assert.Contains("Fate\nValue \"[dfd093]0\"", arena);
 
 			scene.game.Do("click " + Arena + "/BtnUpdate");
 			Assert.Contains("1\nButtonFight\nRank \"1\"\nName \"张角\"", scene.Flat(Arena + "/ItemS"));
@@ -60,24 +58,6 @@ namespace Tests
 			string ranks = scene.Flat("UIRoot/Camera/XHGameManage/XHArenaRankPanel/PanelType");
 			Assert.Contains("item_4\nRankLabel \"5\"\nName \"[ebdec4]黄邵\"", ranks);
 			Assert.Contains("MyRank\nRankLabel \"6\"\nName \"[ebdec4]赵子明\"", ranks);
-		}
-
-		[Fact]
-		public void AnExchangeSpendsArenaCoinsAndMarksTheGoodBought()
-		{
-			using MainScene scene = EnterArena(role => role.ArenaShop.Coins = 80);
-			scene.game.Do("click " + Arena + "/BtnExchange");
-			scene.game.Do("click " + Shop + "/PanelType/OnePanel" + Grid + "/1");
-			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
-			Assert.Contains("Value \"30\"", scene.Flat(Shop + "/Prop"));
-			Assert.Contains("Value \"[DFCF94]已购买\"", scene.Flat(Shop + "/PanelType/OnePanel" + Grid + "/1"));
-			Assert.Equal(5, scene.role.Items[101]);
-
-			// Too few coins for the next: the reason, nothing spent.
-			scene.game.Do("click " + Shop + "/PanelType/OnePanel" + Grid + "/2");
-			scene.game.Do("click " + Shop + "/XHInputPanel/ButtonOk");
-			Assert.Contains("功勋不足", scene.game.Do("screen UIRoot/Camera/XHGameManage"));
-			Assert.Equal(30, scene.role.ArenaShop.Coins);
 		}
 	}
 }

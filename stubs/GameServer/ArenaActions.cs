@@ -6,7 +6,8 @@
 // over a player ranked above takes that player's place, who moves down one; the opponent fights
 // with all its heroes. The rank lists are built from the roles and the arena's players, their score
 // the power the arena shows (the waves passed for stage progress). A shop refresh shows the Pk_Shop
-// rows after those on show and clears what was bought.
+// rows after those on show and clears what was bought. A fight's result pays arena coins (md), the
+// exchange shop's coins: 50 for a win, 20 for a loss (State.ArenaWinCoins, ArenaLossCoins).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -318,6 +319,7 @@ namespace GameServer
 			bool won = req.Int("suc") == 1;
 			bool moved = won && ladder.IndexOf(enemy) < ladder.IndexOf(role);
 			role.ArenaAttempts = Math.Max(0, role.ArenaAttempts - 1);
+			role.ArenaShop.Coins += won ? req.State.ArenaWinCoins : req.State.ArenaLossCoins;
 			if (moved)
 			{
 				ladder.Remove(role);
@@ -346,10 +348,13 @@ namespace GameServer
 
 		public readonly List<ArenaRecord> ArenaRecords = new List<ArenaRecord>();
 
-		// Diamonds an arena attempt costs, diamonds a shop refresh costs, seconds to the shop's restock.
+		// Diamonds an arena attempt costs, diamonds a shop refresh costs, seconds to the shop's restock,
+		// arena coins a won and a lost fight pay.
 		public int ArenaAttemptCost = 20;
 		public int ArenaShopRefreshCost = 20;
 		public int ArenaShopRestock = 7200;
+		public int ArenaWinCoins = 50;
+		public int ArenaLossCoins = 20;
 
 		/// <summary>The role's place in the arena (1 the top); 0 when it has not entered.</summary>
 		public int ArenaRank(Role role)
