@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Xunit;
 
 namespace Tests
@@ -11,8 +10,8 @@ namespace Tests
 		const string Select = "UIRoot/Camera/SelectHeroPanel";
 		const string Combat = "UIRoot/Camera/CombatPanel";
 
-		// A role past stage 25 with 3 stars on each stage, 5 sweep tickets and heroes 1001 and 1005.
-		static MainScene Scene()
+		// A role past stage 25 with 3 stars on each stage, 5 sweep tickets and heroes 1001 and 1005 of the colour.
+		static MainScene Scene(int color = 3)
 		{
 			return new MainScene(role =>
 			{
@@ -21,8 +20,8 @@ namespace Tests
 					role.WaveStars[wave] = 3;
 				}
 				role.Items[113] = 5;
-				role.Heroes.Add(new GameServer.Hero { Id = 1001 });
-				role.Heroes.Add(new GameServer.Hero { Id = 1005 });
+				role.Heroes.Add(new GameServer.Hero { Id = 1001, Color = color });
+				role.Heroes.Add(new GameServer.Hero { Id = 1005, Color = color });
 			});
 		}
 
@@ -38,10 +37,10 @@ namespace Tests
 			scene.game.Do("click " + Select + "/Right/ContinueButton");
 		}
 
-		// The battle of stage 26 with hero 1001 placed by auto-place, started.
+		// The battle of stage 26 with heroes 1001 and 1005 placed by auto-place, started.
 		static void StartFight(MainScene scene)
 		{
-			EnterBattle(scene, 1001);
+			EnterBattle(scene, 1001, 1005);
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 		}
@@ -99,7 +98,7 @@ namespace Tests
 		public void HeroesPlacedOnTheMapKillTheWaveAndTheWinOpensTheNextStage()
 		{
 			using MainScene scene = Scene();
-			EnterBattle(scene, 1001);
+			EnterBattle(scene, 1001, 1005);
 			Assert.Contains("Label \"[AA8c6D]波数[-]   [ED6237]1/1\"", scene.game.Do("screen " + Combat + "/TopLeft"));
 			scene.game.Do("click " + Combat + "/1");
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomCenter/Panel/Grid/1001");
@@ -113,13 +112,12 @@ namespace Tests
 			Assert.Equal(1, scene.role.Heroes[0].Slot);
 
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
-			scene.game.Do("wait 10");
-			string win = scene.game.Do("screen UIRoot/Camera/WinPanel");
+			string win = scene.game.WaitFor("UIRoot/Camera/WinPanel", 90);
 			Assert.Contains("Label1 \"1\"", win);
 			Assert.Contains("Label2 \"6/100\"", win);
 			Assert.Contains("nameLabel \"关羽\"", win);
-			// Every monster was killed: none got away (lostNum 0), so the stage has 3 stars.
-			Assert.Equal(3, scene.role.WaveStars[26]);
+			// Fewer than ten monsters got away: the stage is won, with stars.
+			Assert.InRange(scene.role.WaveStars[26], 1, 3);
 			Assert.Equal(26, scene.role.LastWave);
 
 			scene.game.Do("click UIRoot/Camera/WinPanel/bg/Box");
@@ -127,19 +125,37 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AWaveTooStrongForTheHeroesEndsInTheFailPanel()
+		public void TheSameTwoHeroesWinAnEarlyStageBlowByBlowAndLoseAMuchLaterOne()
 		{
-			using MainScene scene = Scene();
-			var strong = new GameServer.MonsterKind { Id = 2, Hp = 100000 };
-			scene.server.State.Waves[26] = new List<GameServer.Spawn>
+			using MainScene scene = Scene(1);
+			scene.game.Do(Expedition);
+			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/0");
+			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/3");
+			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
+			scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/1001");
+			scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/1005");
+			scene.game.Do("click " + Select + "/Right/ContinueButton");
+			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
+			// A blow leaves a monster's blood bar part full; the stage is won once all have died.
+			bool hurt = false;
+			for (int second = 0; second < 30 && scene.game.Do("screen UIRoot/Camera/WinPanel").StartsWith("no active object"); second++)
 			{
-				new GameServer.Spawn { Monster = strong, Count = 4, Interval = 0.5f },
-				new GameServer.Spawn { Monster = strong, Count = 4, Interval = 0.5f },
-				new GameServer.Spawn { Monster = strong, Count = 4, Interval = 0.5f }
-			};
-			StartFight(scene);
-			scene.game.Do("wait 8");
-			Assert.StartsWith("FailPanel", scene.game.Do("screen UIRoot/Camera/FailPanel"));
+				hurt |= scene.game.Do("screen UIRoot/Camera").Contains("MonsterBlood =0.");
+				scene.game.Do("wait 0.5");
+			}
+			Assert.True(hurt);
+			Assert.StartsWith("WinPanel", scene.game.Do("screen UIRoot/Camera/WinPanel"));
+
+			// Stage 26, with the same two heroes kept chosen: too many monsters, too strong, get away.
+			scene.game.Do("click UIRoot/Camera/WinPanel/bg/Box");
+			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/8");
+			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/26");
+			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
+			scene.game.Do("click " + Select + "/Right/ContinueButton");
+			Assert.Matches("1001_.*\n(.*\n)*  1005_", scene.game.Do("screen Scene/Hero"));
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
+			Assert.StartsWith("FailPanel", scene.game.WaitFor("UIRoot/Camera/FailPanel", 90));
 			Assert.False(scene.role.WaveStars.ContainsKey(26));
 			Assert.Equal(25, scene.role.LastWave);
 		}
@@ -173,8 +189,7 @@ namespace Tests
 			StartFight(scene);
 			scene.game.Do("click " + Combat + "/CombatPanel/BottomLeft/Tween/Grid/skill0");
 			Assert.StartsWith("BigSkill", scene.game.Do("screen " + Combat + "/BigSkill"));
-			scene.game.Do("wait 10");
-			Assert.StartsWith("WinPanel", scene.game.Do("screen UIRoot/Camera/WinPanel"));
+			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 90));
 			Assert.DoesNotContain("IndexOutOfRange", scene.game.errors.ToString());
 		}
 	}

@@ -6,7 +6,9 @@
 // num x 1000 silver and num x 10 ingots; a win or a sweep gives the stage's rewards (every one, as
 // Rewards.GiveCell reads them), and the stamina it costs as master experience (id 4) and as experience
 // to each hero that fought (id 5); a battle spends its stamina when it starts (act_7002); its monsters are
-// State.Waves' for the stage, else State.Spawns; its stars follow the lostNum that the game sends:
+// State.Waves' for the stage (stage 1, the guide's first battle), else they grow with the stage's map:
+// three spawn groups on road 1, a monster every 2 s, map id + 1 monsters a group, each with 200 + a
+// twentieth of the map's advise_power (HardLevel) as hp; its stars follow the lostNum that the game sends:
 // 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own defeat) is a defeat
 // that changes nothing else; a hero's or the master's stats are its colour's basic ones
 // (HeroColor, Majesty_Color), every skill at level 1.
@@ -296,7 +298,20 @@ namespace GameServer
 			int diff = req.Int("diff"), wave = req.Int("wave");
 			role.Stamina = Math.Max(0, role.Stamina - Stage(role, diff, wave).cost);
 			req.State.Waves.TryGetValue(wave, out List<Spawn> waveSpawns);
-			return Fight(req, waveSpawns ?? req.State.Spawns, wave);
+			var map = diff == 2 ? Tables.Find("HardLevel", "monster_wave", wave) : Tables.Find("HardLevel", "map_id", MapOfWave(wave));
+			return Fight(req, waveSpawns ?? StageSpawns(map), wave);
+		}
+
+		// The monsters of a stage of the map (its HardLevel row) as the rule at the top says.
+		static List<Spawn> StageSpawns(Dictionary<string, string> map)
+		{
+			MonsterKind kind = new MonsterKind { Hp = 200 + int.Parse(map["advise_power"]) / 20 };
+			var spawns = new List<Spawn>();
+			for (int group = 0; group < 3; group++)
+			{
+				spawns.Add(new Spawn { Monster = kind, Start = 1 + 2 * group, Interval = 6, Count = int.Parse(map["map_id"]) + 1 });
+			}
+			return spawns;
 		}
 
 		/// <summary>A map battle's monsters (map_monster, monster) and the chosen heroes (hidLt) and master as fighters.</summary>
@@ -461,7 +476,7 @@ namespace GameServer
 	/// <summary>The monsters of map battles.</summary>
 	public sealed partial class State
 	{
-		/// <summary>A stage's monsters, by its wave; a stage not named fights Spawns. Stage 1, the guide's
+		/// <summary>A stage's monsters, by its wave; a stage not named fights its map's (StageSpawns). Stage 1, the guide's
 		/// first battle, keeps a soldier on the road through its 80 s of steps (they point at the first monster).</summary>
 		public readonly Dictionary<int, List<Spawn>> Waves = new Dictionary<int, List<Spawn>>
 		{
@@ -473,7 +488,7 @@ namespace GameServer
 			}
 		};
 
-		/// <summary>Three spawn groups (the game counts a wave in threes), one monster each, on road 1.</summary>
+		/// <summary>The hero trial's monsters: three spawn groups (the game counts a wave in threes), one monster each, on road 1.</summary>
 		public List<Spawn> Spawns = new List<Spawn>
 		{
 			new Spawn { Monster = MonsterKind.Soldier, Start = 1 },

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the hero trial. A trial is open on the weekdays its Extra_reward
 // rows name (open_time) and may be played play_num times a day; a battle of a difficulty costs its
 // row's stamina when it starts, its result takes an attempt and, won, gives the row's rewards as a
-// map battle does (MapActions); its monsters are the map battle's default (State.Spawns).
+// map battle does (MapActions); its monsters are State.Spawns.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
