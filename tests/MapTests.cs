@@ -164,6 +164,13 @@ namespace Tests
 			scene.game.Do("click " + Combat + "/PausePanel/QuitButton");
 			Assert.Equal("Expediton\n", scene.game.Do("screen XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton"));
 			Assert.StartsWith("no active object", scene.game.Do("screen " + Combat));
+			// The quit battle's manager is gone with its spawning: the next battle (1001 kept in its slot) runs alone.
+			EnterBattle(scene);
+			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
+			scene.game.Do("wait 10");
+			Assert.StartsWith("WinPanel", scene.game.Do("screen UIRoot/Camera/WinPanel"));
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
 		}
 
 		[Fact]

@@ -187,7 +187,8 @@ namespace Player
 		/// <summary>
 		/// Runs frames until what the game started has come to rest, as a person waits for the screen:
 		/// no request waits for its reply, and nothing the engine holds is about to act (PlayerLoop.Busy:
-		/// a one-shot Invoke due soon, a coroutine loading or just started), for some quiet frames.
+		/// a one-shot Invoke due soon, a coroutine loading or just started; a UI camera switched off, as
+		/// while the screen fades in), for some quiet frames.
 		/// </summary>
 		public void Settle()
 		{
@@ -198,7 +199,7 @@ namespace Player
 			while (quiet < 15 && clock.Elapsed.TotalSeconds < 60)
 			{
 				Frame();
-				bool busy = Sending() || (Time.unscaledTime - start < 10f && PlayerLoop.Busy(3f));
+				bool busy = Sending() || (Time.unscaledTime - start < 10f && (PlayerLoop.Busy(3f) || System.Array.Exists(Object.FindObjectsOfType<UICamera>(), c => !c.enabled)));
 				quiet = busy ? 0 : quiet + 1;
 			}
 		}

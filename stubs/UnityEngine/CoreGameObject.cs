@@ -122,11 +122,8 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && mb.awoken && mb.enabled)
-				{
-					mb.StopAllCoroutines();
-					mb.Call("OnDisable");
-				}
+				if (mb != null)
+					mb.Disable();
 			}
 			foreach (Transform child in ownTransform)
 			{
@@ -294,11 +291,10 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && mb.awoken)
-					mb.Call("OnDestroy");
-				c.destroyed = true;
 				if (mb != null)
-					PlayerLoop.Forget(mb);
+					mb.Release();
+				else
+					c.destroyed = true;
 			}
 			ownTransform.SetParentQuiet(null);
 			destroyed = true;

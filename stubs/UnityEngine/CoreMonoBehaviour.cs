@@ -68,6 +68,25 @@ namespace UnityEngine
 				Call("OnEnable");
 		}
 
+		/// <summary>OnDisable for a script that had its OnEnable; its coroutines stop (deactivation, Destroy).</summary>
+		internal void Disable()
+		{
+			if (awoken && enabled)
+			{
+				StopAllCoroutines();
+				Call("OnDisable");
+			}
+		}
+
+		/// <summary>OnDestroy for a script that had its Awake; then none of its messages, coroutines or Invokes run.</summary>
+		internal void Release()
+		{
+			if (awoken)
+				Call("OnDestroy");
+			PlayerLoop.Forget(this);
+			destroyed = true;
+		}
+
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return PlayerLoop.StartCoroutine(this, routine, null);

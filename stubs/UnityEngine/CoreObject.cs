@@ -185,6 +185,13 @@ namespace UnityEngine
 		{
 			if (destroyed)
 				return;
+			MonoBehaviour mb = this as MonoBehaviour;
+			if (mb != null)
+			{
+				if (owner.activeInHierarchy)
+					mb.Disable();
+				mb.Release();
+			}
 			if (owner != null && !(this is Transform))
 				owner.RemoveComponent(this);
 			base.DestroyNow();
