@@ -26,6 +26,11 @@ namespace Tests
 			scene.game.Do("wait 2");
 			Assert.Contains("Name \"[E9DDC3]银两\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRewardDialogPanel"));
 			Assert.Equal(1, scene.role.SignedDays);
+
+			// The day signed now shows its reward's tip when tapped.
+			scene.game.Do("click " + Days + "/item_0");
+			Assert.Contains("Name \"[E9DDC3]银两\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/PropTipPanel/Info"));
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
 		}
 
 		[Fact]
