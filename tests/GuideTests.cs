@@ -78,5 +78,29 @@ namespace Tests
 			// The recruit panel's first button, found under UIRoot/Camera by the guide's XHGameManage/ path.
 			Assert.Contains("\n  BtnLowOne\n", scene.game.Do("screen " + Help + "/GuidePanel"));
 		}
+
+		[Fact]
+		public void AtWaveNineTheGuidesHelperFightsOnItsPointAndTheStageIsCleared()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 9;
+				role.Heroes.Add(new GameServer.Hero { Id = 1001 });
+			});
+			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton");
+			scene.game.Do("click UIRoot/Camera/LevelPanel/NormalPanel/Button/nCombatButton");
+			scene.game.Do("click UIRoot/Camera/SelectHeroPanel/Left/ClipPanel/HeroGrid/1001");
+			scene.game.Do("click UIRoot/Camera/SelectHeroPanel/Right/ContinueButton");
+			scene.game.Do("click UIRoot/Camera/CombatPanel/EmbattlePanel/TopLeft/AutoEmbattleButton");
+			scene.game.Do("click UIRoot/Camera/CombatPanel/EmbattlePanel/BottomRight/CombatButton");
+			// 黄忠 (1016) joins on the map's hero point 6.
+			Assert.Contains("1016_6", scene.game.Do("screen Scene/Hero"));
+			scene.game.WaitFor(Dialog, 40);
+			TapDialog(scene.game, "主公战无不胜！");
+			TapDialog(scene.game, "台前幻梦已经开启");
+			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 5));
+			Assert.Equal(10, scene.role.LastWave);
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
 	}
 }
