@@ -87,12 +87,7 @@ namespace Tests
 				role.LastWave = 9;
 				role.Heroes.Add(new GameServer.Hero { Id = 1001 });
 			});
-			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton");
-			scene.game.Do("click UIRoot/Camera/LevelPanel/NormalPanel/Button/nCombatButton");
-			scene.game.Do("click UIRoot/Camera/SelectHeroPanel/Left/ClipPanel/HeroGrid/1001");
-			scene.game.Do("click UIRoot/Camera/SelectHeroPanel/Right/ContinueButton");
-			scene.game.Do("click UIRoot/Camera/CombatPanel/EmbattlePanel/TopLeft/AutoEmbattleButton");
-			scene.game.Do("click UIRoot/Camera/CombatPanel/EmbattlePanel/BottomRight/CombatButton");
+			MapTests.StartFight(scene);
 			// 黄忠 (1016) joins on the map's hero point 6.
 			Assert.Contains("1016_6", scene.game.Do("screen Scene/Hero"));
 			scene.game.WaitFor(Dialog, 40);

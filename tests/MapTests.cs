@@ -38,8 +38,8 @@ namespace Tests
 			scene.game.Do("click " + Select + "/Right/ContinueButton");
 		}
 
-		// The battle of stage 26 with hero 1001 placed by auto-place, started.
-		static void StartFight(MainScene scene)
+		// The battle of the role's stage with hero 1001 placed by auto-place, started (the guide's battles too).
+		internal static void StartFight(MainScene scene)
 		{
 			EnterBattle(scene, 1001);
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
