@@ -37,10 +37,10 @@ namespace Tests
 			scene.game.Do("click " + Select + "/Right/ContinueButton");
 		}
 
-		// The battle of stage 26 with heroes 1001 and 1005 placed by auto-place, started.
-		static void StartFight(MainScene scene)
+		// The battle of the role's stage with the heroes chosen placed by auto-place, started (the guide's battles too).
+		internal static void StartFight(MainScene scene, params int[] heroes)
 		{
-			EnterBattle(scene, 1001, 1005);
+			EnterBattle(scene, heroes);
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 		}
@@ -167,7 +167,7 @@ namespace Tests
 		public void TheSpeedButtonSwitchesAndThePauseHoldsTheBattleUntilItsQuitReturnsToTheTown()
 		{
 			using MainScene scene = Scene();
-			StartFight(scene);
+			StartFight(scene, 1001, 1005);
 			const string Quick = Combat + "/CombatPanel/TopRight/Tween/QuickButton";
 			scene.game.Do("click " + Quick);
 			Assert.Contains("Background [jiansu2]", scene.game.Do("screen " + Quick));
@@ -183,13 +183,17 @@ namespace Tests
 			scene.game.Do("click " + Combat + "/PausePanel/QuitButton");
 			Assert.Equal("Expediton\n", scene.game.Do("screen XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton"));
 			Assert.StartsWith("no active object", scene.game.Do("screen " + Combat));
+			// The quit battle's manager is gone with its spawning: the next battle (the heroes kept in their slots) runs alone.
+			StartFight(scene);
+			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 90));
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
 		}
 
 		[Fact]
 		public void TheMastersBigSkillIsCastOnceAndTheBattleGoesOnToItsEnd()
 		{
 			using MainScene scene = Scene();
-			StartFight(scene);
+			StartFight(scene, 1001, 1005);
 			scene.game.Do("click " + Combat + "/CombatPanel/BottomLeft/Tween/Grid/skill0");
 			Assert.StartsWith("BigSkill", scene.game.Do("screen " + Combat + "/BigSkill"));
 			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 90));

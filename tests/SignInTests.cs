@@ -39,6 +39,11 @@ namespace Tests
 			scene.game.Do("click " + Days + "/item_2");
 			Assert.Contains("补签卡不足", scene.game.Do("screen " + Remind));
 			Assert.Equal(2, scene.role.SignedDays);
+
+			// A signed day shows its reward's tip when tapped.
+			scene.game.Do("click " + Days + "/item_0");
+			Assert.Contains("Name \"[E9DDC3]银两\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/PropTipPanel/Info"));
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
 		}
 	}
 }
