@@ -188,7 +188,7 @@ namespace UnityEngine
 			MonoBehaviour mb = this as MonoBehaviour;
 			if (mb != null)
 			{
-				if (owner.activeInHierarchy)
+				if (owner != null && owner.activeInHierarchy)
 					mb.Disable();
 				mb.Release();
 			}
