@@ -91,6 +91,8 @@ namespace Tests
 				role.Items[3001] = 10;
 				role.StarSouls = 2500;
 				role.Heroes[0].Level = 11;
+				role.Heroes.Add(new GameServer.Hero { Id = 1038 });
+				role.Heroes.Add(new GameServer.Hero { Id = 1031 });
 			});
 			OpenPage(scene);
 			scene.game.Do("click " + One + "/SttributeOne/RoleStar");
@@ -124,6 +126,14 @@ namespace Tests
 			scene.game.Do("click " + List + "/PanelType" + Rows + "/item_1");
 			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnFive");
 			Assert.Matches("天枢\"\n.*Point \"1/15\"(.|\n)*天璇\"\n.*Point \"1/15\"", scene.game.Do("screen " + stars));
+
+			// The guide's heroes 卢植 and 小乔 follow, each with a page and a star map.
+			foreach (string name in new[] { "卢植", "小乔" })
+			{
+				scene.game.Do("click " + Page + "/MainElement/Right");
+				scene.game.Do("click " + Page + "/MainElement/BtnType/BtnFive");
+				Assert.Matches("name \"\\[FFFCF3\\]" + name + "\\+1\"(.|\n)*天枢", scene.game.Do("screen " + Page));
+			}
 		}
 
 		[Fact]
