@@ -59,7 +59,19 @@ namespace Tests
 			Assert.Contains("nameLabel \"卢植\"", game.Do("screen UIRoot/Camera/WinPanel"));
 
 			game.Do("click UIRoot/Camera/WinPanel/bg/Box");
-			Assert.Contains("主公，又有敌军来犯了！", game.Do("screen " + Dialog));
+			TapDialog(game, "主公，又有敌军来犯了！");
+
+			// Stage 2: 小乔 (1031), the new role's second hero, joins the choice and is placed on point 1.
+			TapDialog(game, "这次带上小乔一同出征吧。");
+			TapGuided(game, "nCombatButton");
+			TapGuided(game, "1031");
+			TapGuided(game, "ContinueButton");
+			TapDialog(game, "派小乔上阵");
+			TapGuided(game, "1");
+			TapGuided(game, "1031");
+			TapGuided(game, "AccreditButton");
+			Assert.Contains("1031_1", game.Do("screen Scene/Hero"));
+			Assert.Contains("两员武将都已就位", game.Do("screen " + Dialog));
 		}
 
 		[Fact]
@@ -77,6 +89,39 @@ namespace Tests
 			TapGuided(scene.game, "TempClickButton");
 			// The recruit panel's first button, found under UIRoot/Camera by the guide's XHGameManage/ path.
 			Assert.Contains("\n  BtnLowOne\n", scene.game.Do("screen " + Help + "/GuidePanel"));
+		}
+
+		[Fact]
+		public void TheGuidedDrawsBringTheHeroesOfStageFoursChoice()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 3;
+				role.Tiro = "4-0.0";
+				role.Heroes.Add(new GameServer.Hero { Id = 1038 });
+				role.Heroes.Add(new GameServer.Hero { Id = 1031 });
+			});
+			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
+			scene.game.Do("wait 1");
+			TapGuided(scene.game, "TempClickButton");
+			TapGuided(scene.game, "BtnLowOne");
+			scene.game.Do("wait 3");
+			TapGuided(scene.game, "BtnOk");
+			TapGuided(scene.game, "BtnMediumOne");
+			scene.game.Do("wait 3");
+			Assert.Contains("张机", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRewardDialogPanel/RewardHeroPanel"));
+			TapGuided(scene.game, "BtnOk");
+			scene.game.Do("wait 1");
+			TapGuided(scene.game, "BtnOk");
+			TapDialog(scene.game, "恭喜主公招到新武将！");
+			TapDialog(scene.game, "武将齐了");
+			TapGuided(scene.game, "BtnClose");
+			TapGuided(scene.game, "TempClickButton");
+			TapGuided(scene.game, "nCombatButton");
+			// The choice holds the four heroes the guide picks in turn: 卢植, 小乔 and the two drawn.
+			foreach (string hero in new[] { "1038", "1031", "1023", "1030" })
+				TapGuided(scene.game, hero);
+			Assert.Matches("1038 \\(on\\)(.|\n)*1031 \\(on\\)(.|\n)*1023 \\(on\\)(.|\n)*1030 \\(on\\)", scene.game.Do("screen UIRoot/Camera/SelectHeroPanel/Left"));
 		}
 
 		[Fact]

@@ -61,8 +61,10 @@ namespace GameServer
 				return req.Reply(2);
 			}
 			req.Role = req.State.AddRole(account, serverId, name, req.Int("headIcon"));
-			// A new player's first hero, whom the guide's first battle places (TFSelectHeroPanel.SetGuideDefaultData).
+			// A new player's heroes: the one the guide's first battle places, and the one its second
+			// battle brings along, whom the first battle's choice hides (TFSelectHeroPanel.SetGuideDefaultData).
 			req.Role.Heroes.Add(new Hero { Id = 1038 });
+			req.Role.Heroes.Add(new Hero { Id = 1031 });
 			JsonObject reply = req.Reply(1);
 			reply["uId"] = req.Role.UId;
 			return reply;

@@ -2,7 +2,9 @@
 // Where it must pick: a draw gives the next entries of the low or high pool in turn, with one bonus
 // entry ("exRwd", the dialog's bonus slot) a draw; a free low draw takes one of the day's free draws
 // and starts the low cooldown, a free high draw starts the high cooldown; other draws cost silver (low)
-// or diamonds (high), as the reward dialog's price shows.
+// or diamonds (high), as the reward dialog's price shows. The guide's draws, which the game sends with
+// its step (tiro 4-1.0 the low one, 4-2.0 the high one), give first the hero that the guide's next
+// battle fields from each (RecruitGuided), in the pool entry's place.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -63,10 +65,11 @@ namespace GameServer
 			}
 			role.Did(Deed.Recruit, times);
 			List<int[]> pool = high ? state.RecruitHighPool : state.RecruitLowPool;
+			state.RecruitGuided.TryGetValue(req.Str("tiro"), out int[] guided);
 			JsonArray rwd = new JsonArray();
 			for (int i = 0; i < times; i++)
 			{
-				int[] entry = pool[role.RecruitDrawn[high ? 1 : 0]++ % pool.Count];
+				int[] entry = i == 0 && guided != null ? guided : pool[role.RecruitDrawn[high ? 1 : 0]++ % pool.Count];
 				rwd.Add(Rewards.Give(role, entry[0], entry[1]));
 			}
 			JsonObject reply = req.Reply(1);
@@ -103,6 +106,12 @@ namespace GameServer
 		public List<int[]> RecruitHighPool = new List<int[]>
 		{
 			new[] { 1009, 1 }, new[] { 3001, 10 }, new[] { 1012, 1 }, new[] { 3005, 10 }, new[] { 1001, 1 }
+		};
+		// The guide's draws by the step they carry: the low one gives 张宝, the high one 张机, both of
+		// whom its stage-4 battle places (TFGuideManager.GuideClickGoCombatButton4, "4-2.0").
+		public Dictionary<string, int[]> RecruitGuided = new Dictionary<string, int[]>
+		{
+			["4-1.0"] = new[] { 1023, 1 }, ["4-2.0"] = new[] { 1030, 1 }
 		};
 	}
 
