@@ -56,7 +56,10 @@ namespace Tests
 			Assert.Contains("1004_2", game.Do("screen Scene/Hero"));
 			game.Do("wait 30");
 			TapDialog(game, "大获全胜！");
-			Assert.Contains("nameLabel \"卢植\"", game.Do("screen UIRoot/Camera/WinPanel"));
+			string win = game.Do("screen UIRoot/Camera/WinPanel");
+			Assert.Contains("nameLabel \"卢植\"", win);
+			// Two of the six pieces that 小乔 wears at stage 7 to advance.
+			Assert.Contains("Name \"[E9DDC3]布靴\"", win);
 
 			game.Do("click UIRoot/Camera/WinPanel/bg/Box");
 			TapDialog(game, "主公，又有敌军来犯了！");
