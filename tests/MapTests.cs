@@ -190,6 +190,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void MonstersThatDieInZhaoYunsSkillAreaLeaveItWithoutAnExit()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 27;
+				role.Heroes.Add(new GameServer.Hero { Id = 1009, Color = 3 });
+			});
+			// Alone on stage 28 he loses, twice, his area (buff 9003) now and then on monsters that die in it.
+			StartFight(scene, 1009);
+			Assert.StartsWith("FailPanel", scene.game.WaitFor("UIRoot/Camera/FailPanel", 90));
+			scene.game.Do("click UIRoot/Camera/FailPanel/Box");
+			scene.game.Do("click " + Levels + "/CloseButton");
+			StartFight(scene);
+			Assert.StartsWith("FailPanel", scene.game.WaitFor("UIRoot/Camera/FailPanel", 90));
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
+
+		[Fact]
 		public void TheMastersBigSkillIsCastOnceAndTheBattleGoesOnToItsEnd()
 		{
 			using MainScene scene = Scene();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's colliders, Rigidbody2D, Ray, RaycastHit, Physics.Raycast and 2D trigger contacts: colliders keep their shape; a ray finds the enabled box collider under its start point; 2D colliders that start or stop overlapping send OnTriggerEnter2D/OnTriggerExit2D.
+// Stand-in for the Unity engine's colliders, Rigidbody2D, Ray, RaycastHit, Physics.Raycast and 2D trigger contacts: colliders keep their shape; a ray finds the enabled box collider under its start point; 2D colliders that start or stop overlapping send OnTriggerEnter2D/OnTriggerExit2D (no exit for a destroyed one).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -69,7 +69,7 @@ namespace UnityEngine
 	/// 2D trigger contacts, as the physics step before Update sends them: two active, enabled 2D
 	/// colliders of different objects, one a trigger and one of the objects with a Rigidbody2D, that
 	/// start overlapping send OnTriggerEnter2D (the other collider) to both objects, and
-	/// OnTriggerExit2D when they stop overlapping or one is switched off.
+	/// OnTriggerExit2D when they stop overlapping or one is switched off (none when one is destroyed).
 	/// </summary>
 	public static partial class Physics2D
 	{
@@ -102,7 +102,7 @@ namespace UnityEngine
 			}
 			foreach (var pair in before)
 			{
-				if (!now.ContainsKey(pair.Key))
+				if (!now.ContainsKey(pair.Key) && !pair.Value.a.destroyed && !pair.Value.b.destroyed)
 					Send("OnTriggerExit2D", pair.Value.a, pair.Value.b);
 			}
 		}
