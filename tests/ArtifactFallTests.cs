@@ -51,6 +51,12 @@ namespace Tests
 			scene.game.Do("wait 2");
 			Assert.Contains("催熟药水四", scene.game.Do("screen " + Popup));
 			Assert.Equal(0, scene.role.FallFruits[0]);
+
+			// With no fruit left in slot 4 the potion is refused, and the screen takes touches again.
+			scene.game.Do("click " + Popup + "/RewardBgElement/BtnOk");
+			scene.game.Do("click " + Panel + "/Medicine/Med_1");
+			Assert.Contains("没有可以领取的果实", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+			Assert.StartsWith("no active object", scene.game.Do("screen UIRoot/Camera/XHGameManage/boxCollider"));
 		}
 	}
 }

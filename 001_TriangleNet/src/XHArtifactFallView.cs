@@ -374,6 +374,7 @@ public class XHArtifactFallView : XHDestroyWindow
                 if (rewardItemSinglelist.Count == 0)
                 {
                     XHUIViewPublicFunction.LoadRemind("没有可以领取的果实");
+                    XHScenePanelManager.instance.LoadBoxcollider(false);
                 }
                 else if (isPanelReceieve)
                 {
