@@ -87,8 +87,10 @@ namespace Tests
 		[Fact]
 		public void SevenDayClaimsItsDay()
 		{
-			using MainScene scene = new MainScene(role => role.SevenDay = 2);
+			using MainScene scene = new MainScene();
 			const string SevenDay = "UIRoot/Camera/XHGameManage/XHSevenDayPanel";
+			// The role's second login day: the server's clock a day on.
+			scene.server.State.Skew = TimeSpan.FromDays(1);
 			scene.game.Do("click " + Buttons + "Btn11");
 			string boxes = scene.game.Do("screen " + SevenDay);
 			Assert.Contains("2 [baoxiangkai]", boxes);

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the seven-day gifts (table SevenDayAndFirstPay 1-7) and the online rewards (table
 // Zxjl_award, each due after its time in minutes online, claimed in turn).
 // The stand-in picks: a role's online time runs on the server's clock from the role's making, and what a claim does not
-// spend goes on toward the next reward; the seven-day day is the role's state (SevenDay).
+// spend goes on toward the next reward; the seven-day day is the role's login days (Deeds.cs), up to 7.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -99,8 +99,11 @@ namespace GameServer
 
 	public sealed partial class Role
 	{
-		/// <summary>Seven-day gifts: the role's day of the seven, and the last day claimed.</summary>
-		public int SevenDay = 1;
+		/// <summary>Seven-day gifts: the role's day of the seven (its login days, up to 7), and the last day claimed.</summary>
+		public int SevenDay
+		{
+			get { return Math.Min(LoginDays, 7); }
+		}
 		public int SevenDayClaimed;
 
 		/// <summary>Online rewards: the one to claim next (Zxjl_award id), and the seconds online toward it: OnlineSeconds, then the clock since OnlineSince.</summary>
