@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -30,6 +31,13 @@ namespace Tests
 			Assert.Equal(100, scene.role.Diamonds);
 			Assert.Equal(new[] { 1009, 1012, 1001 }, scene.role.Heroes.Select(h => h.Id));
 			Assert.Equal(20, scene.role.Items[3009]);
+
+			// The free draw used comes back on the role's next day.
+			scene.game.Do("click " + Dialog + "/RewardBgElement/BtnOk");
+			scene.game.Do("click " + MainScene.Title + "/Element/BtnClose");
+			scene.server.State.Skew = TimeSpan.FromDays(1);
+			scene.game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/HeroRecrite");
+			Assert.Contains("Number \"免费次数: 5/5\"", scene.game.Do("screen " + Panel + "/TypeLow"));
 		}
 
 		[Fact]

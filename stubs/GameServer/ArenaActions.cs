@@ -2,7 +2,7 @@
 // exchange shop). Where the server must pick, the stand-in picks plainly: the arena's players stand
 // in one ladder (State.Arena, rank = place, a role joins at the end on its first visit); the
 // opponents are three players ranked above the role (below it when too few are), the next three on
-// each refresh; a fight counts when its result comes (act_10010): it takes an attempt and a win
+// each refresh; a fight counts when its result comes (act_10010): it takes an attempt (five a day) and a win
 // over a player ranked above takes that player's place, who moves down one; the opponent fights
 // with all its heroes. The rank lists are built from the roles and the arena's players, their score
 // the power the arena shows (the waves passed for stage progress). A shop refresh shows the Pk_Shop
@@ -374,8 +374,8 @@ namespace GameServer
 
 	public sealed partial class Role
 	{
-		// The arena: attempts left today (pk), attempts bought (buy), the power shown (zdl), opponent
-		// refreshes made.
+		// The arena: attempts left today (pk, five a day), attempts bought today (buy), the power shown
+		// (zdl), opponent refreshes made.
 		public int ArenaAttempts = 5;
 		public int ArenaBought;
 		public int ArenaPower = 100;

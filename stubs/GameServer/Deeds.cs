@@ -2,8 +2,10 @@
 // the tasks and the activities; and the role's days.
 // The stand-in picks: a role's first request on a day of the server's (State.Today) is its login that day: the day
 // counts as a login day, and what counts by the day starts again (the day's counts, the claims of daily tasks and daily
-// activities, today's sign-in; on a new month the month's sign-ins); every fall of a role's ingots is a spend (the
-// actions take ingots only for what they sell) and every rise of its ingots paid (VipExp) a pay.
+// activities, today's sign-in; on a new month the month's sign-ins; after the role's first day its daily uses: hero
+// trials played, free recruits, spot gold, stamina buys, arena attempts and buys, elite attempts, tower resets and buys,
+// riding resets); every fall of a role's ingots is a spend (the actions take ingots only for what they sell) and every
+// rise of its ingots paid (VipExp) a pay.
 using System;
 using System.Collections.Generic;
 
@@ -39,8 +41,9 @@ namespace GameServer
 		}
 
 		/// <summary>A request of the role's on the server's day: a new day is a login day and starts what counts by the day.</summary>
-		public void Enter(DateTime today)
+		public void Enter(State state)
 		{
+			DateTime today = state.Today;
 			if (today == day)
 			{
 				return;
@@ -48,6 +51,16 @@ namespace GameServer
 			if (today.Year != day.Year || today.Month != day.Month)
 			{
 				SignedDays = 0;
+			}
+			// A new role has its day's uses; on a later day they start again.
+			if (LoginDays > 0)
+			{
+				RecruitFree = state.RecruitFreeTotal;
+				ArenaAttempts = 5;
+				TowerResets = RidingResets = 1;
+				SpotGoldFree = SpotGoldPaid = StaminaBought = ArenaBought = TowerBought = 0;
+				TrialsPlayed.Clear();
+				EliteAttempts.Clear();
 			}
 			day = today;
 			LoginDays++;

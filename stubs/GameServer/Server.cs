@@ -181,7 +181,7 @@ namespace GameServer
 					return req.Reply(-2);
 				}
 				req.Role = role;
-				role.Enter(State.Today);
+				role.Enter(State);
 				// The client uploads its guide step with some requests.
 				if (req.Body.ContainsKey("tiro"))
 				{

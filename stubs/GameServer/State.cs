@@ -23,7 +23,7 @@ namespace GameServer
 		public readonly List<Account> Accounts = new List<Account>();
 		public readonly List<Role> Roles = new List<Role>();
 
-		// Stamina purchase terms (act_2010/act_2011): buys a role may make, diamonds a buy costs, stamina a buy adds.
+		// Stamina purchase terms (act_2010/act_2011): buys a role may make a day, diamonds a buy costs, stamina a buy adds.
 		public int StaminaBuyLimit = 5;
 		public int StaminaBuyCost = 50;
 		public int StaminaBuyAmount = 120;
@@ -179,7 +179,7 @@ namespace GameServer
 		public int WeaponId = 50001;
 		public int WeaponColor = 1;
 
-		/// <summary>Stamina buys made (act_2011).</summary>
+		/// <summary>Stamina buys made today (act_2011).</summary>
 		public int StaminaBought;
 
 		public readonly List<Hero> Heroes = new List<Hero>();

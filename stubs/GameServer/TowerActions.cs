@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the trial tower (act_13001 the tower, act_13006 a sweep, act_13007 a
 // reset, act_13008 a reset bought; its fight: act_13002 the heroes to choose from, act_13003 the
 // battle of a floor, act_13004 the formation, act_13005 the result).
-// Its picks, where no table names the value: a role has TowerResets resets a day; a reset starts the
+// Its picks, where no table names the value: a role has one reset a day (TowerResets); a reset starts the
 // tower again from floor 1; a sweep clears again, at once, the floors from the current one up to the
 // highest ever cleared and gives each one's TrialTower reward, as a win of the floor does; a reset
 // costs State.TowerResetPrice ingots, bought as often a day as the role's VIP level's tower_num (Vip);
