@@ -29,7 +29,13 @@ namespace Tests
 		static void EnterBattle(MainScene scene, params int[] heroes)
 		{
 			scene.game.Do(Expedition);
-			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
+			Choose(scene, "NormalPanel/Button/nCombatButton", heroes);
+		}
+
+		// From the level panel's fight button (a normal or an elite one) to its battle with the heroes chosen, before they are placed.
+		static void Choose(MainScene scene, string fight, params int[] heroes)
+		{
+			scene.game.Do("click " + Levels + "/" + fight);
 			foreach (int hero in heroes)
 			{
 				scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/" + hero);
@@ -69,6 +75,13 @@ namespace Tests
 			Assert.Contains("Label3 \"3/6\"", boxes);
 			Assert.Contains("RewardBox2\n    Background [box1]", boxes);
 			Assert.DoesNotContain("RewardBox1", boxes);
+
+			// Elite 1-1 (its monster_wave is 1) fights its map's monsters, two a group, not the guide's first battle's thirteen.
+			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/0");
+			scene.game.Do("click " + Levels + "/Left/TypeButton/HardToggle");
+			Choose(scene, "HardPanel/Button/dCombatButton", 1001);
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/EnemyButton");
+			Assert.Contains("Label \"X2\"", scene.game.Do("screen " + Combat + "/TopLeft/MonsterInfoPanel"));
 		}
 
 		[Fact]
@@ -134,10 +147,7 @@ namespace Tests
 			scene.game.Do(Expedition);
 			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/0");
 			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/3");
-			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
-			scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/1001");
-			scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/1005");
-			scene.game.Do("click " + Select + "/Right/ContinueButton");
+			Choose(scene, "NormalPanel/Button/nCombatButton", 1001, 1005);
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 			// A blow leaves a monster's blood bar part full; the stage is won once all have died.

@@ -6,10 +6,10 @@
 // num x 1000 silver and num x 10 ingots; a win or a sweep gives the stage's rewards (every one, as
 // Rewards.GiveCell reads them), and the stamina it costs as master experience (id 4) and as experience
 // to each hero that fought (id 5); a battle spends its stamina when it starts (act_7002); its monsters are
-// State.Waves' for the stage (stage 1, the guide's first battle), else they grow with the stage's map:
-// three spawn groups on road 1, a monster every 2 s, map id + 1 monsters a group, each with 200 + a
-// twentieth of the map's advise_power (HardLevel) as hp; its stars follow the lostNum that the game sends:
-// 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own defeat) is a defeat
+// State.Waves' for a normal stage not yet won (stage 1: the guide's first battle), else they grow with the
+// stage's map: three spawn groups on road 1, a monster every 2 s, map id + 1 monsters a group, each with
+// 200 + a twentieth of the map's advise_power (HardLevel) as hp; its stars follow the lostNum that the game
+// sends: 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own defeat) is a defeat
 // that changes nothing else; a hero's or the master's stats are its colour's basic ones
 // (HeroColor, Majesty_Color), every skill at level 1.
 using System;
@@ -298,7 +298,11 @@ namespace GameServer
 			Role role = req.Role;
 			int diff = req.Int("diff"), wave = req.Int("wave");
 			role.Stamina = Math.Max(0, role.Stamina - Stage(role, diff, wave).cost);
-			req.State.Waves.TryGetValue(wave, out List<Spawn> waveSpawns);
+			List<Spawn> waveSpawns = null;
+			if (diff != 2 && wave > role.LastWave)
+			{
+				req.State.Waves.TryGetValue(wave, out waveSpawns);
+			}
 			var map = diff == 2 ? Tables.Find("HardLevel", "monster_wave", wave) : Tables.Find("HardLevel", "map_id", MapOfWave(wave));
 			return Fight(req, waveSpawns ?? StageSpawns(map), wave);
 		}
@@ -478,8 +482,8 @@ namespace GameServer
 	/// <summary>The monsters of map battles.</summary>
 	public sealed partial class State
 	{
-		/// <summary>A stage's monsters, by its wave; a stage not named fights its map's (StageSpawns). Stage 1, the guide's
-		/// first battle, keeps a soldier on the road through its 80 s of steps (they point at the first monster).</summary>
+		/// <summary>A stage's monsters while it is not yet won, by its wave; a stage not named fights its map's (StageSpawns).
+		/// Stage 1, the guide's first battle, keeps a soldier on the road through its 80 s of steps (they point at the first monster).</summary>
 		public readonly Dictionary<int, List<Spawn>> Waves = new Dictionary<int, List<Spawn>>
 		{
 			[1] = new List<Spawn>
