@@ -120,12 +120,12 @@ namespace Tests
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomCenter/Panel/Grid/1001");
 			scene.game.Do("click " + Combat + "/AccreditHero/AccreditButton");
 			Assert.Contains("1001_1", scene.game.Do("screen Scene/Hero"));
-			Assert.Equal(2, scene.role.Heroes[0].Slot);
+			Assert.Equal(2, scene.role.Heroes[0].SlotIn("mapId 9 1"));
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			string heroes = scene.game.Do("screen Scene/Hero");
 			Assert.Contains("1001_0", heroes);
 			Assert.DoesNotContain("1001_1", heroes);
-			Assert.Equal(1, scene.role.Heroes[0].Slot);
+			Assert.Equal(1, scene.role.Heroes[0].SlotIn("mapId 9 1"));
 
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 			string win = scene.game.WaitFor("UIRoot/Camera/WinPanel", 90);
@@ -160,12 +160,14 @@ namespace Tests
 			Assert.True(hurt);
 			Assert.StartsWith("WinPanel", scene.game.Do("screen UIRoot/Camera/WinPanel"));
 
-			// Stage 26, with the same two heroes kept chosen: too many monsters, too strong, get away.
+			// Stage 26 is on map 9, whose formation is its own: chosen there, the heroes placed on map 1 come unplaced.
+			// Placed again, the same two meet too many monsters, too strong, that get away.
 			scene.game.Do("click UIRoot/Camera/WinPanel/bg/Box");
 			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/8");
 			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/26");
-			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
-			scene.game.Do("click " + Select + "/Right/ContinueButton");
+			Choose(scene, "NormalPanel/Button/nCombatButton", 1001, 1005);
+			Assert.DoesNotMatch("100[15]_", scene.game.Do("screen Scene/Hero"));
+			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			Assert.Matches("1001_.*\n(.*\n)*  1005_", scene.game.Do("screen Scene/Hero"));
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 			Assert.StartsWith("FailPanel", scene.game.WaitFor("UIRoot/Camera/FailPanel", 90));

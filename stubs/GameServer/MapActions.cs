@@ -8,7 +8,8 @@
 // to each hero that fought (id 5); a battle spends its stamina when it starts (act_7002); its monsters are
 // State.Waves' for a normal stage not yet won (stage 1: the guide's first battle), else they grow with the
 // stage's map: three spawn groups on road 1, a monster every 2 s, map id + 1 monsters a group, each with
-// 200 + a twentieth of the map's advise_power (HardLevel) as hp; its stars follow the lostNum that the game
+// 200 + a twentieth of the map's advise_power (HardLevel) as hp; each map and difficulty keeps its own
+// formation (the mapId and diff of act_7003 and act_7004); its stars follow the lostNum that the game
 // sends: 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own defeat) is a defeat
 // that changes nothing else; a hero's or the master's stats are its colour's basic ones
 // (HeroColor, Majesty_Color), every skill at level 1.
@@ -27,9 +28,9 @@ namespace GameServer
 			handlers["act_7001"] = MapLevels;
 			handlers["act_7007"] = StarBox;
 			handlers["act_7006"] = Sweep;
-			handlers["act_7003"] = req => HeroesToChoose(req, hero => hero.Slot);
+			handlers["act_7003"] = req => HeroesToChoose(req, hero => hero.SlotIn(FormationOf(req, "mapId")));
 			handlers["act_7002"] = Battle;
-			handlers["act_7004"] = req => Formation(req, (hero, slot) => hero.Slot = slot);
+			handlers["act_7004"] = req => Formation(req, (hero, slot) => hero.Slots[FormationOf(req, "mapId")] = slot);
 			handlers["act_7005"] = Result;
 		}
 
@@ -232,6 +233,12 @@ namespace GameServer
 				sweeps.Add(new JsonObject { ["expMax"] = MasterExpMax(role), ["exp"] = role.Exp, ["lv"] = role.Level, ["rwd"] = rwd });
 			}
 			return reply;
+		}
+
+		/// <summary>The formation a request names: by its place (a map's mapId, a trial's fbid) and its diff.</summary>
+		public static string FormationOf(Request req, string place)
+		{
+			return place + " " + req.Int(place) + " " + req.Int("diff");
 		}
 
 		// The heroes and the master to choose from: heroLt, majestLt (cz the hero's slot, 1-based, or 0).
@@ -475,8 +482,15 @@ namespace GameServer
 
 	public sealed partial class Hero
 	{
-		/// <summary>Its slot in the map battle's formation, 1-based; 0 when it is not placed (cz).</summary>
-		public int Slot;
+		/// <summary>Its slot in each formation of map battles and trials (MapActions.FormationOf), 1-based.</summary>
+		public readonly Dictionary<string, int> Slots = new Dictionary<string, int>();
+
+		/// <summary>Its slot in the formation, 1-based; 0 when it is not placed there (cz).</summary>
+		public int SlotIn(string formation)
+		{
+			Slots.TryGetValue(formation, out int slot);
+			return slot;
+		}
 	}
 
 	/// <summary>The monsters of map battles.</summary>

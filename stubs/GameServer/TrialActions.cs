@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the hero trial. A trial is open on the weekdays its Extra_reward
 // rows name (open_time) and may be played play_num times a day; a battle of a difficulty costs its
 // row's stamina when it starts, its result takes an attempt and, won, gives the row's rewards as a
-// map battle does (MapActions); its monsters are State.Spawns.
+// map battle does (MapActions); its monsters are State.Spawns; each trial and difficulty keeps its own
+// formation (the fbid and diff of act_12003, act_12004).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -13,9 +14,9 @@ namespace GameServer
 		public static void Register(Dictionary<string, Handler> handlers)
 		{
 			handlers["act_12001"] = Trials;
-			handlers["act_12003"] = req => MapActions.HeroesToChoose(req, hero => hero.Slot);
+			handlers["act_12003"] = req => MapActions.HeroesToChoose(req, hero => hero.SlotIn(MapActions.FormationOf(req, "fbid")));
 			handlers["act_12002"] = Battle;
-			handlers["act_12004"] = req => MapActions.Formation(req, (hero, slot) => hero.Slot = slot);
+			handlers["act_12004"] = req => MapActions.Formation(req, (hero, slot) => hero.Slots[MapActions.FormationOf(req, "fbid")] = slot);
 			handlers["act_12005"] = Result;
 		}
 
