@@ -80,6 +80,60 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AtStageThreeTheBossHoldsTheRoadThroughTheGuidesStepsTillItsBigSkill()
+		{
+			// Stage 2 left 1038 and 1001 in map 1's formation, which stage 3, on map 1 too, keeps.
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 2;
+				role.Heroes.Add(new GameServer.Hero { Id = 1038, Slots = { ["mapId 1 1"] = 1 } });
+				role.Heroes.Add(new GameServer.Hero { Id = 1001, Slots = { ["mapId 1 1"] = 2 } });
+			});
+			TapDialog(scene.game, "前方敌军众多");
+			TapGuided(scene.game, "nCombatButton");
+			TapGuided(scene.game, "ContinueButton");
+			TapDialog(scene.game, "一员猛将");
+			TapDialog(scene.game, "猛将血量极多");
+			TapDialog(scene.game, "准备好了");
+			Assert.Matches("1038_0\n(.*\n)*  1001_1", scene.game.Do("screen Scene/Hero"));
+			TapGuided(scene.game, "CombatButton");
+			scene.game.WaitFor(Dialog, 25);
+			TapDialog(scene.game, "释放技能挡住他们");
+			TapGuided(scene.game, "skill2");
+			TapGuided(scene.game, "3");
+			// At 46 s and 49 s the boss (img 1006), hurt but standing, speaks over its blood bar.
+			scene.game.Do("wait 26");
+			Assert.Matches("MonsterBlood =0\\.\\d+\n +BubblingDialog", scene.game.Do("screen UIRoot/Camera"));
+			scene.game.WaitFor(Dialog, 15);
+			TapDialog(scene.game, "用大招击杀他");
+			TapGuided(scene.game, "skill1");
+			TapGuided(scene.game, "TempClickButton");
+			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 40));
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
+
+		[Fact]
+		public void AtStageSixTheGuidesBigSkillComesWhileTheBattleLasts()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 5;
+				role.Heroes.Add(new GameServer.Hero { Id = 1038 });
+				role.Heroes.Add(new GameServer.Hero { Id = 1001 });
+			});
+			MapTests.StartFight(scene, 1038, 1001);
+			TapDialog(scene.game, "坚持住");
+			scene.game.WaitFor(Dialog, 45);
+			TapDialog(scene.game, "大招已经准备好了");
+			TapGuided(scene.game, "skill0");
+			// The big skill's intro, then the guide's hand shows where to tap.
+			Assert.StartsWith("BigSkill", scene.game.Do("screen UIRoot/Camera/CombatPanel/BigSkill"));
+			Assert.StartsWith("ClickSign", scene.game.WaitFor("UIRoot/Camera/ClickSign", 5));
+			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 40));
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
+
+		[Fact]
 		public void AtWaveNineTheGuidesHelperFightsOnItsPointAndTheStageIsCleared()
 		{
 			using MainScene scene = new MainScene(role =>

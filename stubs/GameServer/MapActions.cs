@@ -6,12 +6,12 @@
 // num x 1000 silver and num x 10 ingots; a win or a sweep gives the stage's rewards (every one, as
 // Rewards.GiveCell reads them), and the stamina it costs as master experience (id 4) and as experience
 // to each hero that fought (id 5); a battle spends its stamina when it starts (act_7002); its monsters are
-// State.Waves' for a normal stage not yet won (stage 1: the guide's first battle), else they grow with the
-// stage's map: three spawn groups on road 1, a monster every 2 s, map id + 1 monsters a group, each with
-// 200 + a twentieth of the map's advise_power (HardLevel) as hp; each map and difficulty keeps its own
-// formation (the mapId and diff of act_7003 and act_7004); its stars follow the lostNum that the game
-// sends: 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own defeat) is a defeat
-// that changes nothing else; a hero's or the master's stats are its colour's basic ones
+// State.Waves' for a normal stage not yet won (stages 1, 2, 3 and 6: the guide's battles, timed for its
+// steps), else they grow with the stage's map: three spawn groups on road 1, a monster every 2 s, map id + 1
+// monsters a group, each with 200 + a twentieth of the map's advise_power (HardLevel) as hp; each map and
+// difficulty keeps its own formation (the mapId and diff of act_7003 and act_7004); its stars follow the
+// lostNum that the game sends: 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own
+// defeat) is a defeat that changes nothing else; a hero's or the master's stats are its colour's basic ones
 // (HeroColor, Majesty_Color), every skill at level 1.
 using System;
 using System.Collections.Generic;
@@ -497,7 +497,10 @@ namespace GameServer
 	public sealed partial class State
 	{
 		/// <summary>A stage's monsters while it is not yet won, by its wave; a stage not named fights its map's (StageSpawns).
-		/// Stage 1, the guide's first battle, keeps a soldier on the road through its 80 s of steps (they point at the first monster).</summary>
+		/// Each lasts through the guide's steps in its battle (TFGuideManager.CombatingGuideN): stage 1 keeps a soldier
+		/// on the road through its 80 s (they point at the first monster), stage 2 through its helper 1040 joining at
+		/// 10 s, stage 3 past its 59 s step with its boss (img 1006) from 43 s, alive at its 46 s and 49 s steps, and
+		/// stage 6 past its big skill at 40 s.</summary>
 		public readonly Dictionary<int, List<Spawn>> Waves = new Dictionary<int, List<Spawn>>
 		{
 			[1] = new List<Spawn>
@@ -505,6 +508,24 @@ namespace GameServer
 				new Spawn { Monster = MonsterKind.Slow, Start = 1, Interval = 2, Count = 13 },
 				new Spawn { Monster = MonsterKind.Slow, Start = 27, Interval = 2, Count = 13 },
 				new Spawn { Monster = MonsterKind.Slow, Start = 53, Interval = 2, Count = 13 }
+			},
+			[2] = new List<Spawn>
+			{
+				new Spawn { Monster = MonsterKind.Slow, Start = 1, Interval = 2, Count = 6 },
+				new Spawn { Monster = MonsterKind.Slow, Start = 13, Interval = 2, Count = 6 },
+				new Spawn { Monster = MonsterKind.Slow, Start = 25, Interval = 2, Count = 6 }
+			},
+			[3] = new List<Spawn>
+			{
+				new Spawn { Monster = MonsterKind.Slow, Start = 1, Interval = 2, Count = 13 },
+				new Spawn { Monster = MonsterKind.Slow, Start = 27, Interval = 2, Count = 18 },
+				new Spawn { Monster = MonsterKind.Boss, Start = 43 }
+			},
+			[6] = new List<Spawn>
+			{
+				new Spawn { Monster = MonsterKind.Slow, Start = 1, Interval = 2, Count = 9 },
+				new Spawn { Monster = MonsterKind.Slow, Start = 19, Interval = 2, Count = 9 },
+				new Spawn { Monster = MonsterKind.Slow, Start = 37, Interval = 2, Count = 9 }
 			}
 		};
 
@@ -532,11 +553,15 @@ namespace GameServer
 	{
 		public static readonly MonsterKind Soldier = new MonsterKind();
 		public static readonly MonsterKind Slow = new MonsterKind { MoveSpeed = 0.5f };
+		/// <summary>The guide's stage-3 general (猛将血量极多): its helpers' blows take it down after the step of 59 s.</summary>
+		public static readonly MonsterKind Boss = new MonsterKind { Id = 2, Img = 1006, Type = 7, Hp = 20000, MoveSpeed = 0.3f };
 
 		public int Id = 1;
 		public int Img = 1;
 		public int Hp = 50;
 		public float MoveSpeed = 2;
+		/// <summary>monster_type: 7 a boss (TFEnumDefine.TFMonsterType.Archive), which counts three if it gets away.</summary>
+		public int Type = 1;
 		/// <summary>Seconds between its splits; 0: it does not split.</summary>
 		public float Split;
 
@@ -544,7 +569,7 @@ namespace GameServer
 		{
 			return new JsonObject
 			{
-				["id"] = Id, ["img"] = Img, ["size"] = 1, ["monster_type"] = 1, ["division_type"] = Split, ["magic_def"] = 1,
+				["id"] = Id, ["img"] = Img, ["size"] = 1, ["monster_type"] = Type, ["division_type"] = Split, ["magic_def"] = 1,
 				["physics_def"] = 1, ["hp"] = Hp, ["rate"] = 0, ["evade"] = 0, ["crit"] = 0, ["tenacity"] = 0, ["kill"] = 0,
 				["guard"] = 0, ["lv"] = 1, ["move_speed"] = MoveSpeed, ["attack"] = 0, ["attack_speed"] = 0, ["attack_rang"] = 0,
 				["defense"] = 0
