@@ -29,7 +29,13 @@ namespace Tests
 		static void EnterBattle(MainScene scene, params int[] heroes)
 		{
 			scene.game.Do(Expedition);
-			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
+			Choose(scene, "NormalPanel/Button/nCombatButton", heroes);
+		}
+
+		// From the level panel's fight button (a normal or an elite one) to its battle with the heroes chosen, before they are placed.
+		static void Choose(MainScene scene, string fight, params int[] heroes)
+		{
+			scene.game.Do("click " + Levels + "/" + fight);
 			foreach (int hero in heroes)
 			{
 				scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/" + hero);
@@ -69,6 +75,13 @@ namespace Tests
 			Assert.Contains("Label3 \"3/6\"", boxes);
 			Assert.Contains("RewardBox2\n    Background [box1]", boxes);
 			Assert.DoesNotContain("RewardBox1", boxes);
+
+			// Elite 1-1 (its monster_wave is 1) fights its map's monsters, two a group, not the guide's first battle's thirteen.
+			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/0");
+			scene.game.Do("click " + Levels + "/Left/TypeButton/HardToggle");
+			Choose(scene, "HardPanel/Button/dCombatButton", 1001);
+			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/EnemyButton");
+			Assert.Contains("Label \"X2\"", scene.game.Do("screen " + Combat + "/TopLeft/MonsterInfoPanel"));
 		}
 
 		[Fact]
@@ -107,12 +120,12 @@ namespace Tests
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomCenter/Panel/Grid/1001");
 			scene.game.Do("click " + Combat + "/AccreditHero/AccreditButton");
 			Assert.Contains("1001_1", scene.game.Do("screen Scene/Hero"));
-			Assert.Equal(2, scene.role.Heroes[0].Slot);
+			Assert.Equal(2, scene.role.Heroes[0].SlotIn("mapId 9 1"));
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			string heroes = scene.game.Do("screen Scene/Hero");
 			Assert.Contains("1001_0", heroes);
 			Assert.DoesNotContain("1001_1", heroes);
-			Assert.Equal(1, scene.role.Heroes[0].Slot);
+			Assert.Equal(1, scene.role.Heroes[0].SlotIn("mapId 9 1"));
 
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 			string win = scene.game.WaitFor("UIRoot/Camera/WinPanel", 90);
@@ -134,10 +147,7 @@ namespace Tests
 			scene.game.Do(Expedition);
 			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/0");
 			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/3");
-			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
-			scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/1001");
-			scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/1005");
-			scene.game.Do("click " + Select + "/Right/ContinueButton");
+			Choose(scene, "NormalPanel/Button/nCombatButton", 1001, 1005);
 			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 			// A blow leaves a monster's blood bar part full; the stage is won once all have died.
@@ -150,12 +160,14 @@ namespace Tests
 			Assert.True(hurt);
 			Assert.StartsWith("WinPanel", scene.game.Do("screen UIRoot/Camera/WinPanel"));
 
-			// Stage 26, with the same two heroes kept chosen: too many monsters, too strong, get away.
+			// Stage 26 is on map 9, whose formation is its own: chosen there, the heroes placed on map 1 come unplaced.
+			// Placed again, the same two meet too many monsters, too strong, that get away.
 			scene.game.Do("click UIRoot/Camera/WinPanel/bg/Box");
 			scene.game.Do("click " + Levels + "/Left/MapLevel/MapPanel/MapGrid/Parent0/8");
 			scene.game.Do("click " + Levels + "/NormalPanel/LevelGrid/26");
-			scene.game.Do("click " + Levels + "/NormalPanel/Button/nCombatButton");
-			scene.game.Do("click " + Select + "/Right/ContinueButton");
+			Choose(scene, "NormalPanel/Button/nCombatButton", 1001, 1005);
+			Assert.DoesNotMatch("100[15]_", scene.game.Do("screen Scene/Hero"));
+			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
 			Assert.Matches("1001_.*\n(.*\n)*  1005_", scene.game.Do("screen Scene/Hero"));
 			scene.game.Do("click " + Combat + "/EmbattlePanel/BottomRight/CombatButton");
 			Assert.StartsWith("FailPanel", scene.game.WaitFor("UIRoot/Camera/FailPanel", 90));
