@@ -105,7 +105,7 @@ namespace Tests
 
 			// The last ticket swept leaves no empty row in the backpack.
 			scene.game.Do("click UIRoot/Camera/SweepPanel/CloseButton");
-			scene.game.Do("click " + Levels + "/CloseButton");
+			scene.game.Do("click " + Levels + "/Top/Tween/CloseButton");
 			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/ZoomTarget/Zoom/ElementOne/Btn2");
 			Assert.DoesNotContain("11_113", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHBackpackPanel"));
 		}

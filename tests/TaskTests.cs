@@ -25,7 +25,7 @@ namespace Tests
 			scene.game.Do("click UIRoot/Camera/LevelPanel/NormalPanel/LevelGrid/25");
 			scene.game.Do("click UIRoot/Camera/LevelPanel/NormalPanel/Button/nButton1");
 			scene.game.Do("click UIRoot/Camera/SweepPanel/CloseButton");
-			scene.game.Do("click UIRoot/Camera/LevelPanel/CloseButton");
+			scene.game.Do("click UIRoot/Camera/LevelPanel/Top/Tween/CloseButton");
 			scene.game.Do("click " + Btn3);
 			scene.game.Do("click " + Rows + "/item_3/4");
 			scene.game.Do("click UIRoot/Camera/XHGameManage/XHSpotGoldPanel/ButtonLow");
