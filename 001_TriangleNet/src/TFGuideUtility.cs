@@ -45,6 +45,7 @@ public class TFGuideUtility : Singleton<TFGuideUtility>
     private Camera uiCamera;
     private Transform targetParent;
     private Vector3 buttonLocalPos;
+    private int buttonSiblingIndex;
     public EventDelegate.Callback clickCallBack;
 
     public UIButton curButton { get; private set; }
@@ -52,8 +53,8 @@ public class TFGuideUtility : Singleton<TFGuideUtility>
     public Vector3 buttonGuidePos { get; private set; }
 
     /// <summary>
-    /// Moves the button under the guide panel at the same on-screen spot, and puts it back after
-    /// its first click.
+    /// Moves the button under the guide panel at the same on-screen spot, and puts it back where it
+    /// was after its first click.
     /// </summary>
     public void SetButtonToGuidePanel(UIButton button, Transform guidePanel)
     {
@@ -77,6 +78,7 @@ public class TFGuideUtility : Singleton<TFGuideUtility>
         }
 
         buttonLocalPos = button.transform.localPosition;
+        buttonSiblingIndex = button.transform.GetSiblingIndex();
         button.transform.parent = guidePanel;
         // The object is disabled during the reparenting and move, then enabled again.
         button.gameObject.SetActive(false);
@@ -97,13 +99,15 @@ public class TFGuideUtility : Singleton<TFGuideUtility>
     }
 
     /// <summary>
-    /// Restores parent, local position and layer saved by SetButtonToGuidePanel.
+    /// Restores parent, place among its siblings, local position and layer saved by
+    /// SetButtonToGuidePanel.
     /// </summary>
     private void ResetUIButtonToPanel()
     {
         if (null != targetParent)
         {
             curButton.transform.parent = targetParent;
+            curButton.transform.SetSiblingIndex(buttonSiblingIndex);
         }
 
         curButton.gameObject.SetActive(false);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Transform: the object tree (parent, children, Find by path) and
+// Stand-in for the Unity engine's Transform: the object tree (parent, children in their order, Find by path) and
 // local and world position, rotation and scale.
 using System.Collections;
 using System.Collections.Generic;
@@ -33,6 +33,22 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return children[index];
+		}
+
+		/// <summary>The place among its parent's children (0 for an object without a parent).</summary>
+		public int GetSiblingIndex()
+		{
+			return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
+		}
+
+		/// <summary>Moves it to that place among its parent's children, within their number.</summary>
+		public void SetSiblingIndex(int index)
+		{
+			if (parentTransform == null)
+				return;
+			List<Transform> siblings = parentTransform.children;
+			siblings.Remove(this);
+			siblings.Insert(System.Math.Max(0, System.Math.Min(index, siblings.Count)), this);
 		}
 
 		public IEnumerator GetEnumerator()
