@@ -21,6 +21,14 @@ namespace Tests
 			game.Do("click " + Dialog + "/Box");
 		}
 
+		// The guide's close button on the level panel, then the new feature's reveal, which flies its tag for 0.6 s.
+		static void CloseTheMapForANewFeature(Game game)
+		{
+			TapGuided(game, "CloseButton");
+			game.Do("click " + Help + "/NewFeaturePanel/Box");
+			game.Do("wait 1");
+		}
+
 		[Fact]
 		public void ANewPlayerIsGuidedIntoTheFirstBattleAndThroughIt()
 		{
@@ -179,6 +187,58 @@ namespace Tests
 			Assert.StartsWith("ClickSign", scene.game.WaitFor("UIRoot/Camera/ClickSign", 5));
 			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 40));
 			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
+
+		[Fact]
+		public void AtStageSevenTheGuideClaimsTwoTasksAndXiaoqiaoWearsAndAdvances()
+		{
+			// What stages 1-6 leave: 小乔, the four pieces their wins give, the stage-4 recruit, six stages won.
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 6;
+				role.Tiro = "4-2.4";
+				role.Heroes.Add(new GameServer.Hero { Id = 1031 });
+				for (int id = 5103; id <= 5106; id++)
+					role.Items[id] = 1;
+				role.Did(GameServer.Deed.Recruit);
+				role.Did(GameServer.Deed.Stage, 6);
+			});
+			TapDialog(scene.game, "任务功能已经开启");
+			TapDialog(scene.game, "关掉地图");
+			CloseTheMapForANewFeature(scene.game);
+			TapGuided(scene.game, "Btn3");
+			TapGuided(scene.game, "BtnTwo");
+			// The lifted button is back in its row, which shows its task claimed, and the reward dialog opens.
+			TapGuided(scene.game, "3001");
+			Assert.Contains("已领取", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHTaskPanel/Panel/GridPanel/Panel/UIChild/Page_0/item_1/3001"));
+			TapGuided(scene.game, "BtnOk");
+			TapGuided(scene.game, "4001");
+			TapGuided(scene.game, "BtnOk");
+			TapGuided(scene.game, "BtnClose");
+			TapDialog(scene.game, "有了装备");
+			// Her row, her first piece and its equip, the one-key equip of the other five, the advance.
+			foreach (string button in new[] { "Btn0", "item_0", "Equip_1", "BtnEquip", "BtnAKeyEquip", "BtnAdvance" })
+				TapGuided(scene.game, button);
+			Assert.Equal(2, scene.role.FindHero(1031).Color);
+			Assert.Equal("7-4.0", scene.role.Tiro);
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
+
+		[Fact]
+		public void AtStageTwentyFiveTheGuideOpensTheArenaAndEndsOnItsLastDialog()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 24;
+				role.Tiro = "20-0.0";
+			});
+			TapDialog(scene.game, "竞技场已经开启");
+			CloseTheMapForANewFeature(scene.game);
+			TapGuided(scene.game, "TempClickButton");
+			TapGuided(scene.game, "ButtonFight");
+			TapDialog(scene.game, "选好出战的武将");
+			Assert.Equal("HelpPanel", scene.game.Do("screen " + Help).Trim());
+			Assert.Equal("25-1.0", scene.role.Tiro);
 		}
 
 		[Fact]
