@@ -21,6 +21,17 @@ namespace Tests
 			game.Do("click " + Dialog + "/Box");
 		}
 
+		// A role at a stage of the guide (its last wave won) and a step of it (tiro), with its heroes.
+		static MainScene AtGuideStep(int lastWave, string tiro, params GameServer.Hero[] heroes)
+		{
+			return new MainScene(role =>
+			{
+				role.LastWave = lastWave;
+				role.Tiro = tiro;
+				role.Heroes.AddRange(heroes);
+			});
+		}
+
 		// The guide's close button on the level panel, then the new feature's reveal, which flies its tag for 0.6 s.
 		static void CloseTheMapForANewFeature(Game game)
 		{
@@ -88,11 +99,7 @@ namespace Tests
 		[Fact]
 		public void ALaterStageRevealsItsNewFeatureAndHighlightsItsButton()
 		{
-			using MainScene scene = new MainScene(role =>
-			{
-				role.LastWave = 3;
-				role.Tiro = "4-0.0";
-			});
+			using MainScene scene = AtGuideStep(3, "4-0.0");
 			Assert.Contains("NewTag", scene.game.Do("screen " + Help + "/NewFeaturePanel"));
 			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
 			scene.game.Do("wait 1");
@@ -105,13 +112,7 @@ namespace Tests
 		[Fact]
 		public void TheGuidedDrawsBringTheHeroesOfStageFoursChoice()
 		{
-			using MainScene scene = new MainScene(role =>
-			{
-				role.LastWave = 3;
-				role.Tiro = "4-0.0";
-				role.Heroes.Add(new GameServer.Hero { Id = 1038 });
-				role.Heroes.Add(new GameServer.Hero { Id = 1031 });
-			});
+			using MainScene scene = AtGuideStep(3, "4-0.0", new GameServer.Hero { Id = 1038 }, new GameServer.Hero { Id = 1031 });
 			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
 			scene.game.Do("wait 1");
 			TapGuided(scene.game, "TempClickButton");
@@ -225,13 +226,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AtStageTenTheGuideRaisesASkillOfTheAdvancedXiaoqiaoAtTheHeroListsHead()
+		{
+			using MainScene scene = AtGuideStep(9, "7-4.0", new GameServer.Hero { Id = 1038 }, new GameServer.Hero { Id = 1031, Color = 2 });
+			TapDialog(scene.game, "技能可以升级");
+			foreach (string button in new[] { "CloseButton", "Btn0", "item_0", "BtnTwo", "BtnAdd" })
+				TapGuided(scene.game, button);
+			Assert.Contains("小乔", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHSingleHeroPanel/Name"));
+			Assert.Equal("10-1.0", scene.role.Tiro);
+		}
+
+		[Fact]
 		public void AtStageTwentyFiveTheGuideOpensTheArenaAndEndsOnItsLastDialog()
 		{
-			using MainScene scene = new MainScene(role =>
-			{
-				role.LastWave = 24;
-				role.Tiro = "20-0.0";
-			});
+			using MainScene scene = AtGuideStep(24, "20-0.0");
 			TapDialog(scene.game, "竞技场已经开启");
 			CloseTheMapForANewFeature(scene.game);
 			TapGuided(scene.game, "TempClickButton");

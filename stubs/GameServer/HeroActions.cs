@@ -8,7 +8,9 @@
 // (with guard souls, need_protection_num of them and no risk; without, up_probability percent),
 // fast level the item's experience from Init_info (id item + 2). Picked here: a skill is unlocked
 // once the hero's colour reaches its need_color, a new hero starts with its Hero row's level,
-// colour and star.
+// colour and star, the hero list sends the owned heroes in the order the client's own sort gives
+// (XHHeroDataManage.SortHero: colour, star and level high to low, then profession and id), which
+// the list shows as sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,7 +52,9 @@ namespace GameServer
 		static JsonObject HeroList(Request req)
 		{
 			JsonArray seen = new JsonArray(), unlockable = new JsonArray(), owned = new JsonArray();
-			foreach (var row in Tables.Rows("Hero"))
+			var rows = Tables.Rows("Hero").OrderBy(row => req.Role.FindHero(int.Parse(row["id"])) is Hero owner
+				? (-owner.Color, -owner.Star, -owner.Level, int.Parse(row["profess"]), owner.Id) : default);
+			foreach (var row in rows)
 			{
 				Hero hero = req.Role.FindHero(int.Parse(row["id"]));
 				if (hero != null)
