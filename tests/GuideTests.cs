@@ -21,6 +21,25 @@ namespace Tests
 			game.Do("click " + Dialog + "/Box");
 		}
 
+		// A role at a stage of the guide (its last wave won) and a step of it (tiro), with its heroes.
+		static MainScene AtGuideStep(int lastWave, string tiro, params GameServer.Hero[] heroes)
+		{
+			return new MainScene(role =>
+			{
+				role.LastWave = lastWave;
+				role.Tiro = tiro;
+				role.Heroes.AddRange(heroes);
+			});
+		}
+
+		// The guide's close button on the level panel, then the new feature's reveal, which flies its tag for 0.6 s.
+		static void CloseTheMapForANewFeature(Game game)
+		{
+			TapGuided(game, "CloseButton");
+			game.Do("click " + Help + "/NewFeaturePanel/Box");
+			game.Do("wait 1");
+		}
+
 		[Fact]
 		public void ANewPlayerIsGuidedIntoTheFirstBattleAndThroughIt()
 		{
@@ -80,11 +99,7 @@ namespace Tests
 		[Fact]
 		public void ALaterStageRevealsItsNewFeatureAndHighlightsItsButton()
 		{
-			using MainScene scene = new MainScene(role =>
-			{
-				role.LastWave = 3;
-				role.Tiro = "4-0.0";
-			});
+			using MainScene scene = AtGuideStep(3, "4-0.0");
 			Assert.Contains("NewTag", scene.game.Do("screen " + Help + "/NewFeaturePanel"));
 			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
 			scene.game.Do("wait 1");
@@ -97,13 +112,7 @@ namespace Tests
 		[Fact]
 		public void TheGuidedDrawsBringTheHeroesOfStageFoursChoice()
 		{
-			using MainScene scene = new MainScene(role =>
-			{
-				role.LastWave = 3;
-				role.Tiro = "4-0.0";
-				role.Heroes.Add(new GameServer.Hero { Id = 1038 });
-				role.Heroes.Add(new GameServer.Hero { Id = 1031 });
-			});
+			using MainScene scene = AtGuideStep(3, "4-0.0", new GameServer.Hero { Id = 1038 }, new GameServer.Hero { Id = 1031 });
 			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
 			scene.game.Do("wait 1");
 			TapGuided(scene.game, "TempClickButton");
@@ -179,6 +188,65 @@ namespace Tests
 			Assert.StartsWith("ClickSign", scene.game.WaitFor("UIRoot/Camera/ClickSign", 5));
 			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 40));
 			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
+
+		[Fact]
+		public void AtStageSevenTheGuideClaimsTwoTasksAndXiaoqiaoWearsAndAdvances()
+		{
+			// What stages 1-6 leave: 小乔, the four pieces their wins give, the stage-4 recruit, six stages won.
+			using MainScene scene = new MainScene(role =>
+			{
+				role.LastWave = 6;
+				role.Tiro = "4-2.4";
+				role.Heroes.Add(new GameServer.Hero { Id = 1031 });
+				for (int id = 5103; id <= 5106; id++)
+					role.Items[id] = 1;
+				role.Did(GameServer.Deed.Recruit);
+				role.Did(GameServer.Deed.Stage, 6);
+			});
+			TapDialog(scene.game, "任务功能已经开启");
+			TapDialog(scene.game, "关掉地图");
+			CloseTheMapForANewFeature(scene.game);
+			TapGuided(scene.game, "Btn3");
+			TapGuided(scene.game, "BtnTwo");
+			// The lifted button is back in its row, which shows its task claimed, and the reward dialog opens.
+			TapGuided(scene.game, "3001");
+			Assert.Contains("已领取", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHTaskPanel/Panel/GridPanel/Panel/UIChild/Page_0/item_1/3001"));
+			TapGuided(scene.game, "BtnOk");
+			TapGuided(scene.game, "4001");
+			TapGuided(scene.game, "BtnOk");
+			TapGuided(scene.game, "BtnClose");
+			TapDialog(scene.game, "有了装备");
+			// Her row, her first piece and its equip, the one-key equip of the other five, the advance.
+			foreach (string button in new[] { "Btn0", "item_0", "Equip_1", "BtnEquip", "BtnAKeyEquip", "BtnAdvance" })
+				TapGuided(scene.game, button);
+			Assert.Equal(2, scene.role.FindHero(1031).Color);
+			Assert.Equal("7-4.0", scene.role.Tiro);
+			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
+		}
+
+		[Fact]
+		public void AtStageTenTheGuideRaisesASkillOfTheAdvancedXiaoqiaoAtTheHeroListsHead()
+		{
+			using MainScene scene = AtGuideStep(9, "7-4.0", new GameServer.Hero { Id = 1038 }, new GameServer.Hero { Id = 1031, Color = 2 });
+			TapDialog(scene.game, "技能可以升级");
+			foreach (string button in new[] { "CloseButton", "Btn0", "item_0", "BtnTwo", "BtnAdd" })
+				TapGuided(scene.game, button);
+			Assert.Contains("小乔", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHSingleHeroPanel/Name"));
+			Assert.Equal("10-1.0", scene.role.Tiro);
+		}
+
+		[Fact]
+		public void AtStageTwentyFiveTheGuideOpensTheArenaAndEndsOnItsLastDialog()
+		{
+			using MainScene scene = AtGuideStep(24, "20-0.0");
+			TapDialog(scene.game, "竞技场已经开启");
+			CloseTheMapForANewFeature(scene.game);
+			TapGuided(scene.game, "TempClickButton");
+			TapGuided(scene.game, "ButtonFight");
+			TapDialog(scene.game, "选好出战的武将");
+			Assert.Equal("HelpPanel", scene.game.Do("screen " + Help).Trim());
+			Assert.Equal("25-1.0", scene.role.Tiro);
 		}
 
 		[Fact]
