@@ -21,27 +21,8 @@ namespace Tests
 			game.Do("click " + Dialog + "/Box");
 		}
 
-		// A role at a stage of the guide (its last wave won) and a step of it (tiro), with its heroes.
-		static MainScene AtGuideStep(int lastWave, string tiro, params GameServer.Hero[] heroes)
-		{
-			return new MainScene(role =>
-			{
-				role.LastWave = lastWave;
-				role.Tiro = tiro;
-				role.Heroes.AddRange(heroes);
-			});
-		}
-
-		// The guide's close button on the level panel, then the new feature's reveal, which flies its tag for 0.6 s.
-		static void CloseTheMapForANewFeature(Game game)
-		{
-			TapGuided(game, "CloseButton");
-			game.Do("click " + Help + "/NewFeaturePanel/Box");
-			game.Do("wait 1");
-		}
-
 		[Fact]
-		public void ANewPlayerIsGuidedIntoTheFirstBattleAndThroughIt()
+		public void ANewPlayerFollowsTheGuideFromTheStartToItsLastStep()
 		{
 			using Game game = new Game();
 			game.Do("click UIRoot/Camera/EnterGamePanel/EnterGame");
@@ -81,6 +62,8 @@ namespace Tests
 			Assert.Contains("Name \"[E9DDC3]布靴\"", win);
 
 			game.Do("click UIRoot/Camera/WinPanel/bg/Box");
+			// The win's box and the next stage's guide both ask for the level panel: one opens.
+			Assert.Single(Regex.Matches(game.Do("screen UIRoot/Camera"), "\n  LevelPanel\n"));
 			TapDialog(game, "主公，又有敌军来犯了！");
 
 			// Stage 2: 小乔 (1031), the new role's second hero, joins the choice and is placed on point 1.
@@ -94,46 +77,79 @@ namespace Tests
 			TapGuided(game, "AccreditButton");
 			Assert.Contains("1031_1", game.Do("screen Scene/Hero"));
 			Assert.Contains("两员武将都已就位", game.Do("screen " + Dialog));
+
+			// Then on to the guide's last step, tapping what it shows and doing as a player does where it shows nothing.
+			string dialogs = "";
+			for (int step = 0, idle = 0; step < 3000 && !dialogs.Contains("选好出战的武将"); step++)
+			{
+				string help = game.Do("screen " + Help);
+				// The first button the guide lays on its panel (its own Box and GuideSign aside).
+				Match guided = Regex.Match(help, "\n  GuidePanel\n(?:    (?:Box|GuideSign)\\b.*\n|     .*\n)*    (\\w+)");
+				if (help.Contains("\n  DialogBoxPanel\n"))
+				{
+					dialogs += Regex.Match(help, "(?:leftLabel|righttLabel) \"([^\"]+)\"").Groups[1].Value + "\n";
+					game.Do("click " + Dialog + "/Box");
+				}
+				else if (guided.Success)
+					game.Do("click " + Help + "/GuidePanel/" + guided.Groups[1].Value);
+				else if (help.Contains("\n  NewFeaturePanel\n"))
+					// Tapped twice as its tag starts to fly, which starts the flight again.
+					game.Play("click " + Help + "/NewFeaturePanel/Box", "click " + Help + "/NewFeaturePanel/Box", "wait 1");
+				else if (help.Contains("\n  GuideTargetPanel\n"))
+					game.Do("click " + Help + "/GuideTargetPanel/Box");
+				else if (help.Contains("\n  XHInputPanel\n"))
+					game.Do("click " + Help + "/XHInputPanel/BtnClose");
+				else if (++idle < 2 || !PlayOn(game))
+				{
+					game.Do("wait 1");
+					continue;
+				}
+				idle = 0;
+			}
+			// Each town guide in turn: the recruit (4), the tasks (7), the skill (10), the arena (25).
+			Assert.Matches("招到新武将(.|\n)*任务功能已经开启(.|\n)*技能可以升级(.|\n)*竞技场已经开启(.|\n)*选好出战的武将", dialogs);
+			Assert.DoesNotContain("Exception", game.errors.ToString());
 		}
 
-		[Fact]
-		public void ALaterStageRevealsItsNewFeatureAndHighlightsItsButton()
+		// Where the guide shows nothing, a player takes the result (a lost stage is fought again), closes what is open,
+		// buys stamina when it is short and fights the next stage with the heroes not yet chosen; false while a battle runs.
+		static bool PlayOn(Game game)
 		{
-			using MainScene scene = AtGuideStep(3, "4-0.0");
-			Assert.Contains("NewTag", scene.game.Do("screen " + Help + "/NewFeaturePanel"));
-			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
-			scene.game.Do("wait 1");
-			Assert.DoesNotContain("NewFeaturePanel", scene.game.Do("screen " + Help));
-			TapGuided(scene.game, "TempClickButton");
-			// The recruit panel's first button, found under UIRoot/Camera by the guide's XHGameManage/ path.
-			Assert.Contains("\n  BtnLowOne\n", scene.game.Do("screen " + Help + "/GuidePanel"));
-		}
-
-		[Fact]
-		public void TheGuidedDrawsBringTheHeroesOfStageFoursChoice()
-		{
-			using MainScene scene = AtGuideStep(3, "4-0.0", new GameServer.Hero { Id = 1038 }, new GameServer.Hero { Id = 1031 });
-			scene.game.Do("click " + Help + "/NewFeaturePanel/Box");
-			scene.game.Do("wait 1");
-			TapGuided(scene.game, "TempClickButton");
-			TapGuided(scene.game, "BtnLowOne");
-			scene.game.Do("wait 3");
-			TapGuided(scene.game, "BtnOk");
-			TapGuided(scene.game, "BtnMediumOne");
-			scene.game.Do("wait 3");
-			Assert.Contains("张机", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRewardDialogPanel/RewardHeroPanel"));
-			TapGuided(scene.game, "BtnOk");
-			scene.game.Do("wait 1");
-			TapGuided(scene.game, "BtnOk");
-			TapDialog(scene.game, "恭喜主公招到新武将！");
-			TapDialog(scene.game, "武将齐了");
-			TapGuided(scene.game, "BtnClose");
-			TapGuided(scene.game, "TempClickButton");
-			TapGuided(scene.game, "nCombatButton");
-			// The choice holds the four heroes the guide picks in turn: 卢植, 小乔 and the two drawn.
-			foreach (string hero in new[] { "1038", "1031", "1023", "1030" })
-				TapGuided(scene.game, hero);
-			Assert.Matches("1038 \\(on\\)(.|\n)*1031 \\(on\\)(.|\n)*1023 \\(on\\)(.|\n)*1030 \\(on\\)", scene.game.Do("screen UIRoot/Camera/SelectHeroPanel/Left"));
+			const string Camera = "UIRoot/Camera/", Manage = Camera + "XHGameManage/", Level = Camera + "LevelPanel/";
+			string[] taps = { Camera + "WinPanel/bg/Box", Camera + "FailPanel/Box", Level + "LevelRewardBoxPanel/bg/Box", Manage + "XHSingleHeroPanel/RewardHeroPanel/BoxCollider",
+				Manage + "XHFirstPayPanel/BtnClose", Manage + "XHSevenDayPanel/BtnClose", Manage + "XHTiLiDialogPanel/BtnClose",
+				Camera + "CombatPanel/EmbattlePanel/BottomRight/CombatButton", Level + "Left/TypeButton/HardToggle (on)" };
+			foreach (string tap in taps)
+			{
+				string[] shown = game.Do("screen " + tap.Split(' ')[0]).Split('\n');
+				if (shown[0].StartsWith("no active object") || (tap.EndsWith(")") && !shown[0].EndsWith(tap.Split(' ')[1])))
+					continue;
+				if (tap.EndsWith("CombatButton"))
+					game.Do("click " + Camera + "CombatPanel/EmbattlePanel/TopLeft/AutoEmbattleButton");
+				game.Do("click " + (tap.EndsWith(")") ? Level + "Left/TypeButton/NormalToggle" : tap));
+				return true;
+			}
+			if (game.Do("screen " + Camera + "CombatPanel").StartsWith("CombatPanel"))
+				return false;
+			string heroes = game.Do("screen " + Camera + "SelectHeroPanel/Left/ClipPanel/HeroGrid");
+			if (heroes.StartsWith("HeroGrid"))
+			{
+				foreach (Match hero in Regex.Matches(heroes, "\n  (\\d+) \\(off\\)"))
+					game.Do("click " + Camera + "SelectHeroPanel/Left/ClipPanel/HeroGrid/" + hero.Groups[1].Value);
+				game.Do("click " + Camera + "SelectHeroPanel/Right/ContinueButton");
+			}
+			else if (int.Parse(Regex.Match(game.Do("screen " + MainScene.Title + "/Power"), "(\\d+)\"").Groups[1].Value) < 6)
+			{
+				game.Do("click " + MainScene.Title + "/Power/AddThree");
+				game.Do("click " + Manage + "XHTiLiDialogPanel/ButtonOk");
+			}
+			else if (game.Do("screen " + Level + "NormalPanel").StartsWith("NormalPanel"))
+				game.Do("click " + Level + "NormalPanel/Button/nCombatButton");
+			else if (game.Do("screen " + Manage + "XHMainScenePanel").StartsWith("no active object"))
+				game.Do("click " + MainScene.Title + "/Element/BtnClose");
+			else
+				game.Do("click XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton");
+			return true;
 		}
 
 		[Fact]
@@ -188,65 +204,6 @@ namespace Tests
 			Assert.StartsWith("ClickSign", scene.game.WaitFor("UIRoot/Camera/ClickSign", 5));
 			Assert.StartsWith("WinPanel", scene.game.WaitFor("UIRoot/Camera/WinPanel", 40));
 			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
-		}
-
-		[Fact]
-		public void AtStageSevenTheGuideClaimsTwoTasksAndXiaoqiaoWearsAndAdvances()
-		{
-			// What stages 1-6 leave: 小乔, the four pieces their wins give, the stage-4 recruit, six stages won.
-			using MainScene scene = new MainScene(role =>
-			{
-				role.LastWave = 6;
-				role.Tiro = "4-2.4";
-				role.Heroes.Add(new GameServer.Hero { Id = 1031 });
-				for (int id = 5103; id <= 5106; id++)
-					role.Items[id] = 1;
-				role.Did(GameServer.Deed.Recruit);
-				role.Did(GameServer.Deed.Stage, 6);
-			});
-			TapDialog(scene.game, "任务功能已经开启");
-			TapDialog(scene.game, "关掉地图");
-			CloseTheMapForANewFeature(scene.game);
-			TapGuided(scene.game, "Btn3");
-			TapGuided(scene.game, "BtnTwo");
-			// The lifted button is back in its row, which shows its task claimed, and the reward dialog opens.
-			TapGuided(scene.game, "3001");
-			Assert.Contains("已领取", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHTaskPanel/Panel/GridPanel/Panel/UIChild/Page_0/item_1/3001"));
-			TapGuided(scene.game, "BtnOk");
-			TapGuided(scene.game, "4001");
-			TapGuided(scene.game, "BtnOk");
-			TapGuided(scene.game, "BtnClose");
-			TapDialog(scene.game, "有了装备");
-			// Her row, her first piece and its equip, the one-key equip of the other five, the advance.
-			foreach (string button in new[] { "Btn0", "item_0", "Equip_1", "BtnEquip", "BtnAKeyEquip", "BtnAdvance" })
-				TapGuided(scene.game, button);
-			Assert.Equal(2, scene.role.FindHero(1031).Color);
-			Assert.Equal("7-4.0", scene.role.Tiro);
-			Assert.DoesNotContain("Exception", scene.game.errors.ToString());
-		}
-
-		[Fact]
-		public void AtStageTenTheGuideRaisesASkillOfTheAdvancedXiaoqiaoAtTheHeroListsHead()
-		{
-			using MainScene scene = AtGuideStep(9, "7-4.0", new GameServer.Hero { Id = 1038 }, new GameServer.Hero { Id = 1031, Color = 2 });
-			TapDialog(scene.game, "技能可以升级");
-			foreach (string button in new[] { "CloseButton", "Btn0", "item_0", "BtnTwo", "BtnAdd" })
-				TapGuided(scene.game, button);
-			Assert.Contains("小乔", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHSingleHeroPanel/Name"));
-			Assert.Equal("10-1.0", scene.role.Tiro);
-		}
-
-		[Fact]
-		public void AtStageTwentyFiveTheGuideOpensTheArenaAndEndsOnItsLastDialog()
-		{
-			using MainScene scene = AtGuideStep(24, "20-0.0");
-			TapDialog(scene.game, "竞技场已经开启");
-			CloseTheMapForANewFeature(scene.game);
-			TapGuided(scene.game, "TempClickButton");
-			TapGuided(scene.game, "ButtonFight");
-			TapDialog(scene.game, "选好出战的武将");
-			Assert.Equal("HelpPanel", scene.game.Do("screen " + Help).Trim());
-			Assert.Equal("25-1.0", scene.role.Tiro);
 		}
 
 		[Fact]

@@ -81,6 +81,8 @@ public class TFMainSceneManager : MonoBehaviour {
 	void ExplainMapLevelData(string data)
 	{
 		Singleton<TcpMapLevel>.instance.ExplainData(data);
+		// A second request answered while the first one's panel stands (the guide's, sent as the town loads after a battle) opens no second panel.
+		if(null!=LevelPanel) return;
 		LoaderInfo.CallBack tCallBack=delegate(UnityEngine.Object target) {
 			LevelPanel=TFGlobal.InstantiateUIObject(target);
 			

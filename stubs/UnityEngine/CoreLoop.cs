@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop, Time and Debug: one call of PlayerLoop.RunFrame is one
-// frame (Start, 2D trigger contacts, Update, coroutines, Invoke, animators, LateUpdate, OnGUI, then
-// the objects destroyed in it).
+// frame (the objects destroyed by input since the last frame, Start, 2D trigger contacts, Update,
+// coroutines, Invoke, animators, LateUpdate, OnGUI, then the objects destroyed in it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,6 +84,8 @@ namespace UnityEngine
 
 		public static void RunFrame()
 		{
+			// Input is handled within a frame in Unity: what a press destroyed is gone before the next frame.
+			DestroyDue();
 			Time.deltaTime = FrameSeconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += FrameSeconds;
@@ -116,6 +118,11 @@ namespace UnityEngine
 			GUI.BeginPass();
 			Each("OnGUI", mb => GUI.BeginDrawing(mb.gameObject));
 			coroutines.RemoveAll(c => c.done);
+			DestroyDue();
+		}
+
+		static void DestroyDue()
+		{
 			foreach (var entry in destroys.ToArray())
 			{
 				if (entry.at <= Time.time && destroys.Remove(entry))
