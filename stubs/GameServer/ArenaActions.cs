@@ -376,7 +376,8 @@ namespace GameServer
 	{
 		// The arena: attempts left today (pk, five a day), attempts bought today (buy), the power shown
 		// (zdl), opponent refreshes made.
-		public int ArenaAttempts = 5;
+		public const int ArenaAttemptsADay = 5;
+		public int ArenaAttempts = ArenaAttemptsADay;
 		public int ArenaBought;
 		public int ArenaPower = 100;
 		public int ArenaRefreshes;

@@ -56,8 +56,9 @@ namespace GameServer
 			if (LoginDays > 0)
 			{
 				RecruitFree = state.RecruitFreeTotal;
-				ArenaAttempts = 5;
-				TowerResets = RidingResets = 1;
+				ArenaAttempts = ArenaAttemptsADay;
+				TowerResets = TowerResetsADay;
+				RidingResets = RidingResetsADay;
 				SpotGoldFree = SpotGoldPaid = StaminaBought = ArenaBought = TowerBought = 0;
 				TrialsPlayed.Clear();
 				EliteAttempts.Clear();

@@ -215,8 +215,9 @@ namespace GameServer
 		public int RidingBest;
 		/// <summary>Boxes opened since the last reset.</summary>
 		public int RidingBoxes;
-		/// <summary>Resets left today.</summary>
-		public int RidingResets = 1;
+		/// <summary>Resets left today, of one a day.</summary>
+		public const int RidingResetsADay = 1;
+		public int RidingResets = RidingResetsADay;
 		/// <summary>1 normal, 2 hard.</summary>
 		public int RidingDiff = 1;
 		/// <summary>The ride's shop (Qlzdj_shop), its coins the riding coins (lmb).</summary>

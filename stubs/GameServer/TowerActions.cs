@@ -155,8 +155,9 @@ namespace GameServer
 		public int TowerFloor;
 		/// <summary>The highest floor ever cleared, up to which a sweep goes.</summary>
 		public int TowerBest;
-		/// <summary>Resets left today.</summary>
-		public int TowerResets = 1;
+		/// <summary>Resets left today, of one a day.</summary>
+		public const int TowerResetsADay = 1;
+		public int TowerResets = TowerResetsADay;
 		/// <summary>Resets bought today.</summary>
 		public int TowerBought;
 	}
