@@ -29,7 +29,7 @@ public class StateObject
 public class AsyncClient
 {
     // 客户端的socket.
-    private static Socket socket;
+    private Socket socket;
 
     public delegate void ConnectedDelegate();
     public delegate void ReceiveDelegate(ref string data);
@@ -64,8 +64,8 @@ public class AsyncClient
 	//析购函数
 	~AsyncClient()
 	{
-		// The socket field is static and shared by every instance, so this finalizer can close the
-		// connection of a client that is still alive.
+		// The socket field belongs to this instance, so this finalizer closes only this client's
+		// own connection.
 		if (socket != null && socket.Connected == true)
 		{
 			socket.Shutdown(SocketShutdown.Both);
