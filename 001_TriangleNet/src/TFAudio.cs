@@ -21,6 +21,10 @@ public class TFAudio
 	/// source can appear several times in one list.
 	/// </summary>
 	private static Dictionary<int, List<AudioSource>> dicAudioType = new Dictionary<int, List<AudioSource>>(); //各类声道正在播放的
+	/// <summary>
+	/// Sources paused by a volume of zero, which a raised volume plays on from where they stopped.
+	/// </summary>
+	private static List<AudioSource> pausedSources = new List<AudioSource>();
 
 	public static UnityEngine.AudioListener audioLister;
 
@@ -69,6 +73,7 @@ public class TFAudio
 			}
 		}
 		dicAudioType.Clear();
+		pausedSources.Clear();
 	}
 
 	public static void SetMusicVolume(float volume)
@@ -100,13 +105,14 @@ public class TFAudio
 				if(musicVolume == 0f)
 				{
 					// A volume of zero pauses rather than stops, and raising it again resumes any
-					// source that is not playing.
+					// paused source.
+					if(sound.isPlaying) pausedSources.Add(sound);
 					sound.Pause();
 				}
 				else
 				{
 					sound.volume = musicVolume;
-					if(!sound.isPlaying)
+					if(pausedSources.Remove(sound))
 					{
 						sound.Play();
 					}
@@ -118,12 +124,13 @@ public class TFAudio
 				
 				if(effectVolume == 0f)
 				{
+					if(sound.isPlaying) pausedSources.Add(sound);
 					sound.Pause();
 				}
 				else
 				{
 					sound.volume = effectVolume;
-					if(!sound.isPlaying)
+					if(pausedSources.Remove(sound))
 					{
 						sound.Play();
 					}
