@@ -66,7 +66,7 @@ public class TFBaseHero : MonoBehaviour
         topPoint = self.Find("Top").transform;
         bottomPoint = self.Find("Bottom").transform;
         centerPoint = TFGlobal.NewGameObject("centerPoint", transform).transform;
-        centerPoint.localPosition = (topPoint.position - bottomPoint.position) * 0.5f;
+        centerPoint.localPosition = (topPoint.localPosition - bottomPoint.localPosition) * 0.5f;
     }
 
     private int GetCurrentHitId()
