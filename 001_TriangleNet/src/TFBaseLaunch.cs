@@ -206,8 +206,10 @@ public class TFBaseLaunch : MonoBehaviour {
         else if (frameData.orbitIndex == 2)
         {
             // The direction curve bends outward along the parent-to-p0 direction, launchDis units
-            // past p0. p0 is not looked up here, so it must already be cached.
+            // past p0. p0 is looked up here if it is not cached yet.
             launch.orbitType = TFMoveOrbit.OrbitType.DirectionCurve;
+            if (null == p0)
+                p0 = TFGlobal.FindTransformInTargetChild(base.transform, "p0");
             Vector3 offsetdir = (p0.position - p0.parent.position).normalized;
             launch.controlPoint = p0.position + offsetdir * launchDis;
         }
@@ -252,6 +254,8 @@ public class TFBaseLaunch : MonoBehaviour {
         else if (frameData.orbitIndex == 2)
         {
             launch.orbitType = TFMoveOrbit.OrbitType.DirectionCurve;
+            if (null == p0)
+                p0 = TFGlobal.FindTransformInTargetChild(base.transform, "p0");
             Vector3 offsetdir = (p0.position - p0.parent.position).normalized;
             launch.controlPoint = p0.position + offsetdir * launchDis;
         }
@@ -374,6 +378,8 @@ public class TFBaseLaunch : MonoBehaviour {
         else if (frameData.orbitIndex == 2)
         {
             launch.orbitType = TFMoveOrbit.OrbitType.DirectionCurve;
+            if (null == p0)
+                p0 = TFGlobal.FindTransformInTargetChild(base.transform, "p0");
             Vector3 offsetdir = (p0.position - p0.parent.position).normalized;
             launch.controlPoint = p0.position + offsetdir * launchDis;
         }
