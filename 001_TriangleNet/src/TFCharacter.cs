@@ -422,8 +422,8 @@ public class TFCharacter
         Camera heroCamera = new GameObject("Camera").AddComponent<Camera>();
         heroCamera.transform.parent = go.transform;
         heroCamera.transform.localPosition = new Vector3(0, 1f, 0);
-        // Depth-only clear on a texture with alpha lets the hero sit on the UI background.
-        heroCamera.clearFlags = CameraClearFlags.Depth;
+        // Clearing to a transparent colour on a texture with alpha lets the hero sit on the UI background.
+        heroCamera.clearFlags = CameraClearFlags.SolidColor;
         heroCamera.cullingMask = 1 << LayerMask.NameToLayer("Default");
         heroCamera.backgroundColor = Color.clear;
         heroCamera.isOrthoGraphic = true;
