@@ -77,7 +77,7 @@ public class TFCheckBuff : MonoBehaviour
     private void RemoveBuff(TFMonster monster)
     {
         TFBaseBuff baseBuff = monster.gameObject.GetComponent<TFBaseBuff>();
-        if (null != baseBuff)
+        if (null != baseBuff && lsBaseBuff.Contains(baseBuff))
         {
             // Leaving undoes the effect but keeps the component, so AddBuff will skip this monster
             // if it comes back in.
