@@ -51,9 +51,8 @@ public class TFDataHelper
 		result.propId = int.Parse(datas [1]);
 		result.propType = int.Parse (datas [2]);
 		result.baseNum = int.Parse (datas [3]);
-		// numRatio is parsed as an int, so a fractional value in the table throws a
-		// FormatException.
-		result.numRatio = int.Parse(datas[4]);
+		// numRatio is parsed as a float, so a fractional value in the table is kept.
+		result.numRatio = float.Parse(datas[4]);
 		return result;
 	}
 
