@@ -749,6 +749,7 @@ public class TFGuideManager : MonoBehaviour
     {
         // This list is a field rather than a local so that SetNewPath7 can replace a path after
         // the list has been built.
+        lsGuideButton7 = new List<GuideButton>();
         lsGuideButton7.Add(new GuideButton(XHGuidPathManager.Instance.contentPath[7][7]));     //英雄按钮
         lsGuideButton7.Add(new GuideButton(XHGuidPathManager.Instance.contentPath[7][8]));     //当前小乔
         // The hero-swap steps are added only at "7-1.1"; "7-2.0" equips directly and "7-3.0" only
