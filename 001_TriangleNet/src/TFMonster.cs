@@ -84,12 +84,14 @@ public class TFMonster : MonoBehaviour {
         // Pausing saves the animator speed and resuming restores it. Resuming also resets movement
         // to the base speed from the data.
         set {
+            if (isAction && !value) {
+                originAniSpeed = monsterCtrl.GetAnimatorSpeed();
+            }
             isAction = value;
             if (isAction) {
                 MoveSpeed = tcpMonsterData.move_speed;
                 monsterCtrl.SetSpeed(originAniSpeed);
             } else {
-                originAniSpeed = monsterCtrl.GetAnimatorSpeed();
                 MoveSpeed = 0;
                 monsterCtrl.SetSpeed(0);
             }
@@ -98,6 +100,7 @@ public class TFMonster : MonoBehaviour {
 
     // 属性数据信息
     private int hpValue;
+    private bool isDead;
     //是否需要判断怪物死亡情况，为了做分裂的判断逻辑
     [HideInInspector]
     public bool isCheckDie = true;
@@ -112,7 +115,8 @@ public class TFMonster : MonoBehaviour {
         set {
             hpValue = value;
             hpSlider.value = (float)hpValue / tcpMonsterData.hp;
-            if (hpValue <= 0) {
+            if (hpValue <= 0 && !isDead) {
+                isDead = true;
                 MonsterDie();
             }
         }
@@ -152,8 +156,8 @@ public class TFMonster : MonoBehaviour {
         bottomPoint = self.Find("Bottom").transform;
 
         centerPoint = TFGlobal.NewGameObject("centerPoint", transform).transform;
-        // The local position uses a world-space difference, half the distance from bottom to top.
-        centerPoint.localPosition = (topPoint.position - bottomPoint.position) * 0.5f;
+        // Half the distance from bottom to top, in this object's local space.
+        centerPoint.localPosition = (topPoint.localPosition - bottomPoint.localPosition) * 0.5f;
     }
 
     /// <summary>
@@ -171,7 +175,7 @@ public class TFMonster : MonoBehaviour {
             col = gameObject.AddComponent<BoxCollider2D>();
             col.isTrigger = true;
             col.size = aniData.charaArea;
-            col.center = new Vector2(self.position.x, aniData.charaArea.y * 0.5f);
+            col.center = new Vector2(0, aniData.charaArea.y * 0.5f);
         }
 
         hpPoint = new GameObject("bloodPoint").transform;
