@@ -206,7 +206,7 @@ public class TFPageGrid
 
             this.uiSlider.numberOfSteps = pageCount;
             // With 3 pages each page step is 0.5, so pages 1, 2, 3 map to slider values 0, 0.5, 1.
-            everyPartValue = 1f / (pageCount - 1);
+            everyPartValue = pageCount > 1 ? 1f / (pageCount - 1) : 0f;
 
             this.uiSlider.value = (currentPage - 1) * everyPartValue;
             if (gridType == GridType.Horizontal)
