@@ -239,7 +239,7 @@ public class TFTCBaseHarmMonster
     private void GetBestMonsterBuff(SkillBuff skillbuff)
     {
         // Compares buffs of the same type in order: lower speed_para first, then higher att_para,
-        // then lower time. Every path ends with the incoming buff id removed and re-added.
+        // then lower time. Every path keeps only the incoming buff or the best buff of that type.
         List<TFNormalBuff> temp = GetSameMonsterBuff(skillbuff.buff_type);
         // temp is non-empty here because MonsterSkillBuff checks the count before calling.
         TFNormalBuff tempbuff = temp[0];
@@ -254,8 +254,7 @@ public class TFTCBaseHarmMonster
         }
         if (IsTempBuff)
         {
-            RemoveBuff(skillbuff.buff_id);
-            AddBuff(skillbuff.buff_id);
+            KeepBestMonsterBuff(temp, tempbuff, skillbuff);
             return;
         }
         bool IsTempAttBuff = false;
@@ -269,8 +268,7 @@ public class TFTCBaseHarmMonster
         }
         if (IsTempAttBuff)
         {
-            RemoveBuff(skillbuff.buff_id);
-            AddBuff(skillbuff.buff_id);
+            KeepBestMonsterBuff(temp, tempbuff, skillbuff);
             return;
         }
         bool IsTempTimeBuff = false;
@@ -284,10 +282,20 @@ public class TFTCBaseHarmMonster
         }
         if (IsTempTimeBuff)
         {
-            RemoveBuff(skillbuff.buff_id);
-            AddBuff(skillbuff.buff_id);
+            KeepBestMonsterBuff(temp, tempbuff, skillbuff);
             return;
         }
+        KeepBestMonsterBuff(temp, tempbuff, skillbuff);
+    }
+
+    private void KeepBestMonsterBuff(List<TFNormalBuff> temp, TFNormalBuff best, SkillBuff skillbuff)
+    {
+        bool isBetter = skillbuff.speed_para < best.skillBuff.speed_para
+            || (skillbuff.speed_para == best.skillBuff.speed_para && skillbuff.att_para >= best.skillBuff.att_para);
+        if (!isBetter)
+            return;
+        foreach (TFNormalBuff item in temp)
+            RemoveBuff(item.skillBuff.buff_id);
         RemoveBuff(skillbuff.buff_id);
         AddBuff(skillbuff.buff_id);
     }
