@@ -235,9 +235,9 @@ public class TFTCManager:MonoBehaviour
 	}
 
 	void LoadMap(){
-		// The map counts as eight load units: the road table, the map image, three 2D prefabs and
+		// The map counts as ten load units: the road table, the map image, three 2D prefabs and
 		// five sign images.
-		loadCount += 8;
+		loadCount += 10;
 		int mapId = 0;
 		if(TFTCManager.tcCombatType == TFTCManager.TCCombatType.Normal){
 			// curMapId is shifted by one to give the map table id.
