@@ -99,9 +99,8 @@ public class TcpPKHero : Singleton<TcpPKHero>, IData
         enemyMaster.wingAttr = TcpTCHero.ParseAddAttr(jsonEmMajestPair, "wing");
         enemyMaster.weaponAttr = TcpTCHero.ParseAddAttr(jsonEmMajestPair, "weapon");
 
-        // The enemy master id is fixed rather than read from the reply, so any enemy master shows
-        // as this one hero.
-        enemyMaster.heroId = 50001;
+        // The enemy master id is read from the reply, as for the player master.
+        enemyMaster.heroId = Convert.ToInt32(jsonEmMajestPair["heroId"]);
         enemyMaster.lv = Convert.ToInt32(jsonEmMajestPair["lv"]);
     }
 
