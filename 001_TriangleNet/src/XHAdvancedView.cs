@@ -6,12 +6,13 @@ using UnityEngine;
 public class XHAdvancedView : XHDestroyWindow {
 
     private ParticleSystem[] particle;
+    private Transform effect;
 
     void Start() {
 
         LoaderInfo.CallBack achSuccess = delegate(UnityEngine.Object target) {
             
-            Transform effect = XHPublicFunction.CreateObj(XHScenePanelManager.instance.effect2DParent, target as GameObject, new Vector3(0, 8, 0),"Advanced");
+            effect = XHPublicFunction.CreateObj(XHScenePanelManager.instance.effect2DParent, target as GameObject, new Vector3(0, 8, 0),"Advanced");
             particle = effect.GetComponentsInChildren<ParticleSystem>();
             // The particles restart every 2 seconds, starting at once, until the object is
             // destroyed.
@@ -36,6 +37,7 @@ public class XHAdvancedView : XHDestroyWindow {
         switch (obj.name)
         {
             case "HeroInfoBoxCollider":
+                if (effect != null) Destroy(effect.gameObject);
                 Destroy(gameObject);
                 break;
 
