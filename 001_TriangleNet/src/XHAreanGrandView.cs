@@ -570,7 +570,7 @@ public class XHArenaMainView : XHDestroyWindow
 
             TFCharacter.SetPKMasterUITexture(
                 texture,
-                50001,
+                info.masterId,
                 info.wingId.ToString() + "_" + info.wingColor.ToString(),
                 weapon.iconId,
                 350);
