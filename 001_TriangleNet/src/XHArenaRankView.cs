@@ -36,6 +36,12 @@ public class XHArenaRankView : XHArrangeFunctionBase
     /// </summary>
     int intervalRequest;
 
+    /// <summary>
+    /// Start rank sent with the latest request of each type, and the type of the reply being read.
+    /// </summary>
+    Dictionary<XHArenaRankType, int> requestStart = new Dictionary<XHArenaRankType, int>();
+    XHArenaRankType replyType;
+
     string yellowColor = "[f4e39b]";
     string nameColor = "[ebdec4]";
     string whitColor = "[fffcf6]";
@@ -425,6 +431,7 @@ public class XHArenaRankView : XHArrangeFunctionBase
                 {
                     FillRankTypeGrid();
                 }
+                UpdateRankPanel();
                 return;
             }
             // A cache of 1 to 9 rows means the server had fewer than ten ranks, so no further page
@@ -453,9 +460,14 @@ public class XHArenaRankView : XHArrangeFunctionBase
                 {"start", startRank},
                 {"ed", endRank}
             };
-            // The handler is registered for the action name. The reply is matched to this call by
-            // action, not by tab.
-            ValteTra.RegisterReceiveEvent(action, ReceieveRankMesg);
+            // Each action gets its own tab's handler, so a late reply is read as the tab that asked
+            // for it.
+            requestStart[rankType] = startRank;
+            XHArenaRankType requestType = rankType;
+            ValteTra.RegisterReceiveEvent(action, delegate(string reply) {
+                replyType = requestType;
+                ReceieveRankMesg(reply);
+            });
             ValteTra.SendData("act8", paramDict);
             isGetReceieve = false;
         }
@@ -474,7 +486,12 @@ public class XHArenaRankView : XHArrangeFunctionBase
         {
             // The returned count shows whether the page had entries. A count of 0 counts toward
             // the cooldown.
-            int allCount = XHParsJsonData.ParseArenaRankData(mesg, rankType, startRank);
+            int allCount = XHParsJsonData.ParseArenaRankData(mesg, replyType, requestStart[replyType]);
+            // A reply for a tab that is no longer shown only fills that tab's cache.
+            if (replyType != rankType)
+            {
+                return;
+            }
             if (allCount == 0)
             {
                 intervalRequest++;
