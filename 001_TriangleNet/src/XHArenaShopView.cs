@@ -261,8 +261,8 @@ public class XHArenaShopView : XHArrangeBase
             // The cell name holds the shop id; BuyEvent parses it back with int.Parse.
             tf.name = tempShop.id.ToString();
 
-            // Types 21 and 120 take the hero branch. Inside it only 21 and 81 load a hero, so for
-            // 120 hero stays null when the name is set.
+            // Types 21 and 120 take the hero branch: 21 loads a hero and 120 a master before the
+            // name is set.
             if (tempShop.item_type != 21 && tempShop.item_type != 120)
             {
                 XHItemAttribute item = XHBackPackXMLDataManage.Instance.GetItemXmlByID(tempShop.item_type, tempShop.item_Id); ;
@@ -280,10 +280,10 @@ public class XHArenaShopView : XHArrangeBase
                     hero = XHHeroXMLDataManage.Instance.GetHeroDataByHeroID(tempShop.item_Id);
                     XHUIFillFunction.HeroBasicElement(icon, hero, 21);
                 }
-                else if (tempShop.item_type == 81)
+                else if (tempShop.item_type == 120)
                 {
                     hero = XHMasterXmlDataManage.Instance.GetMasterDataById(tempShop.item_Id);
-                    XHUIFillFunction.HeroBasicElement(icon, hero, 81);
+                    XHUIFillFunction.HeroBasicElement(icon, hero, 120);
                 }
 
                 XHPublicFunction.SetUILabelContentPath(icon, "Name", XHWordTextDesc.Instance.GetNameRGB(hero.heroColor, hero.heroName, 21));
@@ -398,15 +398,15 @@ public class XHArenaShopView : XHArrangeBase
 
         XHItemAttribute item = null;
 
-        // Only type 21 is converted from hero data; every other type, including 81 and 120, is
-        // looked up as an item.
-        if (arenaShop.item_type != 21)
+        // Types 21 and 120 are converted from hero and master data; every other type, including
+        // 81, is looked up as an item.
+        if (arenaShop.item_type != 21 && arenaShop.item_type != 120)
         {
             item = XHBackPackXMLDataManage.Instance.GetItemXmlByID(arenaShop.item_type, arenaShop.item_Id);
         }
         else 
         {
-            XHHeroXMLAttribute hero = XHHeroXMLDataManage.Instance.GetHeroDataByHeroId(arenaShop.item_Id);
+            XHHeroXMLAttribute hero = arenaShop.item_type == 21 ? XHHeroXMLDataManage.Instance.GetHeroDataByHeroId(arenaShop.item_Id) : XHMasterXmlDataManage.Instance.GetMasterDataById(arenaShop.item_Id);
             item = XHClassConversion.HeroConverItemAttribute(hero);
         }
 
