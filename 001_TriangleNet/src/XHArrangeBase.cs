@@ -171,7 +171,8 @@ public class XHArrangeBase : XHDestroyWindow
 				{
 					attr1.itemSingle.count = num * attr.heroStoneNum;
 					XHRewardFunction.Instance.SaveItemList(attr1);
-					// This passes the ids of the new, empty item, not attr1, and that empty item
+					item = attr1.itemSingle;
+					// This passes the ids of the converted piece item, attr1, and that item
 					// is also what gets returned.
 					XHLoadAssetBundle.SaveSingleLoadElement(item.typeId,item.iconId);
 				}
