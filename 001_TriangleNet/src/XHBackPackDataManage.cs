@@ -93,7 +93,7 @@ public class XHBackPackDataManage
             }
         }
         // Must run after the record is added, because FillValue searches the list for it. When ids
-        // repeat, only the first match is completed.
+        // repeat, only the last match, which is the record just added, is completed.
         FillValue(type, itemData.gdId);
     }
 
@@ -106,7 +106,7 @@ public class XHBackPackDataManage
         {
             if (type == item.Key)
             {
-                for (int j = 0; j < item.Value.Count; j++)
+                for (int j = item.Value.Count - 1; j >= 0; j--)
                 {
                     if (item.Value[j].itemSingle.itemId == id)
                     {
