@@ -64,6 +64,12 @@ public class XHBackpackView:XHArrangeFunctionBase
 		
 	}
 
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		XHDelegateListen.openWindowFinsh -= InputMesg;
+	}
+
 	//根据加载模式重写完成加载方法
 	protected override void LoadGridFinsh ()
 	{

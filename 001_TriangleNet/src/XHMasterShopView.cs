@@ -49,6 +49,12 @@ public class XHMasterShopView : XHArrangeFunctionBase
 		
 		LoadUIElement();
 	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		XHDelegateListen.openWindowFinsh -= InputMesg;
+	}
 	
 	protected override void LoadGridFinsh ()
 	{
