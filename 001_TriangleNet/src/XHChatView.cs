@@ -137,8 +137,8 @@ public class XHChatView : XHScrollBarEvent
 
 	void Update ()
 	{
-		// The poll fires only once PerformFillPanel has re-armed isUpdateMesg. Because of this, a
-		// request is never sent again until the previous reply has been filled in, and at most one
+		// The poll fires only once a reply has re-armed isUpdateMesg. Because of this, a
+		// request is never sent again until the previous reply has been handled, and at most one
 		// goes out every 30 seconds.
 		if (isUpdateMesg && Time.time - timee >= 30f) {
 			isUpdateMesg = false;
@@ -684,6 +684,11 @@ public class XHChatView : XHScrollBarEvent
 			// send is kept.
 			inputTarget.value = string.Empty;
 			inputTwoTarget.value = string.Empty;
+		}
+		else
+		{
+			isUpdateMesg = true;
+			timee = Time.time;
 		}
 	}
 }
