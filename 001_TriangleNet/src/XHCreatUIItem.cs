@@ -353,7 +353,7 @@ public class XHCreatUIItem : MonoBehaviour
             pagePos = new Vector3(panelElement.pageWidth * number, 0, 0);
             if (!panelElement.isTurnPage)//这种是非翻页状态
             {
-                pagePos = new Vector3(pagePos.y - 20 * number, 0, 0);
+                pagePos = new Vector3(pagePos.x - 20 * number, 0, 0);
             }
         }else
         {
@@ -421,7 +421,7 @@ public class XHCreatUIItem : MonoBehaviour
             return;
         }
         // Uses only the y axis, so this check only works for vertical lists.
-        if(panelTarget.localPosition.y + pageTargetList[pageTargetList.Count - 1].localPosition.y <= 20.0f)
+        if(panelTarget.localPosition.y + pageTargetList[pageTargetList.Count - 1].localPosition.y >= -20.0f)
         {
             if (!isPage)
             {
@@ -519,7 +519,7 @@ public class XHCreatUIItem : MonoBehaviour
                 isUnderPanel = true;
             }
             // New pages are only made for items still above the panel cut-off.
-            if (i % pageItemCount == 0 && i < underPanelCount)//如果大于页面容量创建新页面
+            if (i % pageItemCount == 0 && i < underPanelCount && i != nowCount)//如果大于页面容量创建新页面
             {
                 contentCount = i / pageItemCount;
                 itemPos = PagePosition(contentCount);
