@@ -211,9 +211,13 @@ public class XHDelegateListen
     /// </summary>
     public static void AddUIPanelChildBtn(Transform root, string path, UIPanelBtnHandle btnHandel, EventDelegate.Callback callFunction)
     {
-        if (string.IsNullOrEmpty(path) || root != null)
+        if (root != null)
         {
             Transform tempChild = root.Find(path);
+            if (tempChild == null)
+            {
+                return;
+            }
 
             UIButton btn = tempChild.GetComponent<UIButton>();
 
