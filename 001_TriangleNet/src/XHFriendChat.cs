@@ -75,7 +75,6 @@ public class XHFriendChat : XHScrollBarEvent {
 	void Update ()
 	{
 		if (isUpdateMesg && Time.time - timee >= 30f) {
-			isUpdateMesg = false;
 			timee = Time.time;
 			SendAllMesg();
 		}
@@ -227,9 +226,9 @@ public class XHFriendChat : XHScrollBarEvent {
 	{
 		if(ReceieveResult (mesg, XHServerModel.FriendPriveteChat))
 		{
-			// isUpdateMesg is true once the panel has been filled, so after the first fill any
-			// successful reply clears the input, including a poll reply.
-			if(isUpdateMesg)
+			// Only the reply to a sent line (act_3010) clears the input; a poll reply keeps what is
+			// being typed.
+			if((Json.Deserialize(mesg) as Dictionary<string, object>)["action"].ToString() == "act_3010")
 			{
 				inputTarget.value = string.Empty;
 			}
