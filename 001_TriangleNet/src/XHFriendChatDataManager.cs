@@ -46,6 +46,7 @@ public class XHFriendChatDataManager
 		for(string nextLine = smsReader.ReadLine(); nextLine != null; nextLine = smsReader.ReadLine()){
 			
 			List<string> aaa = XHPublicFunction.GetStrInterception(nextLine,'|');
+			if(aaa == null || aaa.Count < 6) continue;
 			XHChat smsLog = new XHChat();
 			smsLog.sId = aaa[0];
 			smsLog.rId = aaa[1];
