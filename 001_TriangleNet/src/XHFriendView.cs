@@ -560,9 +560,8 @@ public class XHFriendView : XHArrangeFunctionBase
                 int otherCount = count - previousCount;
                 for (int i = 0; i < otherCount; i++)
                 {
-                    // listCount is not advanced inside the loop, so every new row is given the
-                    // same position.
-                    Vector3 pos = new Vector3(startPos.x, startPos.y - listCount * arrange.lineDis, startPos.z);
+                    // Each new row is placed one line below the one before it.
+                    Vector3 pos = new Vector3(startPos.x, startPos.y - (listCount + i) * arrange.lineDis, startPos.z);
                     pageTarget.CreateObj(arrange.gridPrefab, pos, "item_" + (listCount + i));
                 }
             }
