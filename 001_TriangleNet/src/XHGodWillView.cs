@@ -12,7 +12,7 @@ public class XHGodWillView : MonoBehaviour {
     private List<XHRecActivityHero> activityHeroList = new List<XHRecActivityHero>();
 
     void Awake(){
-        // Only recUpdateEvent is removed in OnDestroy; successedEvent is removed at the end of
+        // Both handlers are removed in OnDestroy; successedEvent is also removed at the end of
         // FillGodWillPanel.
         XHRewardFunction.Instance.successedEvent += InitPerform;
         XHRewardFunction.Instance.recUpdateEvent += UpdatePerform;
@@ -21,6 +21,7 @@ public class XHGodWillView : MonoBehaviour {
     }
 
     void OnDestroy(){
+        XHRewardFunction.Instance.successedEvent -= InitPerform;
         XHRewardFunction.Instance.recUpdateEvent -= UpdatePerform;
     }
 
