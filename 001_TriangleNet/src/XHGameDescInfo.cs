@@ -486,6 +486,10 @@ public class XHGameDescInfo
 		public XHFightAttribute GetFightBasicValue(int eqId, XHFightAttribute equipFight)
 		{
 			XHItemAttribute equipXml = XHBackPackXMLDataManage.Instance.GetItemXmlByID(XHPropType.equipType, eqId);
+			if (equipXml == null)
+			{
+				return equipFight;
+			}
 			// fightAttValue lists which attribute ids (1 to 11) the item has. Each id takes the
 			// value at position id-1 in fightAttriList, so that list must hold eleven entries.
 			List<float> strStartNum = XHPublicFunction.GetFloatInterception(equipXml.fightAttValue, '|');

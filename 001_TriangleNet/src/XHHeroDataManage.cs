@@ -109,6 +109,7 @@ public class XHHeroDataManage
 			// XHHeroAttribute holds, and this line then writes through it.
 			heroAttribute.heroXml.heroColor = heroHeroServerList[i].color;
 			heroAttribute.heroXml.heroLevel = heroHeroServerList[i].lv;
+			heroAttribute.heroXml.heroStar = heroHeroServerList[i].star;
 
 			heroAttribute.wearList = heroHeroServerList[i].wearEquipList;
 			heroAttribute_JHList.Add(heroAttribute);
@@ -561,8 +562,10 @@ public class XHHeroPublicFunction
 			{
 				childTrans.gameObject.SetActive (false);
 			}
-			// item is read here even when the lookup returned null above.
-			XHPublicFunction.SetUISpriteContentPath (equip, "Background", "item_" + XHWordTextDesc.Instance.Quality (item.itemSingle.color), false);
+			// The quality background is set only when the lookup found the item.
+			if (item != null) {
+				XHPublicFunction.SetUISpriteContentPath (equip, "Background", "item_" + XHWordTextDesc.Instance.Quality (item.itemSingle.color), false);
+			}
 		}
 
 

@@ -39,6 +39,7 @@ public class XHHeroUpgradeDataManager
 		xHHeroAttribute.heroState = 0;
 		xHHeroAttribute.heroXml.heroColor = hero.color;
 		xHHeroAttribute.heroXml.heroLevel = hero.lv;
+		xHHeroAttribute.heroXml.heroStar = hero.star;
 		xHHeroAttribute.heroExp = hero.exp;
 		xHHeroAttribute.heroNextExp = GetHeroExpByLevel(hero.lv);
 		heroAttriList.Add(xHHeroAttribute);
