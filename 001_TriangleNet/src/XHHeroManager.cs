@@ -71,9 +71,10 @@ public class XHServerCommData
         for (int i = 0; i < XHServerCommData.fieldList.Count; i++)
         {
             List<float> tempF = XHPublicFunction.GetFloatInterception(XHServerCommData.fieldList[i], '-');
-            // Drops every entry whose wave and step are both at or below the input. For example,
+            // Drops every entry from an earlier wave, and every entry of the same wave whose step is at
+            // or below the input. For example,
             // "7-2.0" removes "4-1.0", "4-2.0", "7-1.0" and "7-2.0".
-            if (floatArray[0] >= tempF[0] && floatArray[1] >= tempF[1])
+            if (floatArray[0] > tempF[0] || (floatArray[0] == tempF[0] && floatArray[1] >= tempF[1]))
             {
                 removeString.Add(XHServerCommData.fieldList[i]);
             }
@@ -101,8 +102,12 @@ public class XHServerCommData
     public static void UpdateField(string str)
     {
         List<string> removeString = new List<string>();
-        int index = 0;
-        bool hasIndex = false;
+        int index = XHServerCommData.fieldList.LastIndexOf(str);
+        bool hasIndex = index >= 0;
+        if (!hasIndex)
+        {
+            index = 0;
+        }
         for (int i = 0; i < XHServerCommData.fieldList.Count; i++)
         {
             if (str == XHServerCommData.fieldList[i])
