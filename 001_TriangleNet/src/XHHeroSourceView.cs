@@ -54,10 +54,10 @@ public class XHHeroSourceView : XHArrangeBase
 				if (itemAttribute != null)
 				{
 					XHUIFillFunction.FilleElement(itemAttribute.itemSingle, base.transform.Find("Info"));
+					chipId = int.Parse(itemAttribute.itemCombId);
+					chipNum = itemAttribute.itemCombNum;
 				}
-				chipId = int.Parse(itemAttribute.itemCombId);
 				itemTypeId = 61;
-				chipNum = itemAttribute.itemCombNum;
 			}
 			else
 			{
@@ -66,14 +66,14 @@ public class XHHeroSourceView : XHArrangeBase
 				if (itemTypeId == 21)
 				{
 					heroAttribute = XHHeroXMLDataManage.Instance.GetHeroDataByHeroId(itemId);
-					itemId = heroAttribute.heroStoneId;
+					itemId = (heroAttribute != null) ? heroAttribute.heroStoneId : itemId;
 					itemTypeId = 31;
 				}
 				else if (itemTypeId == 120)
 				{
 					heroAttribute = XHMasterXmlDataManage.Instance.GetMasterDataById(itemId);
 					itemTypeId = 81;
-					itemId = heroAttribute.heroStoneId;
+					itemId = (heroAttribute != null) ? heroAttribute.heroStoneId : itemId;
 				}
 				if (heroAttribute != null)
 				{
