@@ -97,6 +97,7 @@ public class XHHeroWearEquip : XHDestroyWindow
 		// panel in.
 		isFirst = false;
 		headIndex=1;
+		materialId = 0;
 		XHScenePanelManager.instance.EffectOperation (true, false);
 		boxColliderTarget.SetActive (false);
 		leftElement.SetActive (false);
@@ -422,7 +423,7 @@ public class XHHeroWearEquip : XHDestroyWindow
 				List<int> str = XHPublicFunction.GetIntInterception(obj.GetComponentInChildren<UITexture>().name,'_');
 				equipId = str[1];
 				materialId = equipId;
-				UpdateRightPanel();
+				RequestChipData( equipId );
 			}
 		}else if( obj.name == "ButtonCompFormula" )
 		{
@@ -465,8 +466,8 @@ public class XHHeroWearEquip : XHDestroyWindow
 	{
 		if( isUpdate )
 		{
-			// Only refreshes when a craft view has been opened since the window was created;
-			// materialId is not reset on close.
+			// Only refreshes when a craft view has been opened since the last close;
+			// Clear resets materialId to zero.
 			if( materialId != 0 )
 			{
 				RequestChipData( materialId );
