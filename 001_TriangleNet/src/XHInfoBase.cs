@@ -46,8 +46,9 @@ public class XHInfoBase : XHDestroyWindow
 	protected DescInfo GetDescInfo(string str,XHTipDescType type)
 	{
 		DescInfo info = new DescInfo();
+		info.desc = string.Empty;
 		// Even-indexed pieces of the '&'-split go to value and odd-indexed ones to desc, so
-		// "10&Attack" gives value "10" and desc "Attack". An empty string leaves desc null.
+		// "10&Attack" gives value "10" and desc "Attack". An empty string leaves desc empty.
 		string[] arrayDesc = str.Split('&');
 		for(int i = 0;i<arrayDesc.Length;i++)
 		{
@@ -110,7 +111,7 @@ public class XHInfoBase : XHDestroyWindow
 		if(left == null||center == null){return;}	
 		if(descType == XHTipDescType.threeLineType)
 		{
-			ga = root.Find("LabelCenter");
+			ga = root.Find("LabelRight");
 			if(ga!=null)
 			{
 				right = ga.gameObject.GetComponent<UILabel>();
