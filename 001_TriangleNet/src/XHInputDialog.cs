@@ -90,9 +90,11 @@ public class XHInputDialog : XHDestroyWindow
                     num -= 10;
                     break;
             }
-            // int.Parse throws if the input is empty, which InputingEvent allows after rejecting
+            // An empty input counts as 0; InputingEvent allows it after rejecting
             // bad characters.
-            num = num + int.Parse(input.value);
+            int current;
+            int.TryParse(input.value, out current);
+            num = num + current;
             // Buttons can go down to 0, while typed input is raised to at least 1.
             if (num < 0)
             {
