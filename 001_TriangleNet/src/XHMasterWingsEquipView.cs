@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class XHMasterWingsEquipView : XHArrangeBase 
@@ -50,9 +51,9 @@ public class XHMasterWingsEquipView : XHArrangeBase
 		
 		// Power is a weighted sum of three properties, with weights read from game limits 2, 5 and
 		// 14 and then truncated; for example, 10·1.5 + 4·2 + 0·3 gives 23.
-		float temp = wing.proList[0] * float.Parse(XHHelpModelCSV.Instance.GetGameLimit(2).value);
-		temp += wing.proList[1] * float.Parse(XHHelpModelCSV.Instance.GetGameLimit(5).value);
-		temp += wing.proList[2] * float.Parse(XHHelpModelCSV.Instance.GetGameLimit(14).value);
+		float temp = wing.proList[0] * float.Parse(XHHelpModelCSV.Instance.GetGameLimit(2).value, CultureInfo.InvariantCulture);
+		temp += wing.proList[1] * float.Parse(XHHelpModelCSV.Instance.GetGameLimit(5).value, CultureInfo.InvariantCulture);
+		temp += wing.proList[2] * float.Parse(XHHelpModelCSV.Instance.GetGameLimit(14).value, CultureInfo.InvariantCulture);
 		
 		XHPublicFunction.SetUILabelContentPath(grid,"Pow",((int)temp).ToString());
 		
