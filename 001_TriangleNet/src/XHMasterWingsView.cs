@@ -556,8 +556,12 @@ public class XHMasterWingsView : XHDestroyWindow
 		}
 		
 		// The handler is registered under the action name before sending, so the reply with that
-		// action reaches ReceieveWingsMesg.
-		ValteTra.RegisterReceiveEvent(path, new ValteTra.ReceiveDelegate(ReceieveWingsMesg));
+		// action reaches ReceieveWingsMesg with the mode of the request it answers.
+		XHServerModel requestModel = serverModel;
+		ValteTra.RegisterReceiveEvent(path, new ValteTra.ReceiveDelegate(delegate(string reply) {
+			serverModel = requestModel;
+			ReceieveWingsMesg(reply);
+		}));
 		ValteTra.SendData("act9", wingMesg);
 	}
 	
@@ -567,8 +571,8 @@ public class XHMasterWingsView : XHDestroyWindow
 	/// <param name="mesg">消息数据</param>
 	void ReceieveWingsMesg(string mesg)
 	{
-		// serverModel is read at reply time, so a second action taken before a reply arrives
-		// changes how the earlier reply is treated.
+		// serverModel is set back to the mode of the request this reply answers before it is
+		// read, so a later action does not change how an earlier reply is treated.
 		if (ReceieveResult(mesg, serverModel))
 		{
 			if (serverModel == XHServerModel.MasterWingShow ||
