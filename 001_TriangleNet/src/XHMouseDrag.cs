@@ -9,8 +9,8 @@ public class XHMouseDrag :MonoBehaviour  {
 	void Start () {
 		scale = uiRoot.gameObject.transform.localScale.x;
 		// Half of the overflow between a 1700-unit-wide panel and the screen width. On a screen
-		// wider than 1700 this goes negative and the clamp inverts.
-		screen_W = (1700 - Screen.width)*0.5f;
+		// wider than 1700 this is held at 0, so the panel stays centred.
+		screen_W = Mathf.Max(0f, (1700 - Screen.width)*0.5f);
 	}
 	
 	void OnDrag(Vector2 vec)
