@@ -219,7 +219,7 @@ public class XHMouseEvent : MonoBehaviour
 			break;
 		case "QianLiZou":
 			sceneEvent = XHMainSceneEvent.QIANLI;
-			functionType = 30;
+			functionType = 25;
 			break;
 		}
 		XHScenePanelManager.instance.ResponseMainScene(functionType,sceneEvent);

@@ -1113,8 +1113,8 @@ public class XHScenePanelManager : XHDestroyWindow
     /// </summary>
     public void OpenQianLiZouPanel()
     {
-        // Below level 30 no request is sent and the main panel is simply shown again.
-        if (Singleton<TcpPlayerBaseData>.instance.lv >= 30)
+        // Below level 25 no request is sent and the main panel is simply shown again.
+        if (Singleton<TcpPlayerBaseData>.instance.lv >= 25)
         {
             XHServerCommData.UnifiedPanelRequest("act14", "act_14001", ReceieveQianLiZouMesg);
         }
