@@ -27,4 +27,8 @@ public class XHPayEffect : MonoBehaviour {
 		
 		XHDelegateListen.imageAnimationCallback-=PayEffect;
 	}
+	void OnDestroy ()
+	{
+		XHDelegateListen.imageAnimationCallback-=PayEffect;
+	}
 }
