@@ -460,6 +460,10 @@ public class XHPayView : XHArrangeBase {
     private void PayChangePanel(GameObject obj)
     {
         payPanel.SetActive(true);
+        if (gridUIPane == null)
+        {
+            PayInit();
+        }
         droitPanel.SetActive(false);
         btnPay.SetActive(false);
         btnDroit.SetActive(true);
@@ -472,9 +476,11 @@ public class XHPayView : XHArrangeBase {
     /// </summary>
     private void DroitChangePanel(GameObject obj)
     {
-        // Resets the pay grid scroll position; this depends on gridUIPane and panel set by
-        // PayInit.
-        XHWindowPanelFunction.PanelReset(new Vector3(5f, 0f, 0f), gridUIPane, panel);
+        // Resets the pay grid scroll position once PayInit has set gridUIPane and panel.
+        if (gridUIPane != null)
+        {
+            XHWindowPanelFunction.PanelReset(new Vector3(5f, 0f, 0f), gridUIPane, panel);
+        }
         droitPanel.SetActive(true);
         payPanel.SetActive(false);
         btnDroit.SetActive(false);
