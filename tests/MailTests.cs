@@ -43,10 +43,10 @@ namespace Tests
 			scene.game.Do("click " + Reward + "/BtnClose");
 
 			scene.game.Do("click " + Post + "/AllChoose");
-			Assert.Contains("Number \"1/1\"", scene.game.Do("screen " + Post + "/SendMesg"));
+			Assert.Contains("Number \"2/2\"", scene.game.Do("screen " + Post + "/SendMesg"));
 			scene.game.Do("click " + Post + "/BtnDelete");
 			Assert.DoesNotContain("item_2", scene.game.Do("screen " + Post));
-			Assert.Equal(new[] { 1 }, scene.role.Mails.ConvertAll(m => m.Seq));
+			Assert.Empty(scene.role.Mails);
 		}
 	}
 }

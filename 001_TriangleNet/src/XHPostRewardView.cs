@@ -47,7 +47,7 @@ public class XHPostRewardView : XHArrangeBase
         XHDelegateListen.byIdFindContent -= new XHDelegateListen.ByIDFindContentDel(PostReward);
         if (XHDelegateListen.performFinsh != null)
         {
-            // Tells listeners whether a claim was sent before the panel closed.
+            // Tells listeners whether a claim succeeded before the panel closed.
             XHDelegateListen.performFinsh(isReceieve);
         }
     }
@@ -140,9 +140,9 @@ public class XHPostRewardView : XHArrangeBase
     /// </summary>
     private void GetReward(GameObject obj)
     {
-        // Set when the request is sent, so isReceieve is true even if the server later rejects the
+        // Cleared when the request is sent; isReceieve becomes true only once the server confirms the
         // claim.
-        isReceieve = true;
+        isReceieve = false;
         Dictionary<string, object> dic = new Dictionary<string, object>()
         {
             {"action","act_8002"},
