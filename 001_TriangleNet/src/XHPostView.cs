@@ -102,13 +102,14 @@ public class XHPostView : XHScrollBarEvent
                     {
                         alphas[j].PlayReverse();
                         // Rows already ticked one by one are in deleItemList before select-all, so
-                        // they can be added a second time. Remove only takes out one copy.
-                        deleItemList.Remove(itemList[i]);
+                        // they are not added a second time. Every copy of the row is taken out.
+                        deleItemList.RemoveAll(t => t == itemList[i]);
                     }
                     else
                     {
                         alphas[j].PlayForward();
-                        deleItemList.Add(itemList[i]);
+                        if (!deleItemList.Contains(itemList[i]))
+                            deleItemList.Add(itemList[i]);
                     }
                     break;
                 }
