@@ -714,11 +714,11 @@ public class XHPublicFunction
         string[] temp = text.Split(charType);
         for (int i = 0; i < temp.Length; i++)
         {
-            // Empty pieces are skipped, so "1.5,,2" gives [1.5, 2]; float.Parse follows the
-            // current culture's decimal separator.
+            // Empty pieces are skipped, so "1.5,,2" gives [1.5, 2]; float.Parse uses the
+            // invariant culture's decimal point.
             if (!string.IsNullOrEmpty(temp[i]))
             {
-                backValue.Add(float.Parse(temp[i]));
+                backValue.Add(float.Parse(temp[i], System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
@@ -1123,7 +1123,7 @@ public class XHPublicFunction
             id = int.Parse(valueList[1]),
             typeId = int.Parse(valueList[2]),
             basicCount = int.Parse(valueList[3]),
-            argCount = float.Parse(valueList[4]),
+            argCount = float.Parse(valueList[4], System.Globalization.CultureInfo.InvariantCulture),
         };
     }
 
