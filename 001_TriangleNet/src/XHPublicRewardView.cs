@@ -8,6 +8,7 @@ using System.Collections.Generic;
 public class XHPublicRewardView : XHRewardBase
 {
     private bool isFirstOpen = true;
+    private Vector3? btnOkPos;
     /// <summary>
     /// Continue clears every reward and grid so the next LoadItemTarget call starts from empty. The
     /// coroutine is stopped by name because it was started by name.
@@ -164,12 +165,18 @@ public class XHPublicRewardView : XHRewardBase
     /// </summary>
     private void SetBtnShowState(int btnNumber)
     {
+        if (btnOkPos == null) btnOkPos = transform.Find("RewardBgElement/BtnOk").localPosition;
         if (btnNumber == 1 || btnNumber == 0)
         {
             Transform trans = transform.Find("RewardBgElement/BottomRight");
             trans.gameObject.SetActive(false);
             trans = transform.Find("RewardBgElement/BtnOk");
             trans.localPosition = new Vector3(0f, -220f, 0f);
+        }
+        else
+        {
+            transform.Find("RewardBgElement/BottomRight").gameObject.SetActive(true);
+            transform.Find("RewardBgElement/BtnOk").localPosition = btnOkPos.Value;
         }
     }
 
