@@ -72,10 +72,9 @@ public class XHPublicTimeFunction
 
     public static int ReturnSecondsSpan(int days, int hours, int minutes, int seconds, int milliseconds)
     {
-        // Only milliseconds is used; days, hours, minutes and seconds are ignored, and whole days
-        // in the span are dropped.
-        TimeSpan endTime = new TimeSpan(0, 0, 0, 0, milliseconds);
-        int Hours = endTime.Hours;
+        // All parts are combined into one span, and whole days are counted as hours.
+        TimeSpan endTime = new TimeSpan(days, hours, minutes, seconds, milliseconds);
+        int Hours = endTime.Days * 24 + endTime.Hours;
         int Minutes = endTime.Minutes;
         int Seconds = endTime.Seconds;//剩余的秒数      
         int TotalSeconds = Hours * 60 * 60 + Minutes * 60 + Seconds;//总的秒数     
