@@ -144,7 +144,7 @@ public class XHQianLiZouView : XHArrangeBase
         scroll.enabled = false;
 
         // With a single page the stages are filled here; CreateItem fills them in its load
-        // callback after each extra page exists.
+        // callback once every extra page exists.
         if (maxCheckID < 2)
         {
             FillCheckElement();
@@ -683,13 +683,13 @@ public class XHQianLiZouView : XHArrangeBase
         // confirming first.
         if (btnClick != obj)
         {
-            btnClick = obj;
             if ("NormalToggle" == obj.name)
             {
                 LoadBuyDialog();
             }
             else
             {
+                btnClick = obj;
                 XHQianLiZouDataManager._qianLiData.checkDiff = 2;
             }
         }
@@ -736,6 +736,7 @@ public class XHQianLiZouView : XHArrangeBase
         if (ReceieveResult(mesg, XHServerModel.QianLiJiangDiDiff))
         {
             XHQianLiZouDataManager._qianLiData.checkDiff = 1;
+            btnClick = nomalBoxCollider.gameObject;
             // After lowering, the normal toggle stops taking clicks; with the hard toggle also
             // disabled, difficulty is fixed until reset.
             nomalBoxCollider.enabled = false;
@@ -769,7 +770,10 @@ public class XHQianLiZouView : XHArrangeBase
             // The name item_1 or item_2 matches the paths that ReceieveResetMesg destroys.
             page0 = XHPublicFunction.CreateObj(page0, target as GameObject, position, "item_" + (number - 1));
             arrangeScripte.contentList.Add(page0);
-            FillCheckElement();
+            if (maxCheckID < 3 || (page0.parent.Find("item_1") != null && page0.parent.Find("item_2") != null))
+            {
+                FillCheckElement();
+            }
         };
         TFResources.LoadUIPrefabs("XHUI/FightUI/QianLiZou/Item" + number, head, true);
     }
