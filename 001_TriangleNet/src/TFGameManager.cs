@@ -48,6 +48,8 @@ public class TFGameManager : MonoBehaviour{
 	/// TFGameManager.instance in their own Start.
 	/// </summary>
 	private void Awake(){
+		// Tables and replies write decimals with a dot, whatever the device's number format.
+		System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		instance=this;
 		gameObject.AddComponent<ValteTra>();
 		gameObject.AddComponent<TFGuideManager> ();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using VeldeNix;
 
@@ -238,7 +239,7 @@ public class XHReadCSVData
                 {
                     // Attribute values are appended to fightAttriList, so their order in the list
                     // matches column order 10 to 20.
-                    itemData.fightAttriList.Add(float.Parse(Array[i][j]));
+                    itemData.fightAttriList.Add(float.Parse(Array[i][j], CultureInfo.InvariantCulture));
 
                 }
                 itemData.itemSingle.iconId = Array[i][21];
@@ -366,29 +367,29 @@ public class XHReadCSVData
 
                 starData.heroStoneNumber = System.Int32.Parse(Array[i][4]);
 
-                // float.Parse follows the current culture's decimal separator, so decimal cells
-                // are read according to the device's number format.
-                starData.heroArgAttk = float.Parse(Array[i][5]);
+                // float.Parse uses the invariant culture, so decimal cells are read with a dot
+                // separator whatever the device's number format.
+                starData.heroArgAttk = float.Parse(Array[i][5], CultureInfo.InvariantCulture);
 
-                starData.heroArgSpeed = float.Parse(Array[i][6]);
+                starData.heroArgSpeed = float.Parse(Array[i][6], CultureInfo.InvariantCulture);
 
-                starData.heroArgRang = float.Parse(Array[i][7]);
+                starData.heroArgRang = float.Parse(Array[i][7], CultureInfo.InvariantCulture);
 
-                starData.heroArgHP = float.Parse(Array[i][8]);
+                starData.heroArgHP = float.Parse(Array[i][8], CultureInfo.InvariantCulture);
 
-                starData.heroArgDefense = float.Parse(Array[i][9]);
+                starData.heroArgDefense = float.Parse(Array[i][9], CultureInfo.InvariantCulture);
 
-                starData.heroArgHit = float.Parse(Array[i][10]);
+                starData.heroArgHit = float.Parse(Array[i][10], CultureInfo.InvariantCulture);
 
-                starData.heroArgEva = float.Parse(Array[i][11]);
+                starData.heroArgEva = float.Parse(Array[i][11], CultureInfo.InvariantCulture);
 
-                starData.heroArgCrit = float.Parse(Array[i][12]);
+                starData.heroArgCrit = float.Parse(Array[i][12], CultureInfo.InvariantCulture);
 
-                starData.heroArgToughness = float.Parse(Array[i][13]);
+                starData.heroArgToughness = float.Parse(Array[i][13], CultureInfo.InvariantCulture);
 
-                starData.heroArgKill = float.Parse(Array[i][14]);
+                starData.heroArgKill = float.Parse(Array[i][14], CultureInfo.InvariantCulture);
 
-                starData.heroArgGuard = float.Parse(Array[i][15]);
+                starData.heroArgGuard = float.Parse(Array[i][15], CultureInfo.InvariantCulture);
 
                 // Any role type other than HERO is stored as master data.
                 if (type == XHRoleType.Hero)
@@ -520,9 +521,9 @@ public class XHReadCSVData
                 {
                     heroData.energy = System.Int32.Parse(Array[i][35]);
                     heroData.energy_arg = System.Int32.Parse(Array[i][36]);
-                    heroData.pk_speed = float.Parse(Array[i][37]);
+                    heroData.pk_speed = float.Parse(Array[i][37], CultureInfo.InvariantCulture);
                     heroData.pk_rang = Array[i][38];
-                    heroData.int_speed = float.Parse(Array[i][39]);
+                    heroData.int_speed = float.Parse(Array[i][39], CultureInfo.InvariantCulture);
                     heroData.int_rang = System.Int32.Parse(Array[i][40]);
                     XHHeroXMLDataManage.Instance.SaveHeroXmlData(heroData);
                 }
@@ -531,9 +532,9 @@ public class XHReadCSVData
                     heroData.weaponId = System.Int32.Parse(Array[i][35]);
                     heroData.energy = System.Int32.Parse(Array[i][36]);
                     heroData.energy_arg = System.Int32.Parse(Array[i][37]);
-                    heroData.pk_speed = float.Parse(Array[i][38]);
+                    heroData.pk_speed = float.Parse(Array[i][38], CultureInfo.InvariantCulture);
                     heroData.pk_rang = Array[i][39];
-                    heroData.int_speed = float.Parse(Array[i][40]);
+                    heroData.int_speed = float.Parse(Array[i][40], CultureInfo.InvariantCulture);
                     heroData.int_rang = System.Int32.Parse(Array[i][41]);
 
                     XHMasterXmlDataManage.Instance.SaveMasterData(heroData);
@@ -561,17 +562,17 @@ public class XHReadCSVData
                 fateData.desc = Array[i][2];
                 fateData.effect = Array[i][3];             
 
-                fateData.addFight.attack= float.Parse(Array[i][4]);
-                fateData.addFight.speed = float.Parse(Array[i][5]);
-                fateData.addFight.rang= float.Parse(Array[i][6]);
-                fateData.addFight.hp= float.Parse(Array[i][7]);
-                fateData.addFight.defense= float.Parse(Array[i][8]);
-                fateData.addFight.hit = float.Parse(Array[i][9]);
-                fateData.addFight.eva = float.Parse(Array[i][10]);
-                fateData.addFight.crit= float.Parse(Array[i][11]);
-                fateData.addFight.toughness = float.Parse(Array[i][12]);
-                fateData.addFight.kill = float.Parse(Array[i][13]);
-                fateData.addFight.guard = float.Parse(Array[i][14]);
+                fateData.addFight.attack= float.Parse(Array[i][4], CultureInfo.InvariantCulture);
+                fateData.addFight.speed = float.Parse(Array[i][5], CultureInfo.InvariantCulture);
+                fateData.addFight.rang= float.Parse(Array[i][6], CultureInfo.InvariantCulture);
+                fateData.addFight.hp= float.Parse(Array[i][7], CultureInfo.InvariantCulture);
+                fateData.addFight.defense= float.Parse(Array[i][8], CultureInfo.InvariantCulture);
+                fateData.addFight.hit = float.Parse(Array[i][9], CultureInfo.InvariantCulture);
+                fateData.addFight.eva = float.Parse(Array[i][10], CultureInfo.InvariantCulture);
+                fateData.addFight.crit= float.Parse(Array[i][11], CultureInfo.InvariantCulture);
+                fateData.addFight.toughness = float.Parse(Array[i][12], CultureInfo.InvariantCulture);
+                fateData.addFight.kill = float.Parse(Array[i][13], CultureInfo.InvariantCulture);
+                fateData.addFight.guard = float.Parse(Array[i][14], CultureInfo.InvariantCulture);
 
 
                 XHHeroXMLDataManage.Instance.SaveHeroFateXmlData(fateData);
@@ -688,7 +689,7 @@ public class XHReadCSVData
                 // Passive skill ids are listed in one cell separated by '|'.
                 skillData.skillPassiveList = XHPublicFunction.GetIntInterception(Array[i][5], '|');
 
-                skillData.atkRange = float.Parse(Array[i][6]);
+                skillData.atkRange = float.Parse(Array[i][6], CultureInfo.InvariantCulture);
 
                 skillData.hurtRoad = System.Int32.Parse(Array[i][7]);
 
@@ -725,8 +726,8 @@ public class XHReadCSVData
                 // master tower-skill store.
                 if (isHero == true)
                 {
-                    skillData.check_time = float.Parse(Array[i][30]);
-                    skillData.check_range = float.Parse(Array[i][31]);
+                    skillData.check_time = float.Parse(Array[i][30], CultureInfo.InvariantCulture);
+                    skillData.check_range = float.Parse(Array[i][31], CultureInfo.InvariantCulture);
 
                     if (isTower)
                     {
@@ -741,8 +742,8 @@ public class XHReadCSVData
                 {
                     skillData.icon_id = Array[i][30];
                     skillData.act_id = Array[i][31];
-                    skillData.check_time = float.Parse(Array[i][32]);
-                    skillData.check_range = float.Parse(Array[i][33]);
+                    skillData.check_time = float.Parse(Array[i][32], CultureInfo.InvariantCulture);
+                    skillData.check_range = float.Parse(Array[i][33], CultureInfo.InvariantCulture);
                     skillData.extra_id = int.Parse(Array[i][34]);
 
                     XHMasterXmlDataManage.Instance.SaveMasterTowerSkill(skillData);
@@ -1192,17 +1193,17 @@ public class XHReadCSVData
                 // count sits in column 3. Every attribute is one column further left, and
                 // heroStoneID keeps the value the new record starts with.
                 ariStar.heroStoneNumber = System.Int32.Parse(Array[i][3]);
-                ariStar.heroArgAttk = float.Parse(Array[i][4]);
-                ariStar.heroArgSpeed = float.Parse(Array[i][5]);
-                ariStar.heroArgRang = float.Parse(Array[i][6]);
-                ariStar.heroArgHP = float.Parse(Array[i][7]);
-                ariStar.heroArgDefense = float.Parse(Array[i][8]);
-                ariStar.heroArgHit = float.Parse(Array[i][9]);
-                ariStar.heroArgEva = float.Parse(Array[i][10]);
-                ariStar.heroArgCrit = float.Parse(Array[i][11]);
-                ariStar.heroArgToughness = float.Parse(Array[i][12]);
-                ariStar.heroArgKill = float.Parse(Array[i][13]);
-                ariStar.heroArgGuard = float.Parse(Array[i][14]);
+                ariStar.heroArgAttk = float.Parse(Array[i][4], CultureInfo.InvariantCulture);
+                ariStar.heroArgSpeed = float.Parse(Array[i][5], CultureInfo.InvariantCulture);
+                ariStar.heroArgRang = float.Parse(Array[i][6], CultureInfo.InvariantCulture);
+                ariStar.heroArgHP = float.Parse(Array[i][7], CultureInfo.InvariantCulture);
+                ariStar.heroArgDefense = float.Parse(Array[i][8], CultureInfo.InvariantCulture);
+                ariStar.heroArgHit = float.Parse(Array[i][9], CultureInfo.InvariantCulture);
+                ariStar.heroArgEva = float.Parse(Array[i][10], CultureInfo.InvariantCulture);
+                ariStar.heroArgCrit = float.Parse(Array[i][11], CultureInfo.InvariantCulture);
+                ariStar.heroArgToughness = float.Parse(Array[i][12], CultureInfo.InvariantCulture);
+                ariStar.heroArgKill = float.Parse(Array[i][13], CultureInfo.InvariantCulture);
+                ariStar.heroArgGuard = float.Parse(Array[i][14], CultureInfo.InvariantCulture);
 
                 XHMasterXmlDataManage.Instance.SaveArtifactStarData(ariStar);
             }
