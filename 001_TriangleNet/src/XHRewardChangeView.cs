@@ -27,6 +27,7 @@ public class XHRewardChangeView : MonoBehaviour
                 startPos = new Vector3(-13f, 78f, 0f);
             }
             loadTextureList = reward;
+            FillRewardPanel(handle, itemTarget as GameObject);
         };
         TFResources.LoadUIPrefabs("XHUI/Public/" + path, callback, true);
     }
