@@ -286,9 +286,9 @@ public class XHScenePanelManager : XHDestroyWindow
         if (sceneEvent == XHMainSceneEvent.QIANLI)
         {
             // For QIANLI the condition is compared against the player level, and it fails when the
-            // condition is below the level. For every other event it is compared against the
+            // level is below the condition. For every other event it is compared against the
             // highest cleared stage.
-            if (condite < Singleton<TcpPlayerBaseData>.instance.lv)
+            if (Singleton<TcpPlayerBaseData>.instance.lv < condite)
             {
                 return false;
             }
@@ -742,6 +742,10 @@ public class XHScenePanelManager : XHDestroyWindow
             // The main scene is destroyed only after a successful arena reply, so a failed request
             // leaves the player on the main screen.
             DestroyLeaveMainScene();
+        }
+        else
+        {
+            XHDelegateListen.openWindowFinsh -= ArenaTarget;
         }
     }
 
