@@ -114,6 +114,13 @@ public class XHTaskView : XHArrangeBase {
 				// are appended below the last row, one lineDis apart.
 				if(taskList.Count > itemList.Count)
 				{
+					if(itemList.Count == 0){
+						// The first tab had no tasks, so the grid is built now as on opening.
+						totalCount = taskList.Count;
+						ArrangeElement();
+						CreateGridPanel();
+						pageParent = panelTypeParent.Find("GridPanel/Panel/UIChild/Page_0");
+					}else{
 					arrange.startPos = new Vector3(itemList[itemList.Count - 1].localPosition.x,
 												   itemList[itemList.Count - 1].localPosition.y - arrange.lineDis,0);
 					
@@ -122,6 +129,7 @@ public class XHTaskView : XHArrangeBase {
 					arrange.totalCount = taskList.Count - itemList.Count;
 					
 					XHUIFillFunction.AddGrid(itemList,pageParent,arrange);
+					}
 				}
 				
 				FillReward();
@@ -162,7 +170,9 @@ public class XHTaskView : XHArrangeBase {
 
                 // FillReward and row growth both use this page as the parent, so it must be found
                 // after CreateGridPanel.
-                pageParent = panelTypeParent.Find("GridPanel/Panel/UIChild/Page_0");
+                if (panelTypeParent != null) {
+                    pageParent = panelTypeParent.Find("GridPanel/Panel/UIChild/Page_0");
+                }
 				
 				FillReward();
 				
@@ -306,11 +316,12 @@ public class XHTaskView : XHArrangeBase {
                 
                 FillTaskElement(item,taskList[j]);
 				
-				// The icon callback sets rows by a shared counter rather than by j, so icons match
-				// their rows only if the loads finish in request order.
+				// The icon callback sets the row captured for this task, so icons match their rows
+				// whatever order the loads finish in.
+				Transform row = item;
 				TFResources.LoadImage(XHLoadAssetBundle.ResultPatn(taskList[j].icon,XHPropType.propType),delegate(UnityEngine.Object texture) {
                     
-                    UITexture icon = itemList[index].Find("TaskIcon").GetComponent<UITexture>();
+                    UITexture icon = row.Find("TaskIcon").GetComponent<UITexture>();
                     icon.mainTexture = texture as Texture;
                     
                     icon.MakePixelPerfect();
@@ -325,7 +336,10 @@ public class XHTaskView : XHArrangeBase {
             }
         }
 		
-		// Only the rows that are in use are handed to the arranger.
+		// Only the rows that are in use are handed to the arranger, once a grid holds them.
+		if (arrangeScripte == null) {
+			return;
+		}
 		arrangeScripte.contentList = updateItemList;
 		// Rows that the other tab hid or added are shown again where they are in view.
 		arrangeScripte.ScrollBarMoveEvent();
@@ -439,10 +453,15 @@ public class XHTaskView : XHArrangeBase {
 			
 			XHLoadAssetBundle.loadFinshHandle = delegate(){
 				
-				arrange.totalCount = taskList.Count;
-				// Rows are re-added against the full task count after the claim, before the rows
+				// Only rows missing for the new task count are added after the claim, before the rows
 				// are refilled and the reward panel is shown.
-				XHUIFillFunction.AddGrid(itemList,pageParent,arrange);
+				if(taskList.Count > itemList.Count)
+				{
+					arrange.startPos = new Vector3(itemList[itemList.Count - 1].localPosition.x,
+												   itemList[itemList.Count - 1].localPosition.y - arrange.lineDis,0);
+					arrange.totalCount = taskList.Count - itemList.Count;
+					XHUIFillFunction.AddGrid(itemList,pageParent,arrange);
+				}
 				FillReward();
 				
 				XHUIViewPublicFunction.ShowRewardPanel(mesg);
