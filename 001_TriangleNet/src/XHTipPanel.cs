@@ -86,9 +86,9 @@ public class XHTipPanel : XHInfoBase
             int Ibtn = btn.width;
             if (btnS.Length == 1)
             {
-                // A lone button is centred on the background, and unlike the other cases it is not
+                // A lone button is centred on the background and, like the other cases, is
                 // shifted down by the height growth.
-                btnS[0].transform.localPosition = new Vector3(des.width / 2, -70, 0);
+                btnS[0].transform.localPosition = new Vector3(des.width / 2, -70 - height, 0);
             }
             else if (btnS.Length == 2)
             {
