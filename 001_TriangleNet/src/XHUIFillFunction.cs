@@ -727,7 +727,15 @@ public class XHUIFillFunction
     public static XHItemSingle GetItemSingleItem(XHGiftReward reward, int level)
     {        
         XHItemSingle element = null;
-        if (reward.typeId != 21 && reward.typeId != 91)
+        if (reward.typeId == 91)
+        {
+            XHMasterWingInfo win = XHMasterXmlDataManage.Instance.GetMasterWingData(reward.id, 1);
+            if (win != null)
+            {
+                element = XHClassConversion.WingsConverItemSingle(win);
+            }
+        }
+        else if (reward.typeId != 21)
         {
             XHItemAttribute item = XHBackPackXMLDataManage.Instance.GetItemXmlByID(reward.typeId, reward.id);
             if (item != null)
