@@ -414,13 +414,14 @@ public class XHUIViewPublicFunction
         for (int j=0;j< count2;j++)
         {
             count=griftList.Count;
+            int self = griftList.IndexOf(giftOverlapList[j]);
             for (int i = 0; i < count; i++)
             {
-                if (griftList[i].id==giftOverlapList[j].id&&griftList[i].typeId== giftOverlapList[j].typeId)
+                if (i != self && griftList[i].id==giftOverlapList[j].id&&griftList[i].typeId== giftOverlapList[j].typeId)
                 {
-                    // This removes the element at index j, not the matching element at index i,
-                    // and it shrinks griftList while j keeps counting over the unchanged copy.
-                    griftList.Remove(griftList[j]);
+                    // This removes the current item when another matching item is still in
+                    // griftList, so the last of each group of matching items is kept.
+                    griftList.RemoveAt(self);
                     break;
                 }
             }
