@@ -29,6 +29,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheEnemyFightsWithItsOwnMaster()
+		{
+			using MainScene scene = Challenge(3, 1, new[] { 1009 }, 0);
+			scene.server.State.Arena[4].MasterId = 50002;
+			scene.game.Do("click " + Select + "/Left/ClipPanel/HeroGrid/1001");
+			scene.game.Do("click " + Select + "/Right/ContinueButton");
+			scene.game.Do("wait 3");
+			Assert.Contains("50002", scene.game.Do("screen Scene/enemyChara"));
+		}
+
+		[Fact]
 		public void AMuchStrongerSideWinsTheChallengeAndTakesTheRank()
 		{
 			using MainScene scene = Challenge(3, 1, new[] { 1009 }, 0);

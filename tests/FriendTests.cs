@@ -81,6 +81,14 @@ namespace Tests
 			Assert.Contains("Desc \"好久不见\"", reply);
 			Assert.Contains("Name \"[E8BA65]李四\"", reply);
 			Assert.DoesNotContain("item_2", reply);
+
+			// A line of two lines is kept in the history, which opens again.
+			lock (state)
+				state.AddChat(GameServer.ChatChannel.Friend, state.FindPlayer("20001"), scene.role, "明天\n见");
+			scene.game.Do("wait 31");
+			scene.game.Do("click " + Chat + "BtnClose");
+			scene.game.Do("click " + Row("OnePanel", 0) + "/ButtonOne");
+			Assert.Contains("Desc \"你好\"", scene.game.Do("screen " + Chat + "PrivatePanel/Panel/UIChild/item_0"));
 		}
 	}
 }

@@ -48,5 +48,17 @@ namespace Tests
 			Assert.DoesNotContain("item_2", scene.game.Do("screen " + Post));
 			Assert.Empty(scene.role.Mails);
 		}
+
+		[Fact]
+		public void ARowTickedAndThenAllChosenAndUnchosenIsNotDeleted()
+		{
+			using MainScene scene = new MainScene();
+			scene.game.Do(Open);
+			scene.game.Do("click " + Post + "/PostPanel/Panel/UIChild/item_1/Toggle");
+			scene.game.Do("click " + Post + "/AllChoose");
+			scene.game.Do("click " + Post + "/AllChoose");
+			scene.game.Do("click " + Post + "/BtnDelete");
+			Assert.Single(scene.role.Mails);
+		}
 	}
 }

@@ -86,6 +86,10 @@ namespace Tests
 			scene.game.Do(QianLiZou);
 			Assert.Contains("HardToggle\n    Checkmark\n  NormalToggle\n", scene.game.Do("screen " + Riding + "/Element"));
 			scene.game.Do("click " + Riding + "/Element/NormalToggle");
+			// Cancelled, the lower difficulty is asked for again at the next tap.
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHBuyDialogPanel/ButtonCanel");
+			Assert.Equal(2, scene.role.RidingDiff);
+			scene.game.Do("click " + Riding + "/Element/NormalToggle");
 			Assert.Contains("Label \"降低难度后将无法返回精英难度\"", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHBuyDialogPanel"));
 			scene.game.Do("click UIRoot/Camera/XHGameManage/XHBuyDialogPanel/ButtonOk");
 			Assert.Contains("HardToggle\n  NormalToggle\n    Checkmark\n", scene.game.Do("screen " + Riding + "/Element"));
@@ -105,6 +109,14 @@ namespace Tests
 			scene.game.Do("click " + Riding + "/ButtonReset");
 			scene.game.Do("click " + Riding + "/QianLiZouDialog/NormalToggle");
 			Assert.Contains("已达重置上限", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
+		}
+
+		[Fact]
+		public void TheBuildingOpensAtTheLevelThatUnlocksIt()
+		{
+			using MainScene scene = Scene(role => role.Level = 25);
+			scene.game.Do(QianLiZou);
+			Assert.Contains("ResetNumber \"重置次数: 1\"", scene.game.Do("screen " + Riding + "/Element"));
 		}
 
 		[Fact]
