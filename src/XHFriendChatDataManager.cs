@@ -45,15 +45,15 @@ public class XHFriendChatDataManager
 		
 		for(string nextLine = smsReader.ReadLine(); nextLine != null; nextLine = smsReader.ReadLine()){
 			
-			List<string> aaa = XHPublicFunction.GetStrInterception(nextLine,'|');
-			if(aaa == null || aaa.Count < 6) continue;
+			List<string> fields = XHPublicFunction.GetStrInterception(nextLine,'|');
+			if(fields == null || fields.Count < 6) continue;
 			XHChat smsLog = new XHChat();
-			smsLog.sId = aaa[0];
-			smsLog.rId = aaa[1];
-			smsLog.content = aaa[2];
-			smsLog.timee = aaa[3];
-			smsLog.rName = aaa[4];
-			smsLog.sName = aaa[5];
+			smsLog.sId = fields[0];
+			smsLog.rId = fields[1];
+			smsLog.content = fields[2];
+			smsLog.timee = fields[3];
+			smsLog.rName = fields[4];
+			smsLog.sName = fields[5];
 			readTxtFriendChatMesg.Add(smsLog);
 		}
 		

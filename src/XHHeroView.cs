@@ -70,7 +70,7 @@ public class XHHeroView : XHArrangeFunctionBase
                 this.lineWarnTarget = XHPublicFunction.CreateObj(this.panelTypeParent, this.lineWarnPrefab, local_3, "LineWear");
         }
         
-        this.lineWarnTarget.gameObject.SetActive(value:  true);
+        this.lineWarnTarget.gameObject.SetActive(true);
     }
 
     protected override void LoadGridFinsh()
@@ -126,21 +126,21 @@ public class XHHeroView : XHArrangeFunctionBase
                 XHGuidPathManager.Instance.SetNewPath(7, grid.name);
         }
         
-        Transform val_1 = null;
+        Transform child = null;
         // Items are reused across refills. Equipment and the unlock widgets are reset and hidden
         // here so that nothing from the previous hero remains. On the first fill, nothing has been
         // shown yet, so this is skipped.
         if(this.isFirstOpen == false)
         {
-                val_1 = grid.Find("EquipS");
-                XHHeroPublicFunction.Instance.RestoreEquipElement(val_1, "item_");
-                val_1.gameObject.SetActive(value:  false);
-                val_1 = grid.Find("ComBin/ButtonCom");
-                val_1.gameObject.SetActive(value:  false);
-                val_1 = grid.Find("ComBin/NoCom");
-                val_1.gameObject.SetActive(value:  false);
-                val_1 = grid.Find("ComBin/ProgressBar");
-                val_1.gameObject.SetActive(value:  false);
+                child = grid.Find("EquipS");
+                XHHeroPublicFunction.Instance.RestoreEquipElement(child, "item_");
+                child.gameObject.SetActive(false);
+                child = grid.Find("ComBin/ButtonCom");
+                child.gameObject.SetActive(false);
+                child = grid.Find("ComBin/NoCom");
+                child.gameObject.SetActive(false);
+                child = grid.Find("ComBin/ProgressBar");
+                child.gameObject.SetActive(false);
         }
         
         Transform head = grid.Find("Head");
@@ -156,31 +156,31 @@ public class XHHeroView : XHArrangeFunctionBase
         // nNum.
         if(element.heroState == 0)
         {
-                val_1 = grid.Find("EquipS");
-                val_1.gameObject.SetActive(value:  true);
-                XHHeroPublicFunction.Instance.FillEquipElement(val_1, element, "item_", XHRoleType.Hero);
+                child = grid.Find("EquipS");
+                child.gameObject.SetActive(true);
+                XHHeroPublicFunction.Instance.FillEquipElement(child, element, "item_", XHRoleType.Hero);
         }
         else
         {
                 if(element.heroState == 1)
                 {
-                        val_1 = grid.Find("ComBin/ButtonCom");
-                        XHPublicFunction.AddBtnEvent(val_1.gameObject, new EventDelegate.Callback(this.HeroUnlockBtnEvent), XHButtonEventType.UIButton);
+                        child = grid.Find("ComBin/ButtonCom");
+                        XHPublicFunction.AddBtnEvent(child.gameObject, new EventDelegate.Callback(this.HeroUnlockBtnEvent), XHButtonEventType.UIButton);
                 }
                 else
                 {
-                        val_1 = grid.Find("ComBin/NoCom");
+                        child = grid.Find("ComBin/NoCom");
                 }
                 
-                val_1.gameObject.SetActive(value:  true);
+                child.gameObject.SetActive(true);
                 XHPublicFunction.SetProgressValue(grid, "ComBin/ProgressBar", element.sNum, element.nNum);
         }
         
-        val_1 = grid.Find("Sprite");
-        if(val_1 != null)
+        child = grid.Find("Sprite");
+        if(child != null)
         {
                 // The child is renamed to the hero's state number.
-                val_1.name = element.heroState.ToString();
+                child.name = element.heroState.ToString();
         }
         
         UIButton button = grid.GetComponent<UIButton>();
@@ -194,12 +194,12 @@ public class XHHeroView : XHArrangeFunctionBase
 
     private void ItemBtnEvent()
     {
-        UIButton val_1 = UIButton.current;
-        this.nowClickItem = val_1.transform;
-        Transform val_3 = this.nowClickItem.Find("Head");
+        UIButton button = UIButton.current;
+        this.nowClickItem = button.transform;
+        Transform head = this.nowClickItem.Find("Head");
         // The hero id is read from the name of the head UITexture. If that name is not an integer,
         // int.Parse throws.
-        this.nowItemId = int.Parse(val_3.GetComponentInChildren<UITexture>().name);
+        this.nowItemId = int.Parse(head.GetComponentInChildren<UITexture>().name);
         this.heroAttribute = XHHeroDataManage.Instance.GetHeroByID(this.nowItemId);
         // State 0 opens the detail view, state 1 asks to unlock, and any other state opens the
         // source panel for the hero.
@@ -250,12 +250,12 @@ public class XHHeroView : XHArrangeFunctionBase
         
         if(this.lineWarnTarget != null)
         {
-                this.lineWarnTarget.gameObject.SetActive(value:  false);
+                this.lineWarnTarget.gameObject.SetActive(false);
         }
         
         // The panel is hidden while items are repositioned and shown again at the end of this
         // method.
-        this.gameTargetPanel.gameObject.SetActive(value:  false);
+        this.gameTargetPanel.gameObject.SetActive(false);
         int itemCount = this.itemList.Count;
         int columnIndex = 0;
         int lineIndex = 0;
@@ -268,7 +268,7 @@ public class XHHeroView : XHArrangeFunctionBase
             // be reused when the filter changes.
             if(i >= this.heroCount)
             {
-                    item.gameObject.SetActive(value:  false);
+                    item.gameObject.SetActive(false);
                     continue;
             }
             
@@ -307,7 +307,7 @@ public class XHHeroView : XHArrangeFunctionBase
                     item.localPosition = new Vector3(this.arrange.startPos.x + columnIndex * this.arrange.columDis, this.arrange.startPos.y - lineIndex * this.arrange.lineDis, 0f);
             }
             
-            item.gameObject.SetActive(value:  true);
+            item.gameObject.SetActive(true);
             columnIndex++;
             // Every three columns the row advances.
             if(columnIndex % this.arrange.column == 0)
@@ -324,7 +324,7 @@ public class XHHeroView : XHArrangeFunctionBase
         
         // Only the shown items are handed to the arrange script.
         this.arrangeScripte.contentList = this.updateList;
-        this.gameTargetPanel.gameObject.SetActive(value:  true);
+        this.gameTargetPanel.gameObject.SetActive(true);
     }
 
     protected override void TypeItemBtn(GameObject obj)
@@ -399,8 +399,8 @@ public class XHHeroView : XHArrangeFunctionBase
 
     protected void HeroUnlockBtnEvent()
     {
-        UIButton val_1 = UIButton.current;
-        this.nowClickItem = val_1.transform.parent.parent;
+        UIButton button = UIButton.current;
+        this.nowClickItem = button.transform.parent.parent;
         // The unlock button sits two levels below the item, so parent.parent reaches the item's
         // transform.
         this.nowItemId = int.Parse(this.nowClickItem.GetComponentInChildren<UITexture>().name);
@@ -464,14 +464,14 @@ public class XHHeroView : XHArrangeFunctionBase
     {
         // The reward panel is destroyed and the reward effect is hidden.
         UnityEngine.Object.Destroy(obj:  this.unlockHeroPanel.gameObject);
-        XHRewardFunction.Instance.rewardEffect.gameObject.SetActive(value:  false);
+        XHRewardFunction.Instance.rewardEffect.gameObject.SetActive(false);
         return;
     }
 
     protected void XHUnlockButtonEvent()
     {
-        UIButton val_1 = UIButton.current;
-        XHDelegateListen.PerformUIPanelBtnEvent(this.unlockHeroPanel.name, val_1);
+        UIButton button = UIButton.current;
+        XHDelegateListen.PerformUIPanelBtnEvent(this.unlockHeroPanel.name, button);
     }
 
     public void RequestSingleHero(int heroId, XHSingleHeroState state)
@@ -492,7 +492,7 @@ public class XHHeroView : XHArrangeFunctionBase
         }
         
         XHScenePanelManager.instance.LoadOpenPanel();
-        XHHeroAttribute val_2 = XHParsJsonData.GetSignleHeroAttribute(mesg, XHHeroModel.SingSkill, XHRoleType.Hero);
+        XHHeroAttribute hero = XHParsJsonData.GetSignleHeroAttribute(mesg, XHHeroModel.SingSkill, XHRoleType.Hero);
         LoaderInfo.CallBack callBack = new LoaderInfo.CallBack((Object target) =>
         {
             // The roster's buttons, background and grid are hidden while the detail panel is open.
@@ -502,7 +502,7 @@ public class XHHeroView : XHArrangeFunctionBase
             XHPublicFunction.CreateFirstUIPanel(XHFixedConstFunction.Insatnce.uiParentTarget, target as GameObject, Vector3.zero, "XHSingleHeroPanel");
             if(this.singleEvent != null)
             {
-                    this.singleEvent.Invoke(val_2);
+                    this.singleEvent.Invoke(hero);
             }
             
             XHScenePanelManager.instance.LoadBoxcollider(false);
@@ -512,9 +512,9 @@ public class XHHeroView : XHArrangeFunctionBase
 
     private void PerformPanel(bool result)
     {
-        this.btnType.SetActive(value:  result);
-        this.backGround.SetActive(value:  result);
-        this.gridPanelTarget.gameObject.SetActive(value:  result);
+        this.btnType.SetActive(result);
+        this.backGround.SetActive(result);
+        this.gridPanelTarget.gameObject.SetActive(result);
     }
 
     private void UpdatePanelElement()
@@ -525,13 +525,13 @@ public class XHHeroView : XHArrangeFunctionBase
         }
         
         int heroNum = this.heroAttbutList.Count;
-        Transform val_8 = null;
+        Transform item = null;
         // This assumes itemList holds at least as many items as heroAttbutList does.
         for(int i = 0; i < heroNum; i++)
         {
-            val_8 = this.itemList[i];
+            item = this.itemList[i];
             this.heroAttribute = this.heroAttbutList[i];
-            this.SetSingleItemElement(this.heroAttribute, val_8);
+            this.SetSingleItemElement(this.heroAttribute, item);
         }
     }
 
