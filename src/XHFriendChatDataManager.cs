@@ -46,7 +46,7 @@ public class XHFriendChatDataManager
 		for(string nextLine = smsReader.ReadLine(); nextLine != null; nextLine = smsReader.ReadLine()){
 			
 			List<string> fields = XHPublicFunction.GetStrInterception(nextLine,'|');
-			if(fields == null || fields.Count < 6) continue;
+			if(fields.Count < 6) continue;
 			XHChat smsLog = new XHChat();
 			smsLog.sId = fields[0];
 			smsLog.rId = fields[1];
