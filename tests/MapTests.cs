@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Map levels (J7) and the map battle (J8) of the expedition building, on map 9 (stages 25-27).</summary>
+	/// <summary>Map levels and the map battle of the expedition building, on map 9 (stages 25-27).</summary>
 	public class MapTests
 	{
 		const string Expedition = "click XHManager2DElement/XHMainScene2D/DragMove/Model/Expediton";

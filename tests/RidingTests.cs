@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Riding alone (J12) of the QianLiZou building: its stages, boxes, reset, difficulty and shop.</summary>
+	/// <summary>Riding alone of the QianLiZou building: its stages, boxes, reset, difficulty and shop.</summary>
 	public class RidingTests
 	{
 		const string QianLiZou = "click XHManager2DElement/XHMainScene2D/DragMove/Model/QianLiZou";

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The trial tower (J11) of the MasterTrial building, on its five floors (TrialTower).</summary>
+	/// <summary>The trial tower of the MasterTrial building, on its five floors (TrialTower).</summary>
 	public class TowerTests
 	{
 		const string MasterTrial = "click XHManager2DElement/XHMainScene2D/DragMove/Model/MasterTrial";
