@@ -36,7 +36,7 @@ public class TcpPKHero : Singleton<TcpPKHero>, IData
         {
             // Server sends a whole percent; 25 becomes 0.25. The division is already float, so the
             // cast changes nothing.
-            addRate = (float)(Convert.ToInt32(jsonRoot["addRate"]) / 100f);
+            addRate = Convert.ToInt32(jsonRoot["addRate"]) / 100f;
         }
 
         var jsonSelf = jsonRoot["self"] as Dictionary<string, object>;

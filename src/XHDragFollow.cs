@@ -155,19 +155,19 @@ public class XHDragFollow : MonoBehaviour {
         float screenUnit = 1.5f;
 
         // 用于兼容 classic图片
-        float ccc = (float)(Screen.width) / (float)(Screen.height);
+        float aspect = (float)(Screen.width) / (float)(Screen.height);
 
         // 比较屏幕长 和 图片长
-        if (ccc >= screenUnit)
+        if (aspect >= screenUnit)
         {
-            limit = ccc / screenUnit * (orthographicUnit);
+            limit = aspect / screenUnit * (orthographicUnit);
 
             limit = imageWidth * 0.5f - limit;
         }
         else
         {
             // 图片短，以短宽为基准 
-            limit = imageWidth * 0.5f - (orthographicUnit) * (ccc / 1.33f);
+            limit = imageWidth * 0.5f - (orthographicUnit) * (aspect / 1.33f);
         }
 
         limit = Mathf.Clamp(limit, 0, limit);
