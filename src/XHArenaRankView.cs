@@ -37,9 +37,8 @@ public class XHArenaRankView : XHArrangeFunctionBase
     int intervalRequest;
 
     /// <summary>
-    /// Start rank sent with the latest request of each type, and the type of the reply being read.
+    /// The tab whose request the reply being read answers.
     /// </summary>
-    Dictionary<XHArenaRankType, int> requestStart = new Dictionary<XHArenaRankType, int>();
     XHArenaRankType replyType;
 
     string yellowColor = "[f4e39b]";
@@ -462,7 +461,6 @@ public class XHArenaRankView : XHArrangeFunctionBase
             };
             // Each action gets its own tab's handler, so a late reply is read as the tab that asked
             // for it.
-            requestStart[rankType] = startRank;
             XHArenaRankType requestType = rankType;
             ValteTra.RegisterReceiveEvent(action, delegate(string reply) {
                 replyType = requestType;
@@ -486,7 +484,7 @@ public class XHArenaRankView : XHArrangeFunctionBase
         {
             // The returned count shows whether the page had entries. A count of 0 counts toward
             // the cooldown.
-            int allCount = XHParsJsonData.ParseArenaRankData(mesg, replyType, requestStart[replyType]);
+            int allCount = XHParsJsonData.ParseArenaRankData(mesg, replyType, startRank);
             // A reply for a tab that is no longer shown only fills that tab's cache.
             if (replyType != rankType)
             {

@@ -121,14 +121,7 @@ public class XHTaskView : XHArrangeBase {
 						CreateGridPanel();
 						pageParent = panelTypeParent.Find("GridPanel/Panel/UIChild/Page_0");
 					}else{
-					arrange.startPos = new Vector3(itemList[itemList.Count - 1].localPosition.x,
-												   itemList[itemList.Count - 1].localPosition.y - arrange.lineDis,0);
-					
-					// Only the missing rows are created, e.g. 9 tasks and 6 rows add 3. Surplus
-					// rows are hidden later by FillReward.
-					arrange.totalCount = taskList.Count - itemList.Count;
-					
-					XHUIFillFunction.AddGrid(itemList,pageParent,arrange);
+						AddMissingRows();
 					}
 				}
 				
@@ -141,6 +134,17 @@ public class XHTaskView : XHArrangeBase {
 		
 		backgroundMove.localPosition = new Vector3(obj.transform.localPosition.x,backgroundMove.localPosition.y,0);
     }
+
+    /// <summary>
+    /// Appends the rows missing for the task count below the last row, one lineDis apart, e.g. 9
+    /// tasks and 6 rows add 3. Surplus rows are hidden later by FillReward.
+    /// </summary>
+    private void AddMissingRows(){
+		arrange.startPos = new Vector3(itemList[itemList.Count - 1].localPosition.x,
+									   itemList[itemList.Count - 1].localPosition.y - arrange.lineDis,0);
+		arrange.totalCount = taskList.Count - itemList.Count;
+		XHUIFillFunction.AddGrid(itemList,pageParent,arrange);
+	}
 
     /// <summary>
     /// 加载奖励节点GameObject
@@ -457,10 +461,7 @@ public class XHTaskView : XHArrangeBase {
 				// are refilled and the reward panel is shown.
 				if(taskList.Count > itemList.Count)
 				{
-					arrange.startPos = new Vector3(itemList[itemList.Count - 1].localPosition.x,
-												   itemList[itemList.Count - 1].localPosition.y - arrange.lineDis,0);
-					arrange.totalCount = taskList.Count - itemList.Count;
-					XHUIFillFunction.AddGrid(itemList,pageParent,arrange);
+					AddMissingRows();
 				}
 				FillReward();
 				
