@@ -119,14 +119,8 @@ public class XHChatDataManage
                 item.mesgHead = guildChatList[i].chat.sName;
                 item.mesg = guildChatList[i].chat.content;
                 item.timee = guildChatList[i].chat.timee;
-                if (palyerId == guildChatList[i].chat.sId)
-                {
-                    item.id = guildChatList[i].chat.sId;
-                }
-                else
-                {
-                    item.id = guildChatList[i].chat.rId;
-                }
+                // Guild rows carry the sender id too; a guild line has no receiver.
+                item.id = guildChatList[i].chat.sId;
                 list.Add(item);
             }
         }
