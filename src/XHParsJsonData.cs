@@ -690,7 +690,7 @@ public class XHParsJsonData
         }
         arenaPlayer.masterId = Convert.ToInt32(data["zg"]);
         arenaPlayer.name = Convert.ToString(data["name"]);
-        arenaPlayer.power = Convert.ToInt32(data["zdl"]);
+        arenaPlayer.power = Convert.ToInt32(data["power"]);
         arenaPlayer.rank = Convert.ToInt32(data["rank"]);
         Dictionary<string, object> itemData = data["wing"] as Dictionary<string, object>;
         arenaPlayer.wingId = Convert.ToInt32(itemData["id"]);

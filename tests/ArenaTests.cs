@@ -18,8 +18,8 @@ namespace Tests
 		{
 			using MainScene scene = EnterArena();
 			string arena = scene.Flat(Arena);
-			Assert.Contains("3\nButtonFight\nRank \"5\"\nName \"黄邵\"", arena);
-			Assert.Contains("My\nRank \"6\"\nName \"赵子明\"", arena);
+			Assert.Contains("3\nButtonFight\nRank \"5\"\nName \"黄邵\"\nPow \"500\"", arena);
+			Assert.Contains("My\nRank \"6\"\nName \"赵子明\"\nPow \"100\"", arena);
 			Assert.Contains("Numbers\nValue \"5\"", arena);
 			Assert.Contains("Fate\nValue \"[dfd093]0\"", arena);
 

@@ -88,7 +88,7 @@ namespace GameServer
 		{
 			return new JsonObject
 			{
-				["zg"] = role.MasterId, ["name"] = role.Name, ["zdl"] = role.ArenaPower, ["rank"] = state.ArenaRank(role),
+				["zg"] = role.MasterId, ["name"] = role.Name, ["power"] = role.ArenaPower, ["rank"] = state.ArenaRank(role),
 				["wing"] = new JsonObject { ["id"] = role.WingId, ["color"] = role.WingColor },
 				["weapon"] = new JsonObject { ["id"] = role.WeaponId, ["color"] = role.WeaponColor }
 			};
@@ -375,7 +375,7 @@ namespace GameServer
 	public sealed partial class Role
 	{
 		// The arena: attempts left today (pk, five a day), attempts bought today (buy), the power shown
-		// (zdl), opponent refreshes made.
+		// (power), opponent refreshes made.
 		public const int ArenaAttemptsADay = 5;
 		public int ArenaAttempts = ArenaAttemptsADay;
 		public int ArenaBought;
