@@ -184,11 +184,11 @@ public class TFTCCombatPanel : MonoBehaviour
         {
             dicMasterPosData.Add(0, masterId);
         }
+        //初始化任命英雄数据
+        InitAccreditHeroUI();
         // This sorts the list that InitAccreditHeroUI fills; that order drives both icon layout
         // and auto placement.
         TFGlobal.BubbleSort(lsBubbleHeroData, -1);
-        //初始化任命英雄数据
-        InitAccreditHeroUI();
         //初始化保存英雄数据
         InitSaveHeroFormation();
         //创建2D特效

@@ -141,6 +141,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AutoPlaceSetsTheStrongerHeroFirstWhicheverIsChosenFirst()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				role.Heroes.Add(new GameServer.Hero { Id = 1001, Color = 1 });
+				role.Heroes.Add(new GameServer.Hero { Id = 1005, Color = 3 });
+			});
+			EnterBattle(scene, 1001, 1005);
+			scene.game.Do("click " + Combat + "/EmbattlePanel/TopLeft/AutoEmbattleButton");
+			Assert.Matches("1005_0\n(.*\n)*  1001_1", scene.game.Do("screen Scene/Hero"));
+			Assert.Equal(1, scene.role.Heroes[1].SlotIn("mapId 9 1"));
+		}
+
+		[Fact]
 		public void TheSameTwoHeroesWinAnEarlyStageBlowByBlowAndLoseAMuchLaterOne()
 		{
 			using MainScene scene = Scene(1);

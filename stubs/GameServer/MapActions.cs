@@ -12,7 +12,7 @@
 // difficulty keeps its own formation (the mapId and diff of act_7003 and act_7004); its stars follow the
 // lostNum that the game sends: 0 gives 3, up to 3 gives 2, under 10 gives 1, and 10 or more (the game's own
 // defeat) is a defeat that changes nothing else; a hero's or the master's stats are its colour's basic ones
-// (HeroColor, Majesty_Color), every skill at level 1.
+// (HeroColor, Majesty_Color), every skill at level 1, and a hero's power (zdl) those basic stats added up.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -258,7 +258,7 @@ namespace GameServer
 				heroes[hero.Id.ToString()] = new JsonObject
 				{
 					["name"] = row["name"], ["lv"] = hero.Level, ["star"] = hero.Star, ["color"] = hero.Color,
-					["occur"] = int.Parse(row["profess"]), ["cz"] = slot(hero)
+					["occur"] = int.Parse(row["profess"]), ["cz"] = slot(hero), ["zdl"] = Power(hero)
 				};
 			}
 			reply["heroLt"] = heroes;
@@ -274,6 +274,17 @@ namespace GameServer
 			}
 			reply["majestLt"] = masters;
 			return reply;
+		}
+
+		// A hero's power: its colour's basic stats added up.
+		static int Power(Hero hero)
+		{
+			int power = 0;
+			foreach (var stat in Fighter("HeroColor", hero.Id, hero.Color)["pro"].AsObject())
+			{
+				power += (int)stat.Value;
+			}
+			return power;
 		}
 
 		// A fighter's stats (its colour's basic ones) and skills, every one at level 1.
