@@ -486,9 +486,9 @@ public class XHHeroWearEquip : XHDestroyWindow
 			XHUIViewPublicFunction.LoadRemind ("背包已满");
 			return;
 		}
-		// Always crafts the slot's own equipment from the left panel, whatever level the right
-		// panel shows.
-		Dictionary< string,object >parms = new Dictionary<string, object>{ { "action", "act_5004" }, { "chipId", attribute.itemSingle.itemId }, { "objId", heroID } };
+		// Crafts the piece the right panel shows (equipId): the slot's own equipment, or the
+		// sub-material opened from it.
+		Dictionary< string,object >parms = new Dictionary<string, object>{ { "action", "act_5004" }, { "chipId", equipId }, { "objId", heroID } };
 		if( roleType == XHRoleType.Hero )
 		{
 			parms.Add("type",1 );
@@ -505,15 +505,20 @@ public class XHHeroWearEquip : XHDestroyWindow
 		if( ReceieveResult(mesg,XHServerModel.EquipChip) )
 		{
 			XHScenePanelManager.instance.AddAudio("hechengchenggong");
-			btnWearEquip.gameObject.SetActive(true);
-			btnComEquip.gameObject.SetActive(false);
-			// After crafting, wear is enabled only if the hero's level reaches the item's use
-			// level.
-			if( heroLevel >= attribute.itemUseLevel){
-				XHPublicFunction.SetUIButtonState(btnWearEquip,"btn_yello","装    备",true);
-			}else
+			// Only the slot's own piece can be worn once crafted; a crafted sub-material leaves the
+			// left panel as it is.
+			if( equipId == attribute.itemSingle.itemId )
 			{
-				XHPublicFunction.SetUIButtonState(btnWearEquip, "btn_galy", "等级不足",false);
+				btnWearEquip.gameObject.SetActive(true);
+				btnComEquip.gameObject.SetActive(false);
+				// After crafting, wear is enabled only if the hero's level reaches the item's use
+				// level.
+				if( heroLevel >= attribute.itemUseLevel){
+					XHPublicFunction.SetUIButtonState(btnWearEquip,"btn_yello","装    备",true);
+				}else
+				{
+					XHPublicFunction.SetUIButtonState(btnWearEquip, "btn_galy", "等级不足",false);
+				}
 			}
 			// Polls every 0.02 s so that closing the window can cancel the effect coroutines and
 			// end the loading dialog.

@@ -166,6 +166,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASubMaterialOpenedInTheCraftIsTheOneCrafted()
+		{
+			// 张翼德's (1014) first piece 精铁剑 (5201) is crafted from 铁剑 (5101), and that from its chips.
+			using MainScene scene = new MainScene(role =>
+			{
+				role.Heroes.Add(new GameServer.Hero { Id = 1014 });
+				role.Items[6101] = 5;
+				role.Items[110] = 2;
+				role.Items[111] = 2;
+			});
+			const string Wear = "UIRoot/Camera/XHGameManage/XHHeroWearEquipPanel";
+			scene.game.Do("click UIRoot/Camera/XHGameManage/XHMainScenePanel/WindowPanel/ZoomTarget/Zoom/ElementOne/Btn0");
+			scene.game.Do("click " + List + "/PanelType" + Rows + "/item_0");
+			scene.game.Do("click " + One + "/EquipList/Equip_1");
+			scene.game.Do("click " + Wear + "/Theleft/Element/BtnCom");
+			scene.game.Do("click " + Wear + "/RightPanel/Element/Panel_1/ItemS/Equip1");
+			scene.game.Do("click " + Wear + "/RightPanel/Element/Panel_1/ButtonCompFormula");
+			Assert.Equal(1, scene.role.Count(5101));
+			Assert.Equal(500, scene.role.Coins);
+			Assert.DoesNotContain("BtnEquip", scene.game.Do("screen " + Wear + "/Theleft/Element"));
+		}
+
+		[Fact]
 		public void TooFewStonesOpenTheirSourceWhoseStageSweeps()
 		{
 			using MainScene scene = new MainScene(Setup);
