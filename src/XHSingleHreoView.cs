@@ -351,17 +351,16 @@ public class XHSingleHreoView : XHRoleElementBase
 		bool hasStarMap = false;
 		int starId = 0;
 		int starLv = 0;
-		if (length > index)
+		if (length > 0)
 		{
 			for (int j = 0; j < length; j++)
 			{
-				// Only entry [index] is read on every pass, so the inner loop never looks at other
-				// entries. A map counts as opened only when the server list holds it at position
-				// index with starId index+1.
-				starId = XHHeroDataManage.Instance.heroStarInfoList[index].starId;
+				// A map counts as opened when the server list holds starId index+1 at any position,
+				// whatever order the stars come in.
+				starId = XHHeroDataManage.Instance.heroStarInfoList[j].starId;
 				if(index + 1 == starId)
 				{
-					starLv = XHHeroDataManage.Instance.heroStarInfoList[index].starLv;
+					starLv = XHHeroDataManage.Instance.heroStarInfoList[j].starLv;
 					starMapOpenData = XHHeroXMLDataManage.Instance.GetStarMap(starId,starLv);
 					hasStarMap = true;
 					// hasStarValue totals the levels of all opened maps. The progress bar divides

@@ -189,6 +189,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AStarRaisedAheadOfTheStarsBeforeItShowsItsLevel()
+		{
+			using MainScene scene = new MainScene(role =>
+			{
+				Setup(role);
+				role.Level = 25;
+				role.Heroes[0].Level = 11;
+				role.Heroes[0].StarMap[2] = 1;
+			});
+			OpenPage(scene);
+			scene.game.Do("click " + Page + "/MainElement/BtnType/BtnFive");
+			Assert.Matches("天枢\"\n.*Point \"0/15\"(.|\n)*天璇\"\n.*Point \"1/15\"", scene.game.Do("screen " + Page + "/MainElement/PanelType/FivePanel/StarPanel" + Rows));
+		}
+
+		[Fact]
 		public void TooFewStonesOpenTheirSourceWhoseStageSweeps()
 		{
 			using MainScene scene = new MainScene(Setup);

@@ -325,7 +325,7 @@ namespace GameServer
 		static JsonObject HeroInfo(Role role, Hero hero)
 		{
 			var star = StarRow(hero, hero.Star);
-			// The client reads entry i as star i + 1, so the stars go in their order, not in the order they were raised.
+			// The stars go in their order, not in the order they were raised.
 			JsonObject map = new JsonObject();
 			foreach (var entry in hero.StarMap.OrderBy(entry => entry.Key))
 			{
