@@ -111,9 +111,9 @@ public class XHPublicTimeFunction
     {
         times = times / 60 / 60;
         int day = 0;
-        // Hours are truncated first; whole days round up only once a full day is reached, e.g. 23
-        // hours gives 0 and 25 hours gives 2.
-        if (times / 24 == 0)
+        // Hours are truncated first; a part day counts as a whole one, e.g. 23 hours gives 1,
+        // 24 hours gives 1 and 25 hours gives 2.
+        if (times % 24 == 0)
         {
             day = times / 24;
         }

@@ -51,6 +51,12 @@ namespace Tests
 			scene.game.Do("click " + Rows + "/item_1/Button");
 			Assert.Equal(5, scene.role.Items[105]);
 			Assert.Equal(coins, scene.role.Coins);
+
+			// Five days and half an hour left: five days.
+			DateTime end = new DateTime(now.Year, now.Month, 1).AddMonths(1).AddSeconds(-1);
+			scene.server.State.Skew = end - TimeSpan.FromDays(5) - TimeSpan.FromMinutes(30) - DateTime.UtcNow;
+			scene.game.Do("click " + Tabs + "101");
+			Assert.Contains("days \"剩余天数: 5天\"", scene.game.Do("screen " + Panel + "/PanelType/100"));
 		}
 
 		[Fact]
