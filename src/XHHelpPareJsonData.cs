@@ -212,7 +212,9 @@ public class XHHelpPareJsonData {
 				data = array[i] as Dictionary<string, object>;
 				XHSignInReward signReward = new XHSignInReward();
 				signReward.id = System.Convert.ToInt32(data["id"]);
-				signReward.day_num = System.Convert.ToInt32(data["day_num"]);
+				// "day_num" lists the days counted, as in the sample above; the last is the count.
+				string[] dayNum = XHPublicFunction.GetStrArray(System.Convert.ToString(data["day_num"]), '_');
+				signReward.day_num = System.Convert.ToInt32(dayNum[dayNum.Length - 1]);
 				signReward.itemReward = System.Convert.ToString(data["item_type"]);
 				signReward.vip_level = System.Convert.ToInt32(data["vip_level"]);
 				signReward.multiple = System.Convert.ToInt32(data["multiple"]);

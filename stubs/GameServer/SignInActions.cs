@@ -4,6 +4,7 @@
 // and a new day or month starts them again (Role.Enter).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -19,7 +20,7 @@ namespace GameServer
 
 		// days: the cell to sign today, or the last one signed once today is signed (recAb 2); mon the month,
 		// daily the days of the month gone by (today too), bqk make-up cards, dc the month's days; the cells'
-		// rewards (qdLt) when the client has none yet (first 1).
+		// rewards (qdLt) when the client has none yet (first 1), each with the days it counts (day_num, "1_2_3").
 		static JsonObject Show(Request req)
 		{
 			Role role = req.Role;
@@ -38,7 +39,7 @@ namespace GameServer
 				for (int day = 1; day <= dayCount; day++)
 				{
 					SignInRow row = SignInRow.Of(day);
-					rows.Add(new JsonObject { ["id"] = day, ["day_num"] = day, ["item_type"] = row.Reward, ["vip_level"] = row.VipLevel, ["multiple"] = row.Multiple });
+					rows.Add(new JsonObject { ["id"] = day, ["day_num"] = string.Join("_", Enumerable.Range(1, day)), ["item_type"] = row.Reward, ["vip_level"] = row.VipLevel, ["multiple"] = row.Multiple });
 				}
 				reply["qdLt"] = rows;
 			}
