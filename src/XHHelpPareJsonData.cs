@@ -330,9 +330,10 @@ public class XHHelpPareJsonData {
 		// never goes past its last day.
 		if (XHSevenDayManager.catDay > 7)
 			XHSevenDayManager.catDay = 7;
-		// "rec" is read with Convert.ToInt32, so it must arrive as a single number or a plain
-		// digit string; a value like "1_2" throws a FormatException.
-		XHSevenDayManager.receieveState = System.Convert.ToInt32(data["rec"]);
+		// "rec" lists the days claimed, e.g. "1_2"; the day's gift can be claimed (1) while its
+		// day is not among them, else 0.
+		string[] rec = XHPublicFunction.GetStrArray(System.Convert.ToString(data["rec"]), '_');
+		XHSevenDayManager.receieveState = System.Array.IndexOf(rec, XHSevenDayManager.catDay.ToString()) < 0 ? 1 : 0;
 	}
 	/*
 	 {"star": {	 "1_2_3_4_5": {"s": 0, "mpId": 0,"sw": 0},	 "2_3_4_5_6": {"s": 0, "mpId": 0,"sw": 0}},  "pnum": 2,  

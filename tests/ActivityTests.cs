@@ -105,6 +105,10 @@ namespace Tests
 			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + SevenDay + "/ButtonReceieve"));
 			Assert.Equal(10, scene.role.Items[101]);
 			Assert.Equal(2, scene.role.SevenDayClaimed);
+			// Opened again, the day is among those claimed.
+			scene.game.Do("click " + SevenDay + "/BtnClose");
+			scene.game.Do("click " + Buttons + "Btn11");
+			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + SevenDay + "/ButtonReceieve"));
 		}
 
 		[Fact]

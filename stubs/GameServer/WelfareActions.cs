@@ -18,13 +18,13 @@ namespace GameServer
 			handlers["act_2031"] = ClaimOnline;
 		}
 
-		// day: the role's day of the seven; rec 1 its gift can be claimed, 0 claimed.
+		// day: the role's day of the seven; rec the days claimed ("1_2").
 		static JsonObject SevenDay(Request req)
 		{
 			Role role = req.Role;
 			JsonObject reply = req.Reply(1);
 			reply["day"] = role.SevenDay;
-			reply["rec"] = role.SevenDayClaimed < role.SevenDay ? 1 : 0;
+			reply["rec"] = string.Join("_", role.SevenDaysClaimed);
 			return reply;
 		}
 
@@ -42,6 +42,7 @@ namespace GameServer
 				return req.Reply(3);
 			}
 			role.SevenDayClaimed = role.SevenDay;
+			role.SevenDaysClaimed.Add(role.SevenDay);
 			JsonObject reply = req.Reply(1);
 			reply["rwd"] = Rewards.GiveCell(role, row["reward"], 1);
 			return reply;
@@ -99,12 +100,13 @@ namespace GameServer
 
 	public sealed partial class Role
 	{
-		/// <summary>Seven-day gifts: the role's day of the seven (its login days, up to 7), and the last day claimed.</summary>
+		/// <summary>Seven-day gifts: the role's day of the seven (its login days, up to 7), the last day claimed and the days claimed.</summary>
 		public int SevenDay
 		{
 			get { return Math.Min(LoginDays, 7); }
 		}
 		public int SevenDayClaimed;
+		public readonly List<int> SevenDaysClaimed = new List<int>();
 
 		/// <summary>Online rewards: the one to claim next (Zxjl_award id), and the seconds online toward it: OnlineSeconds, then the clock since OnlineSince.</summary>
 		public int OnlineRewardId = 1;
