@@ -1134,6 +1134,7 @@ public class XHActivityMainView : XHArrangeBase
 				else
 				{
 					activity = publicActivityList[i];
+					activityData = null;
 
 					for(int j =0;j<csvCount;j++)
 					{
@@ -1144,9 +1145,8 @@ public class XHActivityMainView : XHArrangeBase
 						}
 					}
 
-					// activityData is not reset on each pass, so when no CSV row matches this id
-					// the value found for the previous row is reused. It stays null, and the row
-					// is skipped, only while no earlier row has matched.
+					// activityData is reset on each pass, so a row whose id no CSV row matches is
+					// skipped rather than filled with the previous row's data.
 					if(activityData == null)
 					{
 						continue;
