@@ -910,11 +910,14 @@ public class XHActivityMainView : XHArrangeBase
 					{
 						// Two day modes are checked here. With day 0 the row opens only when
 						// getDay is 0 or less, and with day -1 it opens once the player level
-						// reaches getLevel. In any other case the button keeps whatever state it
-						// was left in by an earlier fill.
+						// reaches getLevel. In any other case the button is greyed out.
 						if(fundList[i].day == 0 && fundList[i].day >= fund.getDay || fundList[i].day == -1 && fund.getLevel <= playLevel)
 						{
 							XHPublicFunction.SetUIButtonState(button, "anjian", "领取", true);
+						}
+						else
+						{
+							XHPublicFunction.SetUIButtonState(button, "anjian_galy", "领取", false);
 						}
 					}
 				}

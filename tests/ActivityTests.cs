@@ -88,6 +88,14 @@ namespace Tests
 			Assert.Contains("Number \"招财次数: 2/3\"", cat);
 			Assert.Contains("Value \"0040\"", cat);
 			Assert.Contains("[dfd093]720", scene.game.Do("screen " + Wing));
+
+			// Opened again, the bought fund's payout of level 30 is greyed out.
+			scene.game.Do("click " + MainScene.Title + "/Element/BtnClose");
+			scene.game.Do("click " + Buttons + "Btn6");
+			scene.game.Do("click " + Tabs + "106");
+			string payout = scene.game.Do("screen " + Panel + "/PanelType/106/FundGridPanel/Panel/UIChild/Page_0/3/Button");
+			Assert.Contains("Background [anjian_galy]", payout);
+			Assert.Contains("Label \"领取\"", payout);
 		}
 
 		[Fact]
