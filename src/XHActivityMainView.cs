@@ -965,6 +965,16 @@ public class XHActivityMainView : XHArrangeBase
 		if(ReceieveResult(mesg, XHServerModel.ActivityFundReceive))
 		{
 			XHPublicFunction.SetUIButtonState(nowClickItem, "anjian_galy", "已领取", false);
+
+			// The claim is kept in the shown fund's data, so the row stays claimed when the fund
+			// is shown again.
+			for(int i=0;i<fundList.Count;i++)
+			{
+				if(fundList[i].fundId.ToString() == btnBuyTarget.name)
+				{
+					fundList[i].hasReceieveList.Add(int.Parse(nowClickItem.parent.name));
+				}
+			}
 		}
 	}
 
@@ -973,6 +983,16 @@ public class XHActivityMainView : XHArrangeBase
 		if(ReceieveResult(mesg, XHServerModel.ActivityFundBuy))
 		{
 			XHPublicFunction.SetUIButtonState(btnBuyTarget, "anjian_galy", "已购买", false);
+
+			// The purchase is kept in the fund's data, so the fund stays bought when it is shown
+			// again.
+			for(int i=0;i<fundList.Count;i++)
+			{
+				if(fundList[i].fundId.ToString() == btnBuyTarget.name)
+				{
+					fundList[i].buyState = 1;
+				}
+			}
 
 			int totalLength = fundTypeArrange.contentList.Count; 
 			int reallyLength = fundTypeList.Count - 1;		// 实际个数

@@ -80,6 +80,11 @@ namespace Tests
 			scene.game.Do("click " + Panel + "/PanelType/106/2");
 			Assert.Contains("前置未领完不可购买", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 			Assert.DoesNotContain(2, scene.role.FundsBought);
+			// Shown again, the first stays bought and its payout claimed.
+			scene.game.Do("click " + Panel + "/PanelType/106/GridPanel/Panel/UIChild/Page_0/1");
+			string first = scene.game.Do("screen " + Panel + "/PanelType/106");
+			Assert.Contains("Label \"已购买\"", first);
+			Assert.Contains("Label \"已领取\"", first);
 
 			scene.game.Do("click " + Tabs + "105");
 			Assert.Contains("Number \"招财次数: 3/3\"", scene.game.Do("screen " + Panel + "/PanelType/105"));
