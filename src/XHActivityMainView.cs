@@ -910,11 +910,14 @@ public class XHActivityMainView : XHArrangeBase
 					{
 						// Two day modes are checked here. With day 0 the row opens only when
 						// getDay is 0 or less, and with day -1 it opens once the player level
-						// reaches getLevel. In any other case the button keeps whatever state it
-						// was left in by an earlier fill.
+						// reaches getLevel. In any other case the button is greyed out.
 						if(fundList[i].day == 0 && fundList[i].day >= fund.getDay || fundList[i].day == -1 && fund.getLevel <= playLevel)
 						{
 							XHPublicFunction.SetUIButtonState(button, "anjian", "领取", true);
+						}
+						else
+						{
+							XHPublicFunction.SetUIButtonState(button, "anjian_galy", "领取", false);
 						}
 					}
 				}
@@ -962,6 +965,16 @@ public class XHActivityMainView : XHArrangeBase
 		if(ReceieveResult(mesg, XHServerModel.ActivityFundReceive))
 		{
 			XHPublicFunction.SetUIButtonState(nowClickItem, "anjian_galy", "已领取", false);
+
+			// The claim is kept in the shown fund's data, so the row stays claimed when the fund
+			// is shown again.
+			for(int i=0;i<fundList.Count;i++)
+			{
+				if(fundList[i].fundId.ToString() == btnBuyTarget.name)
+				{
+					fundList[i].hasReceieveList.Add(int.Parse(nowClickItem.parent.name));
+				}
+			}
 		}
 	}
 
@@ -970,6 +983,16 @@ public class XHActivityMainView : XHArrangeBase
 		if(ReceieveResult(mesg, XHServerModel.ActivityFundBuy))
 		{
 			XHPublicFunction.SetUIButtonState(btnBuyTarget, "anjian_galy", "已购买", false);
+
+			// The purchase is kept in the fund's data, so the fund stays bought when it is shown
+			// again.
+			for(int i=0;i<fundList.Count;i++)
+			{
+				if(fundList[i].fundId.ToString() == btnBuyTarget.name)
+				{
+					fundList[i].buyState = 1;
+				}
+			}
 
 			int totalLength = fundTypeArrange.contentList.Count; 
 			int reallyLength = fundTypeList.Count - 1;		// 实际个数
@@ -1134,6 +1157,7 @@ public class XHActivityMainView : XHArrangeBase
 				else
 				{
 					activity = publicActivityList[i];
+					activityData = null;
 
 					for(int j =0;j<csvCount;j++)
 					{
@@ -1144,9 +1168,8 @@ public class XHActivityMainView : XHArrangeBase
 						}
 					}
 
-					// activityData is not reset on each pass, so when no CSV row matches this id
-					// the value found for the previous row is reused. It stays null, and the row
-					// is skipped, only while no earlier row has matched.
+					// activityData is reset on each pass, so a row whose id no CSV row matches is
+					// skipped rather than filled with the previous row's data.
 					if(activityData == null)
 					{
 						continue;

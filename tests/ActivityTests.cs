@@ -51,6 +51,12 @@ namespace Tests
 			scene.game.Do("click " + Rows + "/item_1/Button");
 			Assert.Equal(5, scene.role.Items[105]);
 			Assert.Equal(coins, scene.role.Coins);
+
+			// Five days and half an hour left: five days.
+			DateTime end = new DateTime(now.Year, now.Month, 1).AddMonths(1).AddSeconds(-1);
+			scene.server.State.Skew = end - TimeSpan.FromDays(5) - TimeSpan.FromMinutes(30) - DateTime.UtcNow;
+			scene.game.Do("click " + Tabs + "101");
+			Assert.Contains("days \"剩余天数: 5天\"", scene.game.Do("screen " + Panel + "/PanelType/100"));
 		}
 
 		[Fact]
@@ -74,6 +80,11 @@ namespace Tests
 			scene.game.Do("click " + Panel + "/PanelType/106/2");
 			Assert.Contains("前置未领完不可购买", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHRemindPanel"));
 			Assert.DoesNotContain(2, scene.role.FundsBought);
+			// Shown again, the first stays bought and its payout claimed.
+			scene.game.Do("click " + Panel + "/PanelType/106/GridPanel/Panel/UIChild/Page_0/1");
+			string first = scene.game.Do("screen " + Panel + "/PanelType/106");
+			Assert.Contains("Label \"已购买\"", first);
+			Assert.Contains("Label \"已领取\"", first);
 
 			scene.game.Do("click " + Tabs + "105");
 			Assert.Contains("Number \"招财次数: 3/3\"", scene.game.Do("screen " + Panel + "/PanelType/105"));
@@ -82,6 +93,14 @@ namespace Tests
 			Assert.Contains("Number \"招财次数: 2/3\"", cat);
 			Assert.Contains("Value \"0040\"", cat);
 			Assert.Contains("[dfd093]720", scene.game.Do("screen " + Wing));
+
+			// Opened again, the bought fund's payout of level 30 is greyed out.
+			scene.game.Do("click " + MainScene.Title + "/Element/BtnClose");
+			scene.game.Do("click " + Buttons + "Btn6");
+			scene.game.Do("click " + Tabs + "106");
+			string payout = scene.game.Do("screen " + Panel + "/PanelType/106/FundGridPanel/Panel/UIChild/Page_0/3/Button");
+			Assert.Contains("Background [anjian_galy]", payout);
+			Assert.Contains("Label \"领取\"", payout);
 		}
 
 		[Fact]
@@ -99,6 +118,10 @@ namespace Tests
 			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + SevenDay + "/ButtonReceieve"));
 			Assert.Equal(10, scene.role.Items[101]);
 			Assert.Equal(2, scene.role.SevenDayClaimed);
+			// Opened again, the day is among those claimed.
+			scene.game.Do("click " + SevenDay + "/BtnClose");
+			scene.game.Do("click " + Buttons + "Btn11");
+			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + SevenDay + "/ButtonReceieve"));
 		}
 
 		[Fact]
