@@ -51,6 +51,7 @@ public class XHElementBase : XHDestroyWindow
 
 	protected override void OnDestroy()
 	{
+		base.OnDestroy();
 		loadSuccessed -= LoadSuccessedHandle;
 		firstItemEvent -= ShowFirstItemInfo;
 		createPrefabEvent -= CreatePrefabSuccessed;
