@@ -130,13 +130,14 @@ public class XHRewardFunction
         // converted shard icon queued by LoadHeroTex is ready.
         LoaderInfo.CallBack itemHeroCallBack = delegate(Object target)
         {
+			role = LoadHeroTex(role);
 			// loadFinshHandle is a single static slot, and assigning it replaces any handler still
 			// pending. It must be set before LoadAssetResIcon starts the load.
 			XHLoadAssetBundle.loadFinshHandle = delegate 
 			{
 				GameObject obj = XHPublicFunction.CreateObjReture(parent, target as GameObject, Vector3.zero, "RecRewardChangeDialog");
 				XHRewardChangeView rewardChange = obj.GetComponent<XHRewardChangeView>();
-				rewardChange.LoadItemTarget(handle, LoadHeroTex(role));
+				rewardChange.LoadItemTarget(handle, role);
 
 				if (converRewardEvent != null)
 					converRewardEvent(obj);
