@@ -16,6 +16,8 @@ namespace Tests
 			Assert.Contains("Silver \"[dfd093]1000\"", title);
 			Assert.Contains("Wing \"[dfd093]100\"", title);
 			Assert.Contains("Power \"[dfd093]60\"", title);
+			scene.game.Do("click " + MainScene.Head + "/BtnHead");
+			Assert.Contains("主公等级：[-]1\n", scene.game.Do("screen UIRoot/Camera/XHGameManage/XHMainScenePanel/XHPlayerInfoPanel"));
 		}
 
 		[Fact]
