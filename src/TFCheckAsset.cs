@@ -27,7 +27,7 @@ public class TFCheckAsset
 		TFGlobalLoad.InitUIData();
 	}
 
-	// InitUIData may report completion twice; only the first report is passed on.
+	// Only the first report is passed on.
 	private void OnUIDataComplete()
 	{
 		TFGlobalLoad.InitUIDataCompleteCallback = null;

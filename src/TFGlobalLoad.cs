@@ -179,15 +179,11 @@ public class TFGlobalLoad
 
     public static void InitUIData()
     {
-        // InitUIPropertiseData only queues loads, so the callback fires here before those loads
-        // finish; InitCommonAtlas may fire it a second time later.
+        // InitUIPropertiseData only queues loads; InitCommonAtlas fires the callback once the
+        // dependency table and the common atlases have arrived.
         if (!IsInDevelop)
         {
             InitUIPropertiseData();
-            if (InitUIDataCompleteCallback != null)
-            {
-                InitUIDataCompleteCallback();
-            }
         }
         else
         {
