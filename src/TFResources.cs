@@ -81,20 +81,20 @@ public class TFResources
     }
 
     /// <summary>
-    /// The extra callbacks run only when the first request had a callback; otherwise merged
-    /// requests get nothing.
+    /// The extra callbacks of requests merged into this load run after the first request's,
+    /// whether or not the first request had one.
     /// </summary>
     private static void LoadCallBack(LoaderInfo info)
     {
         if (info.callback != null)
         {
             info.callback(info.data);
-            foreach (var lsSameCallBack in info.lsSameCallBack)
+        }
+        foreach (var lsSameCallBack in info.lsSameCallBack)
+        {
+            if (lsSameCallBack != null)
             {
-                if (lsSameCallBack != null)
-                {
-                    lsSameCallBack(info.data);
-                }
+                lsSameCallBack(info.data);
             }
         }
 
