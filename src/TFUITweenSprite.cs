@@ -21,11 +21,11 @@ public class TFUITweenSprite : UITweener
 	/// Tween the value.
 	/// </summary>
 	
-	static public TweenVolume Begin (GameObject go, float duration, float targetVolume)
+	static public TFUITweenSprite Begin (GameObject go, float duration, float targetValue)
 	{
-		TweenVolume comp = UITweener.Begin<TweenVolume>(go, duration);
+		TFUITweenSprite comp = UITweener.Begin<TFUITweenSprite>(go, duration);
 		comp.from = comp.value;
-		comp.to = targetVolume;
+		comp.to = targetValue;
 		return comp;
 	}
 
