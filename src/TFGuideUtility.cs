@@ -219,11 +219,12 @@ public class TFGuideUtility : Singleton<TFGuideUtility>
     /// </summary>
     public void OpenNewFeature(NewFeature feature, Vector3 toWorldPos, EventDelegate.Callback callback, string textureName)
     {
-        // Removes a listener left by an earlier call so handlers do not pile up on the box.
+        // Removes a listener left by an earlier call so handlers do not pile up on the box; at
+        // once, so that UIEventListener.Get below adds a new one.
         var listener = feature.BoxSprite.gameObject.GetComponent<UIEventListener>();
         if (null != listener)
         {
-            Object.Destroy(listener);
+            Object.DestroyImmediate(listener);
         }
 
         feature.NewTag.transform.localPosition = Vector3.zero;

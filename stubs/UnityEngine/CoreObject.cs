@@ -67,6 +67,12 @@ namespace UnityEngine
 			PlayerLoop.ScheduleDestroy(obj, Time.time + t);
 		}
 
+		public static void DestroyImmediate(Object obj)
+		{
+			if (!IsNull(obj))
+				obj.DestroyNow();
+		}
+
 		internal virtual void DestroyNow()
 		{
 			destroyed = true;
