@@ -453,9 +453,9 @@ public class XHRewardFunction
 				hero.heroStoneId);
 			if (itemAttri != null)
 			{
-				// single now refers to the config's own itemSingle, so the count set below changes
-				// the shared config object, and the caller gets that object back.
-				single = itemAttri.itemSingle;
+				// single is a copy of the config's itemSingle, so the count set below leaves the
+				// config and other rewards of the same stone as they were.
+				single = (XHItemSingle)itemAttri.itemSingle.Clone();
 				single.count = num * hero.heroStoneNum;
 				XHLoadAssetBundle.SaveSingleLoadElement(single.typeId, single.iconId);
 			}
