@@ -247,11 +247,14 @@ public class XHUpgradeHeroView : XHArrangeBase
 
     private void ReceieveSend()
     {
-        // Nothing spent, or a level above the player's, restores the snapshot and sends no
-        // request.
+        // Nothing spent, or a level above the player's, restores the snapshot and its display and
+        // sends no request.
         if (propCount <= 0 || heroAttribute.heroXml.heroLevel > Singleton<TcpPlayerBaseData>.instance.lv)
         {
             FalseUpground();
+            numberText.text = total.ToString();
+            XHPublicFunction.SetUILabelContentPath(nowClickItem, "LV", "等级: " + originalLv.ToString());
+            XHPublicFunction.SetProgressValue(nowClickItem.Find("ProgressBar"), originalExp, originalTotalExp);
             return;
         }
         Dictionary<string, object> dic = new Dictionary<string, object>()
