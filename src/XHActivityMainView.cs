@@ -724,9 +724,9 @@ public class XHActivityMainView : XHArrangeBase
 					EventDelegate.Add(tempButton.onClick,FundIdEvent);
 				}
 			
-				// fundeInfo is used here without the null check applied above, so each fundId must
-				// be present in the CSV. The row name carries the fund id into FundIdEvent.
-				grid.name = fundeInfo.fundId.ToString();
+				// The row name carries the fund id into FundIdEvent; it comes from the server's
+				// fund, as fundeInfo is null for a fund id that the CSV lacks.
+				grid.name = fundList[i].fundId.ToString();
 
 				if(!grid.gameObject.activeSelf)
 				{
@@ -740,7 +740,7 @@ public class XHActivityMainView : XHArrangeBase
 					bgMoveTarget.parent = grid.transform;
 					bgMoveTarget.localPosition = Vector3.zero;
 					
-					FillFundType(fundeInfo.fundId);
+					FillFundType(fundList[i].fundId);
 				}
 
 				fundIdArrange.contentList.Add(grid);
