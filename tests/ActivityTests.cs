@@ -117,7 +117,7 @@ namespace Tests
 			scene.game.Do("click " + SevenDay + "/ButtonReceieve");
 			Assert.Contains("Label \"已领取\"", scene.game.Do("screen " + SevenDay + "/ButtonReceieve"));
 			Assert.Equal(10, scene.role.Items[101]);
-			Assert.Equal(2, scene.role.SevenDayClaimed);
+			Assert.Equal(new[] { 2 }, scene.role.SevenDaysClaimed);
 			// Opened again, the day is among those claimed.
 			scene.game.Do("click " + SevenDay + "/BtnClose");
 			scene.game.Do("click " + Buttons + "Btn11");

@@ -37,11 +37,10 @@ namespace GameServer
 			{
 				return req.Reply(2);
 			}
-			if (role.SevenDayClaimed >= role.SevenDay)
+			if (role.SevenDaysClaimed.Contains(role.SevenDay))
 			{
 				return req.Reply(3);
 			}
-			role.SevenDayClaimed = role.SevenDay;
 			role.SevenDaysClaimed.Add(role.SevenDay);
 			JsonObject reply = req.Reply(1);
 			reply["rwd"] = Rewards.GiveCell(role, row["reward"], 1);
@@ -100,12 +99,11 @@ namespace GameServer
 
 	public sealed partial class Role
 	{
-		/// <summary>Seven-day gifts: the role's day of the seven (its login days, up to 7), the last day claimed and the days claimed.</summary>
+		/// <summary>Seven-day gifts: the role's day of the seven (its login days, up to 7), and the days claimed.</summary>
 		public int SevenDay
 		{
 			get { return Math.Min(LoginDays, 7); }
 		}
-		public int SevenDayClaimed;
 		public readonly List<int> SevenDaysClaimed = new List<int>();
 
 		/// <summary>Online rewards: the one to claim next (Zxjl_award id), and the seconds online toward it: OnlineSeconds, then the clock since OnlineSince.</summary>
